@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no members; behaviour comes entirely from BaseDogScript.
+/// </summary>
+public class BorderCollieFrisbee : BaseDogScript {
+
+}

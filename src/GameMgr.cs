@@ -1,0 +1,3 @@
+using ABMgrN;
+using UnityEngine;
+using UnityEngine.UI;

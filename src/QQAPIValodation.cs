@@ -1,0 +1,6 @@
+using Facebook;
+
+public class QQAPIValodation {
+    public QQAPIValodation() {
+    }
+}

@@ -1,0 +1,4 @@
+public class QQApiConfig {
+    public QQApiConfig() {
+    }
+}
