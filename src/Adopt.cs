@@ -1,5 +1,5 @@
 using UnityEngine;
-using LocalLang;
+using static LocalLang;
 
 /* 領養介面 */
 public class Adopt : MouseGo 

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Ralnefen;
 using UnityEngine;
 
 public class CPhbDataMgr : AbstractBaseAction

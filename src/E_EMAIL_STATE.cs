@@ -1,4 +1,3 @@
-using ABMgrN;
 using UnityEngine;
 /// <summary>
 /// Starts at 1 and TYPE_OVER_DUE_OFF is 9, so 0 is no state.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using LocalLang;
+using static LocalLang;
 /// <summary>
 /// Paged list of officials, OnePageSize rows per page, reusing the rows under t_itemParent.
 /// </summary>

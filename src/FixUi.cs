@@ -1,9 +1,7 @@
-using Protocol;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Utils;
 
 public class FixUi : MouseUi {
 	public static FixUi i;

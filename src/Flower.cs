@@ -1,5 +1,5 @@
 using UnityEngine;
-using LocalLang;
+using static LocalLang;
 
 public class Flower : BaseBehaviour{
 

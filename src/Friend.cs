@@ -1,7 +1,4 @@
 using UnityEngine;
-using Lannevik.Common.Lang;
-using com.lannevik.data;
-using com.lannevik.dog;
 
 /// <summary> 游戏中的好友 </summary>
 public class Friend : MouseGo {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using AstarProcess;
 using UnityEngine;
-using Utils;
 
 [RequireComponent(typeof (Rigidbody))]
 [RequireComponent(typeof (BoxCollider))]

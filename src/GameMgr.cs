@@ -1,3 +1,1 @@
-using ABMgrN;
 using UnityEngine;
-using UnityEngine.UI;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
-using LocalLang;
+using static LocalLang;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,4 @@
-using ABMgrN;
 using UnityEngine;
-using UnityEngine.UI;
 /// <summary>
 /// The first three members line up with MarketObjType: None is 0, Item 1 and Pet 2 in both.
 /// </summary>

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 
 // 1 道具, 2 狗, 3 我的寄卖, 4 我的过期, 
-public enum MarketType { None = 0, Item, Pet, MyAdd, MyExpire }
 
 ///////////////////////////////////////////////////////////////////
 
@@ -508,7 +507,7 @@ public class MarketMgr
             Debug.Log("______加载MarketFee xml");
 
 			//XML构建
-			XmlDocument subXMLDoc = XMLFactory.ParseXML(value);
+			XmlNode subXMLDoc = XMLFactory.ParseXML(value);
 			
 			XmlNode rootSubXMLDoc = subXMLDoc;
 			

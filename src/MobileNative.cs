@@ -1,5 +1,5 @@
 using System;
-using LocalLang;
+using static LocalLang;
 using UnityEngine;
 
 public class MobileNative {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 /// <summary>
 /// These are not flags: UD is 5, not U|D, which would be 3 (L).
 /// </summary>

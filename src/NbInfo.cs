@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.BRIVERA.CmdProto;
 
 public class NbInfo : MouseGo{
 

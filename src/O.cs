@@ -1,4 +1,3 @@
-using Cmd;
 using UnityEngine;
 /// <summary>
 /// Starts at 1, so 0 is no care type.

@@ -1,43 +1,64 @@
-using System.Xml.Serialization;
 using UnityEngine;
 
-
-public class ResInfo
+public class ResData
 {
-    public string name;
-    public string type;
-    public string path;
-    public int ver;
-    public float h;
-    public float v;
-    public bool isPow2 = false;
-    public bool isAlpha = false;
+    private string key = string.Empty;//关键字
+    private string url = string.Empty;//url
+    private int ver;//资源版本
 
-    public ResInfo()
+    public ResData()
     {
+        Init();
     }
-}
 
-/// <summary>
-/// 动画型 type
-/// </summary>
-public class PropType
-{
-    public string name;
+    private void Init()
+    {
+        loadCnt = 1;
+        ver = 1;
+    }
 
-    public bool isFit;
+    public void Init(string key, string url, int ver)
+    {
+        this.key = key;
+        this.url = url;
+        this.ver = ver;
+    }
 
-    public float offset;
-    public float range;
-    public float fit;
-    public float speedP;
+    public string nativePath
+    {
+        get 
+        {
+            if (Tool.IsEmpty(url))
+                return null;
+            if (ver == 0)
+            {
+                return Native.i.rwPath + url;
+            }
+            else
+            {
+                return Native.i.rwPath + url + "_" + ver;
+            }
+        }
+    }
 
-    public float speedD;
-    public float speedV;
-    public float[] speedLs;
-    public float[] speedDs;
-    public float[] speedTs;
+    public string netPath
+    {
+        get 
+        { 
+            return UrlMgr.downServer + url; 
+        }
+    }
 
-    public PropType()
-    { }
+    public int loadCnt = 1;//资源加载次数
+    public LoadCallback call;
+    public object param;//存储的参数
+    public UnityEngine.WWW www;//本地文件路径或存储路径
+    public string error;
+    public string loadURL;//显示正在加载的路径
+
+
+    public void GC()
+    {
+
+    }
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Xml;
 
 using UnityEngine;
-using LocalLang;
+using static LocalLang;
 
 public class TaskManager
 {

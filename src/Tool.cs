@@ -520,7 +520,7 @@ public static class Tool {
     public static void GuiEDeltaH(GUIElement guiE, float h) {
         CompDeltaX(guiE, PerGameH(h));
     }
-    public static void GuiEDeltaV(GUIElement guiE, float v) {
+    public static void GuiEDeltaV(this GUIElement guiE, float v) {
         CompDeltaY(guiE, PerGameV(v));
     }
 
@@ -717,8 +717,12 @@ public static class Tool {
     public static void ToggleComp(Component comp) {
         ToggleGo(comp.gameObject);
     }
-    public static bool CompAct(Component comp) {
+    public static bool CompAct(this Component comp) {
         return IsObjActive(comp.gameObject);
+    }
+    public static Vector3 ModY(this Vector3 v, float y) {
+        v.y = y;
+        return v;
     }
 
     public static void ActGo(bool isAct, GameObject go) {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ProtocolConstants;
-using Xml;
 
 public class UserInfoItem
 {

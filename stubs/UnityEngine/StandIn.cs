@@ -1,0 +1,764 @@
+// The engine stand-in's own controls and core (not Unity API): the frame loop (starts, FixedUpdate, Update, coroutines,
+// invokes, LateUpdate, end-of-frame coroutines, destroys, level loads), the object registry, Instantiate's deep copy,
+// the scene table and the scene-made objects, and input feeding for the player and the tests.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    // Marks a class outside the engine assembly (e.g. an NGUI replacement) that scene-made objects may make up on GetComponent.
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class StandInTypeAttribute : Attribute { }
+
+    public static class StandIn
+    {
+        // Scene table: index = scene index; name and the script classes the scene held. The player fills it.
+        public static List<KeyValuePair<string, Type[]>> scenes = new List<KeyValuePair<string, Type[]>>();
+        // The scenes loaded since the last non-additive load, in order (the player shows them).
+        public static readonly List<string> loadedScenes = new List<string>();
+        // Every live object, for the player's view of the screen.
+        public static GameObject[] AllObjects { get { return objects.ToArray(); } }
+        // Set by Application.Quit: the player ends.
+        public static bool quit;
+        // Folder under which dataPath, persistentDataPath and temporaryCachePath are made.
+        public static string runFolder = Directory.GetCurrentDirectory();
+        // Simulated length of one frame, in seconds.
+        public static float frameStep = 1f / 30f;
+
+        internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal static readonly List<Invocation> invokes = new List<Invocation>();
+        static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        static readonly List<KeyValuePair<int, bool>> pendingLoads = new List<KeyValuePair<int, bool>>();
+        static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
+        static int suspendAwake;
+        static readonly Assembly engine = typeof(StandIn).Assembly;
+        const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        internal sealed class Invocation
+        {
+            internal MonoBehaviour owner;
+            internal string method;
+            internal float time, rate;
+        }
+
+        // ---------------------------------------------------------------- frame loop
+
+        public static void Frame()
+        {
+            Time.Advance(frameStep);
+            Input.NextFrame();
+            foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb)) Begin(mb);
+            while (Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f && Time.fixedDeltaTime > 0f)
+            {
+                Time.fixedTime += Time.fixedDeltaTime;
+                Time.inFixed = true;
+                foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb)) { Begin(mb); Call(mb, "FixedUpdate"); }
+                foreach (Component c in EngineComponents()) c.StandInFixedStep();
+                Time.inFixed = false;
+            }
+            foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb)) { Begin(mb); Call(mb, "Update"); }
+            RunCoroutines(false);
+            RunInvokes();
+            foreach (Component c in EngineComponents()) c.StandInFrame();
+            foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb) && mb.started) Call(mb, "LateUpdate");
+            RunCoroutines(true);
+            RunDestroys();
+            RunLoads();
+        }
+
+        static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.enabledFlag && mb.go.activeInHierarchy; }
+
+        static void Begin(MonoBehaviour mb)
+        {
+            if (mb.started || !mb.awoken) return;
+            mb.started = true;
+            Call(mb, "Start");
+        }
+
+        static List<Component> EngineComponents()
+        {
+            var list = new List<Component>();
+            foreach (GameObject g in objects.ToArray())
+                if (g.activeInHierarchy)
+                    foreach (Component c in g.components)
+                        if (!(c is MonoBehaviour) && !(c is Transform) && !c.destroyed) list.Add(c);
+            return list;
+        }
+
+        // Clears every object, coroutine, invoke, pending load, input and the clock (for tests).
+        public static void Reset()
+        {
+            foreach (GameObject g in objects.ToArray()) if (g.transform.parentTr == null) DestroyNow(g);
+            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
+            pendingDestroy.Clear(); pendingLoads.Clear(); pendingOps.Clear();
+            quit = false;
+            loadedScenes.Clear();
+            Time.ResetClock();
+            Input.ResetInput();
+            Resources.ClearCache();
+            Application.ResetLevels();
+        }
+
+        // ---------------------------------------------------------------- reflection on scripts
+
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo>();
+
+        // The method a message of that name reaches: any access level, 0 or 1 parameter (with an argument, 1 first).
+        internal static MethodInfo FindMethod(Type type, string name, bool withArg)
+        {
+            var key = (type, name, withArg);
+            lock (methodCache)
+            {
+                if (methodCache.TryGetValue(key, out MethodInfo found)) return found;
+                MethodInfo best = null;
+                for (Type t = type; t != null && best == null; t = t.BaseType)
+                {
+                    foreach (MethodInfo m in t.GetMethods(All))
+                    {
+                        if (m.Name != name || m.IsGenericMethodDefinition) continue;
+                        int n = m.GetParameters().Length;
+                        if (n > 1) continue;
+                        if (best == null || (n == 1) == withArg) best = m;
+                    }
+                }
+                methodCache[key] = best;
+                return best;
+            }
+        }
+
+        internal static void Call(MonoBehaviour mb, string message)
+        {
+            MethodInfo m = FindMethod(mb.GetType(), message, false);
+            if (m == null || m.GetParameters().Length != 0) return;
+            object r = Invoke(mb, m, null);
+            if (r is IEnumerator e && !mb.destroyed) StartCoroutine(mb, e, message);
+        }
+
+        static object Invoke(object target, MethodInfo m, object[] args)
+        {
+            try { return m.Invoke(target, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            catch (ArgumentException e) { Debug.LogException(e); }
+            return null;
+        }
+
+        // SendMessage to one GameObject: every script on it with a method of that name (inactive objects get none).
+        internal static bool Deliver(GameObject g, string method, object value)
+        {
+            if (!g.activeInHierarchy) return false;
+            bool got = false;
+            foreach (Component c in g.components.ToArray())
+            {
+                if (!(c is MonoBehaviour) || c.destroyed) continue;
+                MethodInfo m = FindMethod(c.GetType(), method, value != null);
+                if (m == null) continue;
+                got = true;
+                ParameterInfo[] ps = m.GetParameters();
+                object[] args = null;
+                if (ps.Length == 1)
+                {
+                    Type pt = ps[0].ParameterType;
+                    object arg = value;
+                    if (arg == null && pt.IsValueType) arg = Activator.CreateInstance(pt);
+                    else if (arg != null && !pt.IsInstanceOfType(arg) && arg is IConvertible)
+                        try { arg = Convert.ChangeType(arg, pt); } catch (Exception) { }
+                    args = new[] { arg };
+                }
+                object r = Invoke(c, m, args);
+                if (r is IEnumerator e) StartCoroutine((MonoBehaviour)c, e, method);
+            }
+            return got;
+        }
+
+        internal static void SendToAll(string message)
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray()) if (!mb.destroyed && mb.go.activeInHierarchy) Call(mb, message);
+        }
+
+        static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
+
+        internal static Type FindType(string name)
+        {
+            lock (typeCache)
+            {
+                if (typeCache.TryGetValue(name, out Type t)) return t;
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    if (a.IsDynamic || a.FullName.StartsWith("System") || a.FullName.StartsWith("Microsoft")) continue;
+                    Type[] types;
+                    try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
+                    foreach (Type x in types)
+                        if (x != null && x.Name == name && typeof(Component).IsAssignableFrom(x)) { t = x; break; }
+                    if (t != null) break;
+                }
+                typeCache[name] = t;
+                return t;
+            }
+        }
+
+        // ---------------------------------------------------------------- components and life
+
+        // Engine types and [StandInType] classes: what a scene-made object may make up on GetComponent.
+        public static bool IsSceneType(Type t)
+        {
+            return t.Assembly == engine || t.IsDefined(typeof(StandInTypeAttribute), false);
+        }
+
+        // The class that GetComponent makes up for a scene type (a concrete one), or null.
+        internal static Type ConcreteType(Type t)
+        {
+            if (t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(Transform)) return null;
+            if (!t.IsAbstract) return t;
+            string name = t == typeof(Renderer) ? "MeshRenderer" : t == typeof(Collider) ? "BoxCollider" : null;
+            Type c = name == null ? null : engine.GetType("UnityEngine." + name);
+            return c != null && t.IsAssignableFrom(c) && !c.IsAbstract ? c : null;
+        }
+
+        internal static Component AddComponent(GameObject g, Type type, bool awake)
+        {
+            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
+            {
+                Debug.LogError("AddComponent: cannot add " + type);
+                return null;
+            }
+            if (type == typeof(Transform)) return g.transform;
+            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                    if (req != null && g.GetComponents(req).Length == 0)
+                    {
+                        Type made = ConcreteType(req) ?? (req.IsAbstract ? null : req);
+                        if (made != null) AddComponent(g, made, awake);
+                    }
+            Component c = (Component)Activator.CreateInstance(type, true);
+            c.go = g;
+            g.components.Add(c);
+            c.StandInAdded();
+            if (c is MonoBehaviour mb)
+            {
+                behaviours.Add(mb);
+                if (awake && suspendAwake == 0 && g.activeInHierarchy) Awaken(mb);
+            }
+            return c;
+        }
+
+        static void Awaken(MonoBehaviour mb)
+        {
+            if (mb.awoken || mb.destroyed) return;
+            mb.awoken = true;
+            Call(mb, "Awake");
+            if (!mb.destroyed && mb.enabledFlag && !mb.enableCalled && mb.go.activeInHierarchy)
+            {
+                mb.enableCalled = true;
+                Call(mb, "OnEnable");
+            }
+        }
+
+        // After a change of active state or parent: Awake/OnEnable what became active, OnDisable what did not.
+        internal static void RefreshActive(GameObject g)
+        {
+            if (g == null || g.destroyed || !g.inScene || suspendAwake > 0) return;
+            bool act = g.activeInHierarchy;
+            foreach (Component c in g.components.ToArray())
+            {
+                if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
+                if (act)
+                {
+                    if (!mb.awoken) Awaken(mb);
+                    else if (mb.enabledFlag && !mb.enableCalled) { mb.enableCalled = true; Call(mb, "OnEnable"); }
+                }
+                else
+                {
+                    if (mb.enableCalled) { mb.enableCalled = false; Call(mb, "OnDisable"); }
+                    StopCoroutines(mb, x => true);
+                }
+            }
+            foreach (Transform child in g.transform.children.ToArray()) RefreshActive(child.go);
+        }
+
+        internal static void RefreshEnabled(MonoBehaviour mb)
+        {
+            if (mb.destroyed || !mb.go.activeInHierarchy || suspendAwake > 0) return;
+            if (mb.enabledFlag)
+            {
+                if (!mb.awoken) Awaken(mb);
+                else if (!mb.enableCalled) { mb.enableCalled = true; Call(mb, "OnEnable"); }
+            }
+            else if (mb.enableCalled) { mb.enableCalled = false; Call(mb, "OnDisable"); }
+        }
+
+        internal static void ScheduleDestroy(Object o, float time)
+        {
+            pendingDestroy.Add(new KeyValuePair<Object, float>(o, time));
+        }
+
+        static void RunDestroys()
+        {
+            foreach (var p in pendingDestroy.ToArray())
+            {
+                if (p.Value > Time.time + 1e-5f) continue;
+                pendingDestroy.Remove(p);
+                DestroyNow(p.Key);
+            }
+        }
+
+        internal static void DestroyNow(Object o)
+        {
+            if (ReferenceEquals(o, null) || o.destroyed) return;
+            if (o is GameObject g)
+            {
+                var tree = new List<GameObject>();
+                Gather(g.transform, tree);
+                foreach (GameObject x in tree)
+                    foreach (Component c in x.components.ToArray())
+                        if (c is MonoBehaviour mb && mb.enableCalled) { mb.enableCalled = false; Call(mb, "OnDisable"); }
+                foreach (GameObject x in tree)
+                    foreach (Component c in x.components.ToArray())
+                        if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Call(mb, "OnDestroy");
+                if (g.transform.parentTr != null) g.transform.parentTr.children.Remove(g.transform);
+                g.transform.parentTr = null;
+                foreach (GameObject x in tree)
+                {
+                    foreach (Component c in x.components.ToArray()) Forget(c);
+                    x.destroyed = true;
+                    objects.Remove(x);
+                }
+            }
+            else if (o is Transform) Debug.LogError("Destroying the transform component is not allowed.");
+            else if (o is Component c)
+            {
+                if (c is MonoBehaviour mb)
+                {
+                    if (mb.enableCalled) { mb.enableCalled = false; Call(mb, "OnDisable"); }
+                    if (mb.awoken) Call(mb, "OnDestroy");
+                }
+                Forget(c);
+                if (c.go != null) c.go.components.Remove(c);
+            }
+            else o.destroyed = true;
+        }
+
+        static void Gather(Transform t, List<GameObject> list)
+        {
+            list.Add(t.go);
+            foreach (Transform c in t.children.ToArray()) Gather(c, list);
+        }
+
+        static void Forget(Component c)
+        {
+            if (c.destroyed) return;
+            c.destroyed = true;
+            if (c is MonoBehaviour mb)
+            {
+                behaviours.Remove(mb);
+                StopCoroutines(mb, x => true);
+                invokes.RemoveAll(i => i.owner == mb);
+            }
+            else c.StandInDestroyed();
+        }
+
+        internal static GameObject FindObject(string path)
+        {
+            string[] parts = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return null;
+            foreach (GameObject g in objects.ToArray())
+            {
+                if (g.name != parts[parts.Length - 1] || !g.activeInHierarchy) continue;
+                Transform t = g.transform.parentTr;
+                bool ok = true;
+                for (int i = parts.Length - 2; i >= 0 && ok; i--)
+                {
+                    ok = t != null && t.go.name == parts[i];
+                    if (ok) t = t.parentTr;
+                }
+                if (ok && (!path.StartsWith("/") || t == null)) return g;
+            }
+            return null;
+        }
+
+        // ---------------------------------------------------------------- coroutines and invokes
+
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+        {
+            if (routine == null) return null;
+            if (mb.destroyed || !mb.go.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
+                return null;
+            }
+            var c = new Coroutine { owner = mb, routine = routine, methodName = methodName };
+            coroutines.Add(c);
+            Step(c);
+            return c;
+        }
+
+        static void Step(Coroutine c)
+        {
+            bool more;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); more = false; }
+            if (!more) { c.done = true; return; }
+            c.wait = c.routine.Current;
+            c.resumeFrame = Time.frameCount + 1;
+            if (c.wait is WaitForSeconds w) c.resumeTime = Time.time + w.seconds;
+        }
+
+        static bool Ready(Coroutine c, bool endOfFrame)
+        {
+            object w = c.wait;
+            if (w is WaitForEndOfFrame) return endOfFrame;
+            if (endOfFrame) return false;
+            if (w is WaitForSeconds) return Time.frameCount >= c.resumeFrame && Time.time >= c.resumeTime - 1e-5f;
+            if (w is Coroutine n) return n.done;
+            if (w is WWW www) return www.isDone;
+            if (w is AsyncOperation op) return op.isDone;
+            return Time.frameCount >= c.resumeFrame;
+        }
+
+        static void RunCoroutines(bool endOfFrame)
+        {
+            foreach (Coroutine c in coroutines.ToArray())
+            {
+                if (c.done) continue;
+                if (c.owner.destroyed || !c.owner.go.activeInHierarchy) { c.done = true; continue; }
+                if (Ready(c, endOfFrame)) Step(c);
+            }
+            coroutines.RemoveAll(c => c.done);
+        }
+
+        internal static void StopCoroutines(MonoBehaviour mb, Predicate<Coroutine> which)
+        {
+            foreach (Coroutine c in coroutines) if (c.owner == mb && which(c)) c.done = true;
+        }
+
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float rate)
+        {
+            invokes.Add(new Invocation { owner = mb, method = method, time = Time.time + delay, rate = rate });
+        }
+
+        static void RunInvokes()
+        {
+            foreach (Invocation i in invokes.ToArray())
+            {
+                if (!invokes.Contains(i)) continue;
+                if (i.owner.destroyed) { invokes.Remove(i); continue; }
+                if (Time.time < i.time - 1e-5f) continue;
+                if (i.rate < 0f) invokes.Remove(i);
+                else i.time += Math.Max(i.rate, frameStep);
+                MethodInfo m = FindMethod(i.owner.GetType(), i.method, false);
+                if (m != null && m.GetParameters().Length == 0) Invoke(i.owner, m, null);
+                else Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
+            }
+        }
+
+        // ---------------------------------------------------------------- Instantiate
+
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        {
+            if (original == null) throw new ArgumentException("The thing you want to instantiate is null.");
+            GameObject src = original as GameObject ?? (original as Component)?.go;
+            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+            if (src == null)
+            {
+                Object copy = (Object)New(original.GetType());
+                map[original] = copy;
+                CopyFields(original, copy, map, typeof(Object));
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            var pairs = new List<KeyValuePair<Component, Component>>();
+            GameObject root = CloneTree(src.transform, null, map, pairs);
+            root.name = src.name + "(Clone)";
+            foreach (var p in pairs)
+            {
+                CopyFields(p.Key, p.Value, map, p.Value is MonoBehaviour ? typeof(MonoBehaviour) : p.Value is Behaviour ? typeof(Behaviour) : typeof(Component));
+                if (p.Key is Behaviour b) ((Behaviour)p.Value).enabledFlag = b.enabledFlag;
+            }
+            root.transform.localPosition = position ?? src.transform.position;
+            root.transform.localRotation = rotation ?? src.transform.rotation;
+            var tree = new List<GameObject>();
+            Gather(root.transform, tree);
+            foreach (GameObject g in tree) { g.inScene = true; objects.Add(g); }
+            foreach (var p in pairs)
+            {
+                if (p.Value is MonoBehaviour mb) behaviours.Add(mb);
+                else p.Value.StandInAdded();
+            }
+            RefreshActive(root);
+            return (Object)map[original];
+        }
+
+        static GameObject CloneTree(Transform src, Transform parent, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
+        {
+            GameObject s = src.go;
+            var g = new GameObject(s.name, false) { tag = s.tag, layer = s.layer };
+            g.activeFlag = s.activeFlag;
+            g.sceneMade = s.sceneMade;
+            map[s] = g;
+            map[src] = g.transform;
+            g.transform.localPosition = src.localPosition;
+            g.transform.localRotation = src.localRotation;
+            g.transform.localScale = src.localScale;
+            if (parent != null) { g.transform.parentTr = parent; parent.children.Add(g.transform); }
+            foreach (Component c in s.components)
+            {
+                if (c is Transform || c.destroyed) continue;
+                var n = (Component)Activator.CreateInstance(c.GetType(), true);
+                n.go = g;
+                g.components.Add(n);
+                map[c] = n;
+                pairs.Add(new KeyValuePair<Component, Component>(c, n));
+            }
+            foreach (Transform child in src.children) CloneTree(child, g.transform, map, pairs);
+            return g;
+        }
+
+        static object New(Type t)
+        {
+            ConstructorInfo ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            return ctor != null ? ctor.Invoke(null) : RuntimeHelpers.GetUninitializedObject(t);
+        }
+
+        // Copies the fields declared below 'stop': all of them for engine classes, the serialized ones for scripts.
+        static void CopyFields(object src, object dst, Dictionary<object, object> map, Type stop)
+        {
+            for (Type k = src.GetType(); k != null && k != stop && k != typeof(object); k = k.BaseType)
+            {
+                bool all = k.Assembly == engine;
+                foreach (FieldInfo f in k.GetFields(All))
+                {
+                    if (f.IsStatic || f.IsLiteral) continue;
+                    if (!all && !Serialized(f)) continue;
+                    f.SetValue(dst, CopyValue(f.GetValue(src), map, all));
+                }
+            }
+        }
+
+        static object CopyValue(object v, Dictionary<object, object> map, bool engineOwned)
+        {
+            if (v == null) return null;
+            if (v is Object o) return map.TryGetValue(o, out object r) ? r : o;
+            Type t = v.GetType();
+            if (t.IsValueType || v is string || v is Delegate || v is Type) return v;
+            if (map.TryGetValue(v, out object seen)) return seen;
+            if (v is Array a)
+            {
+                Array copy = Array.CreateInstance(t.GetElementType(), a.Length);
+                map[v] = copy;
+                for (int i = 0; i < a.Length; i++) copy.SetValue(CopyValue(a.GetValue(i), map, engineOwned), i);
+                return copy;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var copy = (IList)Activator.CreateInstance(t);
+                map[v] = copy;
+                foreach (object x in (IList)v) copy.Add(CopyValue(x, map, engineOwned));
+                return copy;
+            }
+            if (engineOwned && v is IDictionary d && t.GetConstructor(Type.EmptyTypes) != null)
+            {
+                var copy = (IDictionary)Activator.CreateInstance(t);
+                map[v] = copy;
+                foreach (DictionaryEntry e in d) copy[CopyValue(e.Key, map, true)] = CopyValue(e.Value, map, true);
+                return copy;
+            }
+            if (t.Assembly == engine || (t.IsDefined(typeof(SerializableAttribute), false) && !IsSystem(t)))
+            {
+                object copy = New(t);
+                map[v] = copy;
+                CopyFields(v, copy, map, typeof(object));
+                return copy;
+            }
+            return v;
+        }
+
+        static bool IsSystem(Type t) { return t.Namespace != null && t.Namespace.StartsWith("System"); }
+
+        // Unity's serialization rule for a script field: public or [SerializeField], not [NonSerialized], of a kind it stores.
+        static bool Serialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
+            if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) return false;
+            return Storable(f.FieldType, true);
+        }
+
+        static bool Storable(Type t, bool allowCollection)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return allowCollection && t.GetArrayRank() == 1 && Storable(t.GetElementType(), false);
+            if (t.IsGenericType)
+                return allowCollection && t.GetGenericTypeDefinition() == typeof(List<>) && Storable(t.GetGenericArguments()[0], false);
+            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract) return false;
+            return t.Assembly == engine && t.IsValueType || (t.IsDefined(typeof(SerializableAttribute), false) && !IsSystem(t));
+        }
+
+        // ---------------------------------------------------------------- scenes
+
+        internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.Key == name); }
+
+        internal static void QueueLoad(int index, bool additive, AsyncOperation op)
+        {
+            if (index < 0 || index >= scenes.Count)
+            {
+                Debug.LogError("Level '" + index + "' couldn't be loaded because it has not been added to the build settings.");
+                if (op != null) op.Finish();
+                return;
+            }
+            pendingLoads.Add(new KeyValuePair<int, bool>(index, additive));
+            if (op != null) pendingOps.Add(op);
+        }
+
+        internal static bool Loading { get { return pendingLoads.Count > 0; } }
+
+        static void RunLoads()
+        {
+            while (pendingLoads.Count > 0)
+            {
+                var load = pendingLoads[0];
+                pendingLoads.RemoveAt(0);
+                LoadNow(load.Key, load.Value);
+            }
+            foreach (AsyncOperation op in pendingOps) op.Finish();
+            pendingOps.Clear();
+        }
+
+        static void LoadNow(int index, bool additive)
+        {
+            if (!additive)
+                foreach (GameObject g in objects.ToArray())
+                    if (!g.destroyed && g.transform.parentTr == null && !g.keepOnLoad) DestroyNow(g);
+            var roots = new List<GameObject>();
+            suspendAwake++;
+            try
+            {
+                foreach (Type t in scenes[index].Value)
+                {
+                    var g = new GameObject(t.Name) { sceneMade = true };
+                    roots.Add(g);
+                    Component c = AddComponent(g, t, false);
+                    if (c != null) Fill(c, 0);
+                }
+            }
+            finally { suspendAwake--; }
+            if (!additive) { Application.SetLoaded(index, scenes[index].Key); loadedScenes.Clear(); }
+            loadedScenes.Add(scenes[index].Key);
+            foreach (GameObject g in roots) RefreshActive(g);
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+                if (!mb.destroyed && mb.go.activeInHierarchy)
+                {
+                    MethodInfo m = FindMethod(mb.GetType(), "OnLevelWasLoaded", true);
+                    if (m != null && m.GetParameters().Length == 1) Invoke(mb, m, new object[] { index });
+                }
+        }
+
+        // As a scene file would: each serialized, not hidden, still empty field of an engine or [StandInType] type gets
+        // a child object named after the field (with that component), an art placeholder, or the TextAsset of that name;
+        // other empty serialized fields get what Unity's serializer gives (an empty string, array or list, a new object).
+        static void Fill(Component c, int depth)
+        {
+            for (Type k = c.GetType(); k != null && k != typeof(MonoBehaviour) && k != typeof(Component); k = k.BaseType)
+            {
+                foreach (FieldInfo f in k.GetFields(All))
+                {
+                    if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    Type ft = f.FieldType;
+                    if (f.GetValue(c) != null || !Storable(ft, true)) continue;
+                    object value = null;
+                    if (ft == typeof(string)) value = "";
+                    else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
+                    else if (ft.IsGenericType) value = Activator.CreateInstance(ft);
+                    else if (!typeof(Object).IsAssignableFrom(ft)) value = ft.IsValueType ? null : New(ft);
+                    else if (f.IsDefined(typeof(HideInInspector), false)) continue;
+                    else if (ft == typeof(GameObject)) value = Child(c, f.Name);
+                    else if (ft == typeof(Transform)) value = Child(c, f.Name).transform;
+                    else if (typeof(Component).IsAssignableFrom(ft))
+                    {
+                        if (!IsSceneType(ft) || ConcreteType(ft) == null) continue;
+                        Component made = Child(c, f.Name).GetComponent(ft);
+                        if (made != null && depth < 1) Fill(made, depth + 1);
+                        value = made;
+                    }
+                    else if (ft == typeof(TextAsset)) value = Resources.FindText(f.Name);
+                    else if (typeof(Object).IsAssignableFrom(ft) && ft.Assembly == engine) value = Blank(ft, f.Name);
+                    if (value != null) f.SetValue(c, value);
+                }
+            }
+        }
+
+        static GameObject Child(Component owner, string name)
+        {
+            var g = new GameObject(name) { sceneMade = true, layer = owner.go.layer };
+            g.transform.parent = owner.transform;
+            return g;
+        }
+
+        // A blank art placeholder (texture, material, font, clip, mesh...) of that type and name.
+        internal static Object Blank(Type t, string name)
+        {
+            if (t == typeof(GameObject)) return Prefab(name);
+            if (t.IsAbstract || t == typeof(Object)) t = typeof(Texture).IsAssignableFrom(t) ? typeof(Texture2D) : null;
+            if (t == null || typeof(Component).IsAssignableFrom(t)) return null;
+            object o = null;
+            foreach (ConstructorInfo ctor in t.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                ParameterInfo[] ps = ctor.GetParameters();
+                if (ps.Length == 0) { o = ctor.Invoke(null); break; }
+                if (o == null && Array.TrueForAll(ps, p => p.ParameterType == typeof(int)))
+                    o = ctor.Invoke(Array.ConvertAll(ps, p => (object)1));
+            }
+            var obj = (Object)(o ?? RuntimeHelpers.GetUninitializedObject(t));
+            obj.name = name;
+            return obj;
+        }
+
+        // A blank prefab: a scene-made GameObject in no scene, which Instantiate copies.
+        internal static GameObject Prefab(string name)
+        {
+            return new GameObject(name, false) { sceneMade = true };
+        }
+
+        // ---------------------------------------------------------------- input feeding
+
+        public static int screenWidth { get { return Screen.width; } set { Screen.width = value; } }
+        public static int screenHeight { get { return Screen.height; } set { Screen.height = value; } }
+
+        // A touch that begins in one frame and ends in the next, with the left mouse button down and up in those frames.
+        public static void Tap(Vector2 screenPos)
+        {
+            Input.Queue(new Input.FrameInput { touch = TouchPhase.Began, pos = screenPos, mouseDown = true });
+            Input.Queue(new Input.FrameInput { touch = TouchPhase.Ended, pos = screenPos, mouseUp = true });
+        }
+
+        // A touch (and left mouse button) pressed at 'from', moved over a few frames to 'to', released there.
+        public static void Drag(Vector2 from, Vector2 to)
+        {
+            const int steps = 5;
+            Input.Queue(new Input.FrameInput { touch = TouchPhase.Began, pos = from, mouseDown = true });
+            for (int i = 1; i <= steps; i++)
+            {
+                float k = (float)i / steps;
+                var p = new Vector2(from.x + (to.x - from.x) * k, from.y + (to.y - from.y) * k);
+                Input.Queue(new Input.FrameInput { touch = TouchPhase.Moved, pos = p });
+            }
+            Input.Queue(new Input.FrameInput { touch = TouchPhase.Ended, pos = to, mouseUp = true });
+        }
+
+        // A key that is down for one frame.
+        public static void Key(KeyCode key)
+        {
+            Input.Queue(new Input.FrameInput { key = key });
+        }
+
+        // Moves the mouse pointer (no button change) from the next frame on.
+        public static void Mouse(Vector2 screenPos)
+        {
+            Input.Queue(new Input.FrameInput { pos = screenPos, mouseMoveOnly = true });
+        }
+    }
+}
