@@ -18,6 +18,9 @@ public class BaseItem
 //let item
 public class BagItem : BaseItem
 {
+    // typeIdx as the market reads it: 0 consumables, 2 dress, 3 house items
+    public enum Type { _consume = 0, _equip = 2, _props = 3 }
+
     public bool isMy = true;
     public string uId = DataFactory.MyUserId;
     public string idx;
@@ -102,6 +105,14 @@ public class StdItem : BaseItem
 
     public const int VALID = 0;
     public const int INVALID = 1;
+
+    // Bones and cards (type 6): the 0x602 cards and 0x603 pets are no bones; a bone whose id carries ff in the
+    // CARD_SUB digits (601ff001) buys coins, any other is paid with real money.
+    public const int CARD_TYPE = 0x60000000;
+    public const int TOOL = 0x60200000;
+    public const int TOOL_BAG = 0x60300000;
+    public const int CARD_SUB = 0x000FF000;
+    public const int CAT = 0x000FF000;
 
     public string name;
     public float maxVal = 0;

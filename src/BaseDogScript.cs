@@ -2243,7 +2243,7 @@ public class BaseDogScript : BaseBehaviour
         }
         if (targetData.num <= 0)
         {
-            ClearTarget(1);
+            ClearTarget(2);
             if (TargetItem != null)
             {
                 TargetItem.GetComponent<ItemBase>().GC();

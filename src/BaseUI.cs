@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class BaseUI:MouseUi {
+	// The design resolution that screen layouts are written in (see Tool.GuiEH/GuiEV).
+	public const int DEFAULT_SCREEN_WIDTH = 960;
+	public const int DEFAULT_SCREEN_HEIGHT = 640;
 	#region sence name constants
 	public const string ICON_DATA_VIEW_UI = "IconDataViewUI";
 	public const string ICON_VIEW_TIER = "IconViewTier";

@@ -34,6 +34,7 @@ public class BeanFactory
         Put("notice", new NoticeUserAction());
         Put("world_msg", new WorldMsgAction());
         Put("market", new MarketAction());
+        Put("auction", new AuctionAction());
         Put("familylist", new FamilyListAction());
         Put("familypeople", new FamilyPeopleAction());
         Put("familypost", new FamilyPostAction());
@@ -50,6 +51,10 @@ public class BeanFactory
         Put("chest", new ChestsAction());
         Put("ach", new AchieveAction());
         Put("lg", new LittleGameAction());
+        ActivityAction activity = new ActivityAction();
+        Put("register", activity);
+        Put("rechargeaward", activity);
+        Put("st", new SettleAction());
     }
 
     private static void Put(string m, BaseAction action)

@@ -362,7 +362,7 @@ public class CacheMng
 		if (!Global.i.isEnterGame || !Constants.userCache) {
 			return;
 		}
-		if (!Native.i.netChged || Native.i.NetSetting == eNetType.NotReachable)
+		if (!Native.i.netChged || Native.i.NetSetting == NetSettings.NONE)
 			return;
 		Debug.LogWarning ("[CacheMng.Update] netSetting is change : " + Native.i.NetSetting);
 		SyncData (false);

@@ -134,8 +134,9 @@ public class CommonUtils
         return str == null ? string.Empty : Convert.ToBase64String(Encoding.UTF8.GetBytes(str));
     }
 
-    public static string Base64Decode(string str)
+    public static string Base64Decode(object val)
     {
+        string str = val == null ? null : val.ToString();
         if (IsEmpty(str))
             return string.Empty;
         try

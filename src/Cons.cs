@@ -44,6 +44,27 @@ public static class Cons {
 	public const int tipDepth = 32000;
 	public const int topDepth = 90000;	// IdentifyUi layer
 	#endregion
+	// CenterUI's content, between its background (23000) and its masks (23300)
+	public const int DPT_ALRT = 23100;
+
+	#region Item id
+	// Item ids are hexadecimal: type & TYPE_MASK, type and sub-kind & SUB_MASK.
+	public enum ItemId { TYPE_MASK = 0x70000000, SUB_MASK = 0x7FF00000 }
+	// A bone's id up to its platform digits, e.g. 0x62090000 for QQ web.
+	public enum BoneId { PLAT_MASK = 0x7FFF0000 }
+	public enum ItemType {
+		SHOP_FOOD = 0x10000000,		// dress
+		SHOP_CLOTH = 0x20000000,	// toys
+		SHOP_ACTION = 0x30000000,	// food, water, medicine
+		SHOP_WARE = 0x40000000,		// house and yard items
+		SHOP_MEDICINE = 0x50000000,	// props
+		SHOP_OUTDOOR = 0x60000000,	// bones and cards
+		SHOP_TOY = 0x70000000		// houses
+	}
+	// House items of the shop's yard tab (fence, games, tree, farm)
+	public enum WareSub { ARCHIVE_1 = 0x40100000, ARCHIVE_2 = 0x40200000, ARCHIVE_3 = 0x40300000, WEDDING = 0x4F000000 }
+	public enum BagItemTypeIdx { WARE = 3 }
+	#endregion
 
 
 

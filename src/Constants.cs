@@ -60,6 +60,49 @@ public class Constants {
     public const string PLAT_FB = "facebook";
     #endregion
 
+    #region 应答与物品分类
+    // 应答成功
+    public const string RSP_OK = "0";
+    public const string ZERO_STR = "0";
+
+    // 属性状态, 同 GameData.STATE_GOOD/COMM/BAD
+    public enum NormalState { Normal = 1 }
+    public enum JOYFUL_STATE { GOOD = 1, NORMAL = 2, BAD = 3 }
+
+    // 消耗品中不可查看的
+    public enum CMD_ITEM_TYPE
+    {
+        T_4_XIAOXINGYANGGOU = 0x30400000,
+        T_4_WUTONGYANGGOU = 0x30500000,
+        T_4_CHANGCHANGYANGGOU = 0x30600000
+    }
+    // 院子里可查看的
+    public enum CMD_MAGIC_ITEM_TYPE
+    {
+        MICP = 0x40100000,
+        MCCP = 0x40200000,
+        RAIN = 0x40300000,
+        MTS = 0x40500000
+    }
+
+    // 装修物品的子类 (物品id & 0x7FF00000)
+    public const int FENCE = 0x40F00000;
+    public const int TOTEM = 0x40400000;
+    public const int ITEM = 0x40600000;
+    public const int SUIT = 0x40700000;
+    public const int PET = 0x40B00000;
+    public const int MEMPET = 0x40D00000;
+    public const int WALL = 0x40800000;
+    public const int FLOOR = 0x40900000;
+    public const int CARPET = 0x40E00000;
+    public const int CURTAIN = 0x40100000;
+    public const int DOOR = 0x41000000;
+    public const int TUICHUANG = 0x41100000;
+    public const int SAFE = 0x41200000;
+    public const int MENLIAN = 0x41300000;
+    public const int MSGBOX = 0x41400000;
+    #endregion
+
     #region Animation
     public const int ANIM_LAYER_DEFAULT = 0;
     

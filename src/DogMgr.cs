@@ -420,6 +420,8 @@ public class DogMgr
         BaseDogScript bc = go.AddComponent<BorderCollie>();
         bc.skin = go.AddComponent<DogSkin>();
         go.AddComponent<AIFollow>();
+        go.AddComponent<AiAnim>();
+        go.AddComponent<CursorHit>();
         bc.StartFunc();
         bc.skin.Init(gd.skin, gd.type);
 

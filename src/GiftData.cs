@@ -2,6 +2,15 @@
 /// 礼物对象
 /// </summary>
 public class GiftData : BaseData {
+    // state: 1 new, 2 sent back, 3 accepted; 4-8 the answers to a courtship gift
+    public const int STATE_1_NEW = 1;
+    public const int STATE_2_BACK = 2;
+    public const int STATE_3_ACCEPT = 3;
+    public const int STATE_4_BOY_SAVE = 4;
+    public const int STATE_5_YI_HUO = 5;
+    public const int STATE_7_GIRL_SAVE = 7;
+    public const int STATE_8_YI_GAN = 8;
+
     public string giftUUID;
     public string userId;
     public string fromUserId;

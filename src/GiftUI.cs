@@ -13,6 +13,12 @@ public class GiftUI : BaseUI
     public const int TYPE_SHOW_SEND_SUCCESS_UI = 4;
     public const int TYPE_SHOW_SEND_INTER_UI = 5;
     public const int TYPE_SHOW_EMAIL = 6;
+    // The pages as the news screen opens them: 1 send (add friend), 2 see a gift, 3 answer, 5 courtship, 6 message
+    public const int TYPE_1_ADD_FRD = TYPE_SHOW_SEND_UI;
+    public const int TYPE_2_SEE = TYPE_SHOW_REC_UI;
+    public const int TYPE_3_RESPONSE = TYPE_SHOW_THKS_UI;
+    public const int TYPE_5_GAO_BAI = TYPE_SHOW_SEND_INTER_UI;
+    public const int TYPE_6_LEAVE_MSG = TYPE_SHOW_EMAIL;
 
     #region Constance of gui button texture in Inspector
     public Texture2D btnTopClose;

@@ -7,6 +7,8 @@ using UnityEngine;
 /// raises by steps.
 /// </summary>
 public class LoadUi : MouseUi {
+    /// <summary> Screens opened on a loaded record: BabyData is BabyUI's page for a puppy's parents. </summary>
+    public enum LoadUiType { BabyData = BabyUI.TYPE_6_BABY_DATA }
     const string DFT_NUM = "0%";
     public static LoadUi i;
     public Texture2D bgTt;

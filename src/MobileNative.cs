@@ -32,7 +32,7 @@ public class MobileNative {
 				PlatLogout();
 				return true;
 			}
-			TipDlg.i.AlertMsg(2, "10052", Tool.Quit);
+			TipDlg.i.AlertMsg(2, "10052", Tool.Quit, null);
 			return true;
 		}
 		return false;

@@ -1,12 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public delegate void OkFunction(object param);
-
-public delegate void CancelFunction(object param);
-
-public delegate void CloseFunction(object param);
-
 public class MsgConfirmUI : BaseUI {
 	
 	public const int TYPE_ALERT = 1;
@@ -22,6 +16,10 @@ public class MsgConfirmUI : BaseUI {
 	public const int TYPE_VIP_NEXT_END = 10;
 	public const int TYPE_VIP_PRE_END = 11;
 	public const int TYPE_HOME_BACK = 12;
+	// The VIP pages: both buttons (next, previous), only previous at the last, only next at the first
+	public const int DOUBLE_BTN = TYPE_VIP_NEXT;
+	public const int GOT_PACK = TYPE_VIP_NEXT_END;
+	public const int OUBTN = TYPE_VIP_PRE_END;
 	
 	private bool isAct = false;
 	

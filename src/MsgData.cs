@@ -67,7 +67,7 @@ public class MsgData : BaseData
 	/// <summary>
 	/// Does not update param.
 	/// </summary>
-	public void SetParamValues(string[] val)
+	public void SetParamValues(params string[] val)
 	{
 		this.paramValues = val;
 	}

@@ -508,7 +508,7 @@ public class ParkMgr : AbstractBaseAction {
         if (Park.bInitRoomId < 0) {
             if (DataFactory.MyUserData.butyNum > 0) {
                 // The contest initial room is the player's own number minus 4. When the player has
-                // no entry, a random page is chosen, but bInitRoomId stays negative.
+                // no entry, a random page is chosen and the contest opens at its start.
                 Park.bInitRoomId = DataFactory.MyUserData.butyNum - 4;
             }
             else {

@@ -265,6 +265,11 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		return;
 	}
 	
+	public void  AlertMsg(string strTitle, string strContent, string strOkBtn, string strCancalBtn, BtnClickCall okCall)
+	{
+		AlertMsg(TYPE_CONFIRM, strTitle, strContent, strOkBtn, strCancalBtn, okCall, null, null, null);
+	}
+
 	public void  AlertMsg(string strTitle, string strContent, string strOkBtn, string strCancalBtn)
 	{
 		nowProp = null;

@@ -546,7 +546,7 @@ public static class Tool {
     public static float CompLocalX(Component comp) {
         return comp.transform.localPosition.x;
     }
-    public static float CompX(Component comp) {
+    public static float CompX(this Component comp) {
         return comp.transform.position.x;
     }
     public static float CompLocalY(Component comp) {
@@ -558,7 +558,7 @@ public static class Tool {
     public static float CompLocalZ(Component comp) {
         return comp.transform.localPosition.z;
     }
-    public static float CompZ(Component comp) {
+    public static float CompZ(this Component comp) {
         return comp.transform.position.z;
     }
 
@@ -585,7 +585,7 @@ public static class Tool {
         pos.x = x;
         comp.transform.localPosition = pos;
     }
-    public static void CompX(Component comp, float x) {
+    public static void CompX(this Component comp, float x) {
         var pos = comp.transform.position;
         pos.x = x;
         comp.transform.position = pos;
@@ -605,7 +605,7 @@ public static class Tool {
         pos.z = z;
         comp.transform.localPosition = pos;
     }
-    public static void CompZ(Component comp, float z) {
+    public static void CompZ(this Component comp, float z) {
         var pos = comp.transform.position;
         pos.z = z;
         comp.transform.position = pos;
@@ -629,7 +629,7 @@ public static class Tool {
         CompLocalX(comp, val);
         return val;
     }
-    public static float CompDeltaX(Component comp, float delta) {
+    public static float CompDeltaX(this Component comp, float delta) {
         var val = CompX(comp);
         if (delta == 0) {
             return val;
@@ -913,7 +913,7 @@ public static class Tool {
     public static float CompLocalEY(Component comp) {
         return comp.transform.localEulerAngles.y;
     }
-    public static float CompEY(Component comp) {
+    public static float CompEY(this Component comp) {
         return comp.transform.eulerAngles.y;
     }
     public static float CompLocalEZ(Component comp) {
@@ -938,7 +938,7 @@ public static class Tool {
         eAgl.y = y;
         comp.transform.localEulerAngles = eAgl;
     }
-    public static void CompEY(Component comp, float y) {
+    public static void CompEY(this Component comp, float y) {
         var eAgl = comp.transform.eulerAngles;
         eAgl.y = y;
         comp.transform.eulerAngles = eAgl;

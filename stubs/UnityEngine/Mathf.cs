@@ -67,9 +67,9 @@ namespace UnityEngine
 			return d > 180f ? d - 360f : d;
 		}
 
-		public static float SmoothDamp(float cur, float target, ref float vel, float smoothTime)
+		public static float SmoothDamp(float currentValue, float targetValue, ref float currentVelocity, float smoothTime)
 		{
-			return SmoothDamp(cur, target, ref vel, smoothTime, Infinity, Time.deltaTime);
+			return SmoothDamp(currentValue, targetValue, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
 		}
 		public static float SmoothDamp(float cur, float target, ref float vel, float smoothTime, float maxSpeed)
 		{

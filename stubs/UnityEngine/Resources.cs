@@ -84,6 +84,8 @@ namespace UnityEngine
 
         static Object Make(string path, Type type)
         {
+            if (StandIn.prefabs.TryGetValue(path, out Type[] scripts) && (type == null || type == typeof(Object) || type == typeof(GameObject)))
+                return StandIn.Prefab(LastPart(path), scripts);
             Files().TryGetValue(path, out string file);
             bool text = file != null && IsText(file);
             if (type == null || type == typeof(Object))

@@ -18,6 +18,11 @@ namespace UnityEngine
     {
         // Scene table: index = scene index; name and the script classes the scene held. The player fills it.
         public static List<KeyValuePair<string, Type[]>> scenes = new List<KeyValuePair<string, Type[]>>();
+        // Script classes that a scene holds lower in its hierarchy than a root: the path of the object that holds it,
+        // starting with the name of a root object of the same scene (e.g. "House/yard/Tree/TreeFbx").
+        public static readonly Dictionary<Type, string> placeAt = new Dictionary<Type, string>();
+        // Resources prefabs that held game scripts: the Resources path -> the script classes on the prefab's root.
+        public static readonly Dictionary<string, Type[]> prefabs = new Dictionary<string, Type[]>();
         // The scenes loaded since the last non-additive load, in order (the player shows them).
         public static readonly List<string> loadedScenes = new List<string>();
         // Every live object, for the player's view of the screen.
@@ -633,16 +638,29 @@ namespace UnityEngine
                 foreach (GameObject g in objects.ToArray())
                     if (!g.destroyed && g.transform.parentTr == null && !g.keepOnLoad) DestroyNow(g);
             var roots = new List<GameObject>();
+            var made = new List<Component>();
             suspendAwake++;
             try
             {
                 foreach (Type t in scenes[index].Value)
                 {
+                    if (placeAt.ContainsKey(t)) continue;
                     var g = new GameObject(t.Name) { sceneMade = true };
                     roots.Add(g);
                     Component c = AddComponent(g, t, false);
-                    if (c != null) Fill(c, 0);
+                    if (c != null) { Fill(c, 0); made.Add(c); }
                 }
+                foreach (Type t in scenes[index].Value)
+                {
+                    if (!placeAt.TryGetValue(t, out string path)) continue;
+                    int cut = path.IndexOf('/');
+                    GameObject root = roots.Find(r => r.name == (cut < 0 ? path : path.Substring(0, cut)));
+                    if (root == null) continue;
+                    GameObject g = cut < 0 ? root : root.transform.Find(path.Substring(cut + 1)).gameObject;
+                    Component c = AddComponent(g, t, false);
+                    if (c != null) { Fill(c, 0); made.Add(c); }
+                }
+                Link(made);
             }
             finally { suspendAwake--; }
             if (!additive) { Application.SetLoaded(index, scenes[index].Key); loadedScenes.Clear(); }
@@ -691,6 +709,22 @@ namespace UnityEngine
             }
         }
 
+        // As a scene file links them: an empty serialized field of a game script's type gets the script of that type
+        // that the same scene holds.
+        static void Link(List<Component> made)
+        {
+            foreach (Component c in made)
+                for (Type k = c.GetType(); k != null && k != typeof(MonoBehaviour); k = k.BaseType)
+                    foreach (FieldInfo f in k.GetFields(All))
+                    {
+                        if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.GetValue(c) != null) continue;
+                        if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                        if (!typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) || IsSceneType(f.FieldType)) continue;
+                        Component other = made.Find(o => f.FieldType.IsInstanceOfType(o));
+                        if (other != null) f.SetValue(c, other);
+                    }
+        }
+
         static GameObject Child(Component owner, string name)
         {
             var g = new GameObject(name) { sceneMade = true, layer = owner.go.layer };
@@ -721,6 +755,20 @@ namespace UnityEngine
         internal static GameObject Prefab(string name)
         {
             return new GameObject(name, false) { sceneMade = true };
+        }
+
+        // A prefab that holds game scripts, as the prefab file held them (see prefabs).
+        internal static GameObject Prefab(string name, Type[] scripts)
+        {
+            GameObject g = Prefab(name);
+            var made = new List<Component>();
+            foreach (Type t in scripts)
+            {
+                Component c = AddComponent(g, t, false);
+                if (c != null) { Fill(c, 0); made.Add(c); }
+            }
+            Link(made);
+            return g;
         }
 
         // ---------------------------------------------------------------- input feeding

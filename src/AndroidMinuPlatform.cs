@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// The Android channel signed in through the Minu store SDK. Its sign-in answer ({"m":"lg","rs":"1","uid":...,"token":...},
+/// rs "0" when not signed in) logs the player in to the game; the id and token also go with each purchase.
+/// </summary>
+public class AndroidMinuPlatform : IPlatform
+{
+	private static AndroidMinuPlatform instance;
+
+	public string platId;
+	public string platToken;
+
+	private AndroidMinuPlatform() {}
+
+	public static AndroidMinuPlatform GetInstance()
+	{
+		if (instance == null)
+		{
+			instance = new AndroidMinuPlatform();
+		}
+		return instance;
+	}
+
+	public static void SubLogout()
+	{
+		instance = null;
+	}
+
+	public override void MsgFromPlat(string val)
+	{
+		base.MsgFromPlat(val);
+		JSONObject json = JSONObject.Parse(val);
+		if (json == null || json.GetRecd<string>("m") != "lg")
+			return;
+		if (json.GetRecd<string>("rs") != "1")
+		{
+			LoginUi.iActStep(LoginStep.Entry);
+			return;
+		}
+		platId = json.GetRecd<string>("uid");
+		platToken = json.GetRecd<string>("token");
+		LoginAction.i.tempPlat = MyPlat.ANDROID_MINU;
+		LoadMgr.i.uId = platId;
+		LoadMgr.i.uPw = platToken;
+		LoginAction.i.ReqLogin(false, platId, platToken);
+	}
+}

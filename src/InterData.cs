@@ -1,0 +1,37 @@
+/// <summary>
+/// The relation between one of the player's dogs and another player's dog: intimacy value, courtship
+/// stage (opt "1".."7") and breeding state.
+/// </summary>
+public class InterData
+{
+	public string userId;
+	public int dogId;
+	public string targetUserId;
+	public int tDogId;
+
+	public int Val;
+	public string opt = "1";
+	public int baby = IBaby.STATE_1_NOT_YET;
+	public int rate;
+	public int xoCnt;
+	/// <summary> The player started the relation. </summary>
+	public bool isMy;
+	/// <summary> The record came from the server. </summary>
+	public bool dbData;
+
+	public string tUserName;
+	public string tDogName;
+	public int tLvl;
+	/// <summary> The player's dog is a boy. </summary>
+	public bool IsBoy;
+	public bool SameSex;
+
+	public string userKey { get { return DataFactory.GenKey(userId, dogId); } }
+	public string tUserKey { get { return DataFactory.GenKey(targetUserId, tDogId); } }
+	public string key { get { return userKey + "_" + tUserKey; } }
+
+	public int GetLvl()
+	{
+		return InterMng.GetInterLvl(Val);
+	}
+}

@@ -1,0 +1,196 @@
+// Stands in for the game server's database: the players' accounts, user data, dogs, bag, money and friends, kept in
+// memory and seeded from seed.json; and the blocks of user data ("d", "upda", "dd", "bd", "md") as the game's
+// UserDataAction, BagMgr and ShopMgr read them. World and Player are partial: later module groups keep their own
+// state (market, family, mail...) in their own files.
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+namespace GameServer;
+
+public sealed class Dog
+{
+    public int Id, Type = 1, Exp, Hunger, Water, Clean, Joy, Health, Store = 1, FirstSex = 1;
+    public string Name = "", Sex = "1", Skin = "";
+    public DateTime Updated = DateTime.Now;
+    public DateTime? SickSleep;
+}
+
+public sealed class BagItem
+{
+    public string I, Idx = "1", P = "";
+    public int N = 1, Fi, Cm, St;
+    public DateTime? Et, StAt;
+    [JsonIgnore] public string Key => I + "_" + Idx;
+}
+
+public sealed class Poop
+{
+    public string Uuid;
+    public int X, Z;
+}
+
+public sealed partial class Player
+{
+    public string Id, Account, Password, Device, Nick = "", Sex = "1", Img = "", RealName = "", Birthday = "", Address = "", Sign = "", Constellation = "";
+    public int Exp, Power = 100, MaxPower = 100, MaxMoney, Gm, Rmb, BindRmb, Leaf, Star = 1, Love, VipVal, RoomType = 1, MainDog, StoreLvl, RwdTimes, LoginDays, ImgVer;
+    public DateTime? LastLogin, PowerAt;
+    public List<string> Friends = new List<string>();
+    public List<Dog> Dogs = new List<Dog>();
+    public List<BagItem> Bag = new List<BagItem>();
+    public List<Poop> Poops = new List<Poop>();
+    /// <summary>Finished guide and special tasks (comma list) and daily tasks (id → date done).</summary>
+    public string TasksDone = "";
+    public Dictionary<string, string> DailyDone = new Dictionary<string, string>();
+
+    public Dog Dog(int id) => Dogs.FirstOrDefault(d => d.Id == id);
+    public BagItem Item(string id, string idx) => Bag.FirstOrDefault(b => b.I == id && b.Idx == idx);
+    public BagItem Item(string key) => Bag.FirstOrDefault(b => b.Key == key);
+    public int AllRmb => Rmb + BindRmb;
+
+    /// <summary>Bought bones go first, then bound ones (UserData.SubRMBMoney).</summary>
+    public void SubRmb(int val)
+    {
+        int fromRmb = Math.Min(val, Rmb);
+        Rmb -= fromRmb;
+        BindRmb = Math.Max(0, BindRmb - (val - fromRmb));
+    }
+
+    /// <summary>A new bag entry for this item with the next free index (BagMgr.GetNextMaxIdx).</summary>
+    public BagItem AddItem(Tables t, string id)
+    {
+        ItemDef def = t.Item(id);
+        int idx = Bag.Where(b => b.I == id).Select(b => Num.Int(b.Idx)).DefaultIfEmpty(0).Max() + 1;
+        BagItem item = new BagItem { I = id, Idx = idx.ToString(), N = def != null && def.MaxVal > 0 ? def.MaxVal : 1 };
+        if (def != null && def.MaxDay > 0) item.Et = DateTime.Now.AddDays(def.MaxDay);
+        Bag.Add(item);
+        return item;
+    }
+}
+
+public sealed class Rules
+{
+    /// <summary>What a newly registered account starts with (shown by the game's registration screen).</summary>
+    public int NewGm, NewRmb;
+    public List<string> NewItems = new List<string>();
+    /// <summary>Daily login reward chances (RwdUI) given on the first login of a day.</summary>
+    public int DailyRewardTimes = 1;
+    /// <summary>The dog type a pet item of the shop brings (s/4), and each dog type's standard skin (DogSkin's).</summary>
+    public Dictionary<string, int> PetTypes = new Dictionary<string, int>();
+    public Dictionary<int, string> Skins = new Dictionary<int, string>();
+    /// <summary>What a chest (b/1 on the chest bag) may hold; one is drawn.</summary>
+    public List<string> ChestItems = new List<string>();
+}
+
+public sealed partial class World
+{
+    public Rules Rules = new Rules();
+    public List<Player> Players = new List<Player>();
+    [JsonIgnore] public readonly Dictionary<string, string> Sessions = new Dictionary<string, string>();
+    [JsonIgnore] public Tables Tables;
+    private int nextUser = 10001, nextDog = 1;
+
+    private static readonly JsonSerializerOptions Opts = new JsonSerializerOptions
+    {
+        IncludeFields = true, PropertyNameCaseInsensitive = true, ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true,
+    };
+
+    public static World Load(string seedPath, Tables tables)
+    {
+        World w = seedPath != null && File.Exists(seedPath)
+            ? JsonSerializer.Deserialize<World>(File.ReadAllText(seedPath), Opts) : new World();
+        w.Tables = tables;
+        foreach (Player p in w.Players)
+        {
+            w.nextUser = Math.Max(w.nextUser, Num.Int(p.Id) + 1);
+            foreach (Dog d in p.Dogs) w.nextDog = Math.Max(w.nextDog, d.Id + 1);
+            if (p.MainDog == 0 && p.Dogs.Count > 0) p.MainDog = p.Dogs[0].Id;
+        }
+        return w;
+    }
+
+    public Player User(string id) => id == null ? null : Players.FirstOrDefault(p => p.Id == id);
+    public Player ByAccount(string account) => string.IsNullOrEmpty(account) ? null : Players.FirstOrDefault(p => p.Account == account);
+    public Player ByDevice(string device) => string.IsNullOrEmpty(device) ? null : Players.FirstOrDefault(p => p.Device == device);
+
+    public Player NewPlayer()
+    {
+        Player p = new Player { Id = (nextUser++).ToString() };
+        Players.Add(p);
+        return p;
+    }
+
+    /// <summary>What a new account starts with.</summary>
+    public void Welcome(Player p)
+    {
+        p.Gm += Rules.NewGm;
+        p.Rmb += Rules.NewRmb;
+        foreach (string id in Rules.NewItems) p.AddItem(Tables, id);
+    }
+
+    public Dog NewDog(Player owner, int type, string name, string sex)
+    {
+        var max = Tables.DogMax(1);
+        Dog d = new Dog { Id = nextDog++, Type = type, Name = name, Sex = sex, Hunger = max.hunger, Water = max.water, Clean = max.clean,
+            Joy = Tables.MaxProp(3), Health = Tables.MaxProp(4), Skin = Rules.Skins.GetValueOrDefault(type, Rules.Skins.GetValueOrDefault(1, "")) };
+        owner.Dogs.Add(d);
+        if (owner.MainDog == 0) owner.MainDog = d.Id;
+        return d;
+    }
+
+    public string NewSession(Player p)
+    {
+        string sid = Guid.NewGuid().ToString("N");
+        Sessions[sid] = p?.Id;
+        return sid;
+    }
+
+    /// <summary>Needs fall one point per dog_sub_val_per_min minutes (by the dog's size step), as BaseDogScript
+    /// counts them down while the game runs; returns what each need lost.</summary>
+    public (int hu, int w, int c, int j) Decay(Dog d, DateTime now)
+    {
+        float[] rates = Tables.Floats("dog_sub_val_per_min", "3,3,2,1.5,1.25,1");
+        int scale = Tables.DogMax(Tables.Level(d.Exp)).scale;
+        float rate = scale < rates.Length ? rates[scale] : 1f;
+        int pts = rate > 0 ? (int)((now - d.Updated).TotalMinutes / rate) : 0;
+        if (pts <= 0) return (0, 0, 0, 0);
+        var sub = (Math.Min(pts, d.Hunger), Math.Min(pts, d.Water), Math.Min(pts, d.Clean), Math.Min(pts, d.Joy));
+        d.Hunger -= sub.Item1; d.Water -= sub.Item2; d.Clean -= sub.Item3; d.Joy -= sub.Item4;
+        d.Updated = d.Updated.AddMinutes(pts * rate);
+        return sub;
+    }
+
+    // ---- blocks of user data as the game reads them ----
+
+    public J UserBase(Player p) => new J
+    {
+        ["i"] = p.Id, ["n"] = Num.B64(p.Nick), ["us"] = p.Sex, ["src"] = "", ["img"] = p.Img, ["iv"] = p.ImgVer, ["r"] = p.RoomType,
+        ["rn"] = Num.B64(p.RealName), ["b"] = p.Birthday, ["a"] = Num.B64(p.Address), ["s"] = Num.B64(p.Sign), ["cn"] = Num.B64(p.Constellation),
+    };
+
+    public J Upda(Player p) => new J
+    {
+        ["data_json"] = new J(), ["p_n"] = 0, ["lvl"] = Tables.Level(p.Exp), ["exp"] = p.Exp, ["md"] = p.MainDog, ["mp"] = p.MaxPower,
+        ["p"] = p.Power, ["mm"] = p.MaxMoney, ["star"] = p.Star, ["love"] = p.Love, ["vipv"] = p.VipVal, ["viptl"] = 0, ["vipte"] = "",
+        ["cl"] = p.Leaf, ["store_lvl"] = p.StoreLvl, ["family_id"] = FamilyOf(p)?.Id ?? 0, ["post"] = FamilyPost(p), ["ft"] = 0,
+    };
+
+    public J DogData(Player owner, Dog d, (int hu, int w, int c, int j) sub = default) => new J
+    {
+        ["ui"] = owner.Id, ["di"] = d.Id, ["store"] = d.Store, ["name"] = Num.B64(d.Name), ["t"] = d.Type, ["lv"] = Tables.Level(d.Exp),
+        ["s"] = d.Sex, ["skin"] = d.Skin, ["e"] = d.Exp, ["hu"] = d.Hunger, ["w"] = d.Water, ["c"] = d.Clean, ["j"] = d.Joy, ["h"] = d.Health,
+        ["subhu"] = sub.hu, ["subw"] = sub.w, ["subc"] = sub.c, ["subj"] = sub.j,
+        ["dog_data_json"] = new J { ["first_sex"] = d.FirstSex },
+    };
+
+    public J ItemData(BagItem b)
+    {
+        J j = new J { ["i"] = b.I, ["idx"] = b.Idx, ["n"] = b.N, ["cm"] = b.Cm, ["p"] = b.P, ["fi"] = b.Fi };
+        if (b.Et != null) j["et"] = b.Et.Value;
+        if (b.St != 0 && b.StAt != null) { j["st"] = b.St; j["sp"] = (int)(DateTime.Now - b.StAt.Value).TotalSeconds; }
+        return j;
+    }
+
+    public List<J> BagData(Player p) => p.Bag.Select(ItemData).ToList();
+
+    public J Money(Player p) => new J { ["gm"] = p.Gm, ["rmb"] = p.Rmb, ["bind_rmb"] = p.BindRmb };
+}

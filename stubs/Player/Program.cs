@@ -1,0 +1,212 @@
+// Stand-in for the Unity player: starts the game's server stand-in, loads scene 0 and runs frames, driven by
+// commands read one a line from standard input (or from the file named as the first argument).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+            StandIn.runFolder = Path.Combine(Directory.GetCurrentDirectory(), "run");
+            GameServer.Server server = GameServer.Server.Start(GameServer.Program.DefaultPort());
+            try
+            {
+                Scenes.Register();
+                Application.LoadLevel(0);
+                StandIn.Frame();
+                string line;
+                while (!StandIn.quit && (line = input.ReadLine()) != null)
+                {
+                    line = line.Trim();
+                    if (line.Length == 0 || line.StartsWith("#"))
+                        continue;
+                    Console.WriteLine("> " + line);
+                    if (line == "quit")
+                        break;
+                    try
+                    {
+                        Run(line);
+                    }
+                    catch (Exception e)
+                    {
+                        Console.WriteLine("! " + e.Message);
+                    }
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+            return 0;
+        }
+
+        /// <summary>Runs one command line: frames, tap, drag, key, type, message or show.</summary>
+        public static void Run(string line)
+        {
+            string[] w = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            switch (w[0])
+            {
+                case "frames":
+                    Frames(int.Parse(w[1]));
+                    break;
+                case "tap":
+                    StandIn.Tap(ScreenPoint(Element(Rest(line, 1))));
+                    Frames(2);
+                    break;
+                case "drag":
+                    string[] d = line.Split(' ');
+                    Vector2 from = ScreenPoint(Element(string.Join(" ", d.Skip(1).Take(d.Length - 3))));
+                    StandIn.Drag(from, from + new Vector2(Float(d[d.Length - 2]), Float(d[d.Length - 1])));
+                    Frames(8);
+                    break;
+                case "key":
+                    StandIn.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
+                    Frames(1);
+                    break;
+                case "type":
+                    SetText(Element(w[1]), w.Length > 2 ? w[2] : string.Empty);
+                    Frames(1);
+                    break;
+                case "message":
+                    string[] m = line.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+                    GameObject target = GameObject.Find(m[1]);
+                    if (target == null)
+                        throw new Exception("no object " + m[1]);
+                    if (m.Length > 3)
+                        target.SendMessage(m[2], m[3]);
+                    else
+                        target.SendMessage(m[2]);
+                    Frames(1);
+                    break;
+                case "show":
+                    Console.Write(Show());
+                    break;
+                default:
+                    throw new Exception("unknown command " + w[0]);
+            }
+        }
+
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n && !StandIn.quit; i++)
+                StandIn.Frame();
+        }
+
+        static string Rest(string line, int words)
+        {
+            return string.Join(" ", line.Split(' ').Skip(words));
+        }
+
+        static float Float(string s)
+        {
+            return float.Parse(s, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The active object of that name that is on the screen: a GUI element, or an object with a collider.</summary>
+        public static GameObject Element(string name)
+        {
+            GameObject found = null;
+            foreach (GameObject g in StandIn.AllObjects)
+            {
+                if (g == null || !g.activeInHierarchy || g.name != name)
+                    continue;
+                if (Has<GUIElement>(g) || Has<Collider>(g))
+                    return g;
+                if (found == null)
+                    found = g;
+            }
+            if (found == null)
+                throw new Exception("no element " + name);
+            return found;
+        }
+
+        // Looks without adding: on scene-made objects GetComponent of an engine type adds it.
+        static T Has<T>(GameObject g) where T : Component
+        {
+            foreach (Component c in g.GetComponents<Component>())
+                if (c is T)
+                    return (T)c;
+            return null;
+        }
+
+        /// <summary>The centre of an element on the screen.</summary>
+        public static Vector2 ScreenPoint(GameObject g)
+        {
+            GUIElement gui = Has<GUIElement>(g);
+            if (gui != null)
+                return gui.GetScreenRect().center;
+            Collider col = Has<Collider>(g);
+            Vector3 world = col != null ? col.bounds.center : g.transform.position;
+            Camera cam = null;
+            foreach (Camera c in Camera.allCameras)
+                if ((c.cullingMask & (1 << g.layer)) != 0 && (cam == null || c.depth > cam.depth))
+                    cam = c;
+            if (cam == null)
+                cam = Camera.main;
+            Vector3 p = cam != null ? cam.WorldToScreenPoint(world) : world;
+            return new Vector2(p.x, p.y);
+        }
+
+        /// <summary>Types text into the element: the first component of it with a writable text.</summary>
+        static void SetText(GameObject g, string text)
+        {
+            foreach (Component c in g.GetComponents<Component>())
+            {
+                PropertyInfo p = c.GetType().GetProperty("text");
+                if (p != null && p.CanWrite && p.PropertyType == typeof(string))
+                {
+                    p.SetValue(c, text);
+                    return;
+                }
+                FieldInfo f = c.GetType().GetField("text");
+                if (f != null && f.FieldType == typeof(string))
+                {
+                    f.SetValue(c, text);
+                    return;
+                }
+            }
+            throw new Exception(g.name + " takes no text");
+        }
+
+        /// <summary>The screen as text: the loaded scenes, each active label with its text, each picture and button.</summary>
+        public static string Show()
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            sb.AppendLine("scenes: " + string.Join(", ", StandIn.loadedScenes));
+            List<string> pictures = new List<string>();
+            List<string> buttons = new List<string>();
+            foreach (GameObject g in StandIn.AllObjects)
+            {
+                if (g == null || !g.activeInHierarchy)
+                    continue;
+                foreach (Component c in g.GetComponents<Component>())
+                {
+                    string text = null;
+                    if (c is GUIText)
+                        text = ((GUIText)c).text;
+                    else if (c is TextMesh)
+                        text = ((TextMesh)c).text;
+                    else if (c.GetType().Name == "UILabel")
+                        text = c.GetType().GetProperty("text").GetValue(c) as string;
+                    if (!string.IsNullOrEmpty(text) && ((c is Behaviour) ? ((Behaviour)c).enabled : true))
+                        sb.AppendLine("  " + g.name + ": " + text.Replace("\n", " / "));
+                    if (c is GUITexture && ((GUITexture)c).enabled)
+                        pictures.Add(g.name);
+                    else if (c is Collider && ((Collider)c).enabled)
+                        buttons.Add(g.name);
+                }
+            }
+            sb.AppendLine("pictures: " + string.Join(", ", pictures.Distinct()));
+            sb.AppendLine("buttons: " + string.Join(", ", buttons.Distinct()));
+            return sb.ToString();
+        }
+    }
+}

@@ -1,0 +1,99 @@
+// Stand-in for the game's Unity scenes: which script classes each scene held (no scene file is written).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Scenes
+    {
+        // Scene name -> the script classes it held, in build order; index 0 is the first scene the player loads.
+        // "Class@Root/child/path" is a script the scene held lower down, on that object under one of its roots.
+        static readonly string[][] table =
+        {
+            new[] { "PreLoad", "PreLoadUI" },
+            new[] { "Load", "Global", "LoadUi", "NoticeUi", "DarkUi", "NewDarkUI", "MsgConfirmUI", "TipDlg", "FingerManager" },
+            new[] { "LoginUi", "LoginUi" },
+            new[] { "Adopt", "Adopt" },
+            new[] { "ConfirmUi", "ConfirmUi" },
+            new[] { "ResRef", "ResRef", "DogRef", "RMenuUi", "UserUi", "FixUi", "BagUi", "BrodcastUI" },
+            new[] { "House", "House", "TreeMgr@House/yard/Tree/TreeFbx" },
+            new[] { "Empty" },
+            new[] { "RobotUI", "CareRobotMgr" },
+            new[] { "Shop", "ShopUi" },
+            new[] { "NShopUI", "NShopUI" },
+            new[] { "AdUI", "AdUi" },
+            new[] { "PhbUI", "CPhbUI" },
+            new[] { "CenterUI", "CenterUI" },
+            new[] { "GGUI", "GGUI" },
+            new[] { "GiftUI", "GiftUI" },
+            new[] { "NewsUI", "NewsUI" },
+            new[] { "OptUI", "OptUI" },
+            new[] { "RwdUI", "RwdUI" },
+            new[] { "TaskComUI", "TaskComUI" },
+            new[] { "SettleUI", "SettleUi" },
+            new[] { "InfoUI", "InfoUi" },
+            new[] { "InterUI", "InterUI" },
+            new[] { "BabyUI", "BabyUI" },
+            new[] { "Friend", "Friend" },
+            new[] { "Park", "Park", "ParkUi", "NbInfo", "BoxDad" },
+            new[] { "Sport", "Sport", "SportOutUi", "SportInUi" },
+            new[] { "Fresbee", "FresbeeMgr" },
+            new[] { "BigStomach", "BigStomachDog" },
+            new[] { "MarketUI", "MarketUI" },
+            new[] { "MarketAuctionUI", "MarketAuctionUI" },
+            new[] { "MarketDetailUI", "MarketDetailUI" },
+            new[] { "AuctionHouse", "AuctionHouseScene", "AuctionHouseShowInfo", "ShowItemInHouse@AuctionHouseScene/goItemPrefab" },
+            new[] { "AuctionHouseUI", "AuctionHouseUI", "AuctionHousePreviewUI@AuctionHouseUI/m_tranPreviewUI", "AuctionHouseSettingUI" },
+            new[] { "AuctionStreet", "AuctionStreetScene", "ZoneUnit" },
+            new[] { "AuctionStreetUI", "AuctionStreetUI", "AuctionHomeInfoUI", "AuctionStoreItemDetailUI" },
+            new[] { "AuctionEmailUI", "AuctionEmailUI", "EmailItemUI@AuctionEmailUI/m_objEmailItemRes" },
+            new[] { "AuctionMarketUI", "AuctionMarketUI", "AuctionDogCardAttr@AuctionMarketUI/m_dogCardPrefab" },
+            new[] { "AuctionMarketDetailUI", "AuctionMarketDetailUI" },
+            new[] { "Family", "FamilyUI", "FMainPageUI", "FJuanXianUI" },
+            new[] { "ActivityUI", "ActivityUI" },
+            new[] { "CreateFamily", "FamilyHomePageUI", "CreateFamilyUI", "HomePageUI" },
+            new[] { "storage", "StorageUI" },
+            new[] { "LvMsg", "LeaveMsgUI" },
+            new[] { "NActivity", "NActivity" },
+            new[] { "WeiboUI", "WeiboUI" },
+            new[] { "WorshipUI", "WorshipUI" },
+            new[] { "RRBind", "RRBind" },
+        };
+
+        // Resources prefab path -> the script classes the prefab held.
+        static readonly string[][] prefabs =
+        {
+            new[] { "other/find_coin", "MoneyOpt" },
+        };
+
+        /// <summary>Fills the engine's scene and prefab tables; a class the build does not hold is left out.</summary>
+        public static void Register()
+        {
+            System.Reflection.Assembly game = typeof(Global).Assembly;
+            StandIn.scenes.Clear();
+            foreach (string[] scene in table)
+            {
+                List<Type> types = new List<Type>();
+                for (int i = 1; i < scene.Length; i++)
+                {
+                    string[] at = scene[i].Split('@');
+                    Type t = game.GetType(at[0]);
+                    if (t != null)
+                    {
+                        types.Add(t);
+                        if (at.Length > 1)
+                            StandIn.placeAt[t] = at[1];
+                    }
+                    else
+                        Console.Error.WriteLine("[Player] scene " + scene[0] + ": no class " + scene[i]);
+                }
+                StandIn.scenes.Add(new KeyValuePair<string, Type[]>(scene[0], types.ToArray()));
+            }
+            StandIn.prefabs.Clear();
+            foreach (string[] prefab in prefabs)
+                StandIn.prefabs[prefab[0]] = prefab.Skip(1).Select(n => game.GetType(n)).Where(t => t != null).ToArray();
+        }
+    }
+}

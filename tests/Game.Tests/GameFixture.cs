@@ -1,0 +1,61 @@
+using System.Diagnostics;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests;
+
+/// <summary>
+/// One run of the game for the whole test run, as the player starts it: the server stand-in, scene 0, the licence
+/// alert, then behind the check (the answer a licensed device sends) the seeded player's way to the house.
+/// </summary>
+public sealed class GameFixture : IDisposable
+{
+    public readonly GameServer.Server Server;
+    public string LicenceAlert;
+
+    public GameFixture()
+    {
+        StandIn.runFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+        Server = GameServer.Server.Start(GameServer.Program.DefaultPort());
+        Player.Scenes.Register();
+        PlayerPrefs.SetString("id", "alice");
+        PlayerPrefs.SetString("pw", "alice123");
+        Application.LoadLevel(0);
+        Until(() => MsgConfirmUI.i != null && MsgConfirmUI.i.gameObject.activeInHierarchy, "the licence alert");
+        LicenceAlert = Player.Program.Show();
+        GameObject.Find("Global").SendMessage("DoChkBusi", "1");
+        Until(() => House.i != null && Global.i.isEnterGame, "the house");
+    }
+
+    /// <summary>Runs frames until the condition holds (the server answers on its own threads meanwhile).</summary>
+    public static void Until(Func<bool> done, string what, int seconds = 30)
+    {
+        Stopwatch sw = Stopwatch.StartNew();
+        while (!done())
+        {
+            if (sw.Elapsed.TotalSeconds > seconds)
+                throw new TimeoutException("never reached " + what + "\n" + Player.Program.Show());
+            StandIn.Frame();
+            Thread.Sleep(1);
+        }
+    }
+
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            StandIn.Frame();
+            Thread.Sleep(1);
+        }
+    }
+
+    public void Dispose()
+    {
+        Server.Stop();
+    }
+}
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<GameFixture> { }
