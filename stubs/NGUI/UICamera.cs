@@ -63,6 +63,7 @@ public class UICamera : MonoBehaviour
 
 	void Update()
 	{
+		list.RemoveAll(u => u == null);
 		if (list.Count == 0 || list[0] != this) return;
 		foreach (Touch t in Input.touches)
 		{
