@@ -9,8 +9,8 @@ using UnityEngine;
 
 /// <summary>
 /// Posts the game's requests: the request's sent fields as JSON in the body of a POST, the session cookies in the
-/// Cookie header, the reply's JSON text in the body. The post runs on a worker; CheckTimeOut (every frame, from
-/// Global.Update) hands each finished answer to its callback on the game's thread.
+/// Cookie header, the reply's JSON text in the body. The post runs through WWW (or, through a proxy, on a worker);
+/// CheckTimeOut (every frame, from Global.Update) hands each finished answer to its callback on the game's thread.
 /// </summary>
 public class HTTPBase
 {
@@ -21,6 +21,9 @@ public class HTTPBase
     private class Pending
     {
         public Task<ResponseData> task;
+        public WWW www;
+        public JSONObject json;
+        public System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         public ResponseExecute callback;
         public DownLoadData down;
         public DownCallBack downCallback;
@@ -63,8 +66,25 @@ public class HTTPBase
         Post(url, json, callback, true);
     }
 
+    /// <summary>Without a proxy the post goes through WWW; through a proxy (GPRS) as a plain HTTP request.</summary>
     private static void Post(string url, JSONObject json, ResponseExecute callback, bool noCache)
     {
+        if (Proxy == null)
+        {
+            Dictionary<string, string> headers = new Dictionary<string, string>();
+            headers["Content-Type"] = "application/json; charset=utf-8";
+            if (noCache)
+                headers["Cache-Control"] = "no-cache";
+            if (HasWWWCookie())
+                headers["Cookie"] = GetCookie();
+            Pending w = new Pending();
+            w.callback = callback;
+            w.json = json;
+            w.www = new WWW(url, Encoding.UTF8.GetBytes(json.SendDataJosn), headers);
+            lock (pendings)
+                pendings.Add(w);
+            return;
+        }
         HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Post, url);
         req.Content = new StringContent(json.SendDataJosn, Encoding.UTF8, "application/json");
         if (noCache)
@@ -147,7 +167,7 @@ public class HTTPBase
             for (int i = pendings.Count - 1; i >= 0; i--)
             {
                 Pending p = pendings[i];
-                if (p.task != null ? p.task.IsCompleted : p.down.www.isDone)
+                if (p.task != null ? p.task.IsCompleted : (p.www ?? p.down.www).isDone || p.clock.ElapsedMilliseconds > TimeoutTime)
                 {
                     done.Insert(0, p);
                     pendings.RemoveAt(i);
@@ -161,10 +181,25 @@ public class HTTPBase
                 if (p.callback != null)
                     p.callback(p.task.Result);
             }
+            else if (p.www != null)
+            {
+                ResponseData data = new ResponseData();
+                data.www = p.www;
+                data.sendJson = p.json;
+                if (!p.www.isDone)
+                    data.respError = "timeout";
+                else if (string.IsNullOrEmpty(p.www.error))
+                    data.wwwText = p.www.text;
+                if (p.callback != null)
+                    p.callback(data);
+            }
             else
             {
-                if (!string.IsNullOrEmpty(p.savePath) && string.IsNullOrEmpty(p.down.www.error))
+                if (!string.IsNullOrEmpty(p.savePath) && p.down.www.isDone && string.IsNullOrEmpty(p.down.www.error))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(p.savePath)));
                     File.WriteAllBytes(p.savePath, p.down.www.bytes);
+                }
                 if (p.downCallback != null)
                     p.downCallback(p.down);
             }

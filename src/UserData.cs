@@ -53,7 +53,13 @@ public class UserData : BaseData
     public int vipVal;
     public int vipTestLvl;
     public string vipTestExpire;
-    public string cardFrdExpire;
+    private string _cardFrdExpire;
+    /// <summary>Expiry of the robot card; a new one is checked at the next read.</summary>
+    public string cardFrdExpire
+    {
+        get { return _cardFrdExpire; }
+        set { _cardFrdExpire = value; preChkExp = 0; }
+    }
     public int cardFrdLft;
     public string cardExpExpire;
     public int cardExpType;

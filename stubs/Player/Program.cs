@@ -94,10 +94,17 @@ namespace Player
             }
         }
 
+        /// <summary>Runs frames at the pace of a real player, so that the network answers in the game's time.</summary>
         public static void Frames(int n)
         {
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
             for (int i = 0; i < n && !StandIn.quit; i++)
+            {
                 StandIn.Frame();
+                int wait = (int)((i + 1) * StandIn.frameStep * 1000 - clock.ElapsedMilliseconds);
+                if (wait > 0)
+                    System.Threading.Thread.Sleep(wait);
+            }
         }
 
         static string Rest(string line, int words)

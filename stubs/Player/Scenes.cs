@@ -13,12 +13,13 @@ namespace Player
         static readonly string[][] table =
         {
             new[] { "PreLoad", "PreLoadUI" },
-            new[] { "Load", "Global", "LoadUi", "NoticeUi", "DarkUi", "NewDarkUI", "MsgConfirmUI", "TipDlg", "FingerManager" },
+            new[] { "Load", "Global", "LoadUi", "NoticeUi", "DarkUi", "NewDarkUI", "MsgConfirmUI", "TipDlg", "FingerManager", "BaseCam@Global/cam" },
             new[] { "LoginUi", "LoginUi" },
-            new[] { "Adopt", "Adopt" },
+            new[] { "Adopt", "Adopt", "AdoptHouse@Adopt/currHouse" },
             new[] { "ConfirmUi", "ConfirmUi" },
-            new[] { "ResRef", "ResRef", "DogRef", "RMenuUi", "UserUi", "FixUi", "BagUi", "BrodcastUI" },
-            new[] { "House", "House", "TreeMgr@House/yard/Tree/TreeFbx" },
+            new[] { "ResRef", "ResRef", "DogRef", "RMenuUi", "UserUi", "FixUi", "BagUi", "BrodcastUI", "GuideUI", "IconViewMng" },
+            new[] { "IconDataViewUI", "IconDataViewUI" },
+            new[] { "House", "House", "TreeMgr@House/yard/Tree/TreeFbx", "BaseCam@House/roomCam", "BaseCam@House/yardCam" },
             new[] { "Empty" },
             new[] { "RobotUI", "CareRobotMgr" },
             new[] { "Shop", "ShopUi" },
@@ -73,19 +74,20 @@ namespace Player
         {
             System.Reflection.Assembly game = typeof(Global).Assembly;
             StandIn.scenes.Clear();
+            StandIn.placeAt.Clear();
             foreach (string[] scene in table)
             {
                 List<Type> types = new List<Type>();
+                List<KeyValuePair<Type, string>> placed = new List<KeyValuePair<Type, string>>();
+                StandIn.placeAt[scene[0]] = placed;
                 for (int i = 1; i < scene.Length; i++)
                 {
                     string[] at = scene[i].Split('@');
                     Type t = game.GetType(at[0]);
-                    if (t != null)
-                    {
+                    if (t != null && at.Length > 1)
+                        placed.Add(new KeyValuePair<Type, string>(t, at[1]));
+                    else if (t != null)
                         types.Add(t);
-                        if (at.Length > 1)
-                            StandIn.placeAt[t] = at[1];
-                    }
                     else
                         Console.Error.WriteLine("[Player] scene " + scene[0] + ": no class " + scene[i]);
                 }

@@ -18,9 +18,9 @@ namespace UnityEngine
     {
         // Scene table: index = scene index; name and the script classes the scene held. The player fills it.
         public static List<KeyValuePair<string, Type[]>> scenes = new List<KeyValuePair<string, Type[]>>();
-        // Script classes that a scene holds lower in its hierarchy than a root: the path of the object that holds it,
-        // starting with the name of a root object of the same scene (e.g. "House/yard/Tree/TreeFbx").
-        public static readonly Dictionary<Type, string> placeAt = new Dictionary<Type, string>();
+        // Scripts that a scene holds lower in its hierarchy than a root: scene name -> (script class, path of the
+        // object that holds it, starting with the name of a root object of that scene, e.g. "House/yard/Tree/TreeFbx").
+        public static readonly Dictionary<string, List<KeyValuePair<Type, string>>> placeAt = new Dictionary<string, List<KeyValuePair<Type, string>>>();
         // Resources prefabs that held game scripts: the Resources path -> the script classes on the prefab's root.
         public static readonly Dictionary<string, Type[]> prefabs = new Dictionary<string, Type[]>();
         // The scenes loaded since the last non-additive load, in order (the player shows them).
@@ -644,15 +644,16 @@ namespace UnityEngine
             {
                 foreach (Type t in scenes[index].Value)
                 {
-                    if (placeAt.ContainsKey(t)) continue;
                     var g = new GameObject(t.Name) { sceneMade = true };
                     roots.Add(g);
                     Component c = AddComponent(g, t, false);
                     if (c != null) { Fill(c, 0); made.Add(c); }
                 }
-                foreach (Type t in scenes[index].Value)
+                placeAt.TryGetValue(scenes[index].Key, out var placed);
+                foreach (var place in placed ?? new List<KeyValuePair<Type, string>>())
                 {
-                    if (!placeAt.TryGetValue(t, out string path)) continue;
+                    Type t = place.Key;
+                    string path = place.Value;
                     int cut = path.IndexOf('/');
                     GameObject root = roots.Find(r => r.name == (cut < 0 ? path : path.Substring(0, cut)));
                     if (root == null) continue;
@@ -689,8 +690,21 @@ namespace UnityEngine
                     if (f.GetValue(c) != null || !Storable(ft, true)) continue;
                     object value = null;
                     if (ft == typeof(string)) value = "";
-                    else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
-                    else if (ft.IsGenericType) value = Activator.CreateInstance(ft);
+                    else if (ft.IsArray)
+                    {
+                        Type et = ft.GetElementType();
+                        Array arr = Array.CreateInstance(et, IsArt(et) ? ArtCount : 0);
+                        for (int i = 0; i < arr.Length; i++) arr.SetValue(Blank(et, i.ToString()), i);
+                        value = arr;
+                    }
+                    else if (ft.IsGenericType)
+                    {
+                        var list = (System.Collections.IList)Activator.CreateInstance(ft);
+                        Type et = ft.GetGenericArguments()[0];
+                        if (list != null && ft.GetGenericArguments().Length == 1 && IsArt(et))
+                            for (int i = 0; i < ArtCount; i++) list.Add(Blank(et, i.ToString()));
+                        value = list ?? Activator.CreateInstance(ft);
+                    }
                     else if (!typeof(Object).IsAssignableFrom(ft)) value = ft.IsValueType ? null : New(ft);
                     else if (f.IsDefined(typeof(HideInInspector), false)) continue;
                     else if (ft == typeof(GameObject)) value = Child(c, f.Name);
@@ -720,9 +734,19 @@ namespace UnityEngine
                         if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.GetValue(c) != null) continue;
                         if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
                         if (!typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) || IsSceneType(f.FieldType)) continue;
-                        Component other = made.Find(o => f.FieldType.IsInstanceOfType(o));
+                        Component other = made.Find(o => f.FieldType.IsInstanceOfType(o) && o.name == f.Name)
+                            ?? made.Find(o => f.FieldType.IsInstanceOfType(o));
                         if (other != null) f.SetValue(c, other);
                     }
+        }
+
+        // An array or list of art in a scene lists this many blank placeholders, named by their index.
+        const int ArtCount = 10;
+
+        static bool IsArt(Type t)
+        {
+            return typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)
+                && t != typeof(TextAsset) && t.Assembly == engine;
         }
 
         static GameObject Child(Component owner, string name)
