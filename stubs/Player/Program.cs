@@ -58,12 +58,13 @@ namespace Player
                     Frames(int.Parse(w[1]));
                     break;
                 case "tap":
-                    StandIn.Tap(ScreenPoint(Element(Rest(line, 1))));
+                    string name = Rest(line, 1);
+                    StandIn.Tap(name.StartsWith("#") ? StandIn.guiButtons[int.Parse(name.Substring(1)) - 1].Key.center : ScreenPoint(Touchable(Element(name))));
                     Frames(2);
                     break;
                 case "drag":
                     string[] d = line.Split(' ');
-                    Vector2 from = ScreenPoint(Element(string.Join(" ", d.Skip(1).Take(d.Length - 3))));
+                    Vector2 from = ScreenPoint(Touchable(Element(string.Join(" ", d.Skip(1).Take(d.Length - 3)))));
                     StandIn.Drag(from, from + new Vector2(Float(d[d.Length - 2]), Float(d[d.Length - 1])));
                     Frames(8);
                     break;
@@ -72,7 +73,14 @@ namespace Player
                     Frames(1);
                     break;
                 case "type":
-                    SetText(Element(w[1]), w.Length > 2 ? w[2] : string.Empty);
+                    if (w[1] == "keyboard")
+                    {
+                        StandIn.TypeText(w.Length > 2 ? w[2] : string.Empty, false);
+                        Frames(1);
+                        StandIn.TypeText(w.Length > 2 ? w[2] : string.Empty, true);
+                    }
+                    else
+                        SetText(Element(w[1]), w.Length > 2 ? w[2] : string.Empty);
                     Frames(1);
                     break;
                 case "message":
@@ -133,6 +141,14 @@ namespace Player
             if (found == null)
                 throw new Exception("no element " + name);
             return found;
+        }
+
+        // A 3D object the player taps was clickable in its scene: it held a collider there.
+        static GameObject Touchable(GameObject g)
+        {
+            if (Has<GUIElement>(g) == null && Has<Collider>(g) == null)
+                g.AddComponent<BoxCollider>();
+            return g;
         }
 
         // Looks without adding: on scene-made objects GetComponent of an engine type adds it.
@@ -213,6 +229,8 @@ namespace Player
             }
             sb.AppendLine("pictures: " + string.Join(", ", pictures.Distinct()));
             sb.AppendLine("buttons: " + string.Join(", ", buttons.Distinct()));
+            for (int i = 0; i < StandIn.guiButtons.Count; i++)
+                sb.AppendLine("  #" + (i + 1) + " [" + StandIn.guiButtons[i].Value + "]");
             return sb.ToString();
         }
     }

@@ -13,11 +13,11 @@ namespace Player
         static readonly string[][] table =
         {
             new[] { "PreLoad", "PreLoadUI" },
-            new[] { "Load", "Global", "LoadUi", "NoticeUi", "DarkUi", "NewDarkUI", "MsgConfirmUI", "TipDlg", "FingerManager", "BaseCam@Global/cam" },
+            new[] { "Load", "Global", "LoadUi@Global/LoadUi", "NoticeUi@Global/NoticeUi", "DarkUi@Global/DarkUi", "NewDarkUI@Global/NewDarkUI", "MsgConfirmUI@Global/MsgConfirmUI", "TipDlg@Global/TipDlg", "FingerManager@Global", "DogRef@Global/DogRef", "BaseCam@Global/cam" },
             new[] { "LoginUi", "LoginUi" },
             new[] { "Adopt", "Adopt", "AdoptHouse@Adopt/currHouse" },
             new[] { "ConfirmUi", "ConfirmUi" },
-            new[] { "ResRef", "ResRef", "DogRef", "RMenuUi", "UserUi", "FixUi", "BagUi", "BrodcastUI", "GuideUI", "IconViewMng" },
+            new[] { "ResRef", "ResRef", "RMenuUi", "UserUi", "FixUi", "BagUi", "BrodcastUI", "GuideUI", "IconViewMng" },
             new[] { "IconDataViewUI", "IconDataViewUI" },
             new[] { "House", "House", "TreeMgr@House/yard/Tree/TreeFbx", "BaseCam@House/roomCam", "BaseCam@House/yardCam" },
             new[] { "Empty" },

@@ -67,7 +67,7 @@ namespace UnityEngine
 
         public static iPhoneKeyboard Open(string text, iPhoneKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure)
         {
-            return new iPhoneKeyboard { text = text ?? "" };
+            return StandIn.keyboard = new iPhoneKeyboard { text = text ?? "" };
         }
     }
 

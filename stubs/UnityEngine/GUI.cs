@@ -51,6 +51,10 @@ namespace UnityEngine
 		// through GUI.matrix).
 		public static bool Button(Rect position, string text)
 		{
+			Vector3 a = matrix.MultiplyPoint3x4(new Vector3(position.x, position.y, 0f));
+			Vector3 b = matrix.MultiplyPoint3x4(new Vector3(position.xMax, position.yMax, 0f));
+			StandIn.guiButtons.Add(new System.Collections.Generic.KeyValuePair<Rect, string>(
+				new Rect(a.x, Screen.height - b.y, b.x - a.x, b.y - a.y), text));
 			if (!Input.GetMouseButtonUp(0)) return false;
 			Vector3 m = Input.mousePosition;
 			Vector3 p = matrix.inverse.MultiplyPoint3x4(new Vector3(m.x, Screen.height - m.y, 0f));

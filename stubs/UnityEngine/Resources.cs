@@ -90,7 +90,7 @@ namespace UnityEngine
             bool text = file != null && IsText(file);
             if (type == null || type == typeof(Object))
             {
-                if (file == null) return null;
+                if (file == null) { Debug.LogWarning("[Resources.Load] no asset at " + path); return null; }
                 if (text) return new TextAsset(LastPart(path), File.ReadAllBytes(file));
                 type = ArtType(Path.GetExtension(file).ToLowerInvariant());
                 if (type == null) return null;

@@ -27,6 +27,10 @@ namespace UnityEngine
         public static readonly List<string> loadedScenes = new List<string>();
         // Every live object, for the player's view of the screen.
         public static GameObject[] AllObjects { get { return objects.ToArray(); } }
+        // The immediate-mode GUI buttons drawn in the last frame's OnGUI: screen rectangle (y up, as Input) and text.
+        public static readonly List<KeyValuePair<Rect, string>> guiButtons = new List<KeyValuePair<Rect, string>>();
+        // The on-screen keyboard the game opened last (iPhoneKeyboard.Open); the player types into it.
+        public static iPhoneKeyboard keyboard;
         // Set by Application.Quit: the player ends.
         public static bool quit;
         // Folder under which dataPath, persistentDataPath and temporaryCachePath are made.
@@ -72,6 +76,8 @@ namespace UnityEngine
             RunInvokes();
             foreach (Component c in EngineComponents()) c.StandInFrame();
             foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb) && mb.started) Call(mb, "LateUpdate");
+            guiButtons.Clear();
+            foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb) && mb.started) Call(mb, "OnGUI");
             RunCoroutines(true);
             RunDestroys();
             RunLoads();
@@ -819,6 +825,14 @@ namespace UnityEngine
                 Input.Queue(new Input.FrameInput { touch = TouchPhase.Moved, pos = p });
             }
             Input.Queue(new Input.FrameInput { touch = TouchPhase.Ended, pos = to, mouseUp = true });
+        }
+
+        // Text into the open on-screen keyboard; done closes it, as the keyboard's return key does.
+        public static void TypeText(string text, bool done)
+        {
+            if (keyboard == null) throw new InvalidOperationException("no keyboard is open");
+            keyboard.text = text;
+            if (done) keyboard.done = true;
         }
 
         // A key that is down for one frame.
