@@ -223,9 +223,9 @@ public class FarmManager {
 			canShowIcon = true;
 		}
 		
-		// Needs a subscriber, which Garden.Start adds; invoking a delegate with no subscribers
-		// throws.
-		EnterHouseDlg(userID);
+		// Garden.Start adds the subscriber; before the garden has started nobody listens yet.
+		if (EnterHouseDlg != null)
+			EnterHouseDlg(userID);
 	}
 	
 	// 离开家园

@@ -13,6 +13,8 @@ public static class Account
     public static void Register(Server s)
     {
         World w = s.World;
+        // No activity or sale runs: their windows lie in the past.
+        const string PastStart = "2014-01-01 00:00:00", PastEnd = "2014-01-02 00:00:00";
 
         s.On("h", "*", r => new J
         {
@@ -20,8 +22,8 @@ public static class Account
             ["cookie"] = "sid=" + (r.Sid != null && w.Sessions.ContainsKey(r.Sid) ? r.Sid : w.NewSession(null)),
             ["use_cookie"] = "0", ["amozon_pay"] = "0", ["ignore_online"] = "0", ["cdn_server_url"] = Uri.EscapeDataString(s.BaseUrl),
             ["act_key"] = "", ["now_server_time"] = DateTime.Now, ["cur_root_ver"] = s.InnerVersion, ["weather"] = 0,
-            ["act_view"] = 0, ["act_spring_view"] = 0, ["act_start_time"] = "", ["act_end_time"] = "", ["show_world_msg"] = 0,
-            ["sale_start_time"] = "", ["sale_end_time"] = "", ["isalert"] = "1", ["img_url"] = "", ["dapp"] = "", ["img_v"] = 0, ["ad_plat"] = 0,
+            ["act_view"] = 0, ["act_spring_view"] = 0, ["act_start_time"] = PastStart, ["act_end_time"] = PastEnd, ["show_world_msg"] = 0,
+            ["sale_start_time"] = PastStart, ["sale_end_time"] = PastEnd, ["isalert"] = "1", ["img_url"] = "", ["dapp"] = "", ["img_v"] = 0, ["ad_plat"] = 0,
         });
 
         // l/1: lt 1 signs in by device id (an unknown device gets a new guest account), lt 0 by account and password.

@@ -19,7 +19,7 @@ namespace Player
             new[] { "ConfirmUi", "ConfirmUi" },
             new[] { "ResRef", "ResRef", "RMenuUi", "UserUi", "FixUi", "BagUi", "BrodcastUI", "GuideUI", "IconViewMng" },
             new[] { "IconDataViewUI", "IconDataViewUI" },
-            new[] { "House", "House", "TreeMgr@House/yard/Tree/TreeFbx", "BaseCam@House/roomCam", "BaseCam@House/yardCam" },
+            new[] { "House", "House", "TreeMgr@House/yard/Tree/TreeFbx", "Garden@House/yard/Garden", "landCell@House/yard/Garden/landCells*", "ShowTime@House/yard/Garden/landCells*/show", "Flower@House/yard/Garden/landCells*/flower", "Earth@House/yard/Garden/landCells*/earth", "CarePlant@House/yard/Garden/landCells*/think", "EnterPlant@House/yard/Garden/enterFarm", "BaseCam@House/yardCam", "BaseCam@House/m_firstCamera", "BaseCam@House/m_secondCamera" },
             new[] { "Empty" },
             new[] { "RobotUI", "CareRobotMgr" },
             new[] { "Shop", "ShopUi" },
@@ -63,10 +63,19 @@ namespace Player
             new[] { "RRBind", "RRBind" },
         };
 
+        // "Class.field" -> how many pictures (ten where not listed) or parts (none where not listed) an array of a
+        // scene script held; the parts are its children field0, field1...
+        static readonly Dictionary<string, int> arraySizes = new Dictionary<string, int>
+        {
+            { "BagUi.picBgTs", 6 },
+            { "Garden.landCells", 12 },
+        };
+
         // Resources prefab path -> the script classes the prefab held.
         static readonly string[][] prefabs =
         {
             new[] { "other/find_coin", "MoneyOpt" },
+            new[] { "other/NumberGO", "NumberGO" },
         };
 
         /// <summary>Fills the engine's scene and prefab tables; a class the build does not hold is left out.</summary>
@@ -93,6 +102,9 @@ namespace Player
                 }
                 StandIn.scenes.Add(new KeyValuePair<string, Type[]>(scene[0], types.ToArray()));
             }
+            StandIn.arraySizes.Clear();
+            foreach (KeyValuePair<string, int> size in arraySizes)
+                StandIn.arraySizes[size.Key] = size.Value;
             StandIn.prefabs.Clear();
             foreach (string[] prefab in prefabs)
                 StandIn.prefabs[prefab[0]] = prefab.Skip(1).Select(n => game.GetType(n)).Where(t => t != null).ToArray();

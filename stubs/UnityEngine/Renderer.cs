@@ -15,7 +15,11 @@ namespace UnityEngine
 			if (gameObject.sceneMade)
 			{
 				m_materials = new Material[2];
-				for (int i = 0; i < 2; i++) m_materials[i] = new Material((Shader)null) { name = gameObject.name + (i == 0 ? "" : " " + i) };
+				for (int i = 0; i < 2; i++)
+				{
+					m_materials[i] = new Material((Shader)null) { name = gameObject.name + (i == 0 ? "" : " " + i) };
+					m_materials[i].mainTexture = new Texture2D(1, 1) { name = m_materials[i].name };
+				}
 			}
 			else m_materials = new Material[0];
 		}

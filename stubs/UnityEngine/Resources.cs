@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources and TextAsset (Unity 4): loads from the Resources folder copied next to the
 // program. Text files become TextAssets; art types asked for are blank placeholders; an untyped load finds the art's
-// blank placeholder file by its extension (.prefab, .png, .mat, .wav), and with no file gives null, as Unity does.
+// blank placeholder file by its extension (.prefab, .png, .mat, .wav), and with no file gives a blank texture.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -90,7 +90,9 @@ namespace UnityEngine
             bool text = file != null && IsText(file);
             if (type == null || type == typeof(Object))
             {
-                if (file == null) { Debug.LogWarning("[Resources.Load] no asset at " + path); return null; }
+                // Missing art asked for without a type is most often a picture: a blank texture. A path of a text
+                // file (with its extension) is no asset: null, as Unity gives.
+                if (file == null) return IsText(path) ? null : StandIn.Blank(typeof(Texture2D), LastPart(path));
                 if (text) return new TextAsset(LastPart(path), File.ReadAllBytes(file));
                 type = ArtType(Path.GetExtension(file).ToLowerInvariant());
                 if (type == null) return null;

@@ -663,9 +663,22 @@ namespace UnityEngine
                     int cut = path.IndexOf('/');
                     GameObject root = roots.Find(r => r.name == (cut < 0 ? path : path.Substring(0, cut)));
                     if (root == null) continue;
-                    GameObject g = cut < 0 ? root : root.transform.Find(path.Substring(cut + 1)).gameObject;
-                    Component c = AddComponent(g, t, false);
-                    if (c != null) { Fill(c, 0); made.Add(c); }
+                    // Each path part names a child; "prefix*" stands for every child whose name starts with prefix.
+                    var targets = new List<Transform> { root.transform };
+                    if (cut >= 0)
+                        foreach (string part in path.Substring(cut + 1).Split('/'))
+                        {
+                            var next = new List<Transform>();
+                            foreach (Transform t0 in targets)
+                                if (!part.EndsWith("*")) next.Add(t0.Find(part));
+                                else foreach (Transform child in t0) if (child.name.StartsWith(part.TrimEnd('*'))) next.Add(child);
+                            targets = next;
+                        }
+                    foreach (GameObject g in targets.ConvertAll(x => x.gameObject))
+                    {
+                        Component c = AddComponent(g, t, false);
+                        if (c != null) { Fill(c, 0); made.Add(c); }
+                    }
                 }
                 Link(made);
             }
@@ -699,8 +712,15 @@ namespace UnityEngine
                     else if (ft.IsArray)
                     {
                         Type et = ft.GetElementType();
-                        Array arr = Array.CreateInstance(et, IsArt(et) ? ArtCount : 0);
-                        for (int i = 0; i < arr.Length; i++) arr.SetValue(Blank(et, i.ToString()), i);
+                        bool part = et == typeof(GameObject) || et == typeof(Transform) || typeof(Component).IsAssignableFrom(et) && IsSceneType(et) && ConcreteType(et) != null;
+                        int n = IsArt(et) ? ArtLength(c.GetType(), f.Name) : part ? PartLength(c.GetType(), f.Name) : 0;
+                        Array arr = Array.CreateInstance(et, n);
+                        for (int i = 0; i < n; i++)
+                        {
+                            if (!part) { arr.SetValue(Blank(et, i.ToString()), i); continue; }
+                            GameObject g = Child(c, f.Name + i);
+                            arr.SetValue(et == typeof(GameObject) ? g : et == typeof(Transform) ? g.transform : (object)g.GetComponent(et), i);
+                        }
                         value = arr;
                     }
                     else if (ft.IsGenericType)
@@ -708,7 +728,7 @@ namespace UnityEngine
                         var list = (System.Collections.IList)Activator.CreateInstance(ft);
                         Type et = ft.GetGenericArguments()[0];
                         if (list != null && ft.GetGenericArguments().Length == 1 && IsArt(et))
-                            for (int i = 0; i < ArtCount; i++) list.Add(Blank(et, i.ToString()));
+                            for (int i = 0; i < ArtLength(c.GetType(), f.Name); i++) list.Add(Blank(et, i.ToString()));
                         value = list ?? Activator.CreateInstance(ft);
                     }
                     else if (!typeof(Object).IsAssignableFrom(ft)) value = ft.IsValueType ? null : New(ft);
@@ -746,8 +766,23 @@ namespace UnityEngine
                     }
         }
 
-        // An array or list of art in a scene lists this many blank placeholders, named by their index.
-        const int ArtCount = 10;
+        // An array or list of art in a scene lists blank placeholders named by their index: as many as arraySizes
+        // gives for that script's field ("Class.field"), else ten.
+        public static readonly Dictionary<string, int> arraySizes = new Dictionary<string, int>();
+
+        static int ArtLength(Type script, string field)
+        {
+            int n = PartLength(script, field);
+            return n > 0 ? n : 10;
+        }
+
+        // An array of scene objects held as many children (named field0, field1...) as arraySizes gives; else none.
+        static int PartLength(Type script, string field)
+        {
+            for (Type k = script; k != null; k = k.BaseType)
+                if (arraySizes.TryGetValue(k.Name + "." + field, out int n)) return n;
+            return 0;
+        }
 
         static bool IsArt(Type t)
         {
