@@ -23,7 +23,8 @@ public sealed class GameFixture : IDisposable
         PlayerPrefs.SetString("id", "alice");
         PlayerPrefs.SetString("pw", "alice123");
         Application.LoadLevel(0);
-        Until(() => MsgConfirmUI.i != null && MsgConfirmUI.i.gameObject.activeInHierarchy, "the licence alert");
+        // Before the message table is loaded the alert 10154 shows its built-in text.
+        Until(() => Global.i != null && Player.Program.Show().Contains(LocalLang.NetConst.JUZI_TY), "the licence alert");
         LicenceAlert = Player.Program.Show();
         GameObject.Find("Global").SendMessage("DoChkBusi", "1");
         Until(() => House.i != null && Global.i.isEnterGame, "the house");

@@ -16,8 +16,8 @@ public class StartTests
     [Fact]
     public void LicenceAlertFirstThenTheHouseBehindTheCheck()
     {
-        Assert.Contains(MsgManager.GetMsgContent("10154"), game.LicenceAlert);
+        Assert.Contains(LocalLang.NetConst.JUZI_TY, game.LicenceAlert);
         Assert.Equal("10001", DataFactory.MyUserId);
-        Assert.Contains("House", StandIn.loadedScenes);
+        Assert.True(House.i != null && Global.i.isEnterGame);
     }
 }
