@@ -44,6 +44,7 @@ public class BeanFactory
         Put("childrenregister", new ChildrenRegisterAction());
         Put("loty", new LotteryMsgReceive());
         Put("rwd", new RwdAction());
+        Put("at", new TaskAction());
         Put("qq", new QQAction());
         Put("inter", new InterAction());
         Put("baby", new BabyAction());

@@ -115,10 +115,10 @@ public class CacheMng
 
 	public void GC ()
 	{
-		if (sr != null)
-			sr.Close ();
 		if (sw != null)
 			sw.Close ();
+		if (sr != null)
+			sr.Close ();
 		if (fs != null)
 			fs.Close ();
 	}

@@ -55,7 +55,7 @@ public class FMainPageMgr
 	{
 		if (string.IsNullOrEmpty(gmtCreateDic[t]))
 		{
-			if (dataDic[t].Count == 0 && !endDic[t])
+			if (dataDic[t].Count == 0)
 			{
 				SendGetOld(t);
 			}

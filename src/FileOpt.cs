@@ -168,14 +168,14 @@ public class FileOpt
 
     public void GC()
     {
-        if (sr != null)
-        {
-            sr.Close();
-        }
-        
         if (sw != null)
         {
             sw.Close();
+        }
+        
+        if (sr != null)
+        {
+            sr.Close();
         }
         
         if (fs != null)

@@ -147,6 +147,11 @@ public class MarketAction:AbstractBaseAction{
         if (moneyTable == null) { 
             Debug.LogWarning("没有收到更新金钱数据");
         }
+        else {
+            DataFactory.MyUserData.rmbMoney = CommonUtils.GetVal<int>(moneyTable, "rmb");
+            DataFactory.MyUserData.gameMoney = CommonUtils.GetVal<int>(moneyTable, "gm");
+            MarketUI.iUpdMoney();
+        }
         
         var dataTable = json.GetRecd<Hashtable>("market_data");
 
@@ -241,6 +246,14 @@ public class MarketAction:AbstractBaseAction{
             DataFactory.MyUserData.m_lastAddTime = CommonUtils.DateParse(strlastTime);
 
             Debug.Log("[lastAddTime] " + strlastTime);
+        }
+
+        // The listing fee is paid: "md" holds the player's money after it.
+        if (json.RecdHasKey("md")) {
+            var moneyTable = json.GetRecd<Hashtable>("md");
+            DataFactory.MyUserData.rmbMoney = CommonUtils.GetVal<int>(moneyTable, "rmb");
+            DataFactory.MyUserData.gameMoney = CommonUtils.GetVal<int>(moneyTable, "gm");
+            MarketUI.iUpdMoney();
         }
 
         var dataTable = json.GetRecd<Hashtable>("market_data");

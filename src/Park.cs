@@ -35,7 +35,7 @@ public class Park : MouseGo
 	public float mousePer;
 	public bool isStopMouse;
 	public bool isEnter;
-	public Transform tarBox;
+	[System.NonSerialized] public Transform tarBox;
 	public bool isOpenBox;
 	bool isBoxSent;
 	public LinkedList<ParkDog> passers;

@@ -1137,10 +1137,10 @@ public class ParkMgr : AbstractBaseAction {
                 // minX and maxX stay 0 when the list is empty, and the "minX > 0" and "maxX > 0"
                 // guards below then keep the old bounds.
                 if (i == 0) {
-                    minX = u.nId;
+                    minX = u.nNum;
                 }
                 if (i == list.Count - 1) {
-                    maxX = u.nId;
+                    maxX = u.nNum;
                 }
                 num_nbs[u.nNum] = u;
                 // Only live users with a non-empty id can be looked up by id; every user, live or

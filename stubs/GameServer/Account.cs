@@ -23,7 +23,8 @@ public static class Account
             ["use_cookie"] = "0", ["amozon_pay"] = "0", ["ignore_online"] = "0", ["cdn_server_url"] = Uri.EscapeDataString(s.BaseUrl),
             ["act_key"] = "", ["now_server_time"] = DateTime.Now, ["cur_root_ver"] = s.InnerVersion, ["weather"] = 0,
             ["act_view"] = 0, ["act_spring_view"] = 0, ["act_start_time"] = PastStart, ["act_end_time"] = PastEnd, ["show_world_msg"] = 0,
-            ["sale_start_time"] = PastStart, ["sale_end_time"] = PastEnd, ["isalert"] = "1", ["img_url"] = "", ["dapp"] = "", ["img_v"] = 0, ["ad_plat"] = 0,
+            ["sale_start_time"] = PastStart, ["sale_end_time"] = PastEnd, ["isalert"] = w.Rules.AdImg == null ? "1" : "0",
+            ["img_url"] = Uri.EscapeDataString(w.Rules.AdImg ?? ""), ["dapp"] = Num.B64(w.Rules.AdLink ?? ""), ["img_v"] = w.Rules.AdVer, ["ad_plat"] = 0,
         });
 
         // l/1: lt 1 signs in by device id (an unknown device gets a new guest account), lt 0 by account and password.

@@ -104,7 +104,7 @@ public static class Families
             return J.Ok();
         });
         // /6 declaration, /7 bulletin, /16 rename, /13 store devices, /14 shop devices.
-        foreach (var (cmd, right) in new[] { ("6", 8), ("7", 16), ("16", 255), ("13", 32), ("14", 32) })
+        foreach (var (cmd, right) in new[] { ("6", 8), ("7", 16), ("16", 255), ("13", 128), ("14", 128) })
         {
             string c = cmd;
             int need = right;
@@ -119,6 +119,8 @@ public static class Families
                     case "16":
                         string name = Num.UnB64(r.S("name")).Trim();
                         if (name.Length == 0 || w.Families.Any(x => x != f && x.Name == name)) return Fail("2");
+                        if (f.Money < 100) return Fail("1"); // FamilyModifyName: a new name costs 100 of the family's money
+                        f.Money -= 100;
                         f.Name = name;
                         break;
                     case "13": f.StoreVals = r.S("store_vals") ?? ""; break;
@@ -127,13 +129,13 @@ public static class Families
                 return J.Ok();
             });
         }
-        // familylist/8 {id, money}: bones given to the family's money.
+        // familylist/8 {id, money}: paid bones given to the family's money (FJuanXianUI takes them from rmbMoney).
         s.On("familylist", "8", r =>
         {
             var (f, post) = Mine(r);
             int money = r.I("money");
-            if (f == null || post == 0 || post > 105 || money <= 0 || r.User.AllRmb < money) return Fail("1");
-            r.User.SubRmb(money);
+            if (f == null || post == 0 || post > 105 || money <= 0 || r.User.Rmb < money) return Fail("1");
+            r.User.Rmb -= money;
             f.Money += money;
             f.Gave[r.User.Id] = f.Gave.GetValueOrDefault(r.User.Id) + money;
             return new J { ["rm"] = "0", ["familyListData"] = new J { ["money"] = f.Money, ["expire_time"] = f.Expire }, ["md"] = w.Money(r.User) };
@@ -275,12 +277,16 @@ public static class Families
             var (f, post) = Mine(r);
             if (f == null || post == 0 || post > 105) return Fail("1");
             DateTime at = Social.DateParse(r.S("g_c"));
+            DateTime Ms(Note n) => n.At.AddTicks(-(n.At.Ticks % TimeSpan.TicksPerMillisecond));
             IEnumerable<Note> list = f.Msgs.Where(n => n.Kind == (r.S("type") ?? "1")).OrderByDescending(n => n.Id);
-            list = older ? (at == DateTime.MinValue ? list : list.Where(n => n.At < at)).Take(20) : list.Where(n => n.At > at);
+            // Older pages newest first; what came after g_c oldest first (FamilyMsgAction puts each in front).
+            list = older ? (at == DateTime.MinValue ? list : list.Where(n => Ms(n) < at)).Take(20) : list.Where(n => Ms(n) > at).Reverse();
             List<Note> rows = list.ToList();
-            return new J { ["rm"] = "0", ["g_c"] = rows.Count > 0 ? rows[^1].At : (object)(r.S("g_c") ?? ""), ["familyMsgData"] = rows.Select(n => new J
+            // Marks to the millisecond, so that two messages of one second stay apart (the game sends them back as they came).
+            string Mark(Note n) => n.At.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
+            return new J { ["rm"] = "0", ["g_c"] = rows.Count > 0 ? Mark(rows[^1]) : r.S("g_c") ?? "", ["familyMsgData"] = rows.Select(n => new J
             {
-                ["user_id"] = n.From, ["nick_name"] = Num.B64(w.User(n.From)?.Nick ?? ""), ["g_c"] = n.At, ["content"] = Num.B64(n.Text),
+                ["user_id"] = n.From, ["nick_name"] = Num.B64(w.User(n.From)?.Nick ?? ""), ["g_c"] = Mark(n), ["content"] = Num.B64(n.Text),
                 ["img_ver"] = w.User(n.From)?.ImgVer ?? 0, ["type"] = "1",
             }).ToList() };
         };

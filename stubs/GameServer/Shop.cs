@@ -8,9 +8,9 @@ public static class Shop
 {
     // Bag items a use takes away whole (BagMgr.DoUse: chest bag, chests and fireworks, special pills).
     private static readonly int[] UsedUp = { 0x50400000, 0x20500000, 0x20600000, 0x30600000 };
-    private const int CARD_SUB = 0x7F000000, CAT = 0x61000000, TOOL = 0x60100000, TOOL_BAG = 0x60200000;
+    private const int CARD_SUB = 0x000FF000, CAT = 0x000FF000, TOOL = 0x60200000, TOOL_BAG = 0x60300000;
 
-    /// <summary>Bones and cards that are neither tools nor card bags (PayAction.IsBone).</summary>
+    /// <summary>Cards that are neither the 0x602 cards nor the 0x603 pets (PayAction.IsBone, StdItem).</summary>
     public static bool IsBone(ItemDef d) => d.Type == Tables.CARD && d.Sub != TOOL && d.Sub != TOOL_BAG;
     /// <summary>Real-money bones, sold only through billing (PayAction.IsPayItem).</summary>
     public static bool IsPayItem(ItemDef d) => IsBone(d) && (d.NId & CARD_SUB) != CAT;
@@ -38,7 +38,7 @@ public static class Shop
             ShopDef sd = t.ShopItem(r.S("i"));
             ItemDef def = t.Item(r.S("i"));
             // Real-money bones come only through billing; s/4 is the pet purchase, priced in the shop.
-            if (sd == null || !sd.IsSale || def == null || IsPayItem(def) && def.Sub != Tables.SUB_PET) return J.Refuse();
+            if (sd == null || !sd.IsSale || def == null || IsPayItem(def)) return J.Refuse();
             int price = sd.Price;
             float off = t.SaleOff(p.VipVal);
             if (sd.BuyType != 1 && off < 1 && price > 0) price = Math.Max(1, (int)Math.Floor(price * off));

@@ -150,11 +150,18 @@ public static class Social
         });
 
         // u/12 {i, nt}: the park rooms i .. i+len-1; at an end rm "1" and dir l/r/lr; idi/idm the first and last room.
+        // Another's house shows its chest (c, uuid: chest/1 opens it) until the asker has opened it today.
         s.On("u", "12", r =>
         {
             foreach (Player x in w.Players) w.Card(x);
             List<Player> rooms = w.Players.OrderBy(x => x.Plate).ToList();
-            return Pages(r.I("i"), nbLen, rooms.Select(x => (x.Plate, w.Card(x))).ToList());
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            return Pages(r.I("i"), nbLen, rooms.Select(x =>
+            {
+                J c = w.Card(x);
+                if (r.User != null && x != r.User && r.User.Taken.GetValueOrDefault("chest_" + x.Id) != today) { c["c"] = "1"; c["uuid"] = "chest_" + x.Id; }
+                return (x.Plate, c);
+            }).ToList());
         });
         // u/14 {i room}: move into a free room; a taken room answers its occupant.
         s.On("u", "14", r =>

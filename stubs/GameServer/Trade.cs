@@ -14,6 +14,11 @@ public sealed class Lot
     public DateTime Start = DateTime.Now, End;
 }
 
+public sealed partial class Player
+{
+    public DateTime? LastMarketAdd;
+}
+
 public sealed class AuctionStore
 {
     public int Id, Idx, RateMoney, FamilyId, StdId;
@@ -117,12 +122,15 @@ public static class Trade
         bool Fee(Player p, int limit)
         {
             if (!fees.TryGetValue(limit, out var fee)) return false;
+            // The first time limit costs fee row 0 on the player's first listing of a day (MarketAddUI.IsFree).
+            if (limit == 1 && p.LastMarketAdd?.Date != DateTime.Now.Date) fee = fees[0];
             if (fee.type == 2) { if (p.AllRmb < fee.count) return false; p.SubRmb(fee.count); }
             else { if (p.Gm < fee.count) return false; p.Gm -= fee.count; }
             return true;
         }
 
-        // market/1 {market_type[, uuid]}: 1 item lots, 2 pet lots on sale, 3 the player's lots on sale, 4 his lots past their time.
+        // market/1 {market_type[, uuid]}: 1 item lots, 2 pet lots on sale, 3 all the player's lots (the game sorts out those past
+        // their time for its tab 4), 4 his lots past their time.
         s.On("market", "1", r =>
         {
             Player p = r.User;
@@ -133,7 +141,7 @@ public static class Trade
             lots = type switch
             {
                 1 or 2 => lots.Where(l => l.Type == type && l.End > now),
-                3 => lots.Where(l => l.Seller == p.Id && l.End > now),
+                3 => lots.Where(l => l.Seller == p.Id),
                 _ => lots.Where(l => l.Seller == p.Id && l.End <= now),
             };
             if (r.Has("uuid")) lots = lots.Where(l => l.Id == r.I("uuid"));
@@ -156,7 +164,8 @@ public static class Trade
             lot.Id = w.NextLot();
             lot.End = lot.Start.AddHours(fees[lot.Limit].hours);
             w.Market.Add(lot);
-            return new J { ["rm"] = "0", ["market_data"] = MarketLot(lot), ["last_market_add_time"] = lot.Start, ["md"] = w.Money(p) };
+            p.LastMarketAdd = lot.Start;
+            return new J { ["rm"] = "0", ["market_data"] = MarketLot(lot), ["last_market_add_time"] = p.LastMarketAdd, ["md"] = w.Money(p) };
         });
         // market/2 {uuid}: buy: the price goes from the buyer to the seller, the item or pet to the buyer.
         s.On("market", "2", r =>
@@ -202,8 +211,9 @@ public static class Trade
             if (lot == null) return MarketFail("0_1");
             if (!Fee(p, lot.Limit)) return MarketFail(fees.GetValueOrDefault(lot.Limit).type == 2 ? "0_4" : "0_3");
             lot.Start = DateTime.Now;
+            p.LastMarketAdd = lot.Start;
             lot.End = lot.Start.AddHours(fees[lot.Limit].hours);
-            return new J { ["rm"] = "0", ["market_data"] = MarketLot(lot), ["last_market_add_time"] = lot.Start, ["md"] = w.Money(p) };
+            return new J { ["rm"] = "0", ["market_data"] = MarketLot(lot), ["last_market_add_time"] = p.LastMarketAdd, ["md"] = w.Money(p) };
         });
 
         RegisterAuction(s);

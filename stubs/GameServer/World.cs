@@ -31,6 +31,9 @@ public sealed class Poop
 
 public sealed partial class Player
 {
+    /// <summary>The account the game's login screen takes is an e-mail address (LoginUi checks Tool.IsEmail); a seeded
+    /// player may carry a short account name beside it.</summary>
+    public string Email;
     public string Id, Account, Password, Device, Nick = "", Sex = "1", Img = "", RealName = "", Birthday = "", Address = "", Sign = "", Constellation = "";
     public int Exp, Power = 100, MaxPower = 100, MaxMoney, Gm, Rmb, BindRmb, Leaf, Star = 1, Love, VipVal, RoomType = 1, MainDog, StoreLvl, RwdTimes, LoginDays, ImgVer;
     public DateTime? LastLogin, PowerAt;
@@ -79,6 +82,10 @@ public sealed class Rules
     public Dictionary<int, string> Skins = new Dictionary<int, string>();
     /// <summary>What a chest (b/1 on the chest bag) may hold; one is drawn.</summary>
     public List<string> ChestItems = new List<string>();
+    /// <summary>The game's own ad the handshake offers (a picture path on the download server, its version, the
+    /// download link); no picture: no ad.</summary>
+    public string AdImg, AdLink;
+    public int AdVer = 1;
 }
 
 public sealed partial class World
@@ -109,7 +116,7 @@ public sealed partial class World
     }
 
     public Player User(string id) => id == null ? null : Players.FirstOrDefault(p => p.Id == id);
-    public Player ByAccount(string account) => string.IsNullOrEmpty(account) ? null : Players.FirstOrDefault(p => p.Account == account);
+    public Player ByAccount(string account) => string.IsNullOrEmpty(account) ? null : Players.FirstOrDefault(p => p.Account == account || p.Email == account);
     public Player ByDevice(string device) => string.IsNullOrEmpty(device) ? null : Players.FirstOrDefault(p => p.Device == device);
 
     public Player NewPlayer()
@@ -169,9 +176,9 @@ public sealed partial class World
 
     public J Upda(Player p) => new J
     {
-        ["data_json"] = new J(), ["p_n"] = 0, ["lvl"] = Tables.Level(p.Exp), ["exp"] = p.Exp, ["md"] = p.MainDog, ["mp"] = p.MaxPower,
+        ["data_json"] = new J { ["last_market_add_time"] = p.LastMarketAdd ?? DateTime.MinValue }, ["p_n"] = p.Plate > 0 ? p.Plate : Players.IndexOf(p) + 1, ["lvl"] = Tables.Level(p.Exp), ["exp"] = p.Exp, ["md"] = p.MainDog, ["mp"] = p.MaxPower,
         ["p"] = p.Power, ["mm"] = p.MaxMoney, ["star"] = p.Star, ["love"] = p.Love, ["vipv"] = p.VipVal, ["viptl"] = 0, ["vipte"] = "",
-        ["cl"] = p.Leaf, ["store_lvl"] = p.StoreLvl, ["family_id"] = FamilyOf(p)?.Id ?? 0, ["post"] = FamilyPost(p), ["ft"] = 0,
+        ["cl"] = p.Leaf, ["store_lvl"] = p.StoreLvl, ["family_id"] = FamilyOf(p)?.Id ?? 0, ["post"] = FamilyPost(p), ["ft"] = 0, ["beauty_cnt"] = p.BeautyCnt,
     };
 
     public J DogData(Player owner, Dog d, (int hu, int w, int c, int j) sub = default) => new J

@@ -9,7 +9,9 @@ namespace Player
     public static class Scenes
     {
         // Scene name -> the script classes it held, in build order; index 0 is the first scene the player loads.
-        // "Class@Root/child/path" is a script the scene held lower down, on that object under one of its roots.
+        // "Class@Root/child/path" is a script the scene held lower down, on that object under one of its roots; a path
+        // ending in "!" is a screen held switched off directly under the root (found there through its opener's field).
+        // An engine class there (e.g. "TextMesh@Root/button/label") is a plain part the scene held, such as a button's label.
         static readonly string[][] table =
         {
             new[] { "PreLoad", "PreLoadUI" },
@@ -17,7 +19,7 @@ namespace Player
             new[] { "LoginUi", "LoginUi" },
             new[] { "Adopt", "Adopt", "AdoptHouse@Adopt/currHouse" },
             new[] { "ConfirmUi", "ConfirmUi" },
-            new[] { "ResRef", "ResRef", "RMenuUi", "UserUi", "FixUi", "BagUi", "BrodcastUI", "GuideUI", "IconViewMng" },
+            new[] { "ResRef", "ResRef", "TepmUI", "RMenuUi", "UserUi", "FixUi", "BagUi", "InfoUi", "BrodcastUI", "GuideUI", "IconViewMng" },
             new[] { "IconDataViewUI", "IconDataViewUI" },
             new[] { "House", "House", "TreeMgr@House/yard/Tree/TreeFbx", "Garden@House/yard/Garden", "landCell@House/yard/Garden/landCells*", "ShowTime@House/yard/Garden/landCells*/show", "Flower@House/yard/Garden/landCells*/flower", "Earth@House/yard/Garden/landCells*/earth", "CarePlant@House/yard/Garden/landCells*/think", "EnterPlant@House/yard/Garden/enterFarm", "BaseCam@House/yardCam", "BaseCam@House/m_firstCamera", "BaseCam@House/m_secondCamera" },
             new[] { "Empty" },
@@ -37,27 +39,40 @@ namespace Player
             new[] { "InfoUI", "InfoUi" },
             new[] { "InterUI", "InterUI" },
             new[] { "BabyUI", "BabyUI" },
-            new[] { "Friend", "Friend" },
-            new[] { "Park", "Park", "ParkUi", "NbInfo", "BoxDad" },
+            new[] { "Friend", "Friend", "FrdUnit@Friend/currUnit", "FrdUnit@Friend/m_blacklistUnit", "FrdCell@Friend/currUnit/cells*", "FrdCell@Friend/m_blacklistUnit/cells*" },
+            new[] { "Park", "Park", "ParkUi@Park/ParkUi", "NbInfo@Park/NbInfo", "BoxDad@Park/BoxDad", "ParkUnit@Park/unit", "UnitRoom@Park/unit/rooms*", "UnitRoom@Park/unit/bPlayer", "BaseCam@Park/cam" },
             new[] { "Sport", "Sport", "SportOutUi", "SportInUi" },
             new[] { "Fresbee", "FresbeeMgr" },
             new[] { "BigStomach", "BigStomachDog" },
-            new[] { "MarketUI", "MarketUI" },
+            new[] { "MarketUI", "MarketUI", "TextMesh@MarketUI/m_tabs*/label", "TextMesh@MarketUI/m_btnAdd*/label", "TextMesh@MarketUI/m_gLockTip/label",
+                "MarketListItemAttr@MarketUI/m_listItemPrefab", "TextMesh@MarketUI/m_listItemPrefab/m_btn*/label", "GetMoreItemAttr@MarketUI/m_getMoreItemPrefab" },
             new[] { "MarketAuctionUI", "MarketAuctionUI" },
             new[] { "MarketDetailUI", "MarketDetailUI" },
-            new[] { "AuctionHouse", "AuctionHouseScene", "AuctionHouseShowInfo", "ShowItemInHouse@AuctionHouseScene/goItemPrefab" },
-            new[] { "AuctionHouseUI", "AuctionHouseUI", "AuctionHousePreviewUI@AuctionHouseUI/m_tranPreviewUI", "AuctionHouseSettingUI" },
+            new[] { "AuctionHouse", "AuctionHouseScene", "AuctionHouseShowInfo@AuctionHouseScene/showInfo", "ShowItemInHouse@AuctionHouseScene/goItemPrefab", "BaseCam@AuctionHouseScene/cam" },
+            new[] { "AuctionHouseUI", "AuctionHouseUI", "AuctionHousePreviewUI@AuctionHouseUI/m_tranPreviewUI", "YxInput@AuctionHouseUI/m_tranPreviewUI/m_inputAuctionPrice", "AuctionHouseSettingUI" },
             new[] { "AuctionStreet", "AuctionStreetScene", "ZoneUnit" },
             new[] { "AuctionStreetUI", "AuctionStreetUI", "AuctionHomeInfoUI", "AuctionStoreItemDetailUI" },
             new[] { "AuctionEmailUI", "AuctionEmailUI", "EmailItemUI@AuctionEmailUI/m_objEmailItemRes" },
             new[] { "AuctionMarketUI", "AuctionMarketUI", "AuctionDogCardAttr@AuctionMarketUI/m_dogCardPrefab" },
             new[] { "AuctionMarketDetailUI", "AuctionMarketDetailUI" },
-            new[] { "Family", "FamilyUI", "FMainPageUI", "FJuanXianUI" },
+            new[] { "Family", "FamilyUI", "FMainPageUI@FamilyUI/FMainPageUI", "YxInput@FamilyUI/FMainPageUI/yx_input",
+                "FJuanXianUI@FamilyUI/FMainPageUI/t_JuanXianUI!", "YxInput@FamilyUI/t_JuanXianUI/yx_input", "FMemberLookUI@FamilyUI/FMainPageUI/t_MemberLookUI!",
+                "FMembermgrUI@FamilyUI/FMainPageUI/t_MembermgrUI!", "YxInput@FamilyUI/t_MembermgrUI/yx_input",
+                "UISlicedSprite@FamilyUI/t_MembermgrUI/btn_proTab/bg", "UISlicedSprite@FamilyUI/t_MembermgrUI/btn_applyTab/bg", "UISlicedSprite@FamilyUI/t_MembermgrUI/btn_dropTab/bg", "UISlicedSprite@FamilyUI/t_MembermgrUI/btn_inviteTab/bg",
+                "FMItemEvent@FamilyUI/t_MembermgrUI/t_proitems/row0", "FMItemEvent@FamilyUI/t_MembermgrUI/t_proitems/row1", "FMItemEvent@FamilyUI/t_MembermgrUI/t_proitems/row2", "FMItemEvent@FamilyUI/t_MembermgrUI/t_proitems/row3", "FMItemEvent@FamilyUI/t_MembermgrUI/t_proitems/row4",
+                "FMItemEvent@FamilyUI/t_MembermgrUI/t_otheritems/row0", "FMItemEvent@FamilyUI/t_MembermgrUI/t_otheritems/row1", "FMItemEvent@FamilyUI/t_MembermgrUI/t_otheritems/row2", "FMItemEvent@FamilyUI/t_MembermgrUI/t_otheritems/row3", "FMItemEvent@FamilyUI/t_MembermgrUI/t_otheritems/row4",
+                "FDeviceMgrUI@FamilyUI/FMainPageUI/t_DeviceMgrUI!", "UISlicedSprite@FamilyUI/t_DeviceMgrUI/t_tabStorage/bg", "UISlicedSprite@FamilyUI/t_DeviceMgrUI/t_tabShop/bg",
+                "FDItemEvent@FamilyUI/t_DeviceMgrUI/prefab", "YxInput@FamilyUI/t_DeviceMgrUI/prefab/yx_input", "FStorageUI@FamilyUI/FMainPageUI/t_StorageUI!", "FamilyMgrUI@FamilyUI/FMainPageUI/t_FamilyMgrUI!",
+                "FUpgradeUI@FamilyUI/t_FamilyMgrUI/t_UpGradeUI!", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_familyTab/bg", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_storageTab/bg", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_shopTab/bg",
+                "FDelcareUI@FamilyUI/t_FamilyMgrUI/t_DelcareUI!", "YxInput@FamilyUI/t_DelcareUI/yx_input", "FPostMgrUI@FamilyUI/t_FamilyMgrUI/t_PostMgrUI!",
+                "FamilyAssignUI@FamilyUI/t_FamilyMgrUI/t_AssignUI!", "YxInput@FamilyUI/t_AssignUI/yx_input", "FamilyModifyName@FamilyUI/t_FamilyMgrUI/t_ModifyUI!", "YxInput@FamilyUI/t_ModifyUI/yx_input" },
             new[] { "ActivityUI", "ActivityUI" },
-            new[] { "CreateFamily", "FamilyHomePageUI", "CreateFamilyUI", "HomePageUI" },
+            new[] { "CreateFamily", "FamilyHomePageUI", "HomePageUI@FamilyHomePageUI/HomePageUI", "YxInput@FamilyHomePageUI/HomePageUI/yx_search",
+                "HFamilyItem@FamilyHomePageUI/HomePageUI/prefab", "CreateFamilyUI@FamilyHomePageUI/HomePageUI/t_CreateFamilyUI!",
+                "YxInput@FamilyHomePageUI/t_CreateFamilyUI/yx_inputName", "BgClose@FamilyHomePageUI/bg" },
             new[] { "storage", "StorageUI" },
             new[] { "LvMsg", "LeaveMsgUI" },
-            new[] { "NActivity", "NActivity" },
+            new[] { "NActivity", "NActivity", "NActivityItem@NActivity/itemArray*", "LotteryTipUI@NActivity/m_tipUI" },
             new[] { "WeiboUI", "WeiboUI" },
             new[] { "WorshipUI", "WorshipUI" },
             new[] { "RRBind", "RRBind" },
@@ -69,7 +84,23 @@ namespace Player
         {
             { "BagUi.picBgTs", 6 },
             { "Garden.landCells", 12 },
+            { "FrdUnit.cells", 6 },
+            { "ParkUnit.rooms", 3 },
+            { "ParkUnit.winTs", 3 },
+            { "ParkUnit.winBs", 3 },
+            { "ParkUnit.nums", 3 },
+            { "ParkUnit.lamps", 3 },
+            { "ParkUnit.lits", 3 },
+            { "NActivity.itemArray", 9 },
+            { "MarketUI.m_tabs", 4 },
+            { "ShopUi.types", 6 }, { "ShopUi.typeOns", 6 }, { "ShopUi.feedSubs", 10 }, { "ShopUi.feedSubOns", 10 },
+            { "ShopUi.dressSubs", 9 }, { "ShopUi.dressSubOns", 9 }, { "ShopUi.paintSubs", 16 }, { "ShopUi.paintSubOns", 16 },
+            { "ShopUi.yardSubs", 6 }, { "ShopUi.yardSubOns", 6 }, { "ShopUi.houseSubs", 3 }, { "ShopUi.houseSubOns", 3 },
+            { "ShopUi.boneSubs", 5 }, { "ShopUi.boneSubOns", 5 },
         };
+
+        // Serialized fields ("Class.field") the scene left empty, set by the script at run time.
+        static readonly string[] emptyFields = { "UnitRoom.bDog", "Friend.nbUnit" };
 
         // Resources prefab path -> the script classes the prefab held.
         static readonly string[][] prefabs =
@@ -92,7 +123,7 @@ namespace Player
                 for (int i = 1; i < scene.Length; i++)
                 {
                     string[] at = scene[i].Split('@');
-                    Type t = game.GetType(at[0]);
+                    Type t = game.GetType(at[0]) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + at[0]);
                     if (t != null && at.Length > 1)
                         placed.Add(new KeyValuePair<Type, string>(t, at[1]));
                     else if (t != null)
@@ -105,6 +136,8 @@ namespace Player
             StandIn.arraySizes.Clear();
             foreach (KeyValuePair<string, int> size in arraySizes)
                 StandIn.arraySizes[size.Key] = size.Value;
+            StandIn.emptyFields.Clear();
+            StandIn.emptyFields.UnionWith(emptyFields);
             StandIn.prefabs.Clear();
             foreach (string[] prefab in prefabs)
                 StandIn.prefabs[prefab[0]] = prefab.Skip(1).Select(n => game.GetType(n)).Where(t => t != null).ToArray();

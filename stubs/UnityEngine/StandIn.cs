@@ -659,7 +659,9 @@ namespace UnityEngine
                 foreach (var place in placed ?? new List<KeyValuePair<Type, string>>())
                 {
                     Type t = place.Key;
-                    string path = place.Value;
+                    // "path!": a screen the scene held switched off directly under its root, beside the screen that opens it.
+                    bool off = place.Value.EndsWith("!");
+                    string path = place.Value.TrimEnd('!');
                     int cut = path.IndexOf('/');
                     GameObject root = roots.Find(r => r.name == (cut < 0 ? path : path.Substring(0, cut)));
                     if (root == null) continue;
@@ -676,6 +678,7 @@ namespace UnityEngine
                         }
                     foreach (GameObject g in targets.ConvertAll(x => x.gameObject))
                     {
+                        if (off) { g.transform.parent = root.transform; g.SetActive(false); }
                         Component c = AddComponent(g, t, false);
                         if (c != null) { Fill(c, 0); made.Add(c); }
                     }
@@ -705,8 +708,10 @@ namespace UnityEngine
                 {
                     if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    if (emptyFields.Contains(k.Name + "." + f.Name)) continue;
                     Type ft = f.FieldType;
-                    if (f.GetValue(c) != null || !Storable(ft, true)) continue;
+                    // A scene's array of parts (arraySizes) replaces the array the field was initialised with, as Unity's serializer does.
+                    if (f.GetValue(c) != null && !(ft.IsArray && PartLength(c.GetType(), f.Name) > 0) || !Storable(ft, true)) continue;
                     object value = null;
                     if (ft == typeof(string)) value = "";
                     else if (ft.IsArray)
@@ -714,6 +719,8 @@ namespace UnityEngine
                         Type et = ft.GetElementType();
                         bool part = et == typeof(GameObject) || et == typeof(Transform) || typeof(Component).IsAssignableFrom(et) && IsSceneType(et) && ConcreteType(et) != null;
                         int n = IsArt(et) ? ArtLength(c.GetType(), f.Name) : part ? PartLength(c.GetType(), f.Name) : 0;
+                        // Parts of a game script's type: their objects now, the scripts placed on them (scene table), Link fills the array.
+                        if (IsScript(et)) for (int i = 0; i < PartLength(c.GetType(), f.Name); i++) Child(c, f.Name + i);
                         Array arr = Array.CreateInstance(et, n);
                         for (int i = 0; i < n; i++)
                         {
@@ -757,10 +764,21 @@ namespace UnityEngine
                 for (Type k = c.GetType(); k != null && k != typeof(MonoBehaviour); k = k.BaseType)
                     foreach (FieldInfo f in k.GetFields(All))
                     {
-                        if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.GetValue(c) != null) continue;
+                        if (f.IsStatic || f.IsInitOnly || f.IsLiteral || emptyFields.Contains(k.Name + "." + f.Name)) continue;
                         if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                        int n = f.FieldType.IsArray && IsScript(f.FieldType.GetElementType()) ? PartLength(c.GetType(), f.Name) : 0;
+                        if (n > 0 && f.GetValue(c) is Array { Length: 0 })
+                        {
+                            Array arr = Array.CreateInstance(f.FieldType.GetElementType(), n);
+                            for (int i = 0; i < n; i++) arr.SetValue(made.Find(o => f.FieldType.GetElementType().IsInstanceOfType(o) && o.transform.parentTr == c.transform && o.name == f.Name + i), i);
+                            f.SetValue(c, arr);
+                        }
+                        if (f.GetValue(c) != null) continue;
                         if (!typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) || IsSceneType(f.FieldType)) continue;
-                        Component other = made.Find(o => f.FieldType.IsInstanceOfType(o) && o.name == f.Name)
+                        // The one of that name on the script's own object or below it first (several screens of a
+                        // scene may each hold an "input" of their own).
+                        Component other = made.Find(o => f.FieldType.IsInstanceOfType(o) && o.name == f.Name && o.transform.IsChildOf(c.transform))
+                            ?? made.Find(o => f.FieldType.IsInstanceOfType(o) && o.name == f.Name)
                             ?? made.Find(o => f.FieldType.IsInstanceOfType(o));
                         if (other != null) f.SetValue(c, other);
                     }
@@ -769,6 +787,9 @@ namespace UnityEngine
         // An array or list of art in a scene lists blank placeholders named by their index: as many as arraySizes
         // gives for that script's field ("Class.field"), else ten.
         public static readonly Dictionary<string, int> arraySizes = new Dictionary<string, int>();
+
+        // Serialized fields ("Class.field") that the scene left empty: the script sets them at run time.
+        public static readonly HashSet<string> emptyFields = new HashSet<string>();
 
         static int ArtLength(Type script, string field)
         {
@@ -783,6 +804,8 @@ namespace UnityEngine
                 if (arraySizes.TryGetValue(k.Name + "." + field, out int n)) return n;
             return 0;
         }
+
+        static bool IsScript(Type t) { return typeof(MonoBehaviour).IsAssignableFrom(t) && !IsSceneType(t); }
 
         static bool IsArt(Type t)
         {

@@ -61,7 +61,8 @@ namespace UnityEngine
             {
                 if (address.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
                 {
-                    string path = Uri.TryCreate(address, UriKind.Absolute, out Uri u) && u.IsFile ? u.LocalPath : address.Substring(5).TrimStart('/');
+                    // "file:///" + an absolute path (four slashes, as the game builds it) is that path, not a network share.
+                    string path = Uri.TryCreate(address, UriKind.Absolute, out Uri u) && u.IsFile ? (u.IsUnc ? "/" + address.Substring(5).TrimStart('/') : u.LocalPath) : address.Substring(5).TrimStart('/');
                     if (File.Exists(path)) got = File.ReadAllBytes(path);
                     else fault = "Couldn't open file " + path;
                 }

@@ -28,7 +28,33 @@ public sealed class GameFixture : IDisposable
         LicenceAlert = Player.Program.Show();
         GameObject.Find("Global").SendMessage("DoChkBusi", "1");
         Until(() => House.i != null && Global.i.isEnterGame, "the house");
+        Frames(30);
+        ClearScreen();
     }
+
+    /// <summary>
+    /// Closes, as a user closes them, the windows that cover the house and would take a tap: the alerts (the licence
+    /// alert stays up behind the check), the daily reward the game opens on entering, a task's reward.
+    /// </summary>
+    public static void ClearScreen()
+    {
+        // A closed window may let the next queued one show, so this goes on until a few frames pass with none.
+        for (int quiet = 0; quiet < 10; )
+        {
+            bool open = MsgConfirmUI.i.IsAct || RwdUI.IsOpen || TaskComUI.i != null && TaskComUI.i.IsAct;
+            if (MsgConfirmUI.i.IsAct)
+                Player.Program.Run("tap btnTopClose");
+            if (RwdUI.IsOpen)
+                RwdUI.i.MouseUp(Field<GUITexture>(RwdUI.i, "guiClose"), Vector3.zero);
+            if (TaskComUI.i != null && TaskComUI.i.IsAct)
+                TaskComUI.i.MouseUp(Field<GUITexture>(TaskComUI.i, "btnOK"), Vector3.zero);
+            Frames(2);
+            quiet = open ? 0 : quiet + 1;
+        }
+    }
+
+    static T Field<T>(object o, string name) =>
+        (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
 
     /// <summary>Runs frames until the condition holds (the server answers on its own threads meanwhile).</summary>
     public static void Until(Func<bool> done, string what, int seconds = 30)

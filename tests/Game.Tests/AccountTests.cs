@@ -1,0 +1,136 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests;
+
+/// <summary>
+/// The account jobs as a user does them in the player: log out from the options, the login screen (its refusals and
+/// a wrong password) and registering an account. Each test ends with alice back in her house, logged in through the
+/// login screen.
+/// </summary>
+[Collection("game")]
+public class AccountTests
+{
+    const string AliceMail = "alice@example.com", AlicePw = "alice123";
+    readonly GameFixture game;
+
+    public AccountTests(GameFixture game)
+    {
+        this.game = game;
+    }
+
+    static void Run(string cmd) => Player.Program.Run(cmd);
+
+    static bool Shows(string text) => Player.Program.Show().Contains(text);
+
+    static void Field(int n, string text)
+    {
+        Run("tap #" + n);
+        Run("type keyboard " + text);
+    }
+
+    /// <summary>After a logout the game starts again at level 0: the licence alert, the answer behind it, the login screen.</summary>
+    static void BackAtTheLoginScreen()
+    {
+        GameFixture.Until(() => Global.i != null && !Global.i.isEnterGame && Shows(LocalLang.NetConst.JUZI_TY), "the licence alert again");
+        GameObject.Find("Global").SendMessage("DoChkBusi", "1");
+        GameFixture.Until(() => LoginUi.i != null && LoginUi.i.step == LoginStep.Entry, "the login screen");
+        Run("tap btnTopClose");
+        Assert.False(Shows(LocalLang.NetConst.JUZI_TY));
+    }
+
+    static void LogInAs(string mail, string pw)
+    {
+        Run("tap m_btnChooseText");
+        Field(1, mail);
+        Field(2, pw);
+        Run("tap okTt");
+    }
+
+    static void LogInAsAlice()
+    {
+        LogInAs(AliceMail, AlicePw);
+        GameFixture.Until(() => House.i != null && Global.i.isEnterGame && LoginUi.i == null, "alice's house");
+        // The daily reward screen opens on a login while the day's reward is not taken; the user closes it.
+        GameFixture.Frames(60);
+        if (Shows("picDayLine"))
+            Run("tap picClose");
+        Assert.Equal("10001", DataFactory.MyUserId);
+    }
+
+    [Fact]
+    public void LogOutFromTheOptionsAndBackIn()
+    {
+        Global before = Global.i;
+        Run("tap optTt");
+        GameFixture.Until(() => Shows("m_btnLogoutText"), "the options");
+        Run("tap m_btnLogoutText");
+        Assert.Contains("确定要注销当前账号吗", Player.Program.Show());
+        Run("tap okTt");
+        BackAtTheLoginScreen();
+        Assert.True(before == null && Global.i != null);
+        Assert.Equal(string.Empty, LoadMgr.i.uId);
+        LogInAsAlice();
+        // The user data the login fetched (ud, read by UserDataAction) is the server's.
+        GameServer.Player alice = game.Server.World.User("10001");
+        Assert.Equal(alice.Gm, DataFactory.MyUserData.gameMoney);
+        Assert.True(alice.Bag.TrueForAll(b => BagMgr.i[b.Key] != null));
+    }
+
+    [Fact]
+    public void TheLoginScreenRefusesBadInputAndAWrongPassword()
+    {
+        Native.i.Logout(true);
+        BackAtTheLoginScreen();
+        Run("tap m_btnChooseText");
+        Run("tap okTt");
+        Assert.Contains(LocalLang.LoginUi.noId, Player.Program.Show());
+        Field(1, "alice");
+        Field(2, AlicePw);
+        Run("tap okTt");
+        Assert.Contains(LocalLang.LoginUi.errId, Player.Program.Show());
+        Field(1, AliceMail);
+        Field(2, "wrong1");
+        Run("tap okTt");
+        GameFixture.Until(() => !LoginUi.i.isLogin, "the server's answer");
+        Assert.Contains(LocalLang.LoginAct.loginFalse, Player.Program.Show());
+        Assert.Equal(LoginStep.Login, LoginUi.i.step);
+        Assert.False(PlayerPrefs.HasKey("id"));
+        Run("tap xRtnTt");
+        LogInAsAlice();
+    }
+
+    [Fact]
+    public void RegisterAnAccountThenLogBackInAsAlice()
+    {
+        Native.i.Logout(true);
+        BackAtTheLoginScreen();
+        Run("tap m_btnChooseText");
+        Run("tap m_btnRegistText");
+        Field(1, "bob@example.com");
+        Field(2, "carol1");
+        Field(3, "carol1");
+        Run("tap m_btnGoonText");
+        Field(1, "Carol");
+        Run("tap girlTt");
+        Run("tap m_btnEndText");
+        GameFixture.Until(() => !LoginUi.i.isReg, "the server's answer");
+        Assert.Contains(LocalLang.LoginAct.regFalse, Player.Program.Show());
+        Field(1, "carol@example.com");
+        Field(2, "carol1");
+        Field(3, "carol1");
+        Run("tap m_btnGoonText");
+        Run("tap m_btnEndText");
+        GameFixture.Until(() => LoginUi.i.step == LoginStep.Gain, "the registration's reward");
+        GameServer.Player carol = game.Server.World.ByAccount("carol@example.com");
+        Assert.True(carol != null && carol.Nick == "Carol" && carol.Sex == "2" && carol.Dogs.Count == 0);
+        Assert.Contains(carol.Id, Player.Program.Show());
+        // The reward's button logs the new account in; without a dog it is sent to adopt one.
+        Run("tap gainTt");
+        GameFixture.Until(() => Adopt.i != null, "the adopt screen");
+        Assert.Equal(carol.Id, DataFactory.MyUserId);
+        Native.i.Logout(true);
+        BackAtTheLoginScreen();
+        LogInAsAlice();
+    }
+}

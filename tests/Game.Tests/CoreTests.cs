@@ -1,0 +1,242 @@
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests;
+
+/// <summary>
+/// The request core, the platform layer and the packaged tables (issues 4, 5, 10), and the jobs settings, ads,
+/// sharing, swing and balloon, background sync.
+/// </summary>
+[Collection("game")]
+public class CoreTests
+{
+    readonly GameFixture game;
+
+    public CoreTests(GameFixture game)
+    {
+        this.game = game;
+    }
+
+    static UserData Me => DataFactory.MyUserData;
+
+    static JSONObject Sent(string m, string cmd)
+    {
+        JSONObject json = new JSONObject();
+        json.Add("m", m);
+        json.Add("cmd", cmd);
+        return json;
+    }
+
+    static bool Alerting(string msgId) => MsgConfirmUI.i.IsAct && Player.Program.Show().Contains(MsgManager.GetMsgContent(msgId));
+
+    /// <summary>Closes the alerts before it (the start leaves the licence alert up), then it.</summary>
+    static void WaitAndCloseAlert(string msgId, int seconds = 30)
+    {
+        GameFixture.Until(() => { if (MsgConfirmUI.i.IsAct && !Alerting(msgId)) Player.Program.Run("tap btnTopClose"); return Alerting(msgId); }, "alert " + msgId, seconds);
+        Player.Program.Run("tap btnTopClose");
+        GameFixture.Until(() => !Alerting(msgId), "alert " + msgId + " closed");
+    }
+
+    static void CloseAlerts()
+    {
+        while (MsgConfirmUI.i.IsAct)
+            Player.Program.Run("tap btnTopClose");
+    }
+
+    // Issue 4: the reply's rm picks the action's branch; 99 is dropped before any action.
+    [Fact]
+    public void ReplyCodeChoosesSuccessFailOrDrop()
+    {
+        int gm = Me.gameMoney, rmb = Me.rmbMoney;
+        try
+        {
+            HTTPClientManager.i.ParseResp("{\"rm\":\"1\",\"gm\":\"7\",\"rmb\":\"7\"}", Sent("c", "2"), false);
+            Assert.Equal(gm, Me.gameMoney);
+            HTTPClientManager.i.ParseResp("{\"rm\":\"99\",\"gm\":\"7\",\"rmb\":\"7\"}", Sent("c", "2"), false);
+            Assert.Equal(gm, Me.gameMoney);
+            HTTPClientManager.i.ParseResp("{\"rm\":\"0\",\"gm\":\"7\",\"rmb\":\"8\"}", Sent("c", "2"), false);
+            Assert.Equal(7, Me.gameMoney);
+            Assert.Equal(8, Me.rmbMoney);
+        }
+        finally
+        {
+            Me.gameMoney = gm;
+            Me.rmbMoney = rmb;
+        }
+    }
+
+    // Issue 4: the local files are DES text that reads back into the same tables.
+    [Fact]
+    public void DesFilesReadBack()
+    {
+        FileOpt a = new FileOpt();
+        a.Init("core_test");
+        a.SaveVal("v1", "k", "sub");
+        a.GC();
+        Assert.DoesNotContain("v1", ReadShared(Native.i.rwPath + "data/core_test"));
+        FileOpt b = new FileOpt();
+        b.Init("core_test");
+        Assert.Equal("v1", ((Hashtable)b.dataTable["k"])["sub"]);
+        b.GC();
+        File.Delete(Native.i.rwPath + "data/core_test");
+
+        CacheMng.i.SaveVal("x1", "core_test");
+        string cache = Directory.GetFiles(Native.i.rwPath + "data", "cache_" + DataFactory.MyUserId + "_*")[0];
+        Hashtable back = JSONObject.Parse(CommonUtils.DecryptDES(ReadShared(cache))).RecdData;
+        Assert.Equal("x1", back["core_test"]);
+        CacheMng.i.DelVal("core_test");
+    }
+
+    static string ReadShared(string path)
+    {
+        using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+        using (StreamReader sr = new StreamReader(fs))
+            return sr.ReadToEnd();
+    }
+
+    // Issue 5: on the editor the game is its own default platform.
+    [Fact]
+    public void EditorPlatformAnswers()
+    {
+        Assert.Equal(MyPlat.EDITOR, Native.i.myPlat);
+        Assert.Equal("3", SwithPlat.HandShake());
+        Assert.False(SwithPlat.isIPhone || SwithPlat.isAndroid);
+        Assert.False(SwithPlat.NeedPlatLogin());
+        Assert.False(SwithPlat.AutoLogin());
+        Assert.False(SwithPlat.CanGetFreeBone());
+        Assert.False(SwithPlat.IsShare());
+        Assert.IsType<DftWebPlat>(IPlatform.IPlat);
+    }
+
+    // Issue 5: the licence check asked again refuses again; the game alerts and the player stays as they were.
+    [Fact]
+    public void SecondLicenceRefusalAlertsAgain()
+    {
+        CloseAlerts();
+        NativeToolkitBinding.ChkBusi();
+        WaitAndCloseAlert("10154");
+        Assert.Equal("10001", DataFactory.MyUserId);
+        Assert.True(House.i != null && Global.i.isEnterGame);
+    }
+
+    // Issue 10: the packaged tables, parsed by the game's own parsers at the start (PostParseXml) and again here
+    // (PreParseXml), hold what the jobs use.
+    [Fact]
+    public void TablesHoldWhatTheJobsUse()
+    {
+        LoadMgr.i.PreParseXml();
+        Assert.False(string.IsNullOrEmpty(LocalLang.UITxtConst.BTNMUSIC));
+        Assert.StartsWith("http://127.0.0.1:", UrlMgr.server);
+        Assert.NotNull(ResInfoMgr.i.GetPic("Scene/UiRes/Opt/faq"));
+        foreach (string id in new[] { "10154", "10170", "10033", "10038", "10052", "10184", "10256", "11003", "10029", "10037" })
+            Assert.False(string.IsNullOrEmpty(MsgManager.GetMsgContent(id)), id);
+        foreach (string id in new[] { "30110001", "30210001", "30310001", "20100001", "20200001", "20410001", "20510002", "10110001", "50410001", "40200001" })
+            Assert.NotNull(ItemMgr.i[id]);
+        Assert.NotEmpty(AchieveManager.propDict);
+        Assert.NotEmpty(CmdBase.startInitDict);
+        Assert.NotEmpty(InterMng.opts);
+        Assert.NotNull(ShopMgr.i["30110001"]);
+    }
+
+    // Job 55: music and effects switches are kept in PlayerPrefs.
+    [Fact]
+    public void SettingsKeepMusicAndEffects()
+    {
+        CloseAlerts();
+        OptUI.ToggleUI("OptUI");
+        GameFixture.Until(() => OptUI.i != null && Player.Program.Show().Contains(LocalLang.UITxtConst.BTNMUSIC), "the settings");
+        bool music = Constants.isMusicOn, effect = Constants.isEffectOn;
+        Tap("m_btnMusucText");
+        Tap("m_btnSoundText");
+        Assert.Equal(!music, Constants.isMusicOn);
+        Assert.Equal(music ? "0" : "1", PlayerPrefs.GetString("music"));
+        Assert.Equal(effect ? "0" : "1", PlayerPrefs.GetString("soundEffect"));
+        Tap("m_btnMusucText");
+        Tap("m_btnSoundText");
+        Assert.Equal(music, Constants.isMusicOn);
+        Assert.Equal(effect, Constants.isEffectOn);
+        OptUI.Unact();
+    }
+
+    // What a tap on the settings' label calls (the start leaves the daily reward screen over it).
+    static void Tap(string label)
+    {
+        GUIText text = OptUI.i.transform.Find(label).GetComponent<GUIText>();
+        OptUI.i.MouseDown(text, Vector3.zero);
+        OptUI.i.MouseUp(text, Vector3.zero);
+    }
+
+    // Job 56: the handshake offers the game's own ad; the banner shows once its picture is in.
+    [Fact]
+    public void AdShownAsTheHandshakeSays()
+    {
+        GameServer.Rules rules = game.Server.World.Rules;
+        lock (game.Server.World)
+        {
+            rules.AdImg = "ad/core_ad.png";
+            rules.AdLink = "http://127.0.0.1/app";
+            game.Server.Uploads["ad/core_ad.png"] = new byte[] { 1 };
+        }
+        try
+        {
+            PlayerPrefs.DeleteKey("adNoRemindData");
+            Native.i.CheckNetAble();
+            GameFixture.Until(() => Native.i.netState == NetState.ABLE, "the handshake");
+            AdUi.OpenUI();
+            GameFixture.Until(() => AdUi.IsOpen, "the ad");
+            Player.Program.Run("tap m_btnCloseText");
+            Assert.Null(AdUi.i);
+        }
+        finally
+        {
+            lock (game.Server.World)
+            {
+                rules.AdImg = null;
+                rules.AdLink = null;
+            }
+            Native.i.CheckNetAble();
+            GameFixture.Until(() => Native.i.netState == NetState.ABLE, "the handshake without ad");
+        }
+    }
+
+    // Job 57: with no social site, feeds go nowhere, Weibo asks for an account it cannot sign in, the device gives
+    // no screen shot.
+    [Fact]
+    public void SharingWithoutASiteSendsNothing()
+    {
+        IPlatform.IPlat.PublishFeed(IPlatform.FEED_ID_GETDOG, "1");
+        Weibo.i.TestStatuses("core test");
+        GameFixture.Until(() => WeiboUI.i != null, "the Weibo sign-in");
+        Assert.Null(Weibo.i.Authorize("someone", "secret"));
+        GameFixture.Frames(3);
+        Assert.False(Weibo.i.m_bHasLogin);
+        Assert.False(PlayerPrefs.HasKey("WEIBO_PASSWORD"));
+        UnityEngine.Object.Destroy(WeiboUI.i.gameObject);
+
+        GameObject.Find("Global").SendMessage("CallbackClickScreenShotMenu", string.Empty);
+        GameFixture.Frames(5);
+        Assert.True(ScreenShot.InScreenShot());
+        Assert.Null(GameObject.Find("ScreenShotShow"));
+        ScreenShot.Hide();
+    }
+
+    // Job 59: the minute poll sees a new day; the offline cache goes up and is cleared; a kept receipt is resent
+    // and, refused, dropped from its DES file.
+    [Fact]
+    public void BackgroundSync()
+    {
+        DateTime login = Me.LoginTime;
+        Me.LoginTime = DateTime.Now.AddDays(-1);
+        PayFileOpt.i.Save("core-receipt", PayFileOpt.PAY_PLAT_IPHONE);
+        string payFile = Native.i.rwPath + "data/" + PayFileOpt.PAY_FILE_PREFIX + DataFactory.MyUserId;
+        Assert.Contains("core-receipt", CommonUtils.DecryptDES(ReadShared(payFile)));
+        CacheMng.i.SaveVal("1", "bd_pos", "core");
+        CacheMng.i.SyncData(false);
+        GameFixture.Until(() => !CacheMng.i.HasKey("bd_pos"), "the cache sent", 90);
+        WaitAndCloseAlert("10029", 90);
+        Assert.DoesNotContain("core-receipt", CommonUtils.DecryptDES(ReadShared(payFile)));
+        GameFixture.Until(() => Me.LoginTime.Date == DateTime.Today, "the new day", 90);
+        Me.LoginTime = login;
+    }
+}

@@ -1,0 +1,121 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests;
+
+/// <summary>Progress and event jobs: tasks, daily reward, rankings, lottery, garden, tree.</summary>
+[Collection("game")]
+public class EventTests
+{
+    readonly GameFixture game;
+
+    public EventTests(GameFixture game)
+    {
+        this.game = game;
+    }
+
+    GameServer.Player Alice => game.Server.World.User("10001");
+
+    static T Field<T>(object o, string name) =>
+        (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
+
+    [Fact]
+    public void BuyingCompletesTheDailyBuyTaskAndPaysItsReward()
+    {
+        lock (game.Server.World) Alice.DailyDone.Remove("90003");
+        TaskManager.SendTaskGetMsg();
+        GameFixture.Until(() => TaskManager.IsCurrentTask("90003"), "the daily buy task");
+        int coins = DataFactory.MyUserData.gameMoney;
+        int price = ShopMgr.i["30110001"].money;
+
+        ShopMgr.i.BuyItem("30110001");
+        GameFixture.Until(() => TaskComUI.i != null && !TaskManager.IsCurrentTask("90003")
+            && DataFactory.MyUserData.gameMoney == coins - price + 50, "the task done and its reward");
+
+        lock (game.Server.World) Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), Alice.DailyDone["90003"]);
+        TaskComUI.i.MouseUp(Field<GUITexture>(TaskComUI.i, "btnOK"), Vector3.zero);
+        GameFixture.Frames(5);
+        Assert.False(TaskComUI.i.IsAct);
+    }
+
+    [Fact]
+    public void DailyRewardBoxGivesTheDrawnReward()
+    {
+        lock (game.Server.World) Alice.RwdTimes = 1;
+        DataFactory.MyUserData.rwdTimes = 1;
+        RwdUI.OpenUI();
+        GameFixture.Until(() => RwdUI.IsOpen, "the daily reward screen");
+        GUITexture box = Field<GUITexture[]>(RwdUI.i, "guiItemBoxArr")[0];
+
+        RwdUI.i.MouseUp(box, Vector3.zero);
+        GameFixture.Until(() => !box.enabled || !box.gameObject.activeSelf, "the reward");
+
+        Assert.Equal(0, DataFactory.MyUserData.rwdTimes);
+        lock (game.Server.World)
+        {
+            Assert.Equal(0, Alice.RwdTimes);
+            Assert.Equal(Alice.Gm, DataFactory.MyUserData.gameMoney);
+        }
+        RwdUI.i.MouseUp(Field<GUITexture>(RwdUI.i, "guiClose"), Vector3.zero);
+        GameFixture.Frames(5);
+        Assert.False(RwdUI.IsOpen);
+    }
+
+    [Fact]
+    public void ChartsListThePlayersByExperience()
+    {
+        CPhbDataMgr.i.OpenPhbUI(0);
+        GameFixture.Until(() => CPhbUI.IsOpen && CPhbDataMgr.i[0].Count > 0, "the ranking");
+
+        Assert.Contains(CPhbDataMgr.i[0], p => p.userId == "10001");
+        Assert.Contains(CPhbDataMgr.i[0], p => p.userId == "10002");
+        CPhbUI.Close();
+    }
+
+    [Fact]
+    public void LotteryDrawCostsSixtyBonesAndGivesTheItem()
+    {
+        lock (game.Server.World) Alice.Rmb += 60;
+        DataFactory.MyUserData.rmbMoney += 60;
+        NActivity.OpenUI();
+        GameFixture.Until(() => NActivity.i != null && NActivity.i.itemArray.Any(a => !string.IsNullOrEmpty(a.GetItemId())), "the lottery");
+        int bones = DataFactory.MyUserData.allRMB;
+
+        // What the confirm dialog of the start button calls.
+        typeof(NActivity).GetMethod("DoRealStart", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(NActivity.i, new object[] { null });
+        GameFixture.Until(() => NActivityMgr.i.awardItem != "", "the draw");
+
+        Assert.Equal(bones - 60, DataFactory.MyUserData.allRMB);
+        Assert.True(BagMgr.i.HasDataById(NActivityMgr.i.awardItem) || ShopMgr.i[NActivityMgr.i.awardItem]?.sub == 0x60300000);
+        lock (game.Server.World) Assert.Equal(bones - 60, Alice.AllRmb);
+        NActivity.i.CloseUI();
+    }
+
+    [Fact]
+    public void GardenLoadsItsCellsAndACellIsBoughtWithCoins()
+    {
+        FarmManager.i.GetGardenDataFromServer(DataFactory.MyUserId);
+        GameFixture.Until(() => FarmManager.isGetData, "the garden");
+        Assert.True(FarmManager.userGurdenData[0].isUnLocked);
+        Assert.False(FarmManager.userGurdenData[2].isUnLocked);
+        int coins = DataFactory.MyUserData.gameMoney;
+
+        FarmManager.i.UpdateServerData(FarmCmd.UnLockEarth, FarmManager.userGurdenData[2]);
+        GameFixture.Until(() => FarmManager.userGurdenData[2].isUnLocked, "the cell");
+
+        Assert.Equal(coins - 500, DataFactory.MyUserData.gameMoney);
+        lock (game.Server.World) Assert.True(Alice.Farm.First(c => c.Id == 2).Open);
+    }
+
+    [Fact]
+    public void ShakingTheBeautyTreeGivesAVoteForABone()
+    {
+        GameFixture.ClearScreen();
+        int votes = DataFactory.MyUserData.beautyCnt, bones = DataFactory.MyUserData.rmbMoney;
+        TreeMgr.i.MouseUp(TreeMgr.i.transform, Vector3.zero);
+        TreeCtrlUI.i.MouseUp(Field<GUITexture>(TreeCtrlUI.i, "guiShake"), Vector3.zero);
+        GameFixture.Until(() => DataFactory.MyUserData.beautyCnt == votes + 1, "the vote");
+        Assert.Equal(bones - 1, DataFactory.MyUserData.rmbMoney);
+        TreeMgr.i.HidePanels();
+    }
+}
