@@ -102,10 +102,9 @@ public class AuctionHouseSettingUI : MonoBehaviour
             return;
         }
 
-        // Values come from the TextMesh labels while the checks above read the input fields.
-        AuctionStreetLogic.ModifyAuction(inputStoreName.text
+        AuctionStreetLogic.ModifyAuction(input_Name.text
             , m_runData.nId
-            , inputDeclare.text
+            , input_Des.text
             , CommonUtils.ParseInt(input_RateMoney.text), ModifyAuctionCallBack);
 
     }

@@ -96,7 +96,7 @@ public class AuctionStoreItemDetailUI : MonoBehaviour
             return;
         }
 
-        AuctionStreetLogic.CreateStore(inputStoreName.text, FamilyMgr.i.self_familyInfo.f_id, inputDeclare.text, m_stdData.nId, CommonUtils.ParseInt(strValue), CreateAuctionCallBack);
+        AuctionStreetLogic.CreateStore(input_Name.text, FamilyMgr.i.self_familyInfo.f_id, input_Des.text, m_stdData.nId, CommonUtils.ParseInt(strValue), CreateAuctionCallBack);
     }
 
     void ResetUI()

@@ -63,7 +63,7 @@ public class AuctionStreetUI : MonoBehaviour
         else if (obj == m_btnOpenStore)
         {
             // Only a family's leader opens its stores, with the street's first store template.
-            if (FamilyMgr.i.self_familyInfo == null || DataFactory.MyUserId != FamilyMgr.i.self_familyInfo.f_leaderId)
+            if (!DataFactory.MyUserData.isInFamily || FamilyMgr.i.self_familyInfo == null || DataFactory.MyUserId != FamilyMgr.i.self_familyInfo.f_leaderId)
             {
                 TipDlg.i.AlertMsg(LocalLang.CommConst.STR_PROMPT, LocalLang.ONLY_LEADER_CAN_OPEN_STORE, LocalLang.OK);
                 return;

@@ -23,6 +23,7 @@ public class BrodcastUI : MonoBehaviour
 
 	void Awake()
 	{
+		transform.parent = Global.i.transform;
 		_i = this;
 		Tool.ActComp(false, txtMsg, bg);
 	}

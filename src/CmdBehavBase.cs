@@ -104,6 +104,10 @@ public class CmdBehavBase
                     bds.sickSleepTime = DateTime.Now;
                     bds.ShowSleepBar(true);
                     break;
+                case "wash":
+                    // The sign that rises over the dog while CleanDO adds clean.
+                    bds.InitAddTf("icon/30300001");
+                    break;
             }
         }
         PlayNowAnim(speed);
@@ -146,6 +150,10 @@ public class CmdBehavBase
         {
             case "sleep":
                 bds.HideZZZ();
+                break;
+            case "wash":
+                // The clean added since the last report goes to the server as the wash ends.
+                bds.ClearTarget(2);
                 break;
             case "sickSleep":
                 bds.HideZZZ();

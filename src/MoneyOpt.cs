@@ -117,10 +117,11 @@ public class MoneyOpt : MonoBehaviour
 		Collect();
 	}
 
-	/// <summary>Reply to st/1: the party of the sent type starts now.</summary>
+	/// <summary>Reply to st/1: the party of the sent type starts now, for its cost in coins (SettleUi checked them).</summary>
 	public void Started(JSONObject json)
 	{
 		itemData.settleType = json.GetSend<int>("st");
+		DataFactory.MyUserData.SubGameMoney(SettleMgr.GetSettlePrototype(itemData.settleType).cost);
 		itemData.settlePass = 0;
 		itemData.settleLeft = SettleMgr.GetTime(itemData.settleType);
 		itemData.settleNow = DateTime.Now;

@@ -41,7 +41,7 @@ public static class Events
                 for (int n = Math.Max(1, kv.Length > 1 ? Num.Int(kv[1]) : 1); n > 0; n--)
                 {
                     BagItem b = p.AddItem(t, kv[0]);
-                    got.Add(new J { ["i"] = b.I, ["idx"] = b.Idx });
+                    got.Add(new J { ["i"] = b.I, ["idx"] = b.Idx, ["n"] = b.N });
                 }
             }
             return new J { ["bd"] = got };
@@ -169,10 +169,10 @@ public static class Events
         J Award(Player p, string act, string key, int have, string id, Func<Player, J> state)
         {
             var award = acts.GetValueOrDefault(act)?.FirstOrDefault(a => a.GetValueOrDefault("id") == id);
-            List<string> taken = p.Taken.GetValueOrDefault(key, "").Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+            List<string> taken = p.Taken.GetValueOrDefault(key, "").Split('_', StringSplitOptions.RemoveEmptyEntries).ToList();
             if (award == null || taken.Contains(id) || have < Num.Int(award.GetValueOrDefault("val"))) return J.Refuse();
             taken.Add(id);
-            p.Taken[key] = string.Join(",", taken);
+            p.Taken[key] = "_" + string.Join("_", taken);
             J reply = state(p);
             reply["bd"] = Items(p, award.GetValueOrDefault("reward") ?? "")["bd"];
             return reply;
@@ -191,7 +191,7 @@ public static class Events
         s.On("rechargeaward", "1", r => r.User == null ? Account.NoUser() : ChargeData(r.User));
         s.On("rechargeaward", "2", r => r.User == null ? Account.NoUser() : Award(r.User, "2", "recharge", r.User.BonesCharged, r.S("apply_award_id"), ChargeData));
 
-        // childrenregister: 1 sign in (a candy a day), 2 state, 3 make up a missed day (5 bones), 4 {reward_id,
+        // childrenregister: 1 state, 2 sign in (a candy a day), 3 make up a missed day (5 bones), 4 {reward_id,
         // reward_item_id} candies for a reward (groups 1-2), 5 {jifen_reward_id} points for a reward (group 3), 6 {di} a
         // candy found by a happy dog (at most 5 a day). b/9 shake the Christmas tree (a candy), b/10 harvest it (an item).
         var groups = new Dictionary<string, List<Dictionary<string, string>>>();
@@ -220,8 +220,8 @@ public static class Events
             return d;
         }
         J Child(Player p) => new J { ["rm"] = "0", ["children_register_data"] = ChildData(p) };
-        s.On("childrenregister", "2", r => r.User == null ? Account.NoUser() : Child(r.User));
-        s.On("childrenregister", "1", r =>
+        s.On("childrenregister", "1", r => r.User == null ? Account.NoUser() : Child(r.User));
+        s.On("childrenregister", "2", r =>
         {
             Player p = r.User;
             if (p == null) return Account.NoUser();

@@ -147,7 +147,8 @@ public static class Shop
         // b/7: the bag as the server has it.
         s.On("b", "7", r => r.User == null ? Account.NoUser() : new J { ["rm"] = "0", ["bd"] = w.BagData(r.User) });
 
-        // st/1 {i, idx, st} a tea party on a placed item, for its topic's cost in coins; st/4 {u}: u's parties.
+        // st/1 {i, idx, st} a tea party on a placed item, for its topic's cost in coins and a use of power; st/4 {u}: u's
+        // parties (stled) and when u was last seen (lft).
         s.On("st", "1", r =>
         {
             Player p = r.User;
@@ -155,18 +156,36 @@ public static class Shop
             Money.TakeReport(r);
             BagItem item = p.Item(r.S("i"), r.S("idx"));
             if (item == null || !t.Settles.TryGetValue(r.S("st") ?? "", out var topic)) return J.Refuse();
-            int cost = Num.Int(topic.GetValueOrDefault("cost"));
-            if (p.Gm < cost) return J.Refuse();
+            int cost = Num.Int(topic.GetValueOrDefault("cost")), power = Num.Int(t.Con("use_power_once", "1"));
+            if (p.Gm < cost || p.Power <= power) return J.Refuse();
             p.Gm -= cost;
+            p.Power -= power;
             item.St = r.I("st");
             item.StAt = DateTime.Now;
-            return new J { ["rm"] = "0", ["md"] = w.Money(p) };
+            return new J { ["rm"] = "0", ["md"] = w.Money(p), ["p"] = p.Power };
+        });
+        // st/3 {i, idx, u}: the party on u's item is collected once its time is over (else rt 2), for a use of power
+        // (rt 3 when there is none left, as at the start); the game drops its coins and reads the power left (p).
+        s.On("st", "3", r =>
+        {
+            Player owner = w.User(r.S("u")) ?? r.User;
+            if (r.User == null || owner == null) return Account.NoUser();
+            BagItem item = owner.Item(r.S("i"), r.S("idx"));
+            if (item == null || item.St == 0 || item.StAt == null) return J.Refuse();
+            int minutes = Num.Int(t.Settles.GetValueOrDefault(item.St.ToString())?.GetValueOrDefault("time"));
+            if (DateTime.Now - item.StAt.Value < TimeSpan.FromMinutes(minutes)) return new J { ["rm"] = "1", ["rt"] = "2" };
+            int power = Num.Int(t.Con("use_power_once", "1"));
+            if (r.User.Power <= power) return new J { ["rm"] = "1", ["rt"] = "3" };
+            r.User.Power -= power;
+            item.St = 0;
+            item.StAt = null;
+            return new J { ["rm"] = "0", ["p"] = r.User.Power };
         });
         s.On("st", "4", r =>
         {
             Player owner = w.User(r.S("u")) ?? r.User;
             if (owner == null) return Account.NoUser();
-            return new J { ["rm"] = "0", ["bd"] = owner.Bag.Where(b => b.St != 0).Select(w.ItemData).ToList() };
+            return new J { ["rm"] = "0", ["stled"] = owner.Bag.Where(b => b.St != 0).Select(w.ItemData).ToList(), ["lft"] = owner.LastLogin ?? DateTime.Now.AddDays(-30) };
         });
 
         // u/13 {p, item_id, item_idx, item_p, i} + file "img": a photo for a frame, kept at item_p on the download server.

@@ -42,6 +42,7 @@ public sealed partial class World
         j["lft"] = p.LastLogin ?? DateTime.Now.AddDays(-30);
         if (d != null) { j["di"] = d.Id; j["name"] = Num.B64(d.Name); j["s"] = d.Sex; j["t"] = d.Type; j["lv"] = Tables.Level(d.Exp); j["e"] = d.Exp; j["skin"] = d.Skin; }
         if (FamilyOf(p) is Family f) j["familyListData"] = new J { ["name"] = Num.B64(f.Name) };
+        j["ntc"] = p.Notice != "" ? "1" : "0";
         return j;
     }
 
@@ -333,7 +334,7 @@ public static class Social
         {
             Player o = w.User(r.S("u"));
             if (o == null) return J.Refuse();
-            return new J { ["rm"] = "0", ["d"] = new J { ["i"] = o.Id, ["n"] = Num.B64(o.Nick), ["nm"] = Num.B64(o.Notice), ["g_c"] = o.NoticeAt ?? DateTime.Now } };
+            return new J { ["rm"] = "0", ["n"] = Num.B64(o.Nick), ["nm"] = Num.B64(o.Notice), ["g_c"] = o.NoticeAt ?? DateTime.Now };
         });
         s.On("notice", "4", r =>
         {

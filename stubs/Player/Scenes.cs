@@ -19,7 +19,7 @@ namespace Player
             new[] { "LoginUi", "LoginUi" },
             new[] { "Adopt", "Adopt", "AdoptHouse@Adopt/currHouse" },
             new[] { "ConfirmUi", "ConfirmUi" },
-            new[] { "ResRef", "ResRef", "TepmUI", "RMenuUi", "UserUi", "FixUi", "BagUi", "InfoUi", "BrodcastUI", "GuideUI", "IconViewMng" },
+            new[] { "ResRef", "ResRef", "TepmUI", "RMenuUi", "UserUi", "FixUi", "BagUi", "InfoUi", "BrodcastUI", "GuideUI", "IconViewMng", "PicViewUi" },
             new[] { "IconDataViewUI", "IconDataViewUI" },
             new[] { "House", "House", "TreeMgr@House/yard/Tree/TreeFbx", "Garden@House/yard/Garden", "landCell@House/yard/Garden/landCells*", "ShowTime@House/yard/Garden/landCells*/show", "Flower@House/yard/Garden/landCells*/flower", "Earth@House/yard/Garden/landCells*/earth", "CarePlant@House/yard/Garden/landCells*/think", "EnterPlant@House/yard/Garden/enterFarm", "BaseCam@House/yardCam", "BaseCam@House/m_firstCamera", "BaseCam@House/m_secondCamera" },
             new[] { "Empty" },
@@ -46,14 +46,17 @@ namespace Player
             new[] { "BigStomach", "BigStomachDog" },
             new[] { "MarketUI", "MarketUI", "TextMesh@MarketUI/m_tabs*/label", "TextMesh@MarketUI/m_btnAdd*/label", "TextMesh@MarketUI/m_gLockTip/label",
                 "MarketListItemAttr@MarketUI/m_listItemPrefab", "TextMesh@MarketUI/m_listItemPrefab/m_btn*/label", "GetMoreItemAttr@MarketUI/m_getMoreItemPrefab" },
-            new[] { "MarketAuctionUI", "MarketAuctionUI" },
+            new[] { "MarketAuctionUI", "MarketAuctionUI", "MarketBagUI@MarketAuctionUI/m_bagUI", "TabItemAttr@MarketAuctionUI/m_bagUI/m_tabs*", "MarketAddUI@MarketAuctionUI/m_bagUI/m_addUI",
+                "YxInput@MarketAuctionUI/m_bagUI/m_addUI/m_input", "YxInput@MarketAuctionUI/m_bagUI/m_addUI/m_inputDes", "MarketItemAttr@MarketAuctionUI/m_bagUI/m_marketItemPrefab", "DogCardAttr@MarketAuctionUI/m_bagUI/m_dogCardPrefab" },
             new[] { "MarketDetailUI", "MarketDetailUI" },
             new[] { "AuctionHouse", "AuctionHouseScene", "AuctionHouseShowInfo@AuctionHouseScene/showInfo", "ShowItemInHouse@AuctionHouseScene/goItemPrefab", "BaseCam@AuctionHouseScene/cam" },
-            new[] { "AuctionHouseUI", "AuctionHouseUI", "AuctionHousePreviewUI@AuctionHouseUI/m_tranPreviewUI", "YxInput@AuctionHouseUI/m_tranPreviewUI/m_inputAuctionPrice", "AuctionHouseSettingUI" },
-            new[] { "AuctionStreet", "AuctionStreetScene", "ZoneUnit" },
-            new[] { "AuctionStreetUI", "AuctionStreetUI", "AuctionHomeInfoUI", "AuctionStoreItemDetailUI" },
+            new[] { "AuctionHouseUI", "AuctionHouseUI", "AuctionHousePreviewUI@AuctionHouseUI/m_tranPreviewUI", "YxInput@AuctionHouseUI/m_tranPreviewUI/m_inputAuctionPrice", "AuctionHouseSettingUI",
+                "YxInput@AuctionHouseSettingUI/input_RateMoney", "YxInput@AuctionHouseSettingUI/input_Name", "YxInput@AuctionHouseSettingUI/input_Des" },
+            new[] { "AuctionStreet", "AuctionStreetScene", "ZoneUnit@AuctionStreetScene/m_ZoneUnit", "ZoneItem@AuctionStreetScene/m_ZoneUnit/house*", "ZoneHouse@AuctionStreetScene/m_ZoneUnit/house*", "NbInfo@AuctionStreetScene/NbInfo", "BaseCam@AuctionStreetScene/cam" },
+            new[] { "AuctionStreetUI", "AuctionStreetUI", "AuctionHomeInfoUI@AuctionStreetUI/homeInfo", "AuctionStoreItemDetailUI@AuctionStreetUI/m_storeDetailUI!",
+                "YxInput@AuctionStreetUI/m_storeDetailUI/input_RateMoney", "YxInput@AuctionStreetUI/m_storeDetailUI/input_Name", "YxInput@AuctionStreetUI/m_storeDetailUI/input_Des" },
             new[] { "AuctionEmailUI", "AuctionEmailUI", "EmailItemUI@AuctionEmailUI/m_objEmailItemRes" },
-            new[] { "AuctionMarketUI", "AuctionMarketUI", "AuctionDogCardAttr@AuctionMarketUI/m_dogCardPrefab" },
+            new[] { "AuctionMarketUI", "AuctionMarketUI", "AuctionDogCardAttr@AuctionMarketUI/m_dogCardPrefab", "YxInput@AuctionMarketUI/m_inputPrice", "YxInput@AuctionMarketUI/m_inputFixedPrice", "YxInput@AuctionMarketUI/m_inputDes" },
             new[] { "AuctionMarketDetailUI", "AuctionMarketDetailUI" },
             new[] { "Family", "FamilyUI", "FMainPageUI@FamilyUI/FMainPageUI", "YxInput@FamilyUI/FMainPageUI/yx_input",
                 "FJuanXianUI@FamilyUI/FMainPageUI/t_JuanXianUI!", "YxInput@FamilyUI/t_JuanXianUI/yx_input", "FMemberLookUI@FamilyUI/FMainPageUI/t_MemberLookUI!",
@@ -66,7 +69,7 @@ namespace Player
                 "FUpgradeUI@FamilyUI/t_FamilyMgrUI/t_UpGradeUI!", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_familyTab/bg", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_storageTab/bg", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_shopTab/bg",
                 "FDelcareUI@FamilyUI/t_FamilyMgrUI/t_DelcareUI!", "YxInput@FamilyUI/t_DelcareUI/yx_input", "FPostMgrUI@FamilyUI/t_FamilyMgrUI/t_PostMgrUI!",
                 "FamilyAssignUI@FamilyUI/t_FamilyMgrUI/t_AssignUI!", "YxInput@FamilyUI/t_AssignUI/yx_input", "FamilyModifyName@FamilyUI/t_FamilyMgrUI/t_ModifyUI!", "YxInput@FamilyUI/t_ModifyUI/yx_input" },
-            new[] { "ActivityUI", "ActivityUI" },
+            new[] { "ActivityUI", "ActivityUI", "ActivityItemUI@ActivityUI/m_registerItemPrefab", "ActivityRechargeItemUI@ActivityUI/m_rechargeItemPrefab" },
             new[] { "CreateFamily", "FamilyHomePageUI", "HomePageUI@FamilyHomePageUI/HomePageUI", "YxInput@FamilyHomePageUI/HomePageUI/yx_search",
                 "HFamilyItem@FamilyHomePageUI/HomePageUI/prefab", "CreateFamilyUI@FamilyHomePageUI/HomePageUI/t_CreateFamilyUI!",
                 "YxInput@FamilyHomePageUI/t_CreateFamilyUI/yx_inputName", "BgClose@FamilyHomePageUI/bg" },
@@ -74,7 +77,7 @@ namespace Player
             new[] { "LvMsg", "LeaveMsgUI" },
             new[] { "NActivity", "NActivity", "NActivityItem@NActivity/itemArray*", "LotteryTipUI@NActivity/m_tipUI" },
             new[] { "WeiboUI", "WeiboUI" },
-            new[] { "WorshipUI", "WorshipUI" },
+            new[] { "WorshipUI", "WorshipUI", "YxInput@WorshipUI/input", "WorshipItem@WorshipUI/awardItem" },
             new[] { "RRBind", "RRBind" },
         };
 
@@ -92,7 +95,10 @@ namespace Player
             { "ParkUnit.lamps", 3 },
             { "ParkUnit.lits", 3 },
             { "NActivity.itemArray", 9 },
+            { "WorshipItem.worshipItems", 3 },
             { "MarketUI.m_tabs", 4 },
+            { "MarketBagUI.m_tabs", 5 }, { "ZoneUnit.house1", 3 }, { "ZoneUnit.house2", 3 },
+            { "RMenuUi.menus", 4 }, { "RMenuUi.menuOns", 4 }, { "SettleUi.itemParents", 6 },
             { "ShopUi.types", 6 }, { "ShopUi.typeOns", 6 }, { "ShopUi.feedSubs", 10 }, { "ShopUi.feedSubOns", 10 },
             { "ShopUi.dressSubs", 9 }, { "ShopUi.dressSubOns", 9 }, { "ShopUi.paintSubs", 16 }, { "ShopUi.paintSubOns", 16 },
             { "ShopUi.yardSubs", 6 }, { "ShopUi.yardSubOns", 6 }, { "ShopUi.houseSubs", 3 }, { "ShopUi.houseSubOns", 3 },
@@ -100,13 +106,14 @@ namespace Player
         };
 
         // Serialized fields ("Class.field") the scene left empty, set by the script at run time.
-        static readonly string[] emptyFields = { "UnitRoom.bDog", "Friend.nbUnit" };
+        static readonly string[] emptyFields = { "UnitRoom.bDog", "Friend.nbUnit", "Balloon.parent" };
 
         // Resources prefab path -> the script classes the prefab held.
         static readonly string[][] prefabs =
         {
             new[] { "other/find_coin", "MoneyOpt" },
             new[] { "other/NumberGO", "NumberGO" },
+            new[] { "ItemRes/toy/20410000", "Balloon" },
         };
 
         /// <summary>Fills the engine's scene and prefab tables; a class the build does not hold is left out.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for Unity's Physics, RaycastHit, Collision, ControllerColliderHit and ForceMode: rays are tested against the
-// bounds of every enabled collider on an active object, nearest first, honouring layer masks. Collisions are not
-// simulated, so Collision and ControllerColliderHit are never made here.
+// bounds of every enabled collider on an active object (not one the ray starts inside), nearest first, honouring layer
+// masks. Collisions are not simulated, so Collision and ControllerColliderHit are never made here.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -52,7 +52,8 @@ namespace UnityEngine
 				foreach (Component c in g.components.ToArray())
 				{
 					RaycastHit h;
-					if (c is Collider col && !col.destroyed && col.enabled && col.Raycast(ray, out h, distance)) hits.Add(h);
+					// As in Unity, a collider the ray starts inside is not hit.
+					if (c is Collider col && !col.destroyed && col.enabled && !col.bounds.Contains(ray.origin) && col.Raycast(ray, out h, distance)) hits.Add(h);
 				}
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));

@@ -5,13 +5,23 @@ namespace Game.Tests;
 
 /// <summary>The dog-care jobs: feeding from the bag, exp from care, renaming; and the rules they rest on.</summary>
 [Collection("game")]
-public class DogCareTests
+public class DogCareTests : IDisposable
 {
     readonly GameFixture game;
+    readonly int[] scope;
 
+    // The room's floor art is missing, so the bounds House takes from it are empty (min above max) and would push the
+    // dog and its items from side to side each frame: the care tests run with the room unbounded.
     public DogCareTests(GameFixture game)
     {
         this.game = game;
+        scope = House.i.actScope;
+        House.i.actScope = null;
+    }
+
+    public void Dispose()
+    {
+        House.i.actScope = scope;
     }
 
     static Transform Dog => DogMgr.i.iDog;
@@ -86,5 +96,62 @@ public class DogCareTests
         Assert.Equal("eat", cd.NowState);
         DogMgr.i.DogStand(Dog);
         GameFixture.Until(() => cd.NowState == "stand", "the dog standing");
+    }
+
+    [Fact]
+    public void WaterFromTheBagIsDrunkAndTheServerKeepsTheWater()
+    {
+        BagItem water = BagMgr.i["30210001_1"];
+        int num = water.num;
+        Data.Water = Data.MaxWater - 30;
+        BagMgr.i.SwitchItem(water, new Vector3(300, 200, 0));
+        GameFixture.Until(() => State == "drink", "the dog drinking");
+        GameFixture.Until(() => State == "stand", "the dog done drinking");
+        GameFixture.Until(() => Alice.Dog(1).Water == Data.Water && Alice.Item("30210001_1").N == water.num, "the server's water");
+        Assert.Equal(Data.MaxWater, Data.Water);
+        Assert.Equal(num - 30, water.num);
+        ItemManager.DelItem(water.key);
+        foreach (Exp e in Orbs()) e.GC();
+    }
+
+    // A finger on the scene, as FingerManager hands it to what the finger touched.
+    static FingerTouch Finger(Vector3 screen)
+    {
+        FingerTouch t = (FingerTouch)System.Activator.CreateInstance(typeof(FingerTouch), true);
+        t.position = screen;
+        return t;
+    }
+
+    static List<BagItem> Bag(string id) => BagMgr.i.GetData(Global.i.ItemId2TypeIdx(id)).FindAll(b => b.sId == id);
+
+    [Fact]
+    public void WashingRubsTheDogCleanAndTheServerKeepsIt()
+    {
+        int had = Bag("30310001").Count;
+        ShopMgr.i.BuyItem("30310001");
+        GameFixture.Until(() => Bag("30310001").Count > had, "the wash item bought");
+        BagItem wash = Bag("30310001").Last();
+        Data.Clean = Data.MaxClean - 30;
+        DogMgr.i.DogStand(Dog);
+        // The dog prefab's body box held a collider; the stand-in adds it when first asked for.
+        Dog.Find("BodyCube").GetComponent<BoxCollider>();
+        BagMgr.i.SwitchItem(wash, new Vector3(300, 200, 0));
+        GameFixture.Frames(2);
+        GameObject item = ItemManager.GetItem<ItemBase>(wash.key).gameObject;
+        // Picked up and rubbed over the dog's body for two seconds.
+        item.SendMessage("FingerBegin", Finger(new Vector3(300, 200, 0)));
+        Vector3 body = Global.i.actCamera.camera.WorldToScreenPoint(Dog.Find("BodyCube").position);
+        for (int f = 0; f < 60; f++)
+        {
+            item.SendMessage("FingerMove", Finger(body));
+            GameFixture.Frames(1);
+        }
+        Assert.Equal("wash", State);
+        item.SendMessage("FingerEnd", Finger(body));
+        GameFixture.Until(() => State == "stand", "the dog done washing");
+        Assert.Equal(Data.MaxClean, Data.Clean);
+        GameFixture.Until(() => Alice.Dog(1).Clean == Data.MaxClean && (Alice.Item(wash.key)?.N ?? 0) == wash.num, "the server's clean and wash item");
+        ItemManager.DelItem(wash.key);
+        foreach (Exp e in Orbs()) e.GC();
     }
 }

@@ -118,4 +118,90 @@ public class EventTests
         Assert.Equal(bones - 1, DataFactory.MyUserData.rmbMoney);
         TreeMgr.i.HidePanels();
     }
+
+    [Fact]
+    public void SigningInCountsADayAndItsTierRewardGoesToTheBag()
+    {
+        lock (game.Server.World) { Alice.RegDays = 0; Alice.RegAt = null; Alice.Taken.Remove("register"); }
+        ActivityUI.OpenUI();
+        GameFixture.Until(() => ActivityUI.i != null && ActivityUI.i.lbl_btn_register.text == LocalLang.ACTIVITY.BTN_REGISTER, "the sign-in tab");
+        int had = BagMgr.i.GetData(Global.i.ItemId2TypeIdx("30110001")).Count(b => b.sId == "30110001");
+
+        ActivityUI.i.SendMessage("ClickButtons", ActivityUI.i.m_btn_register);
+        GameFixture.Until(() => ActivityUI.i.lbl_btn_register.text == LocalLang.ACTIVITY.BTN_HAVE_REGISTER, "the sign-in");
+        Assert.Equal(LocalLang.ACTIVITY.REGISTER_DIRECTION_1 + 1, ActivityUI.i.lbl_register_num.text);
+        ActivityItemUI first = ActivityUI.i.GetComponentsInChildren<ActivityItemUI>().First(r => r.AwardID == 1);
+        ActivityUI.i.SendMessage("ClickReceive", first.m_btn_receive);
+        GameFixture.Until(() => BagMgr.i.GetData(Global.i.ItemId2TypeIdx("30110001")).Count(b => b.sId == "30110001") == had + 2, "the day-1 reward");
+
+        lock (game.Server.World) Assert.Equal("_1", Alice.Taken["register"]);
+        ActivityUI.i.SendMessage("ClickButtons", ActivityUI.i.btn_close.gameObject);
+        Assert.False(ActivityUI.i.isAct);
+    }
+
+    [Fact]
+    public void NewsFirstPageLoadsMyAchievementCounters()
+    {
+        lock (game.Server.World) Alice.Ach["1"] = 12;
+        // What the news screen asks for its first page (msg/1 gt 1), which asks ach/1 for the same user.
+        MsgManager.Instance.SendMsg(DataFactory.MyUserId, MsgManager.TYPE_VISIT, "1");
+        GameFixture.Until(() => DataFactory.GetData<AchieveData>(DataFactory.MyUserId).Visit == 12, "my achievements");
+        Assert.Equal(AchieveManager.GetAchieveLvl("1", 12), DataFactory.GetData<AchieveData>(DataFactory.MyUserId).VisitLvl);
+        Assert.True(DataFactory.GetData<AchieveData>(DataFactory.MyUserId).Inited);
+    }
+
+    [Fact]
+    public void CareRobotTakesTenBonesForEnergyAndSwitchesAutoCare()
+    {
+        lock (game.Server.World) { Alice.Rmb += CareRobotMgr.SUPPLY_BONE; Alice.CareEnergy = 0; }
+        DataFactory.MyUserData.rmbMoney += CareRobotMgr.SUPPLY_BONE;
+        int bones = DataFactory.MyUserData.allRMB;
+        bool auto = DataFactory.MyUserData.prop.m_bAutoCare;
+        // What UserUi's robot button does.
+        if (CareRobotMgr.i == null)
+            Application.LoadLevelAdditive("RobotUI");
+        else
+            CareRobotMgr.i.SetAct(true);
+        GameFixture.Until(() => CareRobotMgr.i != null && Field<GUITexture>(CareRobotMgr.i, "guiSupply") != null, "the robot screen");
+
+        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiSupply"), Vector3.zero);
+        GameFixture.Until(() => DataFactory.MyUserData.CareMachineEnergy == 10 * CareRobotMgr.SUPPLY_BONE, "the energy");
+        Assert.Equal(bones - CareRobotMgr.SUPPLY_BONE, DataFactory.MyUserData.allRMB);
+        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiSwitch"), Vector3.zero);
+        GameFixture.Until(() => DataFactory.MyUserData.prop.m_bAutoCare != auto, "the switch");
+        lock (game.Server.World) Assert.Equal(auto ? 0 : 1, Alice.CareSwitch);
+
+        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiSwitch"), Vector3.zero);
+        GameFixture.Until(() => DataFactory.MyUserData.prop.m_bAutoCare == auto, "the switch back");
+        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiClose"), Vector3.zero);
+    }
+
+    [Fact]
+    public void WorshipOffersCoinsAndEightPowerForAnItem()
+    {
+        lock (game.Server.World) { Alice.Gm += 500; Alice.Power += 8; }
+        DataFactory.MyUserData.gameMoney += 500;
+        DataFactory.MyUserData.power += 8;
+        int coins = DataFactory.MyUserData.gameMoney, power = DataFactory.MyUserData.power, gm, items;
+        lock (game.Server.World) (gm, items) = (Alice.Gm, Alice.Bag.Count);
+        // What the god's worship button does.
+        WorshipUI.OpenUI(BagMgr.i["40800001_1"]);
+        GameFixture.Until(() => WorshipUI.i != null && WorshipUI.i.txtBtnWorship.text == LocalLang.WORSHIP_GOD, "the worship screen");
+
+        WorshipUI.i.input.text = "500";
+        WorshipUI.i.OnBtnClick(WorshipUI.i.tabCoin);
+        WorshipUI.i.OnBtnClick(WorshipUI.i.btnWorship);
+        Assert.Equal(power - 8, DataFactory.MyUserData.power);
+        Assert.Equal(coins - 500, DataFactory.MyUserData.gameMoney);
+        GameFixture.Until(() => WorshipUI.i.tf1.activeSelf, "the award");
+
+        lock (game.Server.World)
+        {
+            Assert.Equal((gm - 500, items + 1), (Alice.Gm, Alice.Bag.Count));
+            Assert.NotNull(BagMgr.i[Alice.Bag.Last().Key]);
+        }
+        WorshipUI.i.OnBtnClick(WorshipUI.i.btnOK);
+        GameFixture.Frames(2);
+        Assert.Null(WorshipUI.i);
+    }
 }

@@ -4,7 +4,8 @@ using Xunit;
 
 namespace Game.Tests;
 
-/// <summary>The family jobs (24-27): found, join, manage, storage and shop values, the family page's chat.</summary>
+/// <summary>The family jobs (24-27): found, join, manage, storage and shop values, the family page's chat; the news jobs
+/// (36-39): news, notice boards, world messages, the profile; and the rules of issue 9 they rest on.</summary>
 [Collection("game")]
 public class FamilyNewsTests
 {
@@ -285,5 +286,278 @@ public class FamilyNewsTests
             Assert.StartsWith("Bob: woof", FMainPageUI.i.txt_msgs.text);
             lock (game.Server.World) f.Posts.Remove("10002");
         });
+    }
+
+    GameServer.Player Server(string id) => game.Server.World.User(id);
+
+    /// <summary>What FixUi's park button calls, and its home button back.</summary>
+    static void ToPark()
+    {
+        House.optType = 4;
+        Park.Act(Locale.Park);
+        GameFixture.Until(() => Park.i != null && Park.i.isEnter && Global.i.loc == Locale.Park && Friend.i != null, "the park");
+    }
+
+    static void ToHouse()
+    {
+        House.optType = 2;
+        DogMgr.outOptType = 2;
+        House.i.Enter();
+        GameFixture.Until(() => Park.i == null && Global.i.IsMyRoom && Global.i.loc == Locale.Room, "alice's house");
+    }
+
+    static IEnumerable<string> NewsRows() => NewsUI.i.itemList.Select(n => n.msgText.text.Replace("\n", ""));
+
+    /// <summary>Bob, with bones given on the server, posts text to the city board (notice/3, as his GGUI sends it).</summary>
+    void BobPostsToTheCity(string text)
+    {
+        lock (game.Server.World) Server("10002").Rmb += Constants.NOTICE_CITY_RMB;
+        Assert.Equal("0", As("10002", "notice", "3", "nm", CommonUtils.Base64Encode(text), "s", "2", "st", "")["rm"]);
+    }
+
+    [Fact]
+    public void NewsListsBobsVisitAndTheCityBoard()
+    {
+        GameFixture.ClearScreen();
+        // Bob came by while alice was away; the poller's look of the minute (msg/1 gt 2) brings the news.
+        Assert.Equal("0", As("10002", "u", "1", "i", "10001", "vr", "1")["rm"]);
+        MsgManager.Instance.UpdatePerMin();
+        GameFixture.Until(() => UserUi.i.HasNewFeeds, "the news light");
+        UserUi.i.MouseUp(Field<GUITexture>(UserUi.i, "guiMsgs"), Vector3.zero);
+        GameFixture.Until(() => NewsUI.IsOpen, "the news screen");
+        NewsUI.i.MouseUp(Field<GUITexture[]>(NewsUI.i, "guiMenuArr")[0], Vector3.zero);
+        Assert.Equal(NewsUI.SHOW_TYPE_VISIT, NewsUI.i.showType);
+        Assert.Contains(MsgManager.GetMsgContent("10099", "Bob"), NewsRows());
+
+        // The city board (FixUi's news button): NoticeUserMng asks notice/2, newest first.
+        BobPostsToTheCity("Found a red ball");
+        NoticeUserMng.i.preGetTime = DateTime.Now.AddMinutes(-6);
+        FixUi.i.MouseUp(Field<GUITexture>(FixUi.i, "guiCity"), Vector3.zero);
+        GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY) && NewsRows().Any(t => t.EndsWith("Found a red ball")), "bob's post on the city board");
+        Assert.Equal("Bob", NoticeUserMng.i.msgList[0].fromName);
+        NewsUI.i.MouseUp(Field<GUITexture>(NewsUI.i, "btnClose"), Vector3.zero);
+        Assert.False(NewsUI.IsOpen);
+    }
+
+    [Fact]
+    public void NoticeBoardsPostFreeBroadcastForBonesAndReadBobs()
+    {
+        GameFixture.ClearScreen();
+        UserData me = DataFactory.MyUserData;
+        GameServer.Player alice = Server("10001");
+        lock (game.Server.World) Server("10002").Notice = "Walks at noon";
+        ToPark();
+        try
+        {
+            // Her own board on her house (type 4): free.
+            UnitRoom mine = Park.i.currUnit.rooms.Single(r => r.userId == "10001");
+            mine.MouseUp(mine.msgBox, Vector3.zero);
+            GameFixture.Until(() => GGUI.IsOpen && !NoticeUserMng.i.firstClickGGUI, "her notice board");
+            int bones = me.allRMB;
+            GGUI.i.inputMsg = "Back at six";
+            GGUI.i.MouseUp(Field<GUITexture>(GGUI.i, "guiBtnFB"), Vector3.zero);
+            GameFixture.Until(() => alice.Notice == "Back at six", "notice/4 on the server");
+            Assert.Equal("Back at six", MsgManager.GetMsgContent(DataFactory.GetData<MsgData>("10001")));
+            Assert.Equal(bones, me.allRMB);
+
+            // A city broadcast from the news screen costs NOTICE_CITY_RMB bones once confirmed.
+            FixUi.i.MouseUp(Field<GUITexture>(FixUi.i, "guiCity"), Vector3.zero);
+            GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY), "the city board");
+            NewsUI.i.MouseUp(Field<GUITexture>(NewsUI.i, "guiBtnCity"), Vector3.zero);
+            GameFixture.Frames(2);
+            GGUI.i.inputMsg = "Puppy party tonight";
+            GGUI.i.MouseUp(Field<GUITexture>(GGUI.i, "guiBtnFB"), Vector3.zero);
+            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the cost question");
+            Player.Program.Run("tap okTt");
+            GameFixture.Until(() => me.allRMB == bones - Constants.NOTICE_CITY_RMB, "the bones paid");
+            lock (game.Server.World)
+            {
+                Assert.Equal(me.allRMB, alice.AllRmb);
+                Assert.Contains(game.Server.World.Posts, n => n.Kind == "3" && n.From == "10001" && n.Text == "Puppy party tonight");
+                alice.Rmb += Constants.NOTICE_CITY_RMB;
+            }
+            me.rmbMoney += Constants.NOTICE_CITY_RMB;
+            NewsUI.Unact();
+
+            // Bob's board (type 1, read only): notice/1 {u} answers his text.
+            UnitRoom bobs = Park.i.currUnit.rooms.Single(r => r.userId == "10002");
+            bobs.MouseUp(bobs.msgBox, Vector3.zero);
+            GameFixture.Until(() => Field<GUIText>(GGUI.i, "guiTxtMsg").text == "Walks at noon", "bob's notice");
+            Assert.False(Field<GUITexture>(GGUI.i, "guiBtnFB").gameObject.activeSelf);
+        }
+        finally
+        {
+            GGUI.Unact();
+            NewsUI.Unact();
+            ToHouse();
+        }
+    }
+
+    [Fact]
+    public void WorldMessagesPlayInTheBroadcastBar()
+    {
+        Assert.True(BaseData.showWorldMsg);
+        BobPostsToTheCity("Dog show at the park");
+        GUIText bar = BrodcastUI.i.txtMsg;
+        // What the poller asks each minute: the world messages after the newest one held.
+        GameUtils.SendMsg("world_msg", "1", "id", WorldMsgMng.i.maxId);
+        GameFixture.Until(() => bar.gameObject.activeSelf && bar.text == "Bob: Dog show at the park", "the broadcast");
+        Assert.Equal(game.Server.World.WorldMsgs.Max(n => n.Id), WorldMsgMng.i.maxId);
+        GameFixture.Until(() => !bar.gameObject.activeSelf, "the bar hidden after its messages");
+    }
+
+    [Fact]
+    public void ProfileEditSavesTheSignAndTheHeadChooserGivesNoPicture()
+    {
+        GameFixture.ClearScreen();
+        UserData me = DataFactory.MyUserData;
+        GameServer.Player alice = Server("10001");
+        string sign = me.Sign;
+        int imgVer = alice.ImgVer;
+        CenterUI.OpenUI(me);
+        GameFixture.Until(() => CenterUI.IsOpen, "the profile");
+        try
+        {
+            UserInfoItem info = Field<UserInfoItem>(CenterUI.i, "infoItem");
+            CenterUI.i.MouseUp(info.btnModify, Vector3.zero);
+            GameFixture.Frames(2);
+            // The fields drawn in edit mode: nick name, then the sign.
+            int nick = StandIn.guiButtons.FindIndex(b => b.Value == me.NickName);
+            Player.Program.Run("tap #" + (nick + 2));
+            Player.Program.Run("type keyboard Loves fetch");
+            CenterUI.i.MouseUp(info.btnHead, Vector3.zero);
+            GameFixture.Frames(10);
+            Assert.True(string.IsNullOrEmpty(info.headURL));
+            CenterUI.i.MouseUp(info.btnComplete, Vector3.zero);
+            GameFixture.Until(() => alice.Sign == "Loves fetch", "u/4 on the server");
+            Assert.Equal("Loves fetch", me.Sign);
+            Assert.Equal("Alice", alice.Nick);
+            Assert.False(info.IsEditor);
+            GameFixture.Frames(10);
+            Assert.Equal(imgVer, alice.ImgVer);
+        }
+        finally
+        {
+            lock (game.Server.World) alice.Sign = sign;
+            me.Sign = sign;
+            CenterUI.Unact();
+        }
+    }
+
+    // Issue 9: an achievement's level follows its value, as the profile's achievement tab shows it.
+    [Fact]
+    public void AchievementLevelFollowsItsValue()
+    {
+        GameServer.Player alice = Server("10001");
+        int had = alice.Ach.GetValueOrDefault("1");
+        Assert.Equal(new[] { 0, 1, 1, 2, 3, 3 }, new[] { 9, 10, 49, 50, 200, 5000 }.Select(v => AchieveManager.GetAchieveLvl("1", v)));
+        Assert.True(AchieveManager.ChkAchieveLvlUp("1", 49, 50));
+        Assert.False(AchieveManager.ChkAchieveLvlUp("1", 50, 199));
+        Assert.Equal(0, AchieveManager.GetAchieveLvl("no such", 100));
+        lock (game.Server.World) alice.Ach["1"] = 50;
+        AchieveData data = DataFactory.GetData<AchieveData>("10001");
+        try
+        {
+            AchieveManager.SendGetMsg("10001");
+            GameFixture.Until(() => data.Visit == 50, "ach/1 answered");
+            Assert.Equal(2, data.VisitLvl);
+            CenterUI.OpenUI(DataFactory.MyUserData);
+            GameFixture.Until(() => CenterUI.IsOpen, "the profile");
+            CenterUI.i.MouseUp(Field<GUITexture>(CenterUI.i, "btnMenuAchieve"), Vector3.zero);
+            CenterAItem visits = Field<List<CenterAItem>>(CenterUI.i, "achieveList")[0];
+            Assert.Same(CenterUI.i.bgCupSliver, visits.bgCup.texture);
+            Assert.EndsWith("50/200", Field<GUIText>(visits, "txtProcess").text);
+        }
+        finally
+        {
+            CenterUI.Unact();
+            lock (game.Server.World) alice.Ach["1"] = had;
+            AchieveManager.SendGetMsg("10001");
+            GameFixture.Until(() => data.Visit == had, "ach/1 answered");
+        }
+    }
+
+    // Issue 9: the daily reward's other boxes show rewards drawn by RwdMng's rates (xml/rwd: 40, 20, 10, 20, 10).
+    [Fact]
+    public void RewardDrawFollowsTheRates()
+    {
+        var drawn = Enumerable.Range(0, 20000).Select(_ => RwdMng.RandID).GroupBy(id => id).ToDictionary(g => g.Key, g => g.Count());
+        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, drawn.Keys.OrderBy(k => k));
+        foreach (int id in drawn.Keys)
+            Assert.InRange(drawn[id] / 200.0, RwdMng.GetData(id).rate - 2, RwdMng.GetData(id).rate + 2);
+    }
+
+    // Issue 9: a coin spot collects only a finished party: early taps show the time (or the server's "not yet");
+    // a finished one drops its coins and frees the spot; left longer than its timeout in the own room it goes cold.
+    [Fact]
+    public void TeaPartyCoinsCollectOnlyWhenTheTimeIsOver()
+    {
+        GameFixture.ClearScreen();
+        // Her chair, placed in the house from its page of the bag as a tap on it does.
+        BagItem chair = BagMgr.i[Constants.INIT_PAINT_CHAIR];
+        bool placed = PaintMgr.i.HasTf(chair.key);
+        if (!placed)
+        {
+            BagUi.i.typeIdx = chair.typeIdx;
+            BagMgr.i.SwitchItem(chair, Vector3.zero);
+        }
+        GameFixture.Until(() => MoneyManager.Instance.GetMoneyOpt(chair.key) != null, "the chair's coin spot");
+        MoneyOpt spot = MoneyManager.Instance.GetMoneyOpt(chair.key);
+        GameServer.BagItem onServer = Server("10001").Item(chair.sId, chair.idx);
+        int coins = DataFactory.MyUserData.gameMoney, money = chair.money;
+        // A party of type 1 (30 minutes, 60 coins) started now, on both sides.
+        void Party(double minutesAgo, double leftSeconds)
+        {
+            lock (game.Server.World) { onServer.St = 1; onServer.StAt = DateTime.Now.AddMinutes(-minutesAgo); }
+            chair.settleType = 1; chair.settleLeft = (float)leftSeconds; chair.settleNow = DateTime.Now;
+            spot.NowType = (int)MoneyOpt.MoneyType.PROCESSING;
+        }
+        try
+        {
+            Party(0, SettleMgr.GetTime(1));
+            MoneyManager.Instance.ClickPaint(spot.transform.parent);
+            Assert.Equal("00:30:00", spot.txtTime.text);
+            GameFixture.Frames(2);
+            Assert.Equal((int)MoneyOpt.MoneyType.PROCESSING, spot.NowType);
+
+            // The game's clock says over, the server's not: rt 2 shows the time (none left by the game's clock).
+            Party(0, 0);
+            GameFixture.Until(() => spot.NowType == (int)MoneyOpt.MoneyType.CAN_SETTLE, "the coin");
+            MoneyManager.Instance.ClickPaint(spot.transform.parent);
+            GameFixture.Until(() => spot.txtTime.text == "00:00:00", "the server's refusal");
+            Assert.Equal(money, chair.money);
+            lock (game.Server.World) Assert.Equal(1, onServer.St);
+
+            // Over on both: the coins drop (60 in all) and the spot is free.
+            Party(31, 0);
+            GameFixture.Until(() => spot.NowType == (int)MoneyOpt.MoneyType.CAN_SETTLE, "the coin");
+            MoneyManager.Instance.ClickPaint(spot.transform.parent);
+            GameFixture.Until(() => spot.NowType == (int)MoneyOpt.MoneyType.NONE, "the collect");
+            Assert.Equal(money + SettleMgr.GetVal(1), chair.money);
+            lock (game.Server.World) Assert.Equal(0, onServer.St);
+            foreach (Coin c in StandIn.AllObjects.Where(g => g != null).Select(g => g.GetComponent<Coin>()).Where(c => c != null).ToList())
+                c.OverItem();
+            GameFixture.Until(() => DataFactory.MyUserData.gameMoney == coins + SettleMgr.GetVal(1), "the coins picked up");
+
+            // Finished but left longer than its timeout (60 minutes) in her own room: cold.
+            Party(0, 0);
+            chair.settleNow = DateTime.Now.AddMinutes(-61);
+            spot.NowType = (int)MoneyOpt.MoneyType.CAN_SETTLE;
+            spot.UpdatePerMin();
+            Assert.Equal((int)MoneyOpt.MoneyType.TIMEOUT, spot.NowType);
+        }
+        finally
+        {
+            lock (game.Server.World) { onServer.St = 0; onServer.StAt = null; }
+            spot.Collected();
+            chair.money = money;
+            if (!placed)
+            {
+                PaintUi.i.MouseUp(Field<GUITexture>(PaintUi.i, "guiPack"), Vector3.zero);
+                GameFixture.Until(() => onServer.P == "", "the chair back in the bag");
+                BagUi.i.isAct = false;
+                RMenuUi.i.isAct = false;
+            }
+        }
     }
 }

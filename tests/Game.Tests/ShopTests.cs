@@ -152,4 +152,212 @@ public class ShopTests
             Me.level = level;
         }
     }
+
+    /// <summary>Buys the photo frame (30 days) a test uses; it is sold back by <see cref="SellFrame"/>.</summary>
+    BagItem BuyFrame()
+    {
+        int had = Count(Frame);
+        ShopMgr.i.BuyItem(Frame);
+        GameFixture.Until(() => Count(Frame) == had + 1, "the frame in the bag");
+        return BagMgr.i.GetData(Global.i.ItemId2TypeIdx(Frame)).FindLast(b => b.sId == Frame);
+    }
+
+    void SellFrame(BagItem frame)
+    {
+        BagMgr.i.SaleItem(frame.key);
+        GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the sale question");
+        Tap("okTt");
+        GameFixture.Until(() => Alice.Item(frame.sId, frame.idx) == null, "the frame sold");
+        Settle();
+    }
+
+    const string Frame = "40b10001";
+
+    /// <summary>Places an item from its page of the bag as a tap on it does (the house's placing controls show);
+    /// closing the bag saves the place.</summary>
+    void Place(BagItem item)
+    {
+        BagUi.i.typeIdx = item.typeIdx;
+        BagMgr.i.SwitchItem(item, Vector3.zero);
+        GameFixture.Until(() => PaintMgr.i.HasTf(item.key) && PaintUi.i != null && Field<GUITexture>(PaintUi.i, "guiPack").CompAct(), "the item placed");
+        BagUi.i.isAct = false;
+        RMenuUi.i.isAct = false;
+        GameFixture.Until(() => Alice.Item(item.sId, item.idx).P != "", "the place saved");
+    }
+
+    void PackUp(BagItem item)
+    {
+        PaintUi.i.MouseUp(Field<GUITexture>(PaintUi.i, "guiPack"), Vector3.zero);
+        GameFixture.Until(() => Alice.Item(item.sId, item.idx).P == "", "the frame back in the bag");
+    }
+
+    [Fact]
+    public void PlacedFurnitureIsSavedAndAnExpiredOneIsRenewedOrSold()
+    {
+        GameFixture.ClearScreen();
+        BagItem frame = BuyFrame();
+        GameServer.BagItem onServer = Alice.Item(frame.sId, frame.idx);
+        Place(frame);
+        Assert.Equal(BagMgr.i.ConcatPaintPosi(frame, frame.ver), onServer.P);
+        PackUp(frame);
+        Assert.False(PaintMgr.i.HasTf(frame.key));
+
+        // A day passes for the frame's last day: expired, a tap offers renewal (80% of its price) or sale.
+        lock (game.Server.World) onServer.Et = DateTime.Now;
+        frame.day = 1;
+        BagMgr.i.ChgDay();
+        Assert.True(frame.isExpire);
+        int coins = Me.gameMoney;
+        BagMgr.i.SwitchItem(frame, Vector3.zero);
+        GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the renewal question");
+        MsgConfirmUI.i.MouseUp(Field<GUITexture>(MsgConfirmUI.i, "btnCancel"), Vector3.zero);
+        GameFixture.Until(() => !frame.isExpire, "the frame renewed");
+        Assert.Equal(coins - 80, Me.gameMoney);
+        Assert.True(onServer.Et > DateTime.Now.AddDays(29));
+        SellFrame(frame);
+    }
+
+    [Fact]
+    public void PhotoFrameChooserClosedWithoutAPictureUploadsNothing()
+    {
+        GameFixture.ClearScreen();
+        BagItem frame = BuyFrame();
+        try
+        {
+            Place(frame);
+            // A tap on the placed frame selects it.
+            PaintMgr.i.SwitchTarCamUi(PaintMgr.i.GetTf(frame.key), frame);
+            GUITexture pic = Field<GUITexture>(PaintUi.i, "guiPic");
+            Assert.True(pic.CompAct());
+            int ver = frame.ver;
+            string place = Alice.Item(frame.sId, frame.idx).P;
+            PaintUi.i.MouseUp(pic, Vector3.zero);
+            Assert.NotNull(Field<object[]>(Native.i, "chooseParas"));
+            // The device's image chooser closes with no image: no u/13, the frame keeps its picture and place.
+            GameFixture.Until(() => Field<object[]>(Native.i, "chooseParas") == null, "the chooser closed");
+            GameFixture.Frames(20);
+            Assert.Equal(ver, frame.ver);
+            Assert.Null(frame.path);
+            Assert.False(game.Server.Uploads.ContainsKey(BagMgr.i.ConcatPath(frame)));
+            Assert.Equal(place, Alice.Item(frame.sId, frame.idx).P);
+            PackUp(frame);
+        }
+        finally
+        {
+            SellFrame(frame);
+        }
+    }
+
+    static BagItem Chair => BagMgr.i[Constants.INIT_PAINT_CHAIR];
+
+    /// <summary>Alice's chair placed (it is in the bag at the start) with its coin spot; taken back by PackUp.</summary>
+    MoneyOpt PlaceChair()
+    {
+        Place(Chair);
+        PaintUi.Unact();
+        return MoneyManager.Instance.GetMoneyOpt(Chair.key);
+    }
+
+    void TakeChairBack()
+    {
+        PaintMgr.i.SwitchTarCamUi(PaintMgr.i.GetTf(Chair.key), Chair);
+        PackUp(Chair);
+    }
+
+    /// <summary>Visits a player's house, does what is given there, and comes home.</summary>
+    static void Visit(string id, Action there)
+    {
+        Assert.True(ParkMgr.i.VisitUser(id));
+        GameFixture.Until(() => Global.i.loc == Locale.Room && DataFactory.VisitUserId == id && !Global.i.IsMyRoom && !DarkUi.i.isAct, id + "'s house");
+        GameFixture.Frames(30);
+        there();
+        House.optType = 2;
+        DogMgr.outOptType = 2;
+        House.i.Enter();
+        GameFixture.Until(() => Global.i.IsMyRoom && Global.i.loc == Locale.Room && string.IsNullOrEmpty(DataFactory.VisitUserId), "alice's house");
+        GameFixture.Frames(30);
+    }
+
+    [Fact]
+    public void TeaPartyStartsOnAPlacedChairAndAVisitAsksForTheParties()
+    {
+        GameFixture.ClearScreen();
+        // A visit again to a player whose house the game holds asks for his parties (st/4) and when he was last seen.
+        lock (game.Server.World) game.Server.World.User("10002").LastLogin = DateTime.Now.AddHours(-3);
+        Visit("10002", () =>
+        {
+            SettleMgr.ReqSettleTime("10002");
+            GameFixture.Until(() => DataFactory.GetData<UserData>("10002").onlineDate == GameServer.Num.Date(game.Server.World.User("10002").LastLogin.Value), "st/4 answered");
+        });
+
+        MoneyOpt spot = PlaceChair();
+        GameServer.BagItem onServer = Alice.Item(Chair.sId, Chair.idx);
+        try
+        {
+            Assert.Equal((int)MoneyOpt.MoneyType.NONE, spot.NowType);
+            // What a tap on the chair opens; the first topic (tea, 20 coins, 30 minutes) is chosen.
+            SettleUi.OpenUI(BaseUI.SETTLE_UI, Chair);
+            GameFixture.Until(() => SettleUi.i != null && SettleUi.i.IsAct, "the party topics");
+            // The scene named its rows by their index after a '_' (SettleUi.MouseUp reads it).
+            for (int row = 0; row < SettleUi.i.itemParents.Length; row++) SettleUi.i.itemParents[row].name = "item_" + row;
+            GUITexture tea = Field<GUITexture[]>(SettleUi.i, "items")[0];
+            int coins = Me.gameMoney;
+            SettleUi.i.MouseDown(tea, Vector3.zero);
+            SettleUi.i.MouseUp(tea, Vector3.zero);
+            GameFixture.Until(() => spot.NowType == (int)MoneyOpt.MoneyType.PROCESSING, "the party started");
+            Assert.False(SettleUi.i.IsAct);
+            Assert.Equal(1, onServer.St);
+            Assert.Equal(coins - 20, Me.gameMoney);
+            Assert.Equal(coins - 20, Alice.Gm);
+        }
+        finally
+        {
+            lock (game.Server.World) { onServer.St = 0; onServer.StAt = null; }
+            spot.Collected();
+            TakeChairBack();
+        }
+    }
+
+    [Fact]
+    public void CoinsCollectedAtTheCoinSpotAreReportedAsTheTotal()
+    {
+        GameFixture.ClearScreen();
+        MoneyOpt spot = PlaceChair();
+        GameServer.BagItem onServer = Alice.Item(Chair.sId, Chair.idx);
+        int power = Alice.Power;
+        // A tea party (60 coins) that ended a minute ago.
+        lock (game.Server.World) { onServer.St = 1; onServer.StAt = DateTime.Now.AddMinutes(-31); }
+        Chair.settleType = 1; Chair.settleLeft = 0; Chair.settleNow = DateTime.Now;
+        spot.NowType = (int)MoneyOpt.MoneyType.CAN_SETTLE;
+        try
+        {
+            // Out of power: the server refuses (rt 3) and the game asks for power; the party waits.
+            lock (game.Server.World) Alice.Power = 1;
+            MoneyManager.Instance.ClickPaint(spot.transform.parent);
+            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the power alert");
+            Assert.Equal(1, onServer.St);
+            GameFixture.ClearScreen();
+            lock (game.Server.World) Alice.Power = power;
+
+            int coins = Me.gameMoney, pending = MoneyManager.collectMoney;
+            MoneyManager.Instance.ClickPaint(spot.transform.parent);
+            GameFixture.Until(() => spot.NowType == (int)MoneyOpt.MoneyType.NONE, "the coins dropped");
+            Assert.Equal(0, onServer.St);
+            foreach (Coin c in StandIn.AllObjects.Where(g => g != null).Select(g => g.GetComponent<Coin>()).Where(c => c != null).ToList())
+                c.OverItem();
+            GameFixture.Until(() => Me.gameMoney == coins + 60, "the coins picked up");
+            // Cache mode: the game keeps the coins and reports its total when it quits (c/3).
+            Assert.True(Constants.userCache);
+            Assert.Equal(pending + 60, MoneyManager.collectMoney);
+            MoneyManager.Instance.Exit();
+            GameFixture.Until(() => Alice.Gm == Me.gameMoney, "c/3 on the server");
+            Assert.Equal(0, MoneyManager.collectMoney);
+        }
+        finally
+        {
+            lock (game.Server.World) { onServer.St = 0; onServer.StAt = null; Alice.Power = power; }
+            spot.Collected();
+            TakeChairBack();
+        }
+    }
 }

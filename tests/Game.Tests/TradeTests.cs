@@ -272,4 +272,191 @@ public class TradeTests
         AuctionEmailUI.i.OnClickCloseBtn();
         GameFixture.Frames(1);
     }
+
+    // A user's tap on a picture of the HUD, once nothing covers it.
+    static void Tap(GUITexture t)
+    {
+        Vector2 at = Player.Program.ScreenPoint(t.gameObject);
+        GameFixture.Until(() => Global.i.actGuiLayer.HitTest(at) == t, "the " + t.name + " button");
+        StandIn.Tap(at);
+        GameFixture.Frames(2);
+    }
+
+    static GUITexture Hud(string name) =>
+        (GUITexture)typeof(FixUi).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(FixUi.i);
+
+    /// <summary>The park's guild button, then the family list's create button (once in a family: "my family").</summary>
+    static void Guild()
+    {
+        Tap(FixUi.i.guiMenuPark);
+        GameFixture.Frames(10);
+        Tap(Hud("guiGuild"));
+        GameFixture.Until(() => HomePageUI.i != null && FamilyMgr.i.familiesDic.ContainsKey(" "), "the family list");
+        HomePageUI.i.SendMessage("ClickButtons", HomePageUI.i.t_create.gameObject);
+    }
+
+    /// <summary>The street, loaded as the auction house's way out loads it (its entry from the park is not in the sources).</summary>
+    static void Street()
+    {
+        AuctionStreetScene.LoadStreet(Locale.AuctionStreet);
+        GameFixture.Until(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null && AuctionStreetMgr.i.m_storeLt.Count > 0, "the auction street");
+    }
+
+    [Fact]
+    public void FamilyStoreOpenedOnTheStreetVisitedAndChanged()
+    {
+        UserData ud = DataFactory.MyUserData;
+        int level = ud.level, gm = ud.gameMoney, rmb = ud.rmbMoney;
+        GameFixture.ClearScreen();
+        try
+        {
+            // Alice founds a family from the park's guild button (raised to what founding asks) and leads it.
+            ud.level = 35; ud.gameMoney = 5000; ud.rmbMoney = 100;
+            Player.Program.Run("tap parkTt");
+            GameFixture.Until(() => Global.i.loc == Locale.Park && FixUi.i.guiMenuPark.gameObject.activeInHierarchy, "the park");
+            Guild();
+            CreateFamilyUI.i.yx_inputName.text = "Traders";
+            CreateFamilyUI.i.SendMessage("CreateFamily");
+            GameFixture.Until(() => FMainPageUI.i != null && ud.family_id > 0, "the new family's page");
+            ud.level = level; ud.gameMoney = gm; ud.rmbMoney = rmb;
+            FMainPageUI.i.SendMessage("ClickButtons", FMainPageUI.i.btn_close.gameObject);
+
+            // On the street she opens a store with the first template from the "open a store" form.
+            Street();
+            AuctionStreetUI.i.SendMessage("OnBtnClick", AuctionStreetUI.i.m_btnOpenStore);
+            AuctionStoreItemDetailUI form = AuctionStreetUI.i.m_storeDetailUI;
+            Assert.True(form.gameObject.activeSelf);
+            form.input_Name.text = "Bone Shop";
+            form.input_Des.text = "Fresh bones";
+            form.input_RateMoney.text = "5";
+            form.OnClickBuyBtn();
+            GameFixture.Until(() => AuctionStreetMgr.i.m_myAuctionDataLt.Count == 1 && !form.gameObject.activeSelf, "alice's family store");
+            GameServer.AuctionStore store = W.AuctionStores.Single(s => s.FamilyId == ud.family_id);
+            Assert.Equal(("Bone Shop", "Fresh bones", 5), (store.Name, store.Declare, store.RateMoney));
+            TipDlg.i.SendMessage("OnClose");
+
+            // She finds its plate: the panel shows it; she visits it and changes its name in the house's settings.
+            AuctionStreetMgr.i.DoRealFind(store.Idx);
+            GameFixture.Until(() => AuctionHomeInfoUI.i.homeInfoPanel.activeSelf && AuctionHomeInfoUI.i.shopName.text.EndsWith("Bone Shop"), "the store's panel");
+            AuctionHomeInfoUI.i.Visit();
+            GameFixture.Until(() => AuctionHouseUI.i != null && AuctionHouseSettingUI.i != null && AuctionHouseMgr.i.m_CurrentStoredata.nId == store.Id, "alice's store");
+            AuctionHouseUI.i.OnClickSettingUI();
+            GameFixture.Frames(2);
+            AuctionHouseSettingUI.i.input_Name.text = "Bone Palace";
+            AuctionHouseSettingUI.i.OnClickModifyBtn();
+            GameFixture.Until(() => store.Name == "Bone Palace" && !AuctionHouseSettingUI.i.gameObject.activeSelf, "the store renamed");
+            Assert.Equal("Bone Palace", AuctionHouseMgr.i.m_CurrentStoredata.strName);
+            TipDlg.i.SendMessage("OnClose");
+
+            // Back on the street, to the park, where she dismisses the family.
+            AuctionHouseUI.i.OnClickExitHouse();
+            GameFixture.Until(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null, "the street again");
+            Tap(Hud("roomYard"));
+            GameFixture.Until(() => Global.i.loc == Locale.Park && FixUi.i.guiMenuPark.gameObject.activeInHierarchy, "the park");
+            Guild();
+            GameFixture.Until(() => FMainPageUI.i != null, "the family page");
+            FMainPageUI.i.SendMessage("ClickButtons", FMainPageUI.i.btn_mgr.gameObject);
+            FamilyMgrUI.i.SendMessage("ClickButtons", FamilyMgrUI.i.btn_dismiss.gameObject);
+            TipDlg.i.SendMessage("OnClickOK");
+            GameFixture.Until(() => ud.family_id == 0 && FamilyUI.i == null, "the family dismissed");
+        }
+        finally
+        {
+            ud.level = level; ud.gameMoney = gm; ud.rmbMoney = rmb;
+            lock (W) W.AuctionStores.RemoveAll(s => s.FamilyId != 0);
+            if (ud.family_id != 0) lock (W) W.Families.RemoveAll(f => f.Posts.ContainsKey("10001"));
+            ud.family_id = 0;
+            if (FamilyUI.i != null) FamilyUI.i.GC();
+            if (TipDlg.i.isAct) TipDlg.i.SendMessage("OnClose");
+            House.i.Enter();
+            GameFixture.Until(() => House.i != null && Global.i.IsMyRoom && (Global.i.loc == Locale.Room || Global.i.loc == Locale.Yard), "alice's house");
+        }
+    }
+
+    [Fact]
+    public void StoreFormRefusedToWhoLeadsNoFamily()
+    {
+        Street();
+        AuctionStreetUI.i.SendMessage("OnBtnClick", AuctionStreetUI.i.m_btnOpenStore);
+        Assert.True(TipDlg.i.isAct);
+        Assert.False(AuctionStreetUI.i.m_storeDetailUI.gameObject.activeSelf);
+        TipDlg.i.SendMessage("OnClose");
+        House.i.Enter();
+        GameFixture.Until(() => AuctionStreetScene.i == null && Global.i.IsMyRoom && (Global.i.loc == Locale.Room || Global.i.loc == Locale.Yard), "the house");
+    }
+
+    static BagItem Item(string id) => Enumerable.Range(0, 4).SelectMany(t => BagMgr.i.GetData(t)).First(b => b.sId == id);
+
+    /// <summary>The item's row in a listing screen's list, once it is there.</summary>
+    static Transform Row(Transform list, BagItem item) => list.Cast<Transform>().FirstOrDefault(t => t.name == "item_" + item.key);
+
+    [Fact]
+    public void ItemListedOnTheMarketThroughItsListingScreen()
+    {
+        // The market's add button, then "an item": the listing screen shows the bag; alice picks 30410001 and asks 30 coins.
+        BagItem item = Item("30410001");
+        MarketUI.OpenUI();
+        GameFixture.Until(() => MarketUI.i != null, "the market");
+        MarketUI.i.SendMessage("OnBtnClick", MarketUI.i.m_btnAdd);
+        MarketUI.i.SendMessage("OnBtnClick", MarketUI.i.m_btnAddObj);
+        GameFixture.Until(() => MarketAuctionUI.i != null && Row(MarketAuctionUI.i.m_bagUI.m_listViewChild, item) != null, "the listing screen's items");
+        Row(MarketAuctionUI.i.m_bagUI.m_listViewChild, item).SendMessage("OnBtnClick");
+        MarketAddUI add = MarketAuctionUI.i.m_bagUI.m_addUI;
+        Assert.True(add.gameObject.activeSelf);
+        add.m_input.text = "30";
+        add.SendMessage("OnBtnClick", add.m_btnAdd);
+        ConfirmOk();
+        GameFixture.Until(MyLotsShown, "alice's lot among her lots");
+        Assert.Contains(W.Market, l => l.Seller == "10001" && l.Price == 30 && l.Item?.I == "30410001");
+        Assert.Equal(0, BagCount("30410001"));
+
+        // Withdrawn, the item comes back.
+        Rows()[0].SendMessage("OnBtnClick", Rows()[0].m_btnRemove);
+        ConfirmOk();
+        GameFixture.Until(() => BagCount("30410001") == 1, "the withdrawn item in the bag");
+        CloseMarket();
+    }
+
+    [Fact]
+    public void ItemListedInAnEmptySlotOfTheAuctionHouse()
+    {
+        AuctionStreetLogic.SendGetStreet(null);
+        GameFixture.Until(() => AuctionStreetMgr.i.m_storeLt.Count > 0, "the auction street's stores");
+        AuctionHouseMgr.i.m_CurrentStoredata = AuctionStreetMgr.i.GetDataById(1);
+        AuctionHouseScene.LoadAuctionHouse(Locale.AuctionHouse);
+        GameFixture.Until(() => AuctionHouseScene.i != null && AuctionHouseUI.i != null && !NewDarkUI.i.isAct, "the auction house");
+
+        // A tap on the empty slot 4 opens the listing screen; alice picks 30410001 on the items tab.
+        BagItem item = Item("30410001");
+        AuctionHouseScene.i.grid.transform.GetChild(4).SendMessage("OnClick");
+        GameFixture.Until(() => AuctionMarketUI.i != null, "the listing screen");
+        AuctionMarketUI ui = AuctionMarketUI.i;
+        ui.SendMessage("OnBtnClick", ui.m_btnItemTab);
+        ui.SendMessage("OnBtnClick", Row(ui.m_listViewChild, item).gameObject);
+        Assert.Equal(item.std.name, ui.m_txtName.text);
+
+        // A fixed price below the start price is refused; 10 and 20 coins list it in slot 4.
+        ui.m_CheckGold.isChecked = true;
+        ui.m_inputPrice.text = "10";
+        ui.m_inputFixedPrice.text = "5";
+        ui.SendMessage("OnBtnClick", ui.m_btnAdd);
+        Assert.True(TipDlg.i.isAct);
+        TipDlg.i.SendMessage("OnClose");
+        ui.m_inputFixedPrice.text = "20";
+        ui.SendMessage("OnBtnClick", ui.m_btnAdd);
+        GameFixture.Until(() => AuctionMarketUI.i == null && AuctionHouseMgr.i.m_auctionHouseItemData.ContainsKey(4), "alice's lot in slot 4");
+        AuctionHouseItemData lot = AuctionHouseMgr.i.m_auctionHouseItemData[4];
+        Assert.Equal((1, 10, 20, "30410001"), (lot.itemType, lot.nCurrentPrice, lot.nFixedPrice, lot.strItemId));
+        Assert.False(lot.OverDue);
+        Assert.Equal(0, BagCount("30410001"));
+        Assert.Contains(W.Auctions, l => l.Index == 4 && l.Seller == "10001" && l.Gold);
+
+        // Taken off again; the item comes back by mail.
+        PreviewOk(4, null);
+        GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData[4].itemType == 0, "slot 4 empty again");
+        TipDlg.i.SendMessage("OnClose");
+        LeaveHouse();
+        TakeMails();
+        Assert.Equal(1, BagCount("30410001"));
+    }
 }
