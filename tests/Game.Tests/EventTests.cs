@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
@@ -15,9 +16,6 @@ public class EventTests
     }
 
     GameServer.Player Alice => game.Server.World.User("10001");
-
-    static T Field<T>(object o, string name) =>
-        (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
 
     [Fact]
     public void BuyingCompletesTheDailyBuyTaskAndPaysItsReward()

@@ -1,6 +1,7 @@
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
@@ -31,9 +32,6 @@ public class FamilyNewsTests
         StandIn.Tap(Player.Program.ScreenPoint(t.gameObject));
         GameFixture.Frames(2);
     }
-
-    static T Field<T>(object o, string name) =>
-        (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
 
     // A request of another player, as the server gets it from his game.
     GameServer.J As(string uid, string m, string cmd, params string[] kv)

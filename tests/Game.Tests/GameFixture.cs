@@ -53,7 +53,8 @@ public sealed class GameFixture : IDisposable
         }
     }
 
-    static T Field<T>(object o, string name) =>
+    /// <summary>A field of a game object as the scene or the game set it (any access level).</summary>
+    internal static T Field<T>(object o, string name) =>
         (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
 
     /// <summary>Runs frames until the condition holds (the server answers on its own threads meanwhile).</summary>

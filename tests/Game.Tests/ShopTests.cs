@@ -1,6 +1,7 @@
 using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
+using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
@@ -23,9 +24,6 @@ public class ShopTests
             RwdUI.i.MouseUp(Field<GUITexture>(RwdUI.i, "guiClose"), Vector3.zero);
         GameFixture.Frames(2);
     }
-
-    static T Field<T>(object o, string name) =>
-        (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
 
     GameServer.Player Alice => game.Server.World.User("10001");
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
@@ -183,9 +184,6 @@ public class SocialTests
             GoHome();
         }
     }
-
-    static T Field<T>(object o, string name) =>
-        (T)o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(o);
 
     /// <summary>A request of another player, as the server gets it from his game.</summary>
     GameServer.J As(string uid, string m, string cmd, params string[] kv)
