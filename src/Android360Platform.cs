@@ -30,16 +30,11 @@ public class Android360Platform : IPlatform
 	public override void MsgFromPlat(string val)
 	{
 		base.MsgFromPlat(val);
-		JSONObject json = JSONObject.Parse(val);
-		if (json == null || json.GetRecd<string>("m") != "lg")
+		string uid, token;
+		if (!SdkSignIn(val, out uid, out token))
 			return;
-		if (json.GetRecd<string>("rs") != "1")
-		{
-			LoginUi.iActStep(LoginStep.Entry);
-			return;
-		}
-		platId = json.GetRecd<string>("uid");
-		platToken = json.GetRecd<string>("token");
+		platId = uid;
+		platToken = token;
 		LoginAction.i.tempPlat = MyPlat.ANDROID_360;
 		LoadMgr.i.uId = platId;
 		LoadMgr.i.uPw = platToken;

@@ -27,16 +27,9 @@ public class AndroidOppoPlatform : IPlatform
 	public override void MsgFromPlat(string val)
 	{
 		base.MsgFromPlat(val);
-		JSONObject json = JSONObject.Parse(val);
-		if (json == null || json.GetRecd<string>("m") != "lg")
+		string uid, token;
+		if (!SdkSignIn(val, out uid, out token))
 			return;
-		if (json.GetRecd<string>("rs") != "1")
-		{
-			LoginUi.iActStep(LoginStep.Entry);
-			return;
-		}
-		string uid = json.GetRecd<string>("uid");
-		string token = json.GetRecd<string>("token");
 		LoadMgr.i.uId = uid;
 		LoadMgr.i.uPw = token;
 		LoginAction.i.ReqLogin(false, uid, token);

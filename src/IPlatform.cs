@@ -116,6 +116,22 @@ public abstract class IPlatform
 		Debug.Log("[IPlatform.MsgFromPlat] " + val);
 	}
 
+	// An Android store SDK's sign-in answer ({"m":"lg","rs":"1","uid":...,"token":...}, rs "0" when not signed in):
+	// not signed in goes back to the entry step; signed in gives the id and token to log in with.
+	protected static bool SdkSignIn(string val, out string uid, out string token) {
+		uid = token = null;
+		JSONObject json = JSONObject.Parse(val);
+		if (json == null || json.GetRecd<string>("m") != "lg")
+			return false;
+		if (json.GetRecd<string>("rs") != "1") {
+			LoginUi.iActStep(LoginStep.Entry);
+			return false;
+		}
+		uid = json.GetRecd<string>("uid");
+		token = json.GetRecd<string>("token");
+		return true;
+	}
+
 	// The game server's answer to a login, for the platform to act on.
 	public virtual void PlatformServerMsg(JSONObject json) {}
 
