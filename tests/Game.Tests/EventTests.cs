@@ -39,7 +39,7 @@ public class EventTests
     [Fact]
     public void DailyRewardBoxGivesTheDrawnReward()
     {
-        lock (game.Server.World) Alice.RwdTimes = 1;
+        lock (game.Server.World) (Alice.RwdTimes, Alice.Gm) = (1, DataFactory.MyUserData.gameMoney);
         DataFactory.MyUserData.rwdTimes = 1;
         RwdUI.OpenUI();
         GameFixture.Until(() => RwdUI.IsOpen, "the daily reward screen");
@@ -97,6 +97,7 @@ public class EventTests
         Assert.True(FarmManager.userGurdenData[0].isUnLocked);
         Assert.False(FarmManager.userGurdenData[2].isUnLocked);
         int coins = DataFactory.MyUserData.gameMoney;
+        lock (game.Server.World) Alice.Gm = coins;
 
         FarmManager.i.UpdateServerData(FarmCmd.UnLockEarth, FarmManager.userGurdenData[2]);
         GameFixture.Until(() => FarmManager.userGurdenData[2].isUnLocked, "the cell");

@@ -549,6 +549,12 @@ public class FamilyNewsTests
             lock (game.Server.World) { onServer.St = 0; onServer.StAt = null; }
             spot.Collected();
             chair.money = money;
+            // The coins picked up reach the server as the game's total (cache mode), so both agree again.
+            if (MoneyManager.collectMoney > 0)
+            {
+                MoneyManager.Instance.SendMoneyToServer();
+                GameFixture.Until(() => { lock (game.Server.World) return Server("10001").Gm == DataFactory.MyUserData.gameMoney; }, "the coins reported");
+            }
             if (!placed)
             {
                 PaintUi.i.MouseUp(Field<GUITexture>(PaintUi.i, "guiPack"), Vector3.zero);
