@@ -143,11 +143,18 @@ namespace Player
             return found;
         }
 
-        // A 3D object the player taps was clickable in its scene: it held a collider there.
+        // A 3D object the player taps was clickable in its scene: it held a collider there. The scene kept it in front
+        // of its camera; here scene objects and cameras all start at the origin, so a made collider the camera's ray
+        // would start inside is moved one unit ahead of the camera.
         static GameObject Touchable(GameObject g)
         {
             if (Has<GUIElement>(g) == null && Has<Collider>(g) == null)
-                g.AddComponent<BoxCollider>();
+            {
+                BoxCollider box = g.AddComponent<BoxCollider>();
+                Camera cam = CameraOf(g);
+                if (cam != null && box.bounds.Contains(cam.ScreenPointToRay(ScreenPoint(g)).origin))
+                    box.center += g.transform.InverseTransformDirection(cam.transform.forward);
+            }
             return g;
         }
 
@@ -168,14 +175,19 @@ namespace Player
                 return gui.GetScreenRect().center;
             Collider col = Has<Collider>(g);
             Vector3 world = col != null ? col.bounds.center : g.transform.position;
+            Camera cam = CameraOf(g);
+            Vector3 p = cam != null ? cam.WorldToScreenPoint(world) : world;
+            return new Vector2(p.x, p.y);
+        }
+
+        // The camera that draws an object's layer, the frontmost where several do.
+        static Camera CameraOf(GameObject g)
+        {
             Camera cam = null;
             foreach (Camera c in Camera.allCameras)
                 if ((c.cullingMask & (1 << g.layer)) != 0 && (cam == null || c.depth > cam.depth))
                     cam = c;
-            if (cam == null)
-                cam = Camera.main;
-            Vector3 p = cam != null ? cam.WorldToScreenPoint(world) : world;
-            return new Vector2(p.x, p.y);
+            return cam ?? Camera.main;
         }
 
         /// <summary>Types text into the element: the first component of it with a writable text.</summary>

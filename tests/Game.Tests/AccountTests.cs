@@ -101,7 +101,7 @@ public class AccountTests
     }
 
     [Fact]
-    public void RegisterAnAccountThenLogBackInAsAlice()
+    public void RegisterAnAccountAdoptADogThenLogBackInAsAlice()
     {
         Native.i.Logout(true);
         BackAtTheLoginScreen();
@@ -129,6 +129,18 @@ public class AccountTests
         Run("tap gainTt");
         GameFixture.Until(() => Adopt.i != null, "the adopt screen");
         Assert.Equal(carol.Id, DataFactory.MyUserId);
+        // She adopts the first dog and names it (d/1); its price is taken from her coins.
+        int coins = DataFactory.MyUserData.gameMoney;
+        GameFixture.Frames(200);
+        Run("tap ok");
+        GameFixture.Frames(30);
+        Run("tap #1");
+        Run("type keyboard Rex");
+        Run("tap buy");
+        GameFixture.Until(() => carol.Dogs.Count == 1 && Global.i.isEnterGame, "her house", 60);
+        Assert.Equal("Rex", carol.Dogs.Single().Name);
+        Assert.Equal(carol.Gm, DataFactory.MyUserData.gameMoney);
+        Assert.True(DataFactory.MyUserData.gameMoney < coins);
         Native.i.Logout(true);
         BackAtTheLoginScreen();
         LogInAsAlice();
