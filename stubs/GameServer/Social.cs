@@ -397,6 +397,19 @@ public static class Social
             DateTime st = DateParse(r.S("st"));
             return new J { ["rm"] = "0", ["ed"] = box.Mails.Where(n => n.At >= st).OrderByDescending(n => n.Id).Select(n => MailData(w, n)).ToList(), ["ac"] = box.Mails.Count };
         });
+        // em/3 {uuid} deletes one mail of my box; em/4 all of them.
+        s.On("em", "3", r =>
+        {
+            if (r.User == null) return Account.NoUser();
+            r.User.Mails.RemoveAll(n => n.Uuid == r.S("uuid"));
+            return J.Ok();
+        });
+        s.On("em", "4", r =>
+        {
+            if (r.User == null) return Account.NoUser();
+            r.User.Mails.Clear();
+            return J.Ok();
+        });
     }
 
     private static J MailData(World w, Note n) => new J

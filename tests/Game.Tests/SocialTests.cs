@@ -400,6 +400,10 @@ public class SocialTests
             House.i.MouseUp(House.i.msgBox, Vector3.zero);
             GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_EMAIL) && NewsUI.i.itemList.Count > 0, "her mailbox");
             Assert.EndsWith("Come by tomorrow", NewsUI.i.itemList[0].msgText.text.Replace("\n", ""));
+            // Its delete button and the question's ok (em/3).
+            NewsUI.i.MouseUp(NewsUI.i.itemList[0].guiBtnDel, Vector3.zero);
+            Player.Program.Run("tap okTt");
+            GameFixture.Until(() => { lock (game.Server.World) return !Server("10001").Mails.Any(n => n.From == Bob); }, "em/3 on the server");
             // Read now: the house's next look at the box (on coming in) finds nothing unread, so the light stays off.
             NewsUI.Unact();
             GoHome();
