@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The new-player guide over the screen: a shade with a window over what the step wants touched, an arrow to it
 /// (direct 0: left arrow, 1: right arrow, at design coordinates) and a hint text at a screen point. It stays with
-/// Global until the guide ends (Gc).
+/// Global.
 /// </summary>
 public class GuideUI : MonoBehaviour {
 	public static GuideUI i;
@@ -62,10 +62,12 @@ public class GuideUI : MonoBehaviour {
 		Tool.ActComp(false, des);
 	}
 
-	// The guide is over.
+	// The guide is over: all of it is hidden. The screen stays with Global, since TaskManager still hides its
+	// arrows on leaving the room.
 	public void Gc() {
-		i = null;
-		Tool.Destroy(gameObject);
+		Hide();
+		HideArrows();
+		HideDes();
 	}
 
 	GUITexture Arrow(int direct) {
