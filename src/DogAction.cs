@@ -76,9 +76,9 @@ public class DogAction : AbstractBaseAction
                     InfoUi.i.UpdateBar(gameData);
                 }
 
-                // The fee of 50 is taken locally and has to match what the server charged for the
-                // change.
-                DataFactory.MyUserData.SubRMBMoney(50);  // 修改性别扣钱
+                // A paid change's fee of 50 is taken locally, as the server takes it; the free
+                // first change (sent with "free") costs nothing.
+                if (!json.SendHasKey("free")) DataFactory.MyUserData.SubRMBMoney(50);  // 修改性别扣钱
                 break;
             
 			case "17":  // 得到验证码

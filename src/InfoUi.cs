@@ -340,7 +340,9 @@ public class InfoUi : BaseUI
 		// Setting FirstSex to 2 uses up the free change; later changes go through ChgSex and cost
 		// 50.
 		DataFactory.GetMyGameData(dogId).FirstSex = 2;
-		GameUtils.SendMsg("d", "15", "di", dogId, "s", newSex);
+		JSONObject jo = GameUtils.GetJSONObject("d", "15", "di", dogId, "s", newSex);
+		jo.JustAdd("free", true);
+		GameUtils.SendMsg(jo);
 	}
 	Rect msgRect;
 	int wordLen = 14;

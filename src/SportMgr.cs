@@ -5,8 +5,8 @@ using System.Xml;
 /// <summary>
 /// Rules of the sport outing from xml/sport: the track and its props, the rewards of a practice
 /// race (by rank) and of a match, the match grades won by wins, the least bet, the dog power each
-/// race takes and how many races a day are allowed. Rewards are applied locally when the result is
-/// closed, as other local coin and exp gains are.
+/// race takes and how many races a day are allowed. Rewards are applied when the result is closed
+/// and reported later with the coins and exp collected in the house (MoneyManager).
 /// </summary>
 public class SportMgr
 {
@@ -236,14 +236,12 @@ public class SportMgr
 			case SportMode.Pract:
 				pCnt++;
 				ud.power -= pPower;
-				ud.AddGameMoney(pGainCoins[rank]);
-				ud.AddExp(pGainExps[rank]);
+				Gain(pGainCoins[rank], pGainExps[rank]);
 				break;
 			case SportMode.Match:
 				mCnt++;
 				ud.power -= mPower;
-				ud.AddGameMoney(mGainCoin);
-				ud.AddExp(mGainExp);
+				Gain(mGainCoin, mGainExp);
 				if (rank == 0) {
 					mWin++;
 					while (mLv + 1 < mWins.Length && mWin >= mWins[mLv + 1]) mLv++;
@@ -262,6 +260,16 @@ public class SportMgr
 				break;
 		}
 		SportOutUi.iUpdMoney();
+	}
+
+	/// <summary> Coins and exp won, kept to be reported with the others collected (MoneyManager). </summary>
+	void Gain(int coin, int exp)
+	{
+		DataFactory.MyUserData.AddGameMoney(coin);
+		MoneyManager.collectMoney += coin;
+		MoneyManager.preMoneySendTime = System.DateTime.Now;
+		DataFactory.MyUserData.AddExp(exp);
+		MoneyManager.AddCltExp(0, exp);
 	}
 
 	#endregion

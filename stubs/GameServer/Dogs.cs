@@ -126,20 +126,21 @@ public static class Dogs
             return new J { ["rm"] = "0", ["dd"] = dogs };
         });
 
-        // sh/1 {u, px, pz}: a dropping in u's house; sh/5 {uuid, u}: it is cleaned up.
+        // sh/1 {u, px, pz}: a dropping in u's house; sh/5 {uuid, u}: one is cleaned up. The game names its droppings
+        // itself (BaseDogScript.NewBB) and reads no "sh" reply, so the uuid it cleans is not the server's.
         s.On("sh", "1", r =>
         {
             Player owner = w.User(r.S("u")) ?? r.User;
             if (owner == null) return Account.NoUser();
-            Poop poop = new Poop { Uuid = Guid.NewGuid().ToString("N"), X = r.I("px"), Z = r.I("pz") };
-            owner.Poops.Add(poop);
-            return new J { ["rm"] = "0", ["uuid"] = poop.Uuid };
+            owner.Poops.Add(new Poop { X = r.I("px"), Z = r.I("pz") });
+            return J.Ok();
         });
         s.On("sh", "5", r =>
         {
             Player owner = w.User(r.S("u")) ?? r.User;
             if (owner == null) return Account.NoUser();
-            owner.Poops.RemoveAll(x => x.Uuid == r.S("uuid"));
+            if (owner.Poops.Count == 0) return J.Refuse();
+            owner.Poops.RemoveAt(0);
             return J.Ok();
         });
     }

@@ -75,9 +75,14 @@ public static class Shop
         {
             Player p = r.User;
             if (p == null) return Account.NoUser();
-            BagItem item = p.Item(r.S("i"), r.S("idx"));
-            ItemDef def = t.Item(r.S("i"));
-            if (item == null || def == null) return J.Refuse();
+            // A firework goes off with the incense that lights it: then "i" and "idx" name both, joined by "_"
+            // (FireWork.FingerDoubleClick); the game drops the incense from its bag whole.
+            string[] ids = (r.S("i") ?? "").Split('_'), idxs = (r.S("idx") ?? "").Split('_');
+            BagItem item = p.Item(ids[0], idxs[0]);
+            ItemDef def = t.Item(ids[0]);
+            BagItem with = ids.Length > 1 && idxs.Length > 1 ? p.Item(ids[1], idxs[1]) : null;
+            if (item == null || def == null || ids.Length > 1 && with == null) return J.Refuse();
+            if (with != null) p.Bag.Remove(with);
             if (UsedUp.Contains(def.Sub) || item.N <= def.SubVal) p.Bag.Remove(item);
             else item.N -= def.SubVal;
             J reply = J.Ok();

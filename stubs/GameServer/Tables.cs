@@ -9,7 +9,7 @@ namespace GameServer;
 public sealed class ItemDef
 {
     public string Id;
-    public int NId, MaxVal, AddVal, SubVal, MaxDay, HouseId;
+    public int NId, MaxVal, AddVal, SubVal = 1, MaxDay, HouseId;
     public string Val1, Val2, Val3, Name = "";
     public int Type => NId & 0x70000000;
     public int Sub => NId & 0x7FF00000;
@@ -48,7 +48,7 @@ public sealed class Tables
             d.NId = int.TryParse(d.Id, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out int n) ? n : 0;
             d.MaxVal = Num.Int(Get(a, "max_val"));
             d.Val1 = Get(a, "val1") ?? ""; d.Val2 = Get(a, "val2") ?? ""; d.Val3 = Get(a, "val3") ?? "";
-            if (d.Type == FEED || d.Type == PLAY) { d.AddVal = Num.Int(d.Val1); d.SubVal = Num.Int(d.Val2); }
+            if (d.Type == FEED || d.Type == PLAY) { d.AddVal = Num.Int(d.Val1); if (d.Val2 != "") d.SubVal = Num.Int(d.Val2); }
             else if (d.Type == DRESS) d.MaxDay = Num.Int(d.Val3);
             else if (d.Type == PAINT && (d.NId & 0xFF000000) != 0x4F000000 && d.Val3.Split(',').Length <= 2) d.MaxDay = Num.Int(d.Val3.Split(',')[0]);
             else if (d.Type == HOUSE) d.HouseId = Num.Int(d.Val1);

@@ -185,9 +185,16 @@ public sealed partial class World
     {
         ["ui"] = owner.Id, ["di"] = d.Id, ["store"] = d.Store, ["name"] = Num.B64(d.Name), ["t"] = d.Type, ["lv"] = Tables.Level(d.Exp),
         ["s"] = d.Sex, ["skin"] = d.Skin, ["e"] = d.Exp, ["hu"] = d.Hunger, ["w"] = d.Water, ["c"] = d.Clean, ["j"] = d.Joy, ["h"] = d.Health,
-        ["subhu"] = sub.hu, ["subw"] = sub.w, ["subc"] = sub.c, ["subj"] = sub.j,
+        ["subhu"] = sub.hu, ["subw"] = sub.w, ["subc"] = sub.c, ["subj"] = sub.j, ["bt"] = BabyTime(d),
         ["dog_data_json"] = new J { ["first_sex"] = d.FirstSex },
     };
+
+    /// <summary>Minutes until the puppy a mother carries (a baby not yet adopted) is born, 0 once it is; 4321 with none.</summary>
+    int BabyTime(Dog d)
+    {
+        Baby b = Babies.FirstOrDefault(x => x.State == 1 && x.Di == d.Id);
+        return b == null ? 4321 : Math.Max(0, 4320 - (int)(DateTime.Now - b.At).TotalMinutes);
+    }
 
     public J ItemData(BagItem b)
     {

@@ -41,7 +41,7 @@ namespace Player
             new[] { "BabyUI", "BabyUI" },
             new[] { "Friend", "Friend", "FrdUnit@Friend/currUnit", "FrdUnit@Friend/m_blacklistUnit", "FrdCell@Friend/currUnit/cells*", "FrdCell@Friend/m_blacklistUnit/cells*" },
             new[] { "Park", "Park", "ParkUi@Park/ParkUi", "NbInfo@Park/NbInfo", "BoxDad@Park/BoxDad", "ParkUnit@Park/unit", "UnitRoom@Park/unit/rooms*", "UnitRoom@Park/unit/bPlayer", "BaseCam@Park/cam" },
-            new[] { "Sport", "Sport", "SportOutUi", "SportInUi" },
+            new[] { "Sport", "Sport", "SportOutUi@Sport/SportOutUi", "SportInUi@Sport/SportInUi", "BaseCam@Sport/cam", "SportUnit@Sport/unit1", "SportUnit@Sport/unit2" },
             new[] { "Fresbee", "FresbeeMgr" },
             new[] { "BigStomach", "BigStomachDog" },
             new[] { "MarketUI", "MarketUI", "TextMesh@MarketUI/m_tabs*/label", "TextMesh@MarketUI/m_btnAdd*/label", "TextMesh@MarketUI/m_gLockTip/label",
@@ -102,7 +102,8 @@ namespace Player
             { "ShopUi.types", 6 }, { "ShopUi.typeOns", 6 }, { "ShopUi.feedSubs", 10 }, { "ShopUi.feedSubOns", 10 },
             { "ShopUi.dressSubs", 9 }, { "ShopUi.dressSubOns", 9 }, { "ShopUi.paintSubs", 16 }, { "ShopUi.paintSubOns", 16 },
             { "ShopUi.yardSubs", 6 }, { "ShopUi.yardSubOns", 6 }, { "ShopUi.houseSubs", 3 }, { "ShopUi.houseSubOns", 3 },
-            { "ShopUi.boneSubs", 5 }, { "ShopUi.boneSubOns", 5 },
+            { "ShopUi.boneSubs", 5 }, { "ShopUi.boneSubOns", 5 }, { "SportOutUi.bgTts", 4 },
+            { "FireWorkMgr.simpleParticles", 3 }, { "FireWorkMgr.normalParticles", 3 },
         };
 
         // Serialized fields ("Class.field") the scene left empty, set by the script at run time.
@@ -114,6 +115,7 @@ namespace Player
             new[] { "other/find_coin", "MoneyOpt" },
             new[] { "other/NumberGO", "NumberGO" },
             new[] { "ItemRes/toy/20410000", "Balloon" },
+            new[] { "ItemRes/firework/FireWorkMgr", "FireWorkMgr" },
         };
 
         /// <summary>Fills the engine's scene and prefab tables; a class the build does not hold is left out.</summary>

@@ -1,0 +1,108 @@
+using UnityEngine;
+using Xunit;
+using static Game.Tests.GameFixture;
+
+namespace Game.Tests;
+
+/// <summary>The sport outing, the mini-games, the swing and the balloon (jobs 53, 54, 58).</summary>
+[Collection("game")]
+public class OutingTests
+{
+    readonly GameFixture game;
+
+    public OutingTests(GameFixture game)
+    {
+        this.game = game;
+    }
+
+    static UserData Me => DataFactory.MyUserData;
+    GameServer.Player Alice => game.Server.World.User("10001");
+
+    /// <summary>FixUi's park button in the house.</summary>
+    static void OpenPark()
+    {
+        House.optType = 4;
+        Park.Act(Locale.Park);
+        Until(() => Park.i != null && Park.i.isEnter && Global.i.loc == Locale.Park && Friend.i != null, "the park");
+    }
+
+    /// <summary>FixUi's home button in the park.</summary>
+    static void GoHome()
+    {
+        House.optType = 2;
+        DogMgr.outOptType = 2;
+        House.i.Enter();
+        Until(() => Park.i == null && Global.i.IsMyRoom && Global.i.loc == Locale.Room, "alice's house");
+    }
+
+    static void Tap(MouseUi ui, string button) => ui.MouseUp(Field<GUITexture>(ui, button), Vector3.zero);
+
+    [Fact]
+    public void SportMatchRunsAndItsRewardReachesTheServer()
+    {
+        ClearScreen();
+        OpenPark();
+        int power = Me.power, exp = Me.allExp;
+        try
+        {
+            // The park's sport button: the sport scene opens on its menu.
+            Tap(FixUi.i, "guiSport");
+            Until(() => Sport.i != null && Global.i.loc == Locale.Sport && SportOutUi.i.isExt, "the sport menu");
+
+            // A match: the free cards take park neighbours and the park's NPCs (xml/sport: 3 power, 100 coins, 50 exp).
+            Tap(SportOutUi.i, "match");
+            Assert.Equal(SportMode.Match, Sport.i.mode);
+            Assert.All(SportOutUi.i.currUs, u => Assert.NotNull(u));
+            Tap(SportOutUi.i, "ok");
+            Until(() => MsgConfirmUI.i.IsAct, "the start question");
+            Player.Program.Run("tap okTt");
+            // The other racers' data (u/1) comes in, the count-down runs, the dogs run the track.
+            Until(() => Sport.iIsRun, "the race");
+            Until(() => Sport.i.isOver && SportOutUi.i.isExt, "the result", 60);
+            Assert.Contains(Sport.i.iDog, Sport.i.dRanks);
+
+            int coins = Me.gameMoney;
+            Tap(SportOutUi.i, "ok");
+            Assert.Equal(coins + SportMgr.i.mGainCoin, Me.gameMoney);
+            Assert.Equal(exp + SportMgr.i.mGainExp, Me.allExp);
+            Assert.Equal(power - SportMgr.i.mPower, Me.power);
+            Assert.False(Sport.i.isOver);
+
+            // The coins and exp won go to the server with those collected in the house.
+            MoneyManager.Instance.SendMoneyToServer();
+            MoneyManager.Instance.SendExpToServer();
+            Until(() => { lock (game.Server.World) return Alice.Gm == Me.gameMoney && Alice.Exp == Me.allExp; }, "the reward reported");
+        }
+        finally
+        {
+            // The sport's park button goes back to the park, and home.
+            Tap(FixUi.i, "park");
+            Until(() => Sport.i == null && Park.i != null && Park.i.isEnter, "back in the park");
+            GoHome();
+            // No request carries the race's power (as the worship's): the server is told here.
+            lock (game.Server.World) Alice.Power = Me.power;
+        }
+    }
+
+    [Fact]
+    public void BalloonPlacedRisesAndIsPackedAgain()
+    {
+        ClearScreen();
+        GameServer.BagItem onServer;
+        lock (game.Server.World) onServer = Alice.AddItem(game.Server.World.Tables, "20410001");
+        BagItem item = BagMgr.i.AddItem(onServer.I, onServer.Idx);
+        // As the house lays out the toys placed there (BagMgr.UpdIToy): the balloon is let go and rises.
+        Balloon balloon = (Balloon)GameUtils.AddItemToScene(item);
+        Until(() => { lock (game.Server.World) return onServer.P != ""; }, "b/3 placing it");
+        Assert.False(balloon.rigidbody.isKinematic);
+        float y = balloon.transform.position.y;
+        Frames(60);
+        Assert.True(balloon.transform.position.y > y, "risen");
+        // Packed in the player's own room: it leaves the house and b/3 takes its place back.
+        Assert.True(balloon.RecoverItem(null));
+        Until(() => { lock (game.Server.World) return onServer.P == ""; }, "b/3 packing it");
+        Assert.False(item.isInScene);
+        lock (game.Server.World) Alice.Bag.Remove(onServer);
+        BagMgr.i.DelItem(item);
+    }
+}
