@@ -6,7 +6,7 @@ namespace Game.Tests;
 
 /// <summary>
 /// The request core, the platform layer and the packaged tables (issues 4, 5, 10), and the jobs settings, ads,
-/// sharing, swing and balloon, background sync.
+/// sharing, background sync.
 /// </summary>
 [Collection("game")]
 public class CoreTests

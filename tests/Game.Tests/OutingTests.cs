@@ -4,7 +4,7 @@ using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
-/// <summary>The sport outing, the mini-games, the swing and the balloon (jobs 53, 54, 58).</summary>
+/// <summary>The sport outing and the balloon (jobs 53, 58); nothing in the game starts the mini-games or the swing.</summary>
 [Collection("game")]
 public class OutingTests
 {
@@ -18,30 +18,13 @@ public class OutingTests
     static UserData Me => DataFactory.MyUserData;
     GameServer.Player Alice => game.Server.World.User("10001");
 
-    /// <summary>FixUi's park button in the house.</summary>
-    static void OpenPark()
-    {
-        House.optType = 4;
-        Park.Act(Locale.Park);
-        Until(() => Park.i != null && Park.i.isEnter && Global.i.loc == Locale.Park && Friend.i != null, "the park");
-    }
-
-    /// <summary>FixUi's home button in the park.</summary>
-    static void GoHome()
-    {
-        House.optType = 2;
-        DogMgr.outOptType = 2;
-        House.i.Enter();
-        Until(() => Park.i == null && Global.i.IsMyRoom && Global.i.loc == Locale.Room, "alice's house");
-    }
-
     static void Tap(MouseUi ui, string button) => ui.MouseUp(Field<GUITexture>(ui, button), Vector3.zero);
 
     [Fact]
     public void SportMatchRunsAndItsRewardReachesTheServer()
     {
         ClearScreen();
-        OpenPark();
+        SocialTests.OpenPark(Locale.Park);
         int power = Me.power, exp = Me.allExp;
         try
         {
@@ -78,7 +61,7 @@ public class OutingTests
             // The sport's park button goes back to the park, and home.
             Tap(FixUi.i, "park");
             Until(() => Sport.i == null && Park.i != null && Park.i.isEnter, "back in the park");
-            GoHome();
+            SocialTests.GoHome();
             // No request carries the race's power (as the worship's): the server is told here.
             lock (game.Server.World) Alice.Power = Me.power;
         }

@@ -21,7 +21,7 @@ public class SocialTests
     GameServer.Player Server(string id) => game.Server.World.User(id);
 
     /// <summary>What FixUi's park and beauty-contest buttons call.</summary>
-    static void OpenPark(Locale at)
+    internal static void OpenPark(Locale at)
     {
         House.optType = at == Locale.Buty ? 5 : 4;
         Park.Act(at);
@@ -29,7 +29,7 @@ public class SocialTests
     }
 
     /// <summary>What FixUi's home button calls in the park (and BackCancel in a visited house).</summary>
-    static void GoHome()
+    internal static void GoHome()
     {
         House.optType = 2;
         DogMgr.outOptType = 2;
