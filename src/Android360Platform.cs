@@ -31,13 +31,9 @@ public class Android360Platform : IPlatform
 	{
 		base.MsgFromPlat(val);
 		string uid, token;
-		if (!SdkSignIn(val, out uid, out token))
+		if (!SdkLogIn(val, MyPlat.ANDROID_360, out uid, out token))
 			return;
 		platId = uid;
 		platToken = token;
-		LoginAction.i.tempPlat = MyPlat.ANDROID_360;
-		LoadMgr.i.uId = platId;
-		LoadMgr.i.uPw = platToken;
-		LoginAction.i.ReqLogin(false, platId, platToken);
 	}
 }

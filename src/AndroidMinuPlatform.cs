@@ -31,13 +31,9 @@ public class AndroidMinuPlatform : IPlatform
 	{
 		base.MsgFromPlat(val);
 		string uid, token;
-		if (!SdkSignIn(val, out uid, out token))
+		if (!SdkLogIn(val, MyPlat.ANDROID_MINU, out uid, out token))
 			return;
 		platId = uid;
 		platToken = token;
-		LoginAction.i.tempPlat = MyPlat.ANDROID_MINU;
-		LoadMgr.i.uId = platId;
-		LoadMgr.i.uPw = platToken;
-		LoginAction.i.ReqLogin(false, platId, platToken);
 	}
 }

@@ -28,11 +28,7 @@ public class AndroidOppoPlatform : IPlatform
 	{
 		base.MsgFromPlat(val);
 		string uid, token;
-		if (!SdkSignIn(val, out uid, out token))
-			return;
-		LoadMgr.i.uId = uid;
-		LoadMgr.i.uPw = token;
-		LoginAction.i.ReqLogin(false, uid, token);
+		SdkLogIn(val, MyPlat.NONE, out uid, out token);
 	}
 
 	// The dog's level goes to the OPPO ranking.

@@ -117,8 +117,9 @@ public abstract class IPlatform
 	}
 
 	// An Android store SDK's sign-in answer ({"m":"lg","rs":"1","uid":...,"token":...}, rs "0" when not signed in):
-	// not signed in goes back to the entry step; signed in gives the id and token to log in with.
-	protected static bool SdkSignIn(string val, out string uid, out string token) {
+	// not signed in goes back to the entry step; signed in logs in to the game with the id and token, for plat
+	// (NONE: the platform stays as it is).
+	protected static bool SdkLogIn(string val, MyPlat plat, out string uid, out string token) {
 		uid = token = null;
 		JSONObject json = JSONObject.Parse(val);
 		if (json == null || json.GetRecd<string>("m") != "lg")
@@ -129,6 +130,11 @@ public abstract class IPlatform
 		}
 		uid = json.GetRecd<string>("uid");
 		token = json.GetRecd<string>("token");
+		if (plat != MyPlat.NONE)
+			LoginAction.i.tempPlat = plat;
+		LoadMgr.i.uId = uid;
+		LoadMgr.i.uPw = token;
+		LoginAction.i.ReqLogin(false, uid, token);
 		return true;
 	}
 
