@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
@@ -114,15 +115,6 @@ public class DogCareTests : IDisposable
         foreach (Exp e in Orbs()) e.GC();
     }
 
-    // A finger on the scene, as FingerManager hands it to what the finger touched.
-    static FingerTouch Finger(Vector3 screen)
-    {
-        FingerTouch t = (FingerTouch)System.Activator.CreateInstance(typeof(FingerTouch), true);
-        t.position = screen;
-        return t;
-    }
-
-    static List<BagItem> Bag(string id) => BagMgr.i.GetData(Global.i.ItemId2TypeIdx(id)).FindAll(b => b.sId == id);
 
     [Fact]
     public void WashingRubsTheDogCleanAndTheServerKeepsIt()

@@ -124,14 +124,14 @@ public class EventTests
         lock (game.Server.World) { Alice.RegDays = 0; Alice.RegAt = null; Alice.Taken.Remove("register"); }
         ActivityUI.OpenUI();
         GameFixture.Until(() => ActivityUI.i != null && ActivityUI.i.lbl_btn_register.text == LocalLang.ACTIVITY.BTN_REGISTER, "the sign-in tab");
-        int had = BagMgr.i.GetData(Global.i.ItemId2TypeIdx("30110001")).Count(b => b.sId == "30110001");
+        int had = Bag("30110001").Count;
 
         ActivityUI.i.SendMessage("ClickButtons", ActivityUI.i.m_btn_register);
         GameFixture.Until(() => ActivityUI.i.lbl_btn_register.text == LocalLang.ACTIVITY.BTN_HAVE_REGISTER, "the sign-in");
         Assert.Equal(LocalLang.ACTIVITY.REGISTER_DIRECTION_1 + 1, ActivityUI.i.lbl_register_num.text);
         ActivityItemUI first = ActivityUI.i.GetComponentsInChildren<ActivityItemUI>().First(r => r.AwardID == 1);
         ActivityUI.i.SendMessage("ClickReceive", first.m_btn_receive);
-        GameFixture.Until(() => BagMgr.i.GetData(Global.i.ItemId2TypeIdx("30110001")).Count(b => b.sId == "30110001") == had + 2, "the day-1 reward");
+        GameFixture.Until(() => Bag("30110001").Count == had + 2, "the day-1 reward");
 
         lock (game.Server.World) Assert.Equal("_1", Alice.Taken["register"]);
         ActivityUI.i.SendMessage("ClickButtons", ActivityUI.i.btn_close.gameObject);

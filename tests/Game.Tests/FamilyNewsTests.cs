@@ -33,18 +33,6 @@ public class FamilyNewsTests
         GameFixture.Frames(2);
     }
 
-    // A request of another player, as the server gets it from his game.
-    GameServer.J As(string uid, string m, string cmd, params string[] kv)
-    {
-        GameServer.Req r = new GameServer.Req();
-        r.Fields["m"] = m;
-        r.Fields["cmd"] = cmd;
-        for (int n = 0; n < kv.Length; n += 2)
-            r.Fields[kv[n]] = kv[n + 1];
-        r.User = game.Server.World.User(uid);
-        return game.Server.Handle(r);
-    }
-
     static void OkTip()
     {
         TipDlg.i.SendMessage("OnClickOK");
@@ -131,8 +119,8 @@ public class FamilyNewsTests
             Assert.Equal("Pack", FamilyMgr.i.self_familyInfo.f_name);
 
             // Bob searches for it and applies; alice lets him in from the members screen.
-            Assert.Equal("0", As("10002", "familylist", "12", "name", CommonUtils.Base64Encode("pac"))["rm"]);
-            Assert.Equal("0", As("10002", "familypeople", "2", "id", f.Id.ToString())["rm"]);
+            Assert.Equal("0", game.As("10002", "familylist", "12", "name", CommonUtils.Base64Encode("pac"))["rm"]);
+            Assert.Equal("0", game.As("10002", "familypeople", "2", "id", f.Id.ToString())["rm"]);
             Click(FMainPageUI.i, FMainPageUI.i.btn_member);
             Click(FMembermgrUI.i, FMembermgrUI.i.btn_applyTab, "ClickTabBtn");
             GameFixture.Until(() => FamilyMembersMgr.i.applyingSize == 1, "bob's application");
@@ -278,7 +266,7 @@ public class FamilyNewsTests
             GameFixture.Until(() => FMainPageUI.i.txt_msgs.text.Contains("Alice: hello pack"), "alice's message");
             // Bob, let in on the server, answers; alice sees it when she looks at the chat again.
             lock (game.Server.World) f.Posts["10002"] = 105;
-            Assert.Equal("0", As("10002", "familymsg", "2", "id", f.Id.ToString(), "type", "1", "content", CommonUtils.Base64Encode("woof"))["rm"]);
+            Assert.Equal("0", game.As("10002", "familymsg", "2", "id", f.Id.ToString(), "type", "1", "content", CommonUtils.Base64Encode("woof"))["rm"]);
             Click(FMainPageUI.i, FMainPageUI.i.tab_chat);
             GameFixture.Until(() => FMainPageMgr.i.dataDic[FMainPageMgr.TYPE_CHAT].Count == 2, "bob's message");
             Assert.StartsWith("Bob: woof", FMainPageUI.i.txt_msgs.text);
@@ -310,7 +298,7 @@ public class FamilyNewsTests
     void BobPostsToTheCity(string text)
     {
         lock (game.Server.World) Server("10002").Rmb += Constants.NOTICE_CITY_RMB;
-        Assert.Equal("0", As("10002", "notice", "3", "nm", CommonUtils.Base64Encode(text), "s", "2", "st", "")["rm"]);
+        Assert.Equal("0", game.As("10002", "notice", "3", "nm", CommonUtils.Base64Encode(text), "s", "2", "st", "")["rm"]);
     }
 
     [Fact]
@@ -318,7 +306,7 @@ public class FamilyNewsTests
     {
         GameFixture.ClearScreen();
         // Bob came by while alice was away; the poller's look of the minute (msg/1 gt 2) brings the news.
-        Assert.Equal("0", As("10002", "u", "1", "i", "10001", "vr", "1")["rm"]);
+        Assert.Equal("0", game.As("10002", "u", "1", "i", "10001", "vr", "1")["rm"]);
         MsgManager.Instance.UpdatePerMin();
         GameFixture.Until(() => UserUi.i.HasNewFeeds, "the news light");
         UserUi.i.MouseUp(Field<GUITexture>(UserUi.i, "guiMsgs"), Vector3.zero);

@@ -57,6 +57,29 @@ public sealed class GameFixture : IDisposable
     internal static T Field<T>(object o, string name) =>
         (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
 
+    /// <summary>A finger on the scene, as FingerManager hands it to what the finger touched.</summary>
+    internal static FingerTouch Finger(Vector3 screen)
+    {
+        FingerTouch t = (FingerTouch)System.Activator.CreateInstance(typeof(FingerTouch), true);
+        t.position = screen;
+        return t;
+    }
+
+    /// <summary>The bag's items of one id.</summary>
+    internal static List<BagItem> Bag(string id) => BagMgr.i.GetData(Global.i.ItemId2TypeIdx(id)).FindAll(b => b.sId == id);
+
+    /// <summary>A request of another player, as the server gets it from his game.</summary>
+    public GameServer.J As(string uid, string m, string cmd, params string[] kv)
+    {
+        GameServer.Req r = new GameServer.Req();
+        r.Fields["m"] = m;
+        r.Fields["cmd"] = cmd;
+        for (int n = 0; n < kv.Length; n += 2)
+            r.Fields[kv[n]] = kv[n + 1];
+        r.User = Server.World.User(uid);
+        return Server.Handle(r);
+    }
+
     /// <summary>Runs frames until the condition holds (the server answers on its own threads meanwhile).</summary>
     public static void Until(Func<bool> done, string what, int seconds = 30)
     {

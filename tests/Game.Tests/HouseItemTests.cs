@@ -33,16 +33,7 @@ public class HouseItemTests : IDisposable
     GameServer.Player Alice => game.Server.World.User("10001");
     static UserData Me => DataFactory.MyUserData;
     static Transform Dog => DogMgr.i.iDog;
-    static List<BagItem> Bag(string id) => BagMgr.i.GetData(Global.i.ItemId2TypeIdx(id)).FindAll(b => b.sId == id);
     static void Tap(string name) => Player.Program.Run("tap " + name);
-
-    // A finger on the scene, as FingerManager hands it to what the finger touched.
-    static FingerTouch Finger(Vector3 screen)
-    {
-        FingerTouch t = (FingerTouch)System.Activator.CreateInstance(typeof(FingerTouch), true);
-        t.position = screen;
-        return t;
-    }
 
     // A private time stamp of a game object, set back as if that time had passed.
     static void Ago<T>(object o, string field, double minutes) =>
@@ -169,7 +160,7 @@ public class HouseItemTests : IDisposable
         Until(() => !ItemManager.ContainsItem(chest.key), "the chest gone");
         Assert.DoesNotContain(chest, BagMgr.i.itemList);
         GameServer.BagItem drawn = Alice.Bag.Last();
-        Assert.Contains(BagMgr.i.GetData(Global.i.ItemId2TypeIdx(drawn.I)), b => b.sId == drawn.I);
+        Assert.NotEmpty(Bag(drawn.I));
         ClearScreen();
     }
 }

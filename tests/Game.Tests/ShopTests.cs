@@ -29,7 +29,7 @@ public class ShopTests
 
     static UserData Me => DataFactory.MyUserData;
 
-    static int Count(string id) => BagMgr.i.GetData(Global.i.ItemId2TypeIdx(id)).FindAll(b => b.sId == id).Count;
+    static int Count(string id) => GameFixture.Bag(id).Count;
 
     static void Tap(string name) => Player.Program.Run("tap " + name);
 
@@ -57,7 +57,7 @@ public class ShopTests
         GameFixture.Until(() => Count("30110001") == had + 1, "the bought food in the bag");
         Assert.Equal(coins - 50, Me.gameMoney);
         CloseShop();
-        BagItem bought = BagMgr.i.GetData(Global.i.ItemId2TypeIdx("30110001")).FindLast(b => b.sId == "30110001");
+        BagItem bought = GameFixture.Bag("30110001").Last();
         lock (game.Server.World) Assert.NotNull(Alice.Item(bought.sId, bought.idx));
         // Sold back from the bag, so the bag is as it was.
         BagMgr.i.SaleItem(bought.key);
@@ -157,7 +157,7 @@ public class ShopTests
         int had = Count(Frame);
         ShopMgr.i.BuyItem(Frame);
         GameFixture.Until(() => Count(Frame) == had + 1, "the frame in the bag");
-        return BagMgr.i.GetData(Global.i.ItemId2TypeIdx(Frame)).FindLast(b => b.sId == Frame);
+        return GameFixture.Bag(Frame).LastOrDefault();
     }
 
     void SellFrame(BagItem frame)

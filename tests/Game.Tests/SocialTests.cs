@@ -185,19 +185,7 @@ public class SocialTests
         }
     }
 
-    /// <summary>A request of another player, as the server gets it from his game.</summary>
-    GameServer.J As(string uid, string m, string cmd, params string[] kv)
-    {
-        GameServer.Req r = new GameServer.Req();
-        r.Fields["m"] = m;
-        r.Fields["cmd"] = cmd;
-        for (int n = 0; n < kv.Length; n += 2)
-            r.Fields[kv[n]] = kv[n + 1];
-        r.User = Server(uid);
-        return game.Server.Handle(r);
-    }
-
-    static int InBag(string id) => BagMgr.i.GetData(Global.i.ItemId2TypeIdx(id)).Count(b => b.sId == id);
+    static int InBag(string id) => GameFixture.Bag(id).Count;
 
     [Fact]
     public void GiftSentToBobReachesHisListAndBobsGiftLandsInAlicesBag()
@@ -220,7 +208,7 @@ public class SocialTests
         GameFixture.Until(() => me.gameMoney == coins - 100, "g/2 answered");
         GiftUI.i.MouseUp(Field<GUITexture>(GiftUI.i, "guiBtnFinishClose"), Vector3.zero);
         Assert.False(GiftUI.IsOpen);
-        var bobs = (List<GameServer.J>)As(Bob, "g", "1", "u", Bob, "gt", "1")["gd"];
+        var bobs = (List<GameServer.J>)game.As(Bob, "g", "1", "u", Bob, "gt", "1")["gd"];
         Assert.Contains(bobs, g => (string)g["fu"] == "10001" && (string)g["i"] == "40a10001");
 
         // Bob sends a balloon back. Coming in from the yard makes the room's first look at her gifts (g/1 gt 1), which
@@ -233,7 +221,7 @@ public class SocialTests
         GameFixture.Until(() => Global.i.loc == Locale.Room && !House.i.isCaming, "her room, the door shut");
         GameFixture.Until(() => GiftManager.i.msgEnd, "her gifts looked up");
         int had = InBag("20410001");
-        Assert.Equal("0", As(Bob, "g", "2", "u", "10001", "i", "20410001", "sm", CommonUtils.Base64Encode("Thanks!"))["rm"]);
+        Assert.Equal("0", game.As(Bob, "g", "2", "u", "10001", "i", "20410001", "sm", CommonUtils.Base64Encode("Thanks!"))["rm"]);
         GiftManager.i.UpdatePerMin();
         GameFixture.Until(() => House.i.doorGiftAct, "the gift at the door");
         House.i.MouseUp(House.i.doorGift, Vector3.zero);
@@ -300,7 +288,7 @@ public class SocialTests
             Assert.Equal("2", inter.opt);
             lock (game.Server.World)
                 Assert.Equal("2", rel.Opt);
-            var bobs = (List<GameServer.J>)As(Bob, "g", "1", "u", Bob, "gt", "1")["gd"];
+            var bobs = (List<GameServer.J>)game.As(Bob, "g", "1", "u", Bob, "gt", "1")["gd"];
             Assert.Contains(bobs, g => (string)g["fu"] == "10001" && g["s"].ToString() == "10" && (string)g["i"] == "50300001");
             GiftUI.i.MouseUp(Field<GUITexture>(GiftUI.i, "guiBtnFinishClose"), Vector3.zero);
         }
@@ -392,7 +380,7 @@ public class SocialTests
 
             // Bob answers; back home, the house asks her box (em/1 gt 1): his letter lights the news button, and her
             // mailbox shows it.
-            Assert.Equal("0", As(Bob, "em", "2", "tu", "10001", "em", CommonUtils.Base64Encode("Come by tomorrow"), "st", "")["rm"]);
+            Assert.Equal("0", game.As(Bob, "em", "2", "tu", "10001", "em", CommonUtils.Base64Encode("Come by tomorrow"), "st", "")["rm"]);
             GoHome();
             GameFixture.Until(() => UserUi.i.HasNewFeeds, "em/1 answered");
             UserUi.i.MouseUp(Field<GUITexture>(UserUi.i, "guiMsgs"), Vector3.zero);
@@ -440,7 +428,7 @@ public class SocialTests
         }
         try
         {
-            Assert.Equal("0", As(Bob, "inter", "103", "tu", "10001", "di", rel.Tdi.ToString(), "tdi", rel.Di.ToString())["rm"]);
+            Assert.Equal("0", game.As(Bob, "inter", "103", "tu", "10001", "di", rel.Tdi.ToString(), "tdi", rel.Di.ToString())["rm"]);
             // InfoUi's "send a dog" page asks the puppy's code (d/17).
             BabyUI.OpenUI(BabyUI.TYPE_9_SEND, lucky);
             GameFixture.Until(() => !string.IsNullOrEmpty(lucky.sendCode), "d/17 answered");

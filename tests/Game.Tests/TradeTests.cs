@@ -20,14 +20,8 @@ public class TradeTests
     GameServer.Player Bob => W.User("10002");
 
     /// <summary>A request bob's game would send, answered by the server stand-in.</summary>
-    J AsBob(string m, string cmd, params (string k, object v)[] fields)
-    {
-        Req r = new Req { User = Bob };
-        r.Fields["m"] = m;
-        r.Fields["cmd"] = cmd;
-        foreach (var f in fields) r.Fields[f.k] = f.v.ToString();
-        return game.Server.Handle(r);
-    }
+    J AsBob(string m, string cmd, params (string k, object v)[] fields) =>
+        game.As(Bob.Id, m, cmd, fields.SelectMany(f => new[] { f.k, f.v.ToString() }).ToArray());
 
     /// <summary>The OK button of the confirmation the game shows before it sends.</summary>
     static void ConfirmOk()
