@@ -419,12 +419,12 @@ public class AiAnim : MonoBehaviour {
 			AnimBaseData abd = null;
 			if(gd.IsSick){
 				abd = AnimBase.GetAnimBaseData("sad_walk");
-				GameUtils.PlayAnim(animation, abd.BehavBase, abd.Speed, WrapMode.Loop, 0, PlayMode.StopSameLayer);
+				GameUtils.PlayAnim(animation, abd.BehavBase, abd.Speed, WrapMode.Loop, 0);
 			}
 			else{
 				abd = AnimBase.GetAnimBaseData(BehavBase
 					.GetBehavBaseData(nbd.NowBehav).Anim);
-				GameUtils.PlayAnim(animation, abd.BehavBase, abd.Speed, WrapMode.Loop, 0, PlayMode.StopSameLayer);
+				GameUtils.PlayAnim(animation, abd.BehavBase, abd.Speed, WrapMode.Loop, 0);
 			}
 		}
 		else{// 速度一定程度了 
@@ -462,7 +462,7 @@ public class AiAnim : MonoBehaviour {
 			else{
 				
 				AnimBaseData abd = AnimBase.GetAnimBaseData("stand");
-				GameUtils.PlayAnim(animation, abd.BehavBase, abd.Speed, WrapMode.Loop, 0, PlayMode.StopSameLayer);
+				GameUtils.PlayAnim(animation, abd.BehavBase, abd.Speed, WrapMode.Loop, 0);
 			}
 		}
 	}

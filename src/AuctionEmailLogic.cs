@@ -5,18 +5,16 @@ public class AuctionEmailLogic
 {
     public static void SendGetEmailList(BtnClickCall callBack)
     {
-        GameUtils.SendMsg(AuctionHouseLogic.NewMsg("9", callBack));
+        AuctionHouseLogic.Send("9", callBack);
     }
 
     public static void SendOpen(int emailId, BtnClickCall callBack)
     {
-        JSONObject json = AuctionHouseLogic.NewMsg("10", callBack);
-        json.Add("email_id", emailId);
-        GameUtils.SendMsg(json);
+        AuctionHouseLogic.Send("10", callBack, "email_id", emailId);
     }
 
     public static void ClearEmailList(BtnClickCall callBack)
     {
-        GameUtils.SendMsg(AuctionHouseLogic.NewMsg("11", callBack));
+        AuctionHouseLogic.Send("11", callBack);
     }
 }

@@ -4,42 +4,37 @@
 /// </summary>
 public class AuctionHouseLogic
 {
-    public static JSONObject NewMsg(string cmd, BtnClickCall callBack)
+    public static JSONObject NewMsg(string cmd, BtnClickCall callBack, params object[] keyVals)
     {
-        JSONObject json = new JSONObject();
-        json.Add("m", "auction");
-        json.Add("cmd", cmd);
+        JSONObject json = GameUtils.GetJSONObject("auction", cmd, keyVals);
         json.JustAdd("callback", callBack);
         return json;
+    }
+
+    public static void Send(string cmd, BtnClickCall callBack, params object[] keyVals)
+    {
+        GameUtils.SendMsg(NewMsg(cmd, callBack, keyVals));
     }
 
     public static void SendGetAuctionHouseData(AuctionStoreData store, BtnClickCall callBack)
     {
         if (store == null) return;
-        JSONObject json = NewMsg("1", callBack);
-        json.Add("store_id", store.nId);
-        GameUtils.SendMsg(json);
+        Send("1", callBack, "store_id", store.nId);
     }
 
     public static void SendBid(int id, int price, BtnClickCall callBack)
     {
-        JSONObject json = NewMsg("2", callBack);
-        json.Add("id", id);
-        json.Add("price", price);
-        GameUtils.SendMsg(json);
+        Send("2", callBack, "id", id, "price", price);
     }
 
     public static void SendBuy(int id, BtnClickCall callBack)
     {
-        JSONObject json = NewMsg("3", callBack);
-        json.Add("id", id);
-        GameUtils.SendMsg(json);
+        Send("3", callBack, "id", id);
     }
 
     public static void SendOff(int id, string name, BtnClickCall callBack)
     {
-        JSONObject json = NewMsg("4", callBack);
-        json.Add("id", id);
+        JSONObject json = NewMsg("4", callBack, "id", id);
         json.JustAdd("name", name);
         GameUtils.SendMsg(json);
     }
@@ -49,9 +44,7 @@ public class AuctionHouseLogic
         int price, int fixedPrice, string des, BtnClickCall callBack)
     {
         if (store == null) return;
-        JSONObject json = NewMsg("5", callBack);
-        json.Add("store_id", store.nId);
-        json.Add("index", index);
+        JSONObject json = NewMsg("5", callBack, "store_id", store.nId, "index", index);
         if (bagItem != null)
         {
             json.Add("item_type", 1);

@@ -5,27 +5,17 @@ public class AuctionStreetLogic
 {
     public static void SendGetStreet(BtnClickCall callBack)
     {
-        GameUtils.SendMsg(AuctionHouseLogic.NewMsg("6", callBack));
+        AuctionHouseLogic.Send("6", callBack);
     }
 
     public static void CreateStore(string name, int familyId, string declare, int stdId, int rateMoney, BtnClickCall callBack)
     {
-        JSONObject json = AuctionHouseLogic.NewMsg("7", callBack);
-        json.Add("name", name);
-        json.Add("family_id", familyId);
-        json.Add("declare", declare);
-        json.Add("std_id", stdId);
-        json.Add("rate_money", rateMoney);
-        GameUtils.SendMsg(json);
+        AuctionHouseLogic.Send("7", callBack, "name", name, "family_id", familyId, "declare", declare, "std_id", stdId,
+            "rate_money", rateMoney);
     }
 
     public static void ModifyAuction(string name, int storeId, string declare, int rateMoney, BtnClickCall callBack)
     {
-        JSONObject json = AuctionHouseLogic.NewMsg("8", callBack);
-        json.Add("name", name);
-        json.Add("store_id", storeId);
-        json.Add("declare", declare);
-        json.Add("rate_money", rateMoney);
-        GameUtils.SendMsg(json);
+        AuctionHouseLogic.Send("8", callBack, "name", name, "store_id", storeId, "declare", declare, "rate_money", rateMoney);
     }
 }

@@ -19,7 +19,7 @@ public class BaseItem
 public class BagItem : BaseItem
 {
     // typeIdx as the market reads it: 0 consumables, 2 dress, 3 house items
-    public enum Type { _consume = 0, _equip = 2, _props = 3 }
+    public enum Type { _consume = BagUi.FEED, _equip = BagUi.DRESS, _props = BagUi.PAINT }
 
     public bool isMy = true;
     public string uId = DataFactory.MyUserId;
@@ -112,7 +112,7 @@ public class StdItem : BaseItem
     public const int TOOL = 0x60200000;
     public const int TOOL_BAG = 0x60300000;
     public const int CARD_SUB = 0x000FF000;
-    public const int CAT = 0x000FF000;
+    public const int CAT = CARD_SUB;
 
     public string name;
     public float maxVal = 0;

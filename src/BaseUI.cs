@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class BaseUI:MouseUi {
 	// The design resolution that screen layouts are written in (see Tool.GuiEH/GuiEV).
-	public const int DEFAULT_SCREEN_WIDTH = 960;
-	public const int DEFAULT_SCREEN_HEIGHT = 640;
+	public const int DEFAULT_SCREEN_WIDTH = (int)Cons.gameWidth;
+	public const int DEFAULT_SCREEN_HEIGHT = (int)Cons.gameHeight;
 	#region sence name constants
 	public const string ICON_DATA_VIEW_UI = "IconDataViewUI";
 	public const string ICON_VIEW_TIER = "IconViewTier";

@@ -92,7 +92,6 @@ public class CareRobotMgr : MouseUi
 			case "1":
 				bool isOn = json.GetSend<int>("acdf") == 1;
 				ud.m_bAutoCare = isOn;
-				ud.prop.m_bAutoCare = isOn;
 				ud.prop.m_strCareType = isOn ? "at_3" : ud.prop.m_nCareDogTime > 0 ? "at_4" : string.Empty;
 				break;
 			case "2":

@@ -137,15 +137,7 @@ public class CmdBehavBase
         {
             return;
         }
-        if (moving)
-        {
-            AIFollow af = bds.GetComponent<AIFollow>();
-            if (af != null)
-            {
-                af.MoveStop(true);
-            }
-            moving = false;
-        }
+        StopMove(bds);
         switch (Name)
         {
             case "sleep":

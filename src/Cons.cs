@@ -45,7 +45,7 @@ public static class Cons {
 	public const int topDepth = 90000;	// IdentifyUi layer
 	#endregion
 	// CenterUI's content, between its background (23000) and its masks (23300)
-	public const int DPT_ALRT = 23100;
+	public const int DPT_ALRT = centerDepth + 100;
 
 	#region Item id
 	// Item ids are hexadecimal: type & TYPE_MASK, type and sub-kind & SUB_MASK.

@@ -67,7 +67,7 @@ public class Constants {
 
     // 属性状态, 同 GameData.STATE_GOOD/COMM/BAD
     public enum NormalState { Normal = 1 }
-    public enum JOYFUL_STATE { GOOD = 1, NORMAL = 2, BAD = 3 }
+    public enum JOYFUL_STATE { GOOD = GameData.STATE_GOOD, NORMAL = GameData.STATE_COMM, BAD = GameData.STATE_BAD }
 
     // 消耗品中不可查看的
     public enum CMD_ITEM_TYPE

@@ -12,7 +12,7 @@ public class GameUtils
     static string targetUserId;
 
     //播放动画
-    public static void PlayAnim(Animation anim, string animName, float speed, WrapMode wrapMode, int layer, PlayMode playMode)
+    public static void PlayAnim(Animation anim, string animName, float speed, WrapMode wrapMode, int layer, PlayMode playMode = PlayMode.StopSameLayer)
     {
         PlayAnim(anim, animName, speed, 0.5f, wrapMode, layer, playMode);
     }

@@ -19,9 +19,7 @@ public class GuideUI : MonoBehaviour {
 	}
 
 	void Start() {
-		Hide();
-		HideArrows();
-		HideDes();
+		Gc();
 	}
 
 	// The shade's window at x, y (design units) of w x h, the shade at opacity a.

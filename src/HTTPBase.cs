@@ -161,9 +161,11 @@ public class HTTPBase
     /// <summary>Hands the finished answers to their callbacks.</summary>
     public static void CheckTimeOut()
     {
-        List<Pending> done = new List<Pending>();
+        List<Pending> done;
         lock (pendings)
         {
+            if (pendings.Count == 0) return;
+            done = new List<Pending>();
             for (int i = pendings.Count - 1; i >= 0; i--)
             {
                 Pending p = pendings[i];
