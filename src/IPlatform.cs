@@ -132,10 +132,15 @@ public abstract class IPlatform
 		token = json.GetRecd<string>("token");
 		if (plat != MyPlat.NONE)
 			LoginAction.i.tempPlat = plat;
+		LogIn(uid, token);
+		return true;
+	}
+
+	// Logs in to the game with a platform's id and token.
+	public static void LogIn(string uid, string token) {
 		LoadMgr.i.uId = uid;
 		LoadMgr.i.uPw = token;
 		LoginAction.i.ReqLogin(false, uid, token);
-		return true;
 	}
 
 	// The game server's answer to a login, for the platform to act on.

@@ -28,7 +28,13 @@ public class InterData
 
 	public string userKey { get { return DataFactory.GenKey(userId, dogId); } }
 	public string tUserKey { get { return DataFactory.GenKey(targetUserId, tDogId); } }
-	public string key { get { return userKey + "_" + tUserKey; } }
+	public string key { get { return Key(userId, dogId, targetUserId, tDogId); } }
+
+	/// <summary> The key of the relation of one dog to another. </summary>
+	public static string Key(string userId, int dogId, string tUserId, int tDogId)
+	{
+		return DataFactory.GenKey(userId, dogId) + "_" + DataFactory.GenKey(tUserId, tDogId);
+	}
 
 	public int GetLvl()
 	{

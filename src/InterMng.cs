@@ -134,7 +134,7 @@ public class InterMng
 
 	public InterData GetInterData(string userId, int dogId, string tUserId, int tDogId)
 	{
-		string key = DataFactory.GenKey(userId, dogId) + "_" + DataFactory.GenKey(tUserId, tDogId);
+		string key = InterData.Key(userId, dogId, tUserId, tDogId);
 		InterData data;
 		if (!datas.TryGetValue(key, out data)) {
 			data = new InterData();
@@ -175,7 +175,7 @@ public class InterMng
 
 	public void DeleteInterData(string userId, int dogId, string tUserId, int tDogId)
 	{
-		string key = DataFactory.GenKey(userId, dogId) + "_" + DataFactory.GenKey(tUserId, tDogId);
+		string key = InterData.Key(userId, dogId, tUserId, tDogId);
 		datas.Remove(key);
 		gifts.Remove(key);
 		acceptQH.Remove(key);

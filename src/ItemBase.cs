@@ -24,13 +24,19 @@ public class ItemBase : BaseBehaviour
         m_isDetail = false;
         landed = false;
         transform.parent = Global.i.itemTier;
-        transform.position = GameUtils.GetWorldPosNearCamera(new Vector3(pos.x, pos.y, pos.y / Screen.height * 200f + 80f));
+        transform.position = DropPos(pos);
         if (rigidbody != null)
         {
             rigidbody.isKinematic = false;
             rigidbody.useGravity = true;
         }
         ItemManager.AddItem(this);
+    }
+
+    /// <summary>Where an item let go at a screen point lands: lower on the screen, nearer the camera.</summary>
+    public static Vector3 DropPos(Vector3 screen)
+    {
+        return GameUtils.GetWorldPosNearCamera(new Vector3(screen.x, screen.y, screen.y / Screen.height * 200f + 80f));
     }
 
     /// <summary>

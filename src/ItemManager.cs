@@ -19,7 +19,6 @@ public class ItemManager
     {
         public ItemRigibody item;
         public float time;
-        public bool sweet;
     }
 
     private class Shaking
@@ -280,7 +279,7 @@ public class ItemManager
         }
         itemKey = null;
         itemBase.transform.parent = Global.i.itemTier;
-        itemBase.transform.position = GameUtils.GetWorldPosNearCamera(new Vector3(posi.x, posi.y, posi.y / Screen.height * 200f + 80f));
+        itemBase.transform.position = ItemBase.DropPos(posi);
         if (itemBase.rigidbody != null)
         {
             itemBase.rigidbody.useGravity = false;
@@ -325,7 +324,7 @@ public class ItemManager
     /// </summary>
     public static void AddCoinOrExp(ItemRigibody item)
     {
-        AddCollecting(item, false);
+        AddCollecting(item);
     }
 
     /// <summary>
@@ -333,10 +332,10 @@ public class ItemManager
     /// </summary>
     public static void AddSweet(ItemRigibody item)
     {
-        AddCollecting(item, true);
+        AddCollecting(item);
     }
 
-    private static void AddCollecting(ItemRigibody item, bool sweet)
+    private static void AddCollecting(ItemRigibody item)
     {
         if (item == null || !item.gameObject.activeSelf)
         {
@@ -352,28 +351,17 @@ public class ItemManager
         Collecting col = new Collecting();
         col.item = item;
         col.time = Time.time;
-        col.sweet = sweet;
         collecting.Add(col);
     }
 
     private static void Collect(Collecting c)
     {
         ItemRigibody item = c.item;
-        if (c.sweet)
+        if (item is RedBonus)
         {
-            RedBonus bonus = item as RedBonus;
-            if (bonus != null)
-            {
-                bonus.Collect();
-            }
-            else
-            {
-                // A sweet's GC plays its collecting.
-                item.GC();
-            }
-            return;
+            (item as RedBonus).Collect();
         }
-        if (item is Coin)
+        else if (item is Coin)
         {
             (item as Coin).Collect();
         }
@@ -387,6 +375,7 @@ public class ItemManager
         }
         else
         {
+            // A sweet's GC plays its collecting.
             item.GC();
         }
     }

@@ -378,9 +378,7 @@ public class SwithPlat {
 		if (isWebPlayer) {
 			IWebPlatform.SetPlat(FBPlatform.GetInstance());
 		}
-		LoadMgr.i.uId = FB.UserId;
-		LoadMgr.i.uPw = FB.AccessToken;
-		LoginAction.i.ReqLogin(false, FB.UserId, FB.AccessToken);
+		IPlatform.LogIn(FB.UserId, FB.AccessToken);
 	}
 	#endregion
 }

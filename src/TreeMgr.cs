@@ -8,7 +8,6 @@ public class TreeMgr : MouseGo
 {
 	public static TreeMgr i;
 
-	public int treeLvl;
 	/// <summary> 0 small, 1 middle, 2 big (Constants.TREE_STAGE_WITH_LEVEL). </summary>
 	public int stage;
 
@@ -31,7 +30,7 @@ public class TreeMgr : MouseGo
 	public void SetOwnerTreeData()
 	{
 		int exp = Owner.prop.m_treeData.m_nTotalWaterTime;
-		treeLvl = 0;
+		int treeLvl = 0;
 		for (int n = 0; n < Constants.TREE_EXP_VALUE.Length; n++) {
 			if (exp >= Constants.TREE_EXP_VALUE[n]) treeLvl = n;
 		}
@@ -45,8 +44,7 @@ public class TreeMgr : MouseGo
 
 	public void HidePanels()
 	{
-		if (TreeInfoUI.i != null) TreeInfoUI.i.ShowPanel(false);
-		if (TreeCtrlUI.i != null) TreeCtrlUI.i.HidePanel();
+		showPanels(false);
 	}
 
 	public void showPanels(bool isShow)
