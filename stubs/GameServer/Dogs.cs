@@ -85,11 +85,7 @@ public static class Dogs
         {
             Dog d = r.User?.Dog(r.I("di"));
             if (d == null) return J.Refuse();
-            if (d.FirstSex == 2)
-            {
-                if (r.User.AllRmb < 50) return J.Refuse();
-                r.User.SubRmb(50);
-            }
+            if (d.FirstSex == 2 && !r.User.Pay(true, 50)) return J.Refuse();
             d.FirstSex = 2;
             d.Sex = r.S("s");
             return new J { ["rm"] = "0", ["md"] = w.Money(r.User) };

@@ -31,7 +31,7 @@ public static class Events
         World w = s.World;
         Tables t = w.Tables;
         string Today() => DateTime.Now.ToString("yyyy-MM-dd");
-        J Items(Player p, string rewards)
+        List<J> Items(Player p, string rewards)
         {
             List<J> got = new List<J>();
             foreach (string part in rewards.Split(',', StringSplitOptions.RemoveEmptyEntries))
@@ -44,14 +44,7 @@ public static class Events
                     got.Add(new J { ["i"] = b.I, ["idx"] = b.Idx, ["n"] = b.N });
                 }
             }
-            return new J { ["bd"] = got };
-        }
-        Dictionary<string, string> Draw(List<Dictionary<string, string>> rows, string rateKey)
-        {
-            int sum = rows.Sum(a => Math.Max(0, Num.Int(a.GetValueOrDefault(rateKey))));
-            if (rows.Count == 0) return null;
-            int roll = sum > 0 ? Random.Shared.Next(sum) : 0;
-            return sum > 0 ? rows.First(a => (roll -= Math.Max(0, Num.Int(a.GetValueOrDefault(rateKey)))) < 0) : rows[0];
+            return got;
         }
 
         // phb/<n> {p}: ranking n, page p of 10: dphb rows {u, id, pn, o, n, fname, v}, mphb the asker's; 6 the beauty contest.
@@ -84,35 +77,18 @@ public static class Events
         {
             Player p = r.User;
             if (p == null) return Account.NoUser();
-            if (r.S("lt") == "2") { if (p.AllRmb < 5) return J.Refuse(); p.SubRmb(5); }
+            if (r.S("lt") == "2") { if (!p.Pay(true, 5)) return J.Refuse(); }
             else { if (p.RwdTimes <= 0) return J.Refuse(); p.RwdTimes--; }
-            var rwd = Draw(t.Rewards, "rate");
+            var rwd = Tables.Draw(t.Rewards, "rate");
             if (rwd == null) return J.Refuse();
             J reply = new J { ["rm"] = "0", ["lndex"] = t.Rewards.IndexOf(rwd) + 1 };
-            string v = rwd.GetValueOrDefault("val") ?? "";
-            switch (rwd.GetValueOrDefault("type"))
-            {
-                case "1": p.Gm += Num.Int(v); break;
-                case "2": p.Rmb += Num.Int(v); break;
-                case "3": p.Exp += Num.Int(v); break;
-                case "4": if (t.Item(v) != null) { BagItem b = p.AddItem(t, v); reply["bd"] = new J { ["i"] = b.I, ["idx"] = b.Idx }; } break;
-            }
+            if (Progress.Reward(t, p, rwd) is BagItem b) reply["bd"] = new J { ["i"] = b.I, ["idx"] = b.Idx };
             reply["md"] = w.Money(p);
             return reply;
         });
         // loty/2 the current day's items of xml/lottery ("a_b_c|"); loty/3 a 60-bone draw by prop: lndex, bd or dd (a pet).
-        List<(DateTime from, DateTime to, List<Dictionary<string, string>> items)> days = new();
-        {
-            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-            string path = Path.Combine(t.Folder ?? "", "lottery.xml");
-            if (File.Exists(path))
-            {
-                doc.Load(path);
-                foreach (System.Xml.XmlElement day in doc.DocumentElement.ChildNodes.OfType<System.Xml.XmlElement>())
-                    days.Add((Social.DateParse(day.GetAttribute("startTime")), Social.DateParse(day.GetAttribute("endTime")),
-                        day.ChildNodes.OfType<System.Xml.XmlElement>().Select(e => e.Attributes.Cast<System.Xml.XmlAttribute>().ToDictionary(a => a.Name, a => a.Value)).ToList()));
-            }
-        }
+        List<(DateTime from, DateTime to, List<Dictionary<string, string>> items)> days = Tables.Rows(t.Folder, "lottery.xml", "/*/*")
+            .Select(d => (Social.DateParse(d.group.GetValueOrDefault("startTime")), Social.DateParse(d.group.GetValueOrDefault("endTime")), d.rows)).ToList();
         List<Dictionary<string, string>> Lottery() => days.FirstOrDefault(d => d.from <= DateTime.Now && DateTime.Now <= d.to).items ?? new List<Dictionary<string, string>>();
         s.On("loty", "2", r => new J { ["rm"] = "0", ["lottery_data"] = string.Join("_", Lottery().Select(a => a.GetValueOrDefault("item"))) + "|" });
         s.On("loty", "3", r =>
@@ -120,9 +96,8 @@ public static class Events
             Player p = r.User;
             if (p == null) return Account.NoUser();
             var items = Lottery();
-            if (items.Count == 0 || p.AllRmb < 60) return J.Refuse();
-            p.SubRmb(60);
-            var won = Draw(items, "prop");
+            if (items.Count == 0 || !p.Pay(true, 60)) return J.Refuse();
+            var won = Tables.Draw(items, "prop");
             string id = won.GetValueOrDefault("item");
             J reply = new J { ["rm"] = "0", ["lndex"] = items.IndexOf(won), ["md"] = w.Money(p) };
             if (t.Item(id)?.Sub == Tables.SUB_PET) reply["dd"] = w.DogData(p, w.NewDog(p, w.Rules.PetTypes.GetValueOrDefault(id, 1), t.Item(id).Name, "1"));
@@ -149,16 +124,7 @@ public static class Events
         // register/1 state, /3 sign in (once a day), /2 {apply_award_id} an award of act 1 once its days are reached;
         // rechargeaward/1 state, /2 {apply_award_id} an award of act 2 once that many bones were bought.
         var acts = new Dictionary<string, List<Dictionary<string, string>>>();
-        {
-            string path = Path.Combine(t.Folder ?? "", "lang/activity.xml");
-            if (File.Exists(path))
-            {
-                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-                doc.Load(path);
-                foreach (System.Xml.XmlElement act in doc.DocumentElement.ChildNodes.OfType<System.Xml.XmlElement>())
-                    acts[act.GetAttribute("id")] = act.ChildNodes.OfType<System.Xml.XmlElement>().Select(e => e.Attributes.Cast<System.Xml.XmlAttribute>().ToDictionary(a => a.Name, a => a.Value)).ToList();
-            }
-        }
+        foreach (var (act, awards) in Tables.Rows(t.Folder, "lang/activity.xml", "/*/*")) acts[act.GetValueOrDefault("id") ?? ""] = awards;
         J RegData(Player p)
         {
             J d = new J { ["total_register_num"] = p.RegDays, ["received_award_id"] = p.Taken.GetValueOrDefault("register", "") };
@@ -174,7 +140,7 @@ public static class Events
             taken.Add(id);
             p.Taken[key] = "_" + string.Join("_", taken);
             J reply = state(p);
-            reply["bd"] = Items(p, award.GetValueOrDefault("reward") ?? "")["bd"];
+            reply["bd"] = Items(p, award.GetValueOrDefault("reward") ?? "");
             return reply;
         }
         s.On("register", "1", r => r.User == null ? Account.NoUser() : RegData(r.User));
@@ -195,16 +161,7 @@ public static class Events
         // reward_item_id} candies for a reward (groups 1-2), 5 {jifen_reward_id} points for a reward (group 3), 6 {di} a
         // candy found by a happy dog (at most 5 a day). b/9 shake the Christmas tree (a candy), b/10 harvest it (an item).
         var groups = new Dictionary<string, List<Dictionary<string, string>>>();
-        {
-            string path = Path.Combine(t.Folder ?? "", "children_activity.xml");
-            if (File.Exists(path))
-            {
-                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-                doc.Load(path);
-                foreach (System.Xml.XmlElement g in doc.GetElementsByTagName("group").OfType<System.Xml.XmlElement>())
-                    groups[g.GetAttribute("id")] = g.ChildNodes.OfType<System.Xml.XmlElement>().Select(e => e.Attributes.Cast<System.Xml.XmlAttribute>().ToDictionary(a => a.Name, a => a.Value)).ToList();
-            }
-        }
+        foreach (var (g, items) in Tables.Rows(t.Folder, "children_activity.xml", "//group")) groups[g.GetValueOrDefault("id") ?? ""] = items;
         int LeftToday(Player p) => p.DailyDone.GetValueOrDefault("candy") == Today() ? Math.Max(0, 5 - p.Ach.GetValueOrDefault("candy_today")) : 5;
         void AddCandy(Player p, int n)
         {
@@ -233,8 +190,8 @@ public static class Events
         {
             Player p = r.User;
             if (p == null) return Account.NoUser();
-            if (p.AllRmb < 5) return J.Refuse();
-            p.SubRmb(5); p.ChildDays++; p.ChildAdded++;
+            if (!p.Pay(true, 5)) return J.Refuse();
+            p.ChildDays++; p.ChildAdded++;
             J reply = Child(p); reply["md"] = w.Money(p); return reply;
         });
         s.On("childrenregister", "4", r =>
@@ -246,7 +203,7 @@ public static class Events
             int cost = Num.Int(item?.GetValueOrDefault("candy"));
             if (item == null || p.Candy < cost) return J.Refuse();
             p.Candy -= cost;
-            J reply = Child(p); reply["bd"] = Items(p, item["reward"])["bd"]; return reply;
+            J reply = Child(p); reply["bd"] = Items(p, item["reward"]); return reply;
         });
         s.On("childrenregister", "5", r =>
         {
@@ -256,7 +213,7 @@ public static class Events
             int cost = Num.Int(item?.GetValueOrDefault("points"));
             if (item == null || p.Points < cost) return J.Refuse();
             p.Points -= cost;
-            J reply = Child(p); reply["bd"] = Items(p, item["reward"])["bd"]; return reply;
+            J reply = Child(p); reply["bd"] = Items(p, item["reward"]); return reply;
         });
         s.On("childrenregister", "6", r =>
         {
@@ -316,10 +273,7 @@ public static class Events
         {
             var a = cells.GetValueOrDefault(id);
             int price = Num.Int(a?.GetValueOrDefault("price"));
-            if (a == null) return false;
-            if (a.GetValueOrDefault("type") == "1") { if (p.AllRmb < price) return false; p.SubRmb(price); }
-            else { if (p.Gm < price) return false; p.Gm -= price; }
-            return true;
+            return a != null && p.Pay(a.GetValueOrDefault("type") == "1", price);
         }
         s.On("farmmsg", "*", r =>
         {
@@ -329,7 +283,6 @@ public static class Events
             Cell c = Farm(owner).FirstOrDefault(x => x.Id == r.I("fari"));
             if (c == null) return J.Refuse();
             int power = Math.Max(0, r.I("sjpower"));
-            J Upda() { J u = w.Upda(p); return u; }
             switch (r.Cmd)
             {
                 case "2":
@@ -350,14 +303,14 @@ public static class Events
                     if (r.Cmd == "7") { c.Plant = ""; c.Stage = 0; }
                     else c.Stage = Math.Min(4, c.Stage + 1);
                     if (r.Cmd == "5" || r.Cmd == "6") p.Exp += 1;
-                    return new J { ["rm"] = "0", ["upda"] = Upda(), ["md"] = w.Money(p) };
+                    return new J { ["rm"] = "0", ["upda"] = w.Upda(p), ["md"] = w.Money(p) };
                 case "8":
                     if (c.Plant == "" || c.Stage < 4 || p.Power < power) return J.Refuse();
                     p.Power -= power;
                     int coins = 2 * Math.Max(1, t.ShopItem(c.Plant)?.Price ?? 10);
                     p.Gm += coins;
                     c.Plant = ""; c.Stage = 0;
-                    return new J { ["rm"] = "0", ["upda"] = Upda(), ["md"] = w.Money(p), ["farm_msg_type"] = 1, ["fissh"] = true };
+                    return new J { ["rm"] = "0", ["upda"] = w.Upda(p), ["md"] = w.Money(p), ["farm_msg_type"] = 1, ["fissh"] = true };
             }
             return J.Rm("404");
         });
@@ -415,8 +368,7 @@ public static class Events
             Player p = r.User;
             if (p == null) return Account.NoUser();
             int n = r.I("n");
-            if (n <= 0 || p.AllRmb < n) return J.Refuse();
-            p.SubRmb(n);
+            if (n <= 0 || !p.Pay(true, n)) return J.Refuse();
             p.CareEnergy += n * 10;
             return new J { ["rm"] = "0", ["rmb"] = p.Rmb, ["cme"] = p.CareEnergy };
         });

@@ -80,6 +80,17 @@ public static class Gifts
             ["g_c"] = g.At, ["i"] = g.Item, ["gp"] = Num.B64(g.Param),
         };
         J Fail(string rt, string n = null) { J j = new J { ["rm"] = "1", ["rt"] = rt }; if (n != null) j["n"] = Num.B64(n); return j; }
+        // A courtship gift's Param is "di|tdi" (the sender's dog, then the receiver's); the answer swaps them.
+        Relation RelOf(Gift g)
+        {
+            string[] ids = g.Param.Split('|');
+            return w.Rel(g.From, Num.Int(ids[0]), g.To, Num.Int(ids.Length > 1 ? ids[1] : "0"), false);
+        }
+        Gift Answer(Gift g, int state)
+        {
+            string[] ids = g.Param.Split('|');
+            return new Gift { To = g.From, From = g.To, Item = g.Item, State = state, Param = ids.Length > 1 ? ids[1] + "|" + ids[0] : g.Param };
+        }
 
         // g/1 {u, gt, g_c}: gifts to u: gt 1 the newest 10, 2 those after g_c, 3 the 10 before g_c; d: the senders.
         s.On("g", "1", r =>
@@ -88,7 +99,7 @@ public static class Gifts
             if (p == null) return Account.NoUser();
             DateTime at = Social.DateParse(r.S("g_c"));
             IEnumerable<Gift> list = w.Gifts.Where(g => g.To == p.Id).OrderByDescending(g => g.At);
-            list = r.S("gt") == "2" ? list.Where(g => g.At > at) : r.S("gt") == "3" ? list.Where(g => g.At < at).Take(10) : list.Take(10);
+            list = Social.Page(list, g => g.At, r.S("gt"), at, 10);
             List<Gift> gifts = list.ToList();
             J senders = new J();
             foreach (string id in gifts.Select(g => g.From).Distinct()) if (w.User(id) is Player f) senders[id] = w.Card(f);
@@ -113,8 +124,7 @@ public static class Gifts
                 bool mine = rel.U == p.Id;
                 rel.Opt = r.Cmd == "10" ? (mine ? "2" : "3") : (mine ? "5" : "6");
             }
-            if (pr.type == 1 ? p.AllRmb < pr.price : p.Gm < pr.price) return Fail("0");
-            if (pr.type == 1) p.SubRmb(pr.price); else p.Gm -= pr.price;
+            if (!p.Pay(pr.type == 1, pr.price)) return Fail("0");
             w.Gifts.Add(g);
             return new J { ["rm"] = "0", ["gm"] = p.Gm, ["rmb"] = p.Rmb };
         };
@@ -131,10 +141,8 @@ public static class Gifts
             BagItem item = p.AddItem(t, g.Item);
             if (g.State >= 10)
             {
-                string[] ids = g.Param.Split('|');
-                Relation rel = w.Rel(g.From, Num.Int(ids[0]), p.Id, Num.Int(ids.Length > 1 ? ids[1] : "0"), false);
-                if (rel != null) rel.Opt = g.State == 10 ? "4" : "7";
-                w.Gifts.Add(new Gift { To = g.From, From = p.Id, Item = g.Item, State = 7, Param = ids.Length > 1 ? ids[1] + "|" + ids[0] : g.Param });
+                if (RelOf(g) is Relation rel) rel.Opt = g.State == 10 ? "4" : "7";
+                w.Gifts.Add(Answer(g, 7));
             }
             g.State = g.State >= 10 ? 6 : 2;
             return new J { ["rm"] = "0", ["i"] = item.I, ["idx"] = item.Idx, ["md"] = w.Money(p), ["upda"] = new J { ["cl"] = p.Leaf } };
@@ -155,10 +163,8 @@ public static class Gifts
             if (g == null) return Fail("1");
             if (g.State >= 10)
             {
-                string[] ids = g.Param.Split('|');
-                Relation rel = w.Rel(g.From, Num.Int(ids[0]), g.To, Num.Int(ids.Length > 1 ? ids[1] : "0"), false);
-                if (rel != null) rel.Opt = g.State == 10 ? "1" : "4";
-                w.Gifts.Add(new Gift { To = g.From, From = g.To, Item = g.Item, State = 8, Param = ids.Length > 1 ? ids[1] + "|" + ids[0] : g.Param });
+                if (RelOf(g) is Relation rel) rel.Opt = g.State == 10 ? "1" : "4";
+                w.Gifts.Add(Answer(g, 8));
             }
             g.State = 5;
             return J.Ok();
@@ -167,9 +173,7 @@ public static class Gifts
         {
             Gift g = w.Gifts.FirstOrDefault(x => x.Uuid == r.S("uuid"));
             if (g == null) return Fail("1");
-            string[] ids = g.Param.Split('|');
-            Relation rel = w.Rel(g.From, Num.Int(ids[0]), g.To, Num.Int(ids.Length > 1 ? ids[1] : "0"), false);
-            return new J { ["rm"] = "0", ["oc"] = rel?.Opt ?? "1" };
+            return new J { ["rm"] = "0", ["oc"] = RelOf(g)?.Opt ?? "1" };
         });
         s.On("g", "7", r => w.Gifts.RemoveAll(x => x.Uuid == r.S("uuid") && x.To == r.User?.Id) > 0 ? J.Ok() : Fail("1"));
         s.On("g", "8", r => w.Gifts.RemoveAll(x => x.Uuid == r.S("uuid") && x.To == r.User?.Id && (x.State == 7 || x.State == 8)) > 0 ? J.Ok() : Fail("1"));
@@ -225,8 +229,7 @@ public static class Gifts
             Player p = r.User;
             if (p == null) return Account.NoUser();
             Relation rel = w.Rel(p.Id, r.I("di"), r.S("tu"), r.I("tdi"), false);
-            if (rel == null || rel.Rate >= 100 || p.AllRmb < 1) return J.Refuse();
-            p.SubRmb(1);
+            if (rel == null || rel.Rate >= 100 || !p.Pay(true, 1)) return J.Refuse();
             rel.Rate = Math.Min(100, rel.Rate + 10);
             return new J { ["rm"] = "0", ["rate"] = rel.Rate, ["rmb"] = p.Rmb };
         });

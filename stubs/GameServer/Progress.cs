@@ -21,6 +21,20 @@ public static class Progress
             a["id"] + ":" + p.DailyDone.GetValueOrDefault(a["id"], "") + ":" + a.GetValueOrDefault("tar_type", "0") + ":0")),
     };
 
+    /// <summary>A reward row of xml/rwd given to p (type 1 coins, 2 bones, 3 exp, 4 an item); the item's bag entry, else null.</summary>
+    public static BagItem Reward(Tables t, Player p, Dictionary<string, string> rwd)
+    {
+        string val = rwd.GetValueOrDefault("val") ?? "";
+        switch (rwd.GetValueOrDefault("type"))
+        {
+            case "1": p.Gm += Num.Int(val); break;
+            case "2": p.Rmb += Num.Int(val); break;
+            case "3": p.Exp += Num.Int(val); break;
+            case "4": if (t.Item(val) != null) return p.AddItem(t, val); break;
+        }
+        return null;
+    }
+
     public static void Register(Server s)
     {
         World w = s.World;
@@ -73,24 +87,13 @@ public static class Progress
             Player p = r.User;
             if (p == null) return Account.NoUser();
             if (p.RwdTimes <= 0 || t.Rewards.Count == 0) return J.Refuse();
-            int sum = t.Rewards.Sum(a => Math.Max(0, Num.Int(a.GetValueOrDefault("rate"))));
-            int roll = sum > 0 ? Random.Shared.Next(sum) : 0;
-            var rwd = sum > 0 ? t.Rewards.First(a => (roll -= Math.Max(0, Num.Int(a.GetValueOrDefault("rate")))) < 0)
-                : t.Rewards[Random.Shared.Next(t.Rewards.Count)];
+            var rwd = Tables.Draw(t.Rewards, "rate", true);
             p.RwdTimes--;
             J reply = new J { ["rm"] = "0", ["r_i"] = rwd.GetValueOrDefault("id") };
-            string val = rwd.GetValueOrDefault("val") ?? "";
-            switch (rwd.GetValueOrDefault("type"))
+            if (Reward(t, p, rwd) is BagItem got)
             {
-                case "1": p.Gm += Num.Int(val); break;
-                case "2": p.Rmb += Num.Int(val); break;
-                case "3": p.Exp += Num.Int(val); break;
-                case "4":
-                    if (t.Item(val) == null) break;
-                    BagItem got = p.AddItem(t, val);
-                    reply["i"] = got.I;
-                    reply["idx"] = got.Idx;
-                    break;
+                reply["i"] = got.I;
+                reply["idx"] = got.Idx;
             }
             reply["md"] = w.Money(p);
             reply["exp"] = p.Exp;

@@ -18,9 +18,9 @@ public static class Shop
     /// <summary>Takes a price in the shop item's currency (leaves, bones, or coins); false when it is short.</summary>
     public static bool Charge(Player p, ShopDef sd, int price)
     {
-        if (sd.BuyType == 1) { if (p.Leaf < price) return false; p.Leaf -= price; }
-        else if (sd.IsCash) { if (p.AllRmb < price) return false; p.SubRmb(price); }
-        else { if (p.Gm < price) return false; p.Gm -= price; }
+        if (sd.BuyType != 1) return p.Pay(sd.IsCash, price);
+        if (p.Leaf < price) return false;
+        p.Leaf -= price;
         return true;
     }
 

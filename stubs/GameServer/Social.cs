@@ -37,13 +37,24 @@ public sealed partial class World
     {
         J j = UserBase(p);
         Dog d = p.Dog(p.MainDog) ?? p.Dogs.FirstOrDefault();
-        if (p.Plate == 0) p.Plate = Players.IndexOf(p) + 1;
+        AssignPlate(p);
         j["p_n"] = p.Plate; j["lvl"] = Tables.Level(p.Exp); j["love"] = p.Love; j["pp"] = p.Star; j["vipv"] = p.VipVal;
         j["lft"] = p.LastLogin ?? DateTime.Now.AddDays(-30);
         if (d != null) { j["di"] = d.Id; j["name"] = Num.B64(d.Name); j["s"] = d.Sex; j["t"] = d.Type; j["lv"] = Tables.Level(d.Exp); j["e"] = d.Exp; j["skin"] = d.Skin; }
         if (FamilyOf(p) is Family f) j["familyListData"] = new J { ["name"] = Num.B64(f.Name) };
         j["ntc"] = p.Notice != "" ? "1" : "0";
         return j;
+    }
+
+    /// <summary>A player without a park room yet gets the one of his place in the list.</summary>
+    public void AssignPlate(Player p)
+    {
+        if (p.Plate == 0) p.Plate = Players.IndexOf(p) + 1;
+    }
+
+    public void AssignPlates()
+    {
+        foreach (Player p in Players) AssignPlate(p);
     }
 
     public void AddNews(Player to, Player from, int type, string msgId, string param)
@@ -154,7 +165,7 @@ public static class Social
         // Another's house shows its chest (c, uuid: chest/1 opens it) until the asker has opened it today.
         s.On("u", "12", r =>
         {
-            foreach (Player x in w.Players) w.Card(x);
+            w.AssignPlates();
             List<Player> rooms = w.Players.OrderBy(x => x.Plate).ToList();
             string today = DateTime.Now.ToString("yyyy-MM-dd");
             return Pages(r.I("i"), nbLen, rooms.Select(x =>
@@ -169,7 +180,7 @@ public static class Social
         {
             Player p = r.User;
             if (p == null) return Account.NoUser();
-            foreach (Player x in w.Players) w.Card(x);
+            w.AssignPlates();
             int room = r.I("i");
             Player occ = w.Players.FirstOrDefault(x => x.Plate == room);
             if (room <= 0 || occ == p) return J.Refuse();
@@ -199,8 +210,7 @@ public static class Social
             Player p = r.User;
             if (p == null) return Account.NoUser();
             if (p.BtyNum > 0) return new J { ["rm"] = "1", ["rt"] = "1", ["od"] = p.BtyNum };
-            if (p.Dog(r.I("di")) == null || p.AllRmb < 20) return J.Refuse();
-            p.SubRmb(20);
+            if (p.Dog(r.I("di")) == null || !p.Pay(true, 20)) return J.Refuse();
             p.Gm += t.Ints("buty_vote", ',', "3,15,10")[2];
             p.BtyNum = w.Players.Max(x => x.BtyNum) + 1;
             p.BtyDog = r.I("di");
@@ -218,8 +228,7 @@ public static class Social
             if (r.Cmd == "22")
             {
                 int c = p.BeautyCnt, price = c > -10 ? 2 : c > -30 ? 5 : c > -80 ? 8 : 12;
-                if (p.AllRmb < price) return J.Refuse();
-                p.SubRmb(price);
+                if (!p.Pay(true, price)) return J.Refuse();
             }
             p.BeautyCnt--;
             o.BtyTkt++;
@@ -296,8 +305,7 @@ public static class Social
         {
             Player p = r.User;
             if (p == null) return Account.NoUser();
-            if (p.AllRmb < 1) return J.Refuse();
-            p.SubRmb(1);
+            if (!p.Pay(true, 1)) return J.Refuse();
             p.BeautyCnt++;
             return new J { ["rm"] = "0", ["md"] = w.Money(p) };
         });
@@ -324,7 +332,7 @@ public static class Social
             if (o == null) return Account.NoUser();
             IEnumerable<Note> list = o.News.Where(n => r.I("t") == 0 || n.Kind == r.S("t")).OrderByDescending(n => n.Id);
             DateTime st = DateParse(r.S("st"));
-            list = r.S("gt") == "2" ? list.Where(n => n.At > st) : r.S("gt") == "3" ? list.Where(n => n.At < st).Take(10) : list.Take(10);
+            list = Page(list, n => n.At, r.S("gt"), st, 10);
             return new J { ["rm"] = "0", ["ml"] = list.Select(n => World.NewsData(w, n)).ToList(), ["lt"] = DateTime.Now };
         });
 
@@ -351,11 +359,7 @@ public static class Social
             {
                 Player p = r.User;
                 if (p == null) return Account.NoUser();
-                if (ch == "3" || ch == "10")
-                {
-                    if (p.AllRmb < cityCost) return J.Refuse();
-                    p.SubRmb(cityCost);
-                }
+                if ((ch == "3" || ch == "10") && !p.Pay(true, cityCost)) return J.Refuse();
                 Note n = w.NewNote("", p.Id, ch, "", Num.UnB64(r.S("nm")));
                 w.Posts.Add(n);
                 if (ch == "3" || ch == "10") w.WorldMsgs.Add(n);
@@ -423,7 +427,7 @@ public static class Social
         DateTime at = DateParse(st);
         IEnumerable<Note> list = w.Posts.Where(n => n.Kind == ch).OrderByDescending(n => n.Id);
         if (ch == "7") list = list.Where(n => n.From == p.Id || p.Friends.Contains(n.From));
-        list = gt == "2" ? list.Where(n => n.At > at) : gt == "3" ? list.Where(n => n.At < at).Take(PAGE) : list.Take(PAGE);
+        list = Page(list, n => n.At, gt, at, PAGE);
         return new J { ["rm"] = "0", ["nd"] = list.Select(n => new J { ["uuid"] = n.Uuid, ["u"] = n.From, ["n"] = Num.B64(w.User(n.From)?.Nick ?? ""),
             ["nm"] = Num.B64(n.Text), ["t"] = n.Kind, ["g_c"] = n.At }).ToList(), ["lt"] = DateTime.Now };
     }
@@ -440,6 +444,10 @@ public static class Social
         reply["idm"] = max;
         return reply;
     }
+
+    /// <summary>A page of a list, newest first: gt 1 the newest len, 2 all those after from, 3 the len before from.</summary>
+    public static IEnumerable<T> Page<T>(IEnumerable<T> list, Func<T, DateTime> at, string gt, DateTime from, int len) =>
+        gt == "2" ? list.Where(x => at(x) > from) : gt == "3" ? list.Where(x => at(x) < from).Take(len) : list.Take(len);
 
     public static DateTime DateParse(string s) =>
         DateTime.TryParse(s, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime d) ? d : DateTime.MinValue;

@@ -74,18 +74,48 @@ public sealed class Tables
 
     public static IEnumerable<Dictionary<string, string>> Rows(string folder, string file, bool withName = false)
     {
+        XmlDocument doc = Doc(folder, file);
+        if (doc == null) yield break;
+        foreach (XmlElement node in doc.DocumentElement.ChildNodes.OfType<XmlElement>())
+            yield return Attrs(node, withName);
+    }
+
+    /// <summary>Rows kept in groups: each element the XPath picks, with its attributes and the rows inside it.</summary>
+    public static IEnumerable<(Dictionary<string, string> group, List<Dictionary<string, string>> rows)> Rows(string folder, string file, string groups)
+    {
+        XmlDocument doc = Doc(folder, file);
+        if (doc == null) yield break;
+        foreach (XmlElement g in doc.SelectNodes(groups).OfType<XmlElement>())
+            yield return (Attrs(g), g.ChildNodes.OfType<XmlElement>().Select(e => Attrs(e)).ToList());
+    }
+
+    private static XmlDocument Doc(string folder, string file)
+    {
         string path = Path.Combine(folder ?? "", file);
-        if (!File.Exists(path)) yield break;
+        if (!File.Exists(path)) return null;
         XmlDocument doc = new XmlDocument();
         doc.Load(path);
-        foreach (XmlNode node in doc.DocumentElement.ChildNodes)
-        {
-            if (node.NodeType != XmlNodeType.Element) continue;
-            Dictionary<string, string> a = new Dictionary<string, string>();
-            foreach (XmlAttribute attr in node.Attributes) a[attr.Name] = attr.Value;
-            if (withName) a["#name"] = node.Name;
-            yield return a;
-        }
+        return doc;
+    }
+
+    private static Dictionary<string, string> Attrs(XmlElement node, bool withName = false)
+    {
+        Dictionary<string, string> a = new Dictionary<string, string>();
+        foreach (XmlAttribute attr in node.Attributes) a[attr.Name] = attr.Value;
+        if (withName) a["#name"] = node.Name;
+        return a;
+    }
+
+    /// <summary>A row drawn by the weight in its rateKey column; with no weight at all the first row, or with anyIfNone
+    /// any row; null when there are none.</summary>
+    public static Dictionary<string, string> Draw(List<Dictionary<string, string>> rows, string rateKey, bool anyIfNone = false)
+    {
+        if (rows.Count == 0) return null;
+        int Weight(Dictionary<string, string> a) => Math.Max(0, Num.Int(a.GetValueOrDefault(rateKey)));
+        int sum = rows.Sum(Weight);
+        if (sum <= 0) return anyIfNone ? rows[Random.Shared.Next(rows.Count)] : rows[0];
+        int roll = Random.Shared.Next(sum);
+        return rows.First(a => (roll -= Weight(a)) < 0);
     }
 
     private static string Get(Dictionary<string, string> a, string key) => a.TryGetValue(key, out string v) ? v : null;

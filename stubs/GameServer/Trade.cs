@@ -8,7 +8,7 @@ public sealed class Lot
 {
     public int Id, Store, Index, Type = 1, Limit, Price, Fixed, Top;
     public string Seller = "", Des = "", TopId = "";
-    public bool Gold, Closed;
+    public bool Gold;
     public BagItem Item;
     public Dog Dog;
     public DateTime Start = DateTime.Now, End;
@@ -87,12 +87,12 @@ public sealed partial class World
         return true;
     }
 
-    public J Goods(Lot lot, string key)
+    public J Goods(Lot lot)
     {
         J j = new J();
         if (lot.Item != null) { J bd = ItemData(lot.Item); bd["ttlm"] = lot.Price; j["bd"] = bd; }
         if (lot.Dog != null) { J dd = DogData(User(lot.Seller) ?? new Player { Id = lot.Seller }, lot.Dog); dd["xt"] = new J(); j["dd"] = dd; }
-        return key == null ? j : (J)j[key];
+        return j;
     }
 }
 
@@ -109,7 +109,7 @@ public static class Trade
 
         J MarketLot(Lot l)
         {
-            J data = w.Goods(l, null);
+            J data = w.Goods(l);
             data["seller_des"] = Num.B64(l.Des);
             return new J
             {
@@ -124,9 +124,7 @@ public static class Trade
             if (!fees.TryGetValue(limit, out var fee)) return false;
             // The first time limit costs fee row 0 on the player's first listing of a day (MarketAddUI.IsFree).
             if (limit == 1 && p.LastMarketAdd?.Date != DateTime.Now.Date) fee = fees[0];
-            if (fee.type == 2) { if (p.AllRmb < fee.count) return false; p.SubRmb(fee.count); }
-            else { if (p.Gm < fee.count) return false; p.Gm -= fee.count; }
-            return true;
+            return p.Pay(fee.type == 2, fee.count);
         }
 
         // market/1 {market_type[, uuid]}: 1 item lots, 2 pet lots on sale, 3 all the player's lots (the game sorts out those past
@@ -137,7 +135,7 @@ public static class Trade
             if (p == null) return Account.NoUser();
             DateTime now = DateTime.Now;
             int type = r.I("market_type");
-            IEnumerable<Lot> lots = w.Market.Where(l => !l.Closed);
+            IEnumerable<Lot> lots = w.Market;
             lots = type switch
             {
                 1 or 2 => lots.Where(l => l.Type == type && l.End > now),
@@ -174,12 +172,10 @@ public static class Trade
             if (p == null) return Account.NoUser();
             Lot lot = w.Market.FirstOrDefault(l => l.Id == r.I("uuid"));
             if (lot == null) return MarketFail("0_1");
-            if (lot.Closed || lot.End <= DateTime.Now) return MarketFail("0_2");
+            if (lot.End <= DateTime.Now) return MarketFail("0_2");
             if (lot.Seller == p.Id) return MarketFail("0_5");
-            if (lot.Gold ? p.Gm < lot.Price : p.AllRmb < lot.Price) return MarketFail(lot.Gold ? "0_3" : "0_4");
-            Player seller = w.User(lot.Seller);
-            if (lot.Gold) { p.Gm -= lot.Price; if (seller != null) seller.Gm += lot.Price; }
-            else { p.SubRmb(lot.Price); if (seller != null) seller.Rmb += lot.Price; }
+            if (!p.Pay(!lot.Gold, lot.Price)) return MarketFail(lot.Gold ? "0_3" : "0_4");
+            if (w.User(lot.Seller) is Player seller) { if (lot.Gold) seller.Gm += lot.Price; else seller.Rmb += lot.Price; }
             w.Market.Remove(lot);
             if (lot.Item != null) w.GiveItem(p, lot.Item);
             if (lot.Dog != null) w.GiveDog(p, lot.Dog);
@@ -234,7 +230,7 @@ public static class Trade
                 ["fixed_price"] = l.Fixed, ["top_user_id"] = l.TopId == "" ? "0" : l.TopId, ["top_user_name"] = Num.B64(top?.Nick ?? ""),
                 ["owner_id"] = l.Seller, ["owner_name"] = Num.B64(o?.Nick ?? ""), ["owner_sex"] = o?.Sex == "1" ? "1" : "0", ["des"] = l.Des, ["end_time"] = l.End,
             };
-            foreach (var kv in w.Goods(l, null)) j[kv.Key] = kv.Value;
+            foreach (var kv in w.Goods(l)) j[kv.Key] = kv.Value;
             return j;
         }
         J StoreData(AuctionStore st)
@@ -251,12 +247,6 @@ public static class Trade
             J lot = LotData(l);
             if (money > 0) lot["current_price"] = money;
             w.AuctionMails.Add(new AuctionMail { Id = w.NextMail(), To = to, State = state, Gold = l.Gold, Lot = lot, Money = money, Item = goods ? l.Item : null, Dog = goods ? l.Dog : null });
-        }
-        bool Pay(Player p, bool gold, int amount)
-        {
-            if (gold ? p.Gm < amount : p.AllRmb < amount) return false;
-            if (gold) p.Gm -= amount; else p.SubRmb(amount);
-            return true;
         }
         // Lots past their end: the top bidder gets the goods (2) and the seller the price (3), or the seller his goods (9).
         void Settle()
@@ -291,7 +281,7 @@ public static class Trade
             int price = r.I("price");
             if (l.Seller == p.Id) return Md(p, "4");
             if (l.TopId == "" ? price < l.Price : price <= l.Top) return Md(p, "3");
-            if (!Pay(p, l.Gold, price)) return Md(p, "4");
+            if (!p.Pay(!l.Gold, price)) return Md(p, "4");
             if (l.TopId != "") Mail(l.TopId, 1, l, l.Top, false);
             l.TopId = p.Id;
             l.Top = price;
@@ -305,7 +295,7 @@ public static class Trade
             Lot l = Live(r, out J fail);
             if (fail != null) return fail;
             Player p = r.User;
-            if (l.Seller == p.Id || l.Fixed <= 0 || !Pay(p, l.Gold, l.Fixed)) return Md(p, "4");
+            if (l.Seller == p.Id || l.Fixed <= 0 || !p.Pay(!l.Gold, l.Fixed)) return Md(p, "4");
             w.Auctions.Remove(l);
             Mail(p.Id, 6, l, 0, true);
             Mail(l.Seller, 7, l, l.Fixed, false);

@@ -25,7 +25,6 @@ public sealed class BagItem
 
 public sealed class Poop
 {
-    public string Uuid;
     public int X, Z;
 }
 
@@ -56,6 +55,14 @@ public sealed partial class Player
         int fromRmb = Math.Min(val, Rmb);
         Rmb -= fromRmb;
         BindRmb = Math.Max(0, BindRmb - (val - fromRmb));
+    }
+
+    /// <summary>Takes n bones (SubRmb) or n coins; false, taking nothing, when the player has fewer.</summary>
+    public bool Pay(bool bones, int n)
+    {
+        if (bones ? AllRmb < n : Gm < n) return false;
+        if (bones) SubRmb(n); else Gm -= n;
+        return true;
     }
 
     /// <summary>A new bag entry for this item with the next free index (BagMgr.GetNextMaxIdx).</summary>
