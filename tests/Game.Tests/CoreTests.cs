@@ -28,14 +28,12 @@ public class CoreTests
         return json;
     }
 
-    static bool Alerting(string msgId) => MsgConfirmUI.i.IsAct && Player.Program.Show().Contains(MsgManager.GetMsgContent(msgId));
-
     /// <summary>Closes the alerts before it (the start leaves the licence alert up), then it.</summary>
     static void WaitAndCloseAlert(string msgId, int seconds = 30)
     {
-        GameFixture.Until(() => { if (MsgConfirmUI.i.IsAct && !Alerting(msgId)) Player.Program.Run("tap btnTopClose"); return Alerting(msgId); }, "alert " + msgId, seconds);
+        GameFixture.Until(() => { if (MsgConfirmUI.i.IsAct && !GameFixture.Alerting(msgId)) Player.Program.Run("tap btnTopClose"); return GameFixture.Alerting(msgId); }, "alert " + msgId, seconds);
         Player.Program.Run("tap btnTopClose");
-        GameFixture.Until(() => !Alerting(msgId), "alert " + msgId + " closed");
+        GameFixture.Until(() => !GameFixture.Alerting(msgId), "alert " + msgId + " closed");
     }
 
     static void CloseAlerts()

@@ -30,7 +30,6 @@ public class DogCareTests : IDisposable
     static GameData Data => DataFactory.GetData<GameData>(Dog.name);
     static string State => DataFactory.GetData<CmdData>(Dog.name).NowState;
     static Exp[] Orbs() => StandIn.AllObjects.Where(g => g != null && g.activeInHierarchy).Select(g => g.GetComponent<Exp>()).Where(e => e != null).ToArray();
-    GameServer.Player Alice => game.Server.World.User("10001");
 
     // The info panel's buttons are made at run time, named after their pictures: what a tap on one calls.
     static void TapInfo(string field)
@@ -48,7 +47,7 @@ public class DogCareTests : IDisposable
         BagMgr.i.SwitchItem(food, new Vector3(300, 200, 0));
         GameFixture.Until(() => State == "eat", "the dog eating");
         GameFixture.Until(() => State == "stand", "the dog done eating");
-        GameFixture.Until(() => Alice.Dog(1).Hunger == Data.Hunger && Alice.Item("30110001_1").N == food.num, "the server's hunger and food");
+        GameFixture.Until(() => game.Alice.Dog(1).Hunger == Data.Hunger && game.Alice.Item("30110001_1").N == food.num, "the server's hunger and food");
         Assert.Equal(Data.MaxHunger, Data.Hunger);
         Assert.Equal(num - 30, food.num);
         ItemManager.DelItem(food.key);
@@ -62,7 +61,7 @@ public class DogCareTests : IDisposable
         int need = Constants.EXP_VALS[lv] - exp;
         ItemFactory.CreateExp(Dog.position, need, Data);
         foreach (Exp e in Orbs()) e.OverItem();
-        GameFixture.Until(() => Alice.Dog(1).Exp == exp + need, "the exp total on the server");
+        GameFixture.Until(() => game.Alice.Dog(1).Exp == exp + need, "the exp total on the server");
         GameFixture.Until(() => Data.Level == lv + 1, "the level from the reply");
         Assert.Empty(Orbs());
     }
@@ -75,12 +74,12 @@ public class DogCareTests : IDisposable
         TapInfo("guiBtnNameMdf");
         InfoUi.i.inputMsg = " Bobby ";
         TapInfo("guiBtnNameMdf");
-        GameFixture.Until(() => Alice.Dog(1).Name == "Bobby", "the new name");
+        GameFixture.Until(() => game.Alice.Dog(1).Name == "Bobby", "the new name");
         Assert.Equal("Bobby", Data.Name);
         TapInfo("guiBtnNameMdf");
         InfoUi.i.inputMsg = "Lucky";
         TapInfo("guiBtnNameMdf");
-        GameFixture.Until(() => Alice.Dog(1).Name == "Lucky", "the name back");
+        GameFixture.Until(() => game.Alice.Dog(1).Name == "Lucky", "the name back");
         InfoUi.Unact();
     }
 
@@ -108,7 +107,7 @@ public class DogCareTests : IDisposable
         BagMgr.i.SwitchItem(water, new Vector3(300, 200, 0));
         GameFixture.Until(() => State == "drink", "the dog drinking");
         GameFixture.Until(() => State == "stand", "the dog done drinking");
-        GameFixture.Until(() => Alice.Dog(1).Water == Data.Water && Alice.Item("30210001_1").N == water.num, "the server's water");
+        GameFixture.Until(() => game.Alice.Dog(1).Water == Data.Water && game.Alice.Item("30210001_1").N == water.num, "the server's water");
         Assert.Equal(Data.MaxWater, Data.Water);
         Assert.Equal(num - 30, water.num);
         ItemManager.DelItem(water.key);
@@ -120,6 +119,7 @@ public class DogCareTests : IDisposable
     public void WashingRubsTheDogCleanAndTheServerKeepsIt()
     {
         BagItem wash = Buy("30310001");
+        GameFixture.ClearScreen();
         Data.Clean = Data.MaxClean - 30;
         DogMgr.i.DogStand(Dog);
         // The dog prefab's body box held a collider; the stand-in adds it when first asked for.
@@ -139,20 +139,9 @@ public class DogCareTests : IDisposable
         item.SendMessage("FingerEnd", Finger(body));
         GameFixture.Until(() => State == "stand", "the dog done washing");
         Assert.Equal(Data.MaxClean, Data.Clean);
-        GameFixture.Until(() => Alice.Dog(1).Clean == Data.MaxClean && (Alice.Item(wash.key)?.N ?? 0) == wash.num, "the server's clean and wash item");
+        GameFixture.Until(() => game.Alice.Dog(1).Clean == Data.MaxClean && (game.Alice.Item(wash.key)?.N ?? 0) == wash.num, "the server's clean and wash item");
         ItemManager.DelItem(wash.key);
         foreach (Exp e in Orbs()) e.GC();
-    }
-
-    static bool Alerting(string msgId) => MsgConfirmUI.i.IsAct && Player.Program.Show().Contains(MsgManager.GetMsgContent(msgId));
-
-    static BagItem Buy(string id)
-    {
-        int had = Bag(id).Count;
-        ShopMgr.i.BuyItem(id);
-        GameFixture.Until(() => Bag(id).Count > had, "bought " + id);
-        GameFixture.ClearScreen();
-        return Bag(id).Last();
     }
 
     // Taken from the bag onto the floor, picked up and flicked upwards.
@@ -172,7 +161,7 @@ public class DogCareTests : IDisposable
     // Joy rises to its top only for a dog that is fed, watered and clean: so it is, on both sides.
     void WellKept()
     {
-        GameServer.Dog d = Alice.Dog(1);
+        GameServer.Dog d = game.Alice.Dog(1);
         d.Hunger = Data.Hunger = Data.MaxHunger;
         d.Water = Data.Water = Data.MaxWater;
         d.Clean = Data.Clean = Data.MaxClean;
@@ -191,6 +180,7 @@ public class DogCareTests : IDisposable
     {
         GameFixture.ClearScreen();
         BagItem ball = Buy("20100001");
+        GameFixture.ClearScreen();
         int num = ball.num;
         WellKept();
         Data.Joyful = Data.MaxJoyful - 10;
@@ -198,7 +188,7 @@ public class DogCareTests : IDisposable
         Throw(ball);
         Assert.Equal("forBall", State);
         // At the ball the dog plays a use of it a second; the joy goes to the server at each tenth point (d/3 up 3).
-        GameFixture.Until(() => Alice.Dog(1).Joy == Data.MaxJoyful && Alice.Item(ball.key)?.N == ball.num, "the server's joy and ball");
+        GameFixture.Until(() => game.Alice.Dog(1).Joy == Data.MaxJoyful && game.Alice.Item(ball.key)?.N == ball.num, "the server's joy and ball");
         Assert.Equal(Data.MaxJoyful, Data.Joyful);
         Assert.Equal(num - 10, ball.num);
         Tidy(ball);
@@ -209,6 +199,7 @@ public class DogCareTests : IDisposable
     {
         GameFixture.ClearScreen();
         BagItem frisbee = Buy("20200001");
+        GameFixture.ClearScreen();
         int num = frisbee.num;
         WellKept();
         Data.Joyful = Data.MaxJoyful - 10;
@@ -216,7 +207,7 @@ public class DogCareTests : IDisposable
         GameObject go = Throw(frisbee);
         // A throw uses the frisbee once and cheers the selected dog, which runs after it.
         Assert.Equal("forFrisbee", State);
-        GameFixture.Until(() => Alice.Dog(1).Joy == Data.MaxJoyful - 9 && Alice.Item(frisbee.key)?.N == num - 1, "the server's joy and frisbee");
+        GameFixture.Until(() => game.Alice.Dog(1).Joy == Data.MaxJoyful - 9 && game.Alice.Item(frisbee.key)?.N == num - 1, "the server's joy and frisbee");
         GameFixture.Until(() => State == "goback", "the dog bringing it back");
         GameFixture.Until(() => State != "goback" && State != "fangxia", "the frisbee dropped");
         Assert.Equal(Global.i.itemTier, go.transform.parent);
@@ -230,21 +221,22 @@ public class DogCareTests : IDisposable
         GameFixture.ClearScreen();
         BaseDogScript dog = Dog.GetComponent<BaseDogScript>();
         // The server finds the dog sick; an hour on, the game's check (d/12) brings the news and the dog goes to bed.
-        Alice.Dog(1).Health = 40;
+        game.Alice.Dog(1).Health = 40;
         typeof(BaseDogScript).GetField("checkSickTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             .SetValue(dog, System.DateTime.Now.AddHours(-1));
         GameFixture.Until(() => Data.Health == 40, "the dog sick");
         GameFixture.Until(() => State == "sickSleep", "the dog asleep in bed");
         // A minute asleep heals it a little on both sides (d/10).
         dog.sickSleepTime = System.DateTime.Now.AddMinutes(-1);
-        GameFixture.Until(() => Alice.Dog(1).Health > 40 && Data.Health == Alice.Dog(1).Health, "a minute's healing");
+        GameFixture.Until(() => game.Alice.Dog(1).Health > 40 && Data.Health == game.Alice.Dog(1).Health, "a minute's healing");
         Assert.True(Data.IsSick);
         // Medicine from the bag (b/1) cures it.
         BagItem medicine = Buy("30410001");
+        GameFixture.ClearScreen();
         BagMgr.i.SwitchItem(medicine, new Vector3(300, 200, 0));
-        GameFixture.Until(() => Data.Health == Data.MaxHealth && Alice.Dog(1).Health == Data.MaxHealth, "the dog cured");
+        GameFixture.Until(() => Data.Health == Data.MaxHealth && game.Alice.Dog(1).Health == Data.MaxHealth, "the dog cured");
         Assert.True(MsgConfirmUI.i.IsAct && Player.Program.Show().Contains(medicine.std.name));
-        Assert.Null(Alice.Item(medicine.key));
+        Assert.Null(game.Alice.Item(medicine.key));
         Assert.Equal(0, medicine.num);
         Assert.Equal("stand", State);
         GameFixture.ClearScreen();
@@ -258,7 +250,7 @@ public class DogCareTests : IDisposable
         BagMgr.i.SwitchItem(medicine, new Vector3(300, 200, 0));
         GameFixture.Until(() => Alerting("10026"), "no sick dog");
         Assert.Equal(1, medicine.num);
-        Assert.Equal(1, Alice.Item(medicine.key).N);
+        Assert.Equal(1, game.Alice.Item(medicine.key).N);
         GameFixture.ClearScreen();
     }
 
@@ -266,21 +258,21 @@ public class DogCareTests : IDisposable
     public void SexChangeInTheInfoPanelIsFreeTheFirstTime()
     {
         GameFixture.ClearScreen();
-        int bones = DataFactory.MyUserData.allRMB, serverBones = Alice.AllRmb;
+        int bones = DataFactory.MyUserData.allRMB, serverBones = game.Alice.AllRmb;
         InfoUi.OpenUI(Data);
         TapInfo("bg");
         TapInfo("guiBtnSexMdf");
         Player.Program.Run("tap okTt");
-        GameFixture.Until(() => Alice.Dog(1).Sex == "2", "the new sex on the server");
+        GameFixture.Until(() => game.Alice.Dog(1).Sex == "2", "the new sex on the server");
         GameFixture.Frames(5);
         Assert.False(Data.IsBoy);
-        Assert.Equal(2, Alice.Dog(1).FirstSex);
+        Assert.Equal(2, game.Alice.Dog(1).FirstSex);
         Assert.Equal(bones, DataFactory.MyUserData.allRMB);
-        Assert.Equal(serverBones, Alice.AllRmb);
+        Assert.Equal(serverBones, game.Alice.AllRmb);
         InfoUi.Unact();
         // Back as it was: the seeded boy with his free change.
-        Alice.Dog(1).Sex = "1";
-        Alice.Dog(1).FirstSex = 1;
+        game.Alice.Dog(1).Sex = "1";
+        game.Alice.Dog(1).FirstSex = 1;
         Data.sex = "1";
         Data.FirstSex = 1;
     }
@@ -302,7 +294,7 @@ public class DogCareTests : IDisposable
         GameFixture.Until(() => Alerting("10042"), "not enough bones");
         GameFixture.Frames(10);
         Assert.True(Data.IsBoy);
-        Assert.Equal("1", Alice.Dog(1).Sex);
+        Assert.Equal("1", game.Alice.Dog(1).Sex);
         GameFixture.ClearScreen();
         InfoUi.Unact();
         Data.FirstSex = 1;

@@ -15,12 +15,11 @@ public class EventTests
         this.game = game;
     }
 
-    GameServer.Player Alice => game.Server.World.User("10001");
 
     [Fact]
     public void BuyingCompletesTheDailyBuyTaskAndPaysItsReward()
     {
-        lock (game.Server.World) Alice.DailyDone.Remove("90003");
+        lock (game.Server.World) game.Alice.DailyDone.Remove("90003");
         TaskManager.SendTaskGetMsg();
         GameFixture.Until(() => TaskManager.IsCurrentTask("90003"), "the daily buy task");
         int coins = DataFactory.MyUserData.gameMoney;
@@ -30,7 +29,7 @@ public class EventTests
         GameFixture.Until(() => TaskComUI.i != null && !TaskManager.IsCurrentTask("90003")
             && DataFactory.MyUserData.gameMoney == coins - price + 50, "the task done and its reward");
 
-        lock (game.Server.World) Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), Alice.DailyDone["90003"]);
+        lock (game.Server.World) Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), game.Alice.DailyDone["90003"]);
         TaskComUI.i.MouseUp(Field<GUITexture>(TaskComUI.i, "btnOK"), Vector3.zero);
         GameFixture.Frames(5);
         Assert.False(TaskComUI.i.IsAct);
@@ -39,7 +38,7 @@ public class EventTests
     [Fact]
     public void DailyRewardBoxGivesTheDrawnReward()
     {
-        lock (game.Server.World) (Alice.RwdTimes, Alice.Gm) = (1, DataFactory.MyUserData.gameMoney);
+        lock (game.Server.World) (game.Alice.RwdTimes, game.Alice.Gm) = (1, DataFactory.MyUserData.gameMoney);
         DataFactory.MyUserData.rwdTimes = 1;
         RwdUI.OpenUI();
         GameFixture.Until(() => RwdUI.IsOpen, "the daily reward screen");
@@ -51,8 +50,8 @@ public class EventTests
         Assert.Equal(0, DataFactory.MyUserData.rwdTimes);
         lock (game.Server.World)
         {
-            Assert.Equal(0, Alice.RwdTimes);
-            Assert.Equal(Alice.Gm, DataFactory.MyUserData.gameMoney);
+            Assert.Equal(0, game.Alice.RwdTimes);
+            Assert.Equal(game.Alice.Gm, DataFactory.MyUserData.gameMoney);
         }
         RwdUI.i.MouseUp(Field<GUITexture>(RwdUI.i, "guiClose"), Vector3.zero);
         GameFixture.Frames(5);
@@ -73,7 +72,7 @@ public class EventTests
     [Fact]
     public void LotteryDrawCostsSixtyBonesAndGivesTheItem()
     {
-        lock (game.Server.World) Alice.Rmb += 60;
+        lock (game.Server.World) game.Alice.Rmb += 60;
         DataFactory.MyUserData.rmbMoney += 60;
         NActivity.OpenUI();
         GameFixture.Until(() => NActivity.i != null && NActivity.i.itemArray.Any(a => !string.IsNullOrEmpty(a.GetItemId())), "the lottery");
@@ -85,7 +84,7 @@ public class EventTests
 
         Assert.Equal(bones - 60, DataFactory.MyUserData.allRMB);
         Assert.True(BagMgr.i.HasDataById(NActivityMgr.i.awardItem) || ShopMgr.i[NActivityMgr.i.awardItem]?.sub == 0x60300000);
-        lock (game.Server.World) Assert.Equal(bones - 60, Alice.AllRmb);
+        lock (game.Server.World) Assert.Equal(bones - 60, game.Alice.AllRmb);
         NActivity.i.CloseUI();
     }
 
@@ -97,13 +96,13 @@ public class EventTests
         Assert.True(FarmManager.userGurdenData[0].isUnLocked);
         Assert.False(FarmManager.userGurdenData[2].isUnLocked);
         int coins = DataFactory.MyUserData.gameMoney;
-        lock (game.Server.World) Alice.Gm = coins;
+        lock (game.Server.World) game.Alice.Gm = coins;
 
         FarmManager.i.UpdateServerData(FarmCmd.UnLockEarth, FarmManager.userGurdenData[2]);
         GameFixture.Until(() => FarmManager.userGurdenData[2].isUnLocked, "the cell");
 
         Assert.Equal(coins - 500, DataFactory.MyUserData.gameMoney);
-        lock (game.Server.World) Assert.True(Alice.Farm.First(c => c.Id == 2).Open);
+        lock (game.Server.World) Assert.True(game.Alice.Farm.First(c => c.Id == 2).Open);
     }
 
     [Fact]
@@ -121,7 +120,7 @@ public class EventTests
     [Fact]
     public void SigningInCountsADayAndItsTierRewardGoesToTheBag()
     {
-        lock (game.Server.World) { Alice.RegDays = 0; Alice.RegAt = null; Alice.Taken.Remove("register"); }
+        lock (game.Server.World) { game.Alice.RegDays = 0; game.Alice.RegAt = null; game.Alice.Taken.Remove("register"); }
         ActivityUI.OpenUI();
         GameFixture.Until(() => ActivityUI.i != null && ActivityUI.i.lbl_btn_register.text == LocalLang.ACTIVITY.BTN_REGISTER, "the sign-in tab");
         int had = Bag("30110001").Count;
@@ -133,7 +132,7 @@ public class EventTests
         ActivityUI.i.SendMessage("ClickReceive", first.m_btn_receive);
         GameFixture.Until(() => Bag("30110001").Count == had + 2, "the day-1 reward");
 
-        lock (game.Server.World) Assert.Equal("_1", Alice.Taken["register"]);
+        lock (game.Server.World) Assert.Equal("_1", game.Alice.Taken["register"]);
         ActivityUI.i.SendMessage("ClickButtons", ActivityUI.i.btn_close.gameObject);
         Assert.False(ActivityUI.i.isAct);
     }
@@ -141,7 +140,7 @@ public class EventTests
     [Fact]
     public void NewsFirstPageLoadsMyAchievementCounters()
     {
-        lock (game.Server.World) Alice.Ach["1"] = 12;
+        lock (game.Server.World) game.Alice.Ach["1"] = 12;
         // What the news screen asks for its first page (msg/1 gt 1), which asks ach/1 for the same user.
         MsgManager.Instance.SendMsg(DataFactory.MyUserId, MsgManager.TYPE_VISIT, "1");
         GameFixture.Until(() => DataFactory.GetData<AchieveData>(DataFactory.MyUserId).Visit == 12, "my achievements");
@@ -152,7 +151,7 @@ public class EventTests
     [Fact]
     public void CareRobotTakesTenBonesForEnergyAndSwitchesAutoCare()
     {
-        lock (game.Server.World) { Alice.Rmb += CareRobotMgr.SUPPLY_BONE; Alice.CareEnergy = 0; }
+        lock (game.Server.World) { game.Alice.Rmb += CareRobotMgr.SUPPLY_BONE; game.Alice.CareEnergy = 0; }
         DataFactory.MyUserData.rmbMoney += CareRobotMgr.SUPPLY_BONE;
         int bones = DataFactory.MyUserData.allRMB;
         bool auto = DataFactory.MyUserData.prop.m_bAutoCare;
@@ -168,7 +167,7 @@ public class EventTests
         Assert.Equal(bones - CareRobotMgr.SUPPLY_BONE, DataFactory.MyUserData.allRMB);
         CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiSwitch"), Vector3.zero);
         GameFixture.Until(() => DataFactory.MyUserData.prop.m_bAutoCare != auto, "the switch");
-        lock (game.Server.World) Assert.Equal(auto ? 0 : 1, Alice.CareSwitch);
+        lock (game.Server.World) Assert.Equal(auto ? 0 : 1, game.Alice.CareSwitch);
 
         CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiSwitch"), Vector3.zero);
         GameFixture.Until(() => DataFactory.MyUserData.prop.m_bAutoCare == auto, "the switch back");
@@ -178,11 +177,11 @@ public class EventTests
     [Fact]
     public void WorshipOffersCoinsAndEightPowerForAnItem()
     {
-        lock (game.Server.World) { Alice.Gm += 500; Alice.Power += 8; }
+        lock (game.Server.World) { game.Alice.Gm += 500; game.Alice.Power += 8; }
         DataFactory.MyUserData.gameMoney += 500;
         DataFactory.MyUserData.power += 8;
         int coins = DataFactory.MyUserData.gameMoney, power = DataFactory.MyUserData.power, gm, items;
-        lock (game.Server.World) (gm, items) = (Alice.Gm, Alice.Bag.Count);
+        lock (game.Server.World) (gm, items) = (game.Alice.Gm, game.Alice.Bag.Count);
         // What the god's worship button does.
         WorshipUI.OpenUI(BagMgr.i["40800001_1"]);
         GameFixture.Until(() => WorshipUI.i != null && WorshipUI.i.txtBtnWorship.text == LocalLang.WORSHIP_GOD, "the worship screen");
@@ -196,8 +195,8 @@ public class EventTests
 
         lock (game.Server.World)
         {
-            Assert.Equal((gm - 500, items + 1), (Alice.Gm, Alice.Bag.Count));
-            Assert.NotNull(BagMgr.i[Alice.Bag.Last().Key]);
+            Assert.Equal((gm - 500, items + 1), (game.Alice.Gm, game.Alice.Bag.Count));
+            Assert.NotNull(BagMgr.i[game.Alice.Bag.Last().Key]);
         }
         WorshipUI.i.OnBtnClick(WorshipUI.i.btnOK);
         GameFixture.Frames(2);

@@ -24,15 +24,6 @@ public class FamilyNewsTests
         GameFixture.Frames(2);
     }
 
-    // A user's tap on a picture, once nothing covers it any more.
-    static void Tap(GUITexture t)
-    {
-        Vector2 at = Player.Program.ScreenPoint(t.gameObject);
-        GameFixture.Until(() => Global.i.actGuiLayer.HitTest(at) == t, "the " + t.name + " button");
-        StandIn.Tap(Player.Program.ScreenPoint(t.gameObject));
-        GameFixture.Frames(2);
-    }
-
     static void OkTip()
     {
         TipDlg.i.SendMessage("OnClickOK");
@@ -51,7 +42,7 @@ public class FamilyNewsTests
 
     /// <summary>Alice, raised to what founding asks (level 35, 5000 coins, 100 bones), founds a family from the guild
     /// button; the caller leaves it with Dismiss.</summary>
-    void Found(string name)
+    internal static void Found(string name)
     {
         UserData ud = DataFactory.MyUserData;
         // The guild button is in the park's fold-out menu.
@@ -71,7 +62,7 @@ public class FamilyNewsTests
     }
 
     /// <summary>The leader dismisses her family from its management screen (she must be alone in it).</summary>
-    void Dismiss()
+    internal static void Dismiss()
     {
         if (FamilyMgrUI.i == null || !FamilyMgrUI.i.isAct)
             Click(FMainPageUI.i, FMainPageUI.i.btn_mgr);
@@ -108,13 +99,8 @@ public class FamilyNewsTests
     [Fact]
     public void AliceFoundsAFamilyThatBobFindsAndJoins()
     {
-        UserData ud = DataFactory.MyUserData;
-        int level = ud.level, gm = ud.gameMoney, rmb = ud.rmbMoney;
-        ud.level = 35; ud.gameMoney = 5000; ud.rmbMoney = 100;
-        try
+        InFamily("Pack", f =>
         {
-            Found("Pack");
-            GameServer.Family f = game.Server.World.Families.Single(x => x.Name == "Pack");
             Assert.Equal(100, f.Posts["10001"]);
             Assert.Equal("Pack", FamilyMgr.i.self_familyInfo.f_name);
 
@@ -137,27 +123,16 @@ public class FamilyNewsTests
             GameFixture.Until(() => !f.Posts.ContainsKey("10002"), "bob put out");
             Assert.Equal(1, FamilyMgr.i.self_familyInfo.f_num);
             FMembermgrUI.i.SendMessage("Close");
-            Dismiss();
-            Assert.DoesNotContain(game.Server.World.Families, x => x.Name == "Pack");
-        }
-        finally
-        {
-            ud.level = level; ud.gameMoney = gm; ud.rmbMoney = rmb;
-        }
+        });
+        Assert.DoesNotContain(game.Server.World.Families, x => x.Name == "Pack");
     }
 
     [Fact]
     public void LeaderGivesBonesWritesTheDeclarationRenamesUpgradesAndDismisses()
     {
-        UserData ud = DataFactory.MyUserData;
-        int level = ud.level, gm = ud.gameMoney, rmb = ud.rmbMoney;
-        ud.level = 35; ud.gameMoney = 5000; ud.rmbMoney = 100;
-        GameServer.Player alice = game.Server.World.User("10001");
-        try
+        InFamily("Den", f =>
         {
-            Found("Den");
-            GameServer.Family f = game.Server.World.Families.Single(x => x.Name == "Den");
-            lock (game.Server.World) { f.Money = 5100; alice.Rmb += 10; }
+            lock (game.Server.World) { f.Money = 5100; game.Alice.Rmb += 10; }
 
             // Ten bones into the family's money.
             Click(FMainPageUI.i, FMainPageUI.i.btn_juanxian);
@@ -167,7 +142,7 @@ public class FamilyNewsTests
             GameFixture.Until(() => FamilyMgr.i.self_familyInfo.f_money == 5110, "the donation");
             Assert.Equal(10, FamilyMgr.i.selfInfo.t_juanxian);
             Assert.Equal(10, f.Gave["10001"]);
-            Assert.Equal(90, ud.rmbMoney);
+            Assert.Equal(90, DataFactory.MyUserData.rmbMoney);
             Click(FJuanXianUI.i, FJuanXianUI.i.btn_close, "ClickButton");
 
             // The declaration, from the management screen.
@@ -205,12 +180,7 @@ public class FamilyNewsTests
             Assert.True(f.Level == 2 && f.Money == 10 && FamilyMgr.i.self_familyInfo.f_money == 10);
             TipDlg.i.SendMessage("OnClose");
             FUpgradeUI.i.SendMessage("Close");
-            Dismiss();
-        }
-        finally
-        {
-            ud.level = level; ud.gameMoney = gm; ud.rmbMoney = rmb;
-        }
+        });
     }
 
     /// <summary>Founds a family for one test and dismisses it after, with alice's level, coins and bones put back.</summary>
@@ -274,30 +244,12 @@ public class FamilyNewsTests
         });
     }
 
-    GameServer.Player Server(string id) => game.Server.World.User(id);
-
-    /// <summary>What FixUi's park button calls, and its home button back.</summary>
-    static void ToPark()
-    {
-        House.optType = 4;
-        Park.Act(Locale.Park);
-        GameFixture.Until(() => Park.i != null && Park.i.isEnter && Global.i.loc == Locale.Park && Friend.i != null, "the park");
-    }
-
-    static void ToHouse()
-    {
-        House.optType = 2;
-        DogMgr.outOptType = 2;
-        House.i.Enter();
-        GameFixture.Until(() => Park.i == null && Global.i.IsMyRoom && Global.i.loc == Locale.Room, "alice's house");
-    }
-
     static IEnumerable<string> NewsRows() => NewsUI.i.itemList.Select(n => n.msgText.text.Replace("\n", ""));
 
     /// <summary>Bob, with bones given on the server, posts text to the city board (notice/3, as his GGUI sends it).</summary>
     void BobPostsToTheCity(string text)
     {
-        lock (game.Server.World) Server("10002").Rmb += Constants.NOTICE_CITY_RMB;
+        lock (game.Server.World) game.User("10002").Rmb += Constants.NOTICE_CITY_RMB;
         Assert.Equal("0", game.As("10002", "notice", "3", "nm", CommonUtils.Base64Encode(text), "s", "2", "st", "")["rm"]);
     }
 
@@ -330,9 +282,9 @@ public class FamilyNewsTests
     {
         GameFixture.ClearScreen();
         UserData me = DataFactory.MyUserData;
-        GameServer.Player alice = Server("10001");
-        lock (game.Server.World) Server("10002").Notice = "Walks at noon";
-        ToPark();
+        GameServer.Player alice = game.Alice;
+        lock (game.Server.World) game.User("10002").Notice = "Walks at noon";
+        SocialTests.OpenPark(Locale.Park);
         try
         {
             // Her own board on her house (type 4): free.
@@ -375,7 +327,7 @@ public class FamilyNewsTests
         {
             GGUI.Unact();
             NewsUI.Unact();
-            ToHouse();
+            SocialTests.GoHome();
         }
     }
 
@@ -397,7 +349,7 @@ public class FamilyNewsTests
     {
         GameFixture.ClearScreen();
         UserData me = DataFactory.MyUserData;
-        GameServer.Player alice = Server("10001");
+        GameServer.Player alice = game.Alice;
         string sign = me.Sign;
         int imgVer = alice.ImgVer;
         CenterUI.OpenUI(me);
@@ -434,7 +386,7 @@ public class FamilyNewsTests
     [Fact]
     public void AchievementLevelFollowsItsValue()
     {
-        GameServer.Player alice = Server("10001");
+        GameServer.Player alice = game.Alice;
         int had = alice.Ach.GetValueOrDefault("1");
         Assert.Equal(new[] { 0, 1, 1, 2, 3, 3 }, new[] { 9, 10, 49, 50, 200, 5000 }.Select(v => AchieveManager.GetAchieveLvl("1", v)));
         Assert.True(AchieveManager.ChkAchieveLvlUp("1", 49, 50));
@@ -489,7 +441,7 @@ public class FamilyNewsTests
         }
         GameFixture.Until(() => MoneyManager.Instance.GetMoneyOpt(chair.key) != null, "the chair's coin spot");
         MoneyOpt spot = MoneyManager.Instance.GetMoneyOpt(chair.key);
-        GameServer.BagItem onServer = Server("10001").Item(chair.sId, chair.idx);
+        GameServer.BagItem onServer = game.Alice.Item(chair.sId, chair.idx);
         int coins = DataFactory.MyUserData.gameMoney, money = chair.money;
         // A party of type 1 (30 minutes, 60 coins) started now, on both sides.
         void Party(double minutesAgo, double leftSeconds)
@@ -541,7 +493,7 @@ public class FamilyNewsTests
             if (MoneyManager.collectMoney > 0)
             {
                 MoneyManager.Instance.SendMoneyToServer();
-                GameFixture.Until(() => { lock (game.Server.World) return Server("10001").Gm == DataFactory.MyUserData.gameMoney; }, "the coins reported");
+                GameFixture.Until(() => { lock (game.Server.World) return game.Alice.Gm == DataFactory.MyUserData.gameMoney; }, "the coins reported");
             }
             if (!placed)
             {

@@ -68,6 +68,36 @@ public sealed class GameFixture : IDisposable
     /// <summary>The bag's items of one id.</summary>
     internal static List<BagItem> Bag(string id) => BagMgr.i.GetData(Global.i.ItemId2TypeIdx(id)).FindAll(b => b.sId == id);
 
+    /// <summary>Buys one item of an id from the shop and waits for it in the bag.</summary>
+    internal static BagItem Buy(string id)
+    {
+        int had = Bag(id).Count;
+        ShopMgr.i.BuyItem(id);
+        Until(() => Bag(id).Count == had + 1, "bought " + id);
+        return Bag(id).Last();
+    }
+
+    /// <summary>A tap at the centre of the named on-screen element, as the player's "tap" command does.</summary>
+    internal static void Tap(string name) => Player.Program.Run("tap " + name);
+
+    /// <summary>A user's tap on a picture, once nothing covers it any more.</summary>
+    internal static void Tap(GUITexture t)
+    {
+        Vector2 at = Player.Program.ScreenPoint(t.gameObject);
+        Until(() => Global.i.actGuiLayer.HitTest(at) == t, "the " + t.name + " button");
+        StandIn.Tap(at);
+        Frames(2);
+    }
+
+    /// <summary>The alert with the message of that id is up.</summary>
+    internal static bool Alerting(string msgId) => MsgConfirmUI.i.IsAct && Player.Program.Show().Contains(MsgManager.GetMsgContent(msgId));
+
+    /// <summary>A player as the server keeps him.</summary>
+    public GameServer.Player User(string id) => Server.World.User(id);
+
+    /// <summary>The seeded player alice, as the server keeps her.</summary>
+    public GameServer.Player Alice => User("10001");
+
     /// <summary>A request of another player, as the server gets it from his game.</summary>
     public GameServer.J As(string uid, string m, string cmd, params string[] kv)
     {

@@ -30,10 +30,8 @@ public class HouseItemTests : IDisposable
         House.i.actScope = scope;
     }
 
-    GameServer.Player Alice => game.Server.World.User("10001");
     static UserData Me => DataFactory.MyUserData;
     static Transform Dog => DogMgr.i.iDog;
-    static void Tap(string name) => Player.Program.Run("tap " + name);
 
     // A private time stamp of a game object, set back as if that time had passed.
     static void Ago<T>(object o, string field, double minutes) =>
@@ -50,21 +48,21 @@ public class HouseItemTests : IDisposable
     {
         Frames(20);
         ClearScreen();
-        Until(() => Me.gameMoney == Alice.Gm && Me.allRMB == Alice.AllRmb, "the money as the server has it");
+        Until(() => Me.gameMoney == game.Alice.Gm && Me.allRMB == game.Alice.AllRmb, "the money as the server has it");
     }
 
     [Fact]
     public void TheDogPoopsInTheYardAndThePlayerCleansItUp()
     {
         int had;
-        lock (game.Server.World) had = Alice.Poops.Count;
+        lock (game.Server.World) had = game.Alice.Poops.Count;
         ToYard();
         // A day since the last dropping and a need tick due: the dog's next check makes one.
         BaseDogScript dog = DogMgr.i.GetDogScript(Dog.name);
         Ago<BaseDogScript>(dog, "preShitDateTime", 24 * 60);
         Ago<BaseDogScript>(dog, "lastUpdateTime", Constants.DOG_SUB_VAL_PER_MIN[DataFactory.GetData<GameData>(Dog.name).scaleLvl]);
         typeof(BaseDogScript).GetField("preLs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dog, -100f);
-        Until(() => Alice.Poops.Count == had + 1, "the dropping on the server");
+        Until(() => game.Alice.Poops.Count == had + 1, "the dropping on the server");
         Until(() => StandIn.AllObjects.Any(g => g != null && g.activeInHierarchy && g.GetComponent<Shit>() != null), "the dropping in the yard");
         Shit shit = StandIn.AllObjects.Where(g => g != null && g.activeInHierarchy).Select(g => g.GetComponent<Shit>()).First(s => s != null);
         // Dragged onto the menu's trash.
@@ -73,23 +71,23 @@ public class HouseItemTests : IDisposable
         shit.gameObject.SendMessage("FingerMove", Finger(trash));
         Frames(1);
         shit.gameObject.SendMessage("FingerEnd", Finger(trash));
-        Until(() => Alice.Poops.Count == had, "the dropping cleaned on the server");
+        Until(() => game.Alice.Poops.Count == had, "the dropping cleaned on the server");
         Assert.False(ItemManager.ContainsItem(shit.name));
         // The need tick's loss waits in the cache: reported, so the server has the dog as the game has it.
         GameData d = DataFactory.GetData<GameData>(Dog.name);
         CacheMng.i.SyncData(true);
-        Until(() => Alice.Dog(1).Hunger == d.Hunger && Alice.Dog(1).Water == d.Water && Alice.Dog(1).Clean == d.Clean && Alice.Dog(1).Joy == d.Joyful, "the dog's needs on the server");
+        Until(() => game.Alice.Dog(1).Hunger == d.Hunger && game.Alice.Dog(1).Water == d.Water && game.Alice.Dog(1).Clean == d.Clean && game.Alice.Dog(1).Joy == d.Joyful, "the dog's needs on the server");
     }
 
     [Fact]
     public void PowerGrowsOnTheServerAndTheStarRatesTheGame()
     {
         int power, star = Me.star;
-        lock (game.Server.World) { power = Alice.Power; Alice.Power = 70; Alice.PowerAt = System.DateTime.Now.AddMinutes(-11); }
+        lock (game.Server.World) { power = game.Alice.Power; game.Alice.Power = 70; game.Alice.PowerAt = System.DateTime.Now.AddMinutes(-11); }
         // The house asks for the power every add_power_time minutes: two points grew in eleven.
         Ago<UserUi>(UserUi.i, "prePowerTime", Constants.ADD_POWER_TIME + 1);
         Until(() => Me.power == 72, "the power from up/1");
-        lock (game.Server.World) { Alice.Power = power; Alice.PowerAt = null; }
+        lock (game.Server.World) { game.Alice.Power = power; game.Alice.PowerAt = null; }
         Ago<UserUi>(UserUi.i, "prePowerTime", Constants.ADD_POWER_TIME + 1);
         Until(() => Me.power == power, "the power back");
 
@@ -97,13 +95,13 @@ public class HouseItemTests : IDisposable
         FixUi.i.MouseUp(Field<GUITexture>(FixUi.i, "guiStar"), Vector3.zero);
         Until(() => MsgConfirmUI.i.IsAct, "the rating question");
         Tap("okTt");
-        Until(() => Alice.Star == 3 && MsgConfirmUI.i.IsAct, "up/3 and the thanks");
+        Until(() => game.Alice.Star == 3 && MsgConfirmUI.i.IsAct, "up/3 and the thanks");
         Tap("okTt");
         Until(() => Me.star == 3 && !MsgConfirmUI.i.IsAct, "the star hidden");
         Assert.False(Field<GUITexture>(FixUi.i, "guiStar").CompAct());
         Settle();
         Me.star = star;
-        lock (game.Server.World) Alice.Star = star;
+        lock (game.Server.World) game.Alice.Star = star;
     }
 
     [Fact]
@@ -111,10 +109,8 @@ public class HouseItemTests : IDisposable
     {
         ToYard();
         int had = Bag("20510002").Count;
-        ShopMgr.i.BuyItem("20510002");
-        Until(() => Bag("20510002").Count > had, "the firework bought");
+        BagItem fw = Buy("20510002");
         Settle();
-        BagItem fw = Bag("20510002").Last();
         BagMgr.i.SwitchItem(fw, new Vector3(300, 200, 0));
         Frames(2);
         GameObject item = ItemManager.GetItem<ItemBase>(fw.key).gameObject;
@@ -137,7 +133,7 @@ public class HouseItemTests : IDisposable
         Settle();
         item.SendMessage("DoubleClick", Finger(new Vector3(300, 200, 0)));
         Assert.Empty(Bag("20810002"));
-        Until(() => Alice.Item(fw.key) == null && Alice.Item(incense) == null, "the firework and incense used on the server", 60);
+        Until(() => game.Alice.Item(fw.key) == null && game.Alice.Item(incense) == null, "the firework and incense used on the server", 60);
         Until(() => !ItemManager.ContainsItem(fw.key) && Bag("20510002").Count == had, "the firework gone");
         Settle();
     }
@@ -147,7 +143,7 @@ public class HouseItemTests : IDisposable
     {
         int items;
         GameServer.BagItem got;
-        lock (game.Server.World) { got = Alice.AddItem(game.Server.World.Tables, "50410001"); items = Alice.Bag.Count; }
+        lock (game.Server.World) { got = game.Alice.AddItem(game.Server.World.Tables, "50410001"); items = game.Alice.Bag.Count; }
         // As a reply's bd adds an item; the house sets the bag's chest out.
         BagMgr.i.AddItem(got.I, got.Idx);
         BagItem chest = BagMgr.i.itemList.Find(b => b.key == got.Key);
@@ -155,11 +151,11 @@ public class HouseItemTests : IDisposable
         Frames(2);
         GameObject box = ItemManager.GetItem<ItemBase>(chest.key).gameObject;
         box.SendMessage("FingerBegin", Finger(new Vector3(300, 200, 0)));
-        Until(() => Alice.Item(got.Key) == null && Alice.Bag.Count == items, "the chest opened on the server");
+        Until(() => game.Alice.Item(got.Key) == null && game.Alice.Bag.Count == items, "the chest opened on the server");
         Until(() => MsgConfirmUI.i.IsAct, "what the chest held");
         Until(() => !ItemManager.ContainsItem(chest.key), "the chest gone");
         Assert.DoesNotContain(chest, BagMgr.i.itemList);
-        GameServer.BagItem drawn = Alice.Bag.Last();
+        GameServer.BagItem drawn = game.Alice.Bag.Last();
         Assert.NotEmpty(Bag(drawn.I));
         ClearScreen();
     }

@@ -16,7 +16,6 @@ public class OutingTests
     }
 
     static UserData Me => DataFactory.MyUserData;
-    GameServer.Player Alice => game.Server.World.User("10001");
 
     static void Tap(MouseUi ui, string button) => ui.MouseUp(Field<GUITexture>(ui, button), Vector3.zero);
 
@@ -54,7 +53,7 @@ public class OutingTests
             // The coins and exp won go to the server with those collected in the house.
             MoneyManager.Instance.SendMoneyToServer();
             MoneyManager.Instance.SendExpToServer();
-            Until(() => { lock (game.Server.World) return Alice.Gm == Me.gameMoney && Alice.Exp == Me.allExp; }, "the reward reported");
+            Until(() => { lock (game.Server.World) return game.Alice.Gm == Me.gameMoney && game.Alice.Exp == Me.allExp; }, "the reward reported");
         }
         finally
         {
@@ -63,7 +62,7 @@ public class OutingTests
             Until(() => Sport.i == null && Park.i != null && Park.i.isEnter, "back in the park");
             SocialTests.GoHome();
             // No request carries the race's power (as the worship's): the server is told here.
-            lock (game.Server.World) Alice.Power = Me.power;
+            lock (game.Server.World) game.Alice.Power = Me.power;
         }
     }
 
@@ -72,7 +71,7 @@ public class OutingTests
     {
         ClearScreen();
         GameServer.BagItem onServer;
-        lock (game.Server.World) onServer = Alice.AddItem(game.Server.World.Tables, "20410001");
+        lock (game.Server.World) onServer = game.Alice.AddItem(game.Server.World.Tables, "20410001");
         BagItem item = BagMgr.i.AddItem(onServer.I, onServer.Idx);
         // As the house lays out the toys placed there (BagMgr.UpdIToy): the balloon is let go and rises.
         Balloon balloon = (Balloon)GameUtils.AddItemToScene(item);
@@ -85,7 +84,7 @@ public class OutingTests
         Assert.True(balloon.RecoverItem(null));
         Until(() => { lock (game.Server.World) return onServer.P == ""; }, "b/3 packing it");
         Assert.False(item.isInScene);
-        lock (game.Server.World) Alice.Bag.Remove(onServer);
+        lock (game.Server.World) game.Alice.Bag.Remove(onServer);
         BagMgr.i.DelItem(item);
     }
 }

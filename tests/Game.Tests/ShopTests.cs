@@ -25,13 +25,7 @@ public class ShopTests
         GameFixture.Frames(2);
     }
 
-    GameServer.Player Alice => game.Server.World.User("10001");
-
     static UserData Me => DataFactory.MyUserData;
-
-    static int Count(string id) => GameFixture.Bag(id).Count;
-
-    static void Tap(string name) => Player.Program.Run("tap " + name);
 
     /// <summary>Opens a page of the shop as the menu's cart does and taps an item on it.</summary>
     static void ShopItem(int type, int sub, string id)
@@ -51,19 +45,19 @@ public class ShopTests
     [Fact]
     public void BuyFromTheShopTakesCoinsAndPutsTheItemInTheBag()
     {
-        int coins = Me.gameMoney, had = Count("30110001");
+        int coins = Me.gameMoney, had = GameFixture.Bag("30110001").Count;
         ShopItem(0, 2, "30110001");
         Tap("buy");
-        GameFixture.Until(() => Count("30110001") == had + 1, "the bought food in the bag");
+        GameFixture.Until(() => GameFixture.Bag("30110001").Count == had + 1, "the bought food in the bag");
         Assert.Equal(coins - 50, Me.gameMoney);
         CloseShop();
         BagItem bought = GameFixture.Bag("30110001").Last();
-        lock (game.Server.World) Assert.NotNull(Alice.Item(bought.sId, bought.idx));
+        lock (game.Server.World) Assert.NotNull(game.Alice.Item(bought.sId, bought.idx));
         // Sold back from the bag, so the bag is as it was.
         BagMgr.i.SaleItem(bought.key);
         GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the sale question");
         Tap("okTt");
-        GameFixture.Until(() => Alice.Item(bought.sId, bought.idx) == null, "the food sold back");
+        GameFixture.Until(() => game.Alice.Item(bought.sId, bought.idx) == null, "the food sold back");
         Settle();
     }
 
@@ -73,13 +67,13 @@ public class ShopTests
         GameFixture.Frames(20);
         if (TaskComUI.i != null && TaskComUI.i.IsAct)
             TaskComUI.i.MouseUp(Field<GUITexture>(TaskComUI.i, "btnOK"), Vector3.zero);
-        GameFixture.Until(() => Me.gameMoney == Alice.Gm && Me.allRMB == Alice.AllRmb, "the money as the server has it");
+        GameFixture.Until(() => Me.gameMoney == game.Alice.Gm && Me.allRMB == game.Alice.AllRmb, "the money as the server has it");
     }
 
     [Fact]
     public void ShortOfBonesTheDialogOffersRechargeAndNothingIsBought()
     {
-        int bones = Me.allRMB, dogs = Alice.Dogs.Count;
+        int bones = Me.allRMB, dogs = game.Alice.Dogs.Count;
         ShopItem(5, 4, "60301001");
         Assert.False(ConfirmUi.i.buy.CompAct());
         Assert.True(ConfirmUi.i.pay.CompAct() && ConfirmUi.i.tip.CompAct());
@@ -88,7 +82,7 @@ public class ShopTests
         GameFixture.Frames(30);
         CloseShop();
         Assert.Equal(bones, Me.allRMB);
-        Assert.Equal(dogs, Alice.Dogs.Count);
+        Assert.Equal(dogs, game.Alice.Dogs.Count);
     }
 
     [Fact]
@@ -102,7 +96,7 @@ public class ShopTests
         Assert.False(DarkUi.i.isAct);
         Assert.Equal(bones, Me.rmbMoney);
         Assert.Equal(coins, Me.gameMoney);
-        Assert.Equal(bones, Alice.Rmb);
+        Assert.Equal(bones, game.Alice.Rmb);
     }
 
     [Fact]
@@ -118,7 +112,7 @@ public class ShopTests
         Assert.False(MsgConfirmUI.i.IsAct);
         Assert.False(answered);
         Assert.Equal(bones, Me.allRMB);
-        Assert.Equal(bones, Alice.AllRmb);
+        Assert.Equal(bones, game.Alice.AllRmb);
     }
 
     [Fact]
@@ -135,14 +129,14 @@ public class ShopTests
         try
         {
             // A stale place on the server: saving the screen's floors puts the dog back where the game has it.
-            lock (game.Server.World) Alice.Dogs[0].Store = 2;
+            lock (game.Server.World) game.Alice.Dogs[0].Store = 2;
             UserUi.i.MouseUp(storage, Vector3.zero);
             GameFixture.Until(() => StorageUI.i != null && StorageUI.i.isAct, "the dog storage");
-            Assert.Contains(StorageMgr.i.storageDic[1], d => d.dogId == Alice.Dogs[0].Id);
+            Assert.Contains(StorageMgr.i.storageDic[1], d => d.dogId == game.Alice.Dogs[0].Id);
             StorageUI.i.OnClickButtons(StorageUI.i.ok.gameObject);
             GameFixture.Frames(2);
             TipDlg.i.SendMessage("OnClickOK");
-            GameFixture.Until(() => Alice.Dogs[0].Store == 1, "the floors saved");
+            GameFixture.Until(() => game.Alice.Dogs[0].Store == 1, "the floors saved");
             GameFixture.Until(() => StorageUI.i == null || !StorageUI.i.isAct, "the storage closed");
         }
         finally
@@ -151,24 +145,16 @@ public class ShopTests
         }
     }
 
-    /// <summary>Buys the photo frame (30 days) a test uses; it is sold back by <see cref="SellFrame"/>.</summary>
-    BagItem BuyFrame()
-    {
-        int had = Count(Frame);
-        ShopMgr.i.BuyItem(Frame);
-        GameFixture.Until(() => Count(Frame) == had + 1, "the frame in the bag");
-        return GameFixture.Bag(Frame).LastOrDefault();
-    }
-
     void SellFrame(BagItem frame)
     {
         BagMgr.i.SaleItem(frame.key);
         GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the sale question");
         Tap("okTt");
-        GameFixture.Until(() => Alice.Item(frame.sId, frame.idx) == null, "the frame sold");
+        GameFixture.Until(() => game.Alice.Item(frame.sId, frame.idx) == null, "the frame sold");
         Settle();
     }
 
+    /// <summary>The photo frame (30 days) a test buys; it is sold back by <see cref="SellFrame"/>.</summary>
     const string Frame = "40b10001";
 
     /// <summary>Places an item from its page of the bag as a tap on it does (the house's placing controls show);
@@ -180,21 +166,21 @@ public class ShopTests
         GameFixture.Until(() => PaintMgr.i.HasTf(item.key) && PaintUi.i != null && Field<GUITexture>(PaintUi.i, "guiPack").CompAct(), "the item placed");
         BagUi.i.isAct = false;
         RMenuUi.i.isAct = false;
-        GameFixture.Until(() => Alice.Item(item.sId, item.idx).P != "", "the place saved");
+        GameFixture.Until(() => game.Alice.Item(item.sId, item.idx).P != "", "the place saved");
     }
 
     void PackUp(BagItem item)
     {
         PaintUi.i.MouseUp(Field<GUITexture>(PaintUi.i, "guiPack"), Vector3.zero);
-        GameFixture.Until(() => Alice.Item(item.sId, item.idx).P == "", "the frame back in the bag");
+        GameFixture.Until(() => game.Alice.Item(item.sId, item.idx).P == "", "the frame back in the bag");
     }
 
     [Fact]
     public void PlacedFurnitureIsSavedAndAnExpiredOneIsRenewedOrSold()
     {
         GameFixture.ClearScreen();
-        BagItem frame = BuyFrame();
-        GameServer.BagItem onServer = Alice.Item(frame.sId, frame.idx);
+        BagItem frame = GameFixture.Buy(Frame);
+        GameServer.BagItem onServer = game.Alice.Item(frame.sId, frame.idx);
         Place(frame);
         Assert.Equal(BagMgr.i.ConcatPaintPosi(frame, frame.ver), onServer.P);
         PackUp(frame);
@@ -219,7 +205,7 @@ public class ShopTests
     public void PhotoFrameChooserClosedWithoutAPictureUploadsNothing()
     {
         GameFixture.ClearScreen();
-        BagItem frame = BuyFrame();
+        BagItem frame = GameFixture.Buy(Frame);
         try
         {
             Place(frame);
@@ -228,7 +214,7 @@ public class ShopTests
             GUITexture pic = Field<GUITexture>(PaintUi.i, "guiPic");
             Assert.True(pic.CompAct());
             int ver = frame.ver;
-            string place = Alice.Item(frame.sId, frame.idx).P;
+            string place = game.Alice.Item(frame.sId, frame.idx).P;
             PaintUi.i.MouseUp(pic, Vector3.zero);
             Assert.NotNull(Field<object[]>(Native.i, "chooseParas"));
             // The device's image chooser closes with no image: no u/13, the frame keeps its picture and place.
@@ -237,7 +223,7 @@ public class ShopTests
             Assert.Equal(ver, frame.ver);
             Assert.Null(frame.path);
             Assert.False(game.Server.Uploads.ContainsKey(BagMgr.i.ConcatPath(frame)));
-            Assert.Equal(place, Alice.Item(frame.sId, frame.idx).P);
+            Assert.Equal(place, game.Alice.Item(frame.sId, frame.idx).P);
             PackUp(frame);
         }
         finally
@@ -289,7 +275,7 @@ public class ShopTests
         });
 
         MoneyOpt spot = PlaceChair();
-        GameServer.BagItem onServer = Alice.Item(Chair.sId, Chair.idx);
+        GameServer.BagItem onServer = game.Alice.Item(Chair.sId, Chair.idx);
         try
         {
             Assert.Equal((int)MoneyOpt.MoneyType.NONE, spot.NowType);
@@ -306,7 +292,7 @@ public class ShopTests
             Assert.False(SettleUi.i.IsAct);
             Assert.Equal(1, onServer.St);
             Assert.Equal(coins - 20, Me.gameMoney);
-            Assert.Equal(coins - 20, Alice.Gm);
+            Assert.Equal(coins - 20, game.Alice.Gm);
         }
         finally
         {
@@ -321,8 +307,8 @@ public class ShopTests
     {
         GameFixture.ClearScreen();
         MoneyOpt spot = PlaceChair();
-        GameServer.BagItem onServer = Alice.Item(Chair.sId, Chair.idx);
-        int power = Alice.Power;
+        GameServer.BagItem onServer = game.Alice.Item(Chair.sId, Chair.idx);
+        int power = game.Alice.Power;
         // A tea party (60 coins) that ended a minute ago.
         lock (game.Server.World) { onServer.St = 1; onServer.StAt = DateTime.Now.AddMinutes(-31); }
         Chair.settleType = 1; Chair.settleLeft = 0; Chair.settleNow = DateTime.Now;
@@ -330,12 +316,12 @@ public class ShopTests
         try
         {
             // Out of power: the server refuses (rt 3) and the game asks for power; the party waits.
-            lock (game.Server.World) Alice.Power = 1;
+            lock (game.Server.World) game.Alice.Power = 1;
             MoneyManager.Instance.ClickPaint(spot.transform.parent);
             GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the power alert");
             Assert.Equal(1, onServer.St);
             GameFixture.ClearScreen();
-            lock (game.Server.World) Alice.Power = power;
+            lock (game.Server.World) game.Alice.Power = power;
 
             int coins = Me.gameMoney, pending = MoneyManager.collectMoney;
             MoneyManager.Instance.ClickPaint(spot.transform.parent);
@@ -348,12 +334,12 @@ public class ShopTests
             Assert.True(Constants.userCache);
             Assert.Equal(pending + 60, MoneyManager.collectMoney);
             MoneyManager.Instance.Exit();
-            GameFixture.Until(() => Alice.Gm == Me.gameMoney, "c/3 on the server");
+            GameFixture.Until(() => game.Alice.Gm == Me.gameMoney, "c/3 on the server");
             Assert.Equal(0, MoneyManager.collectMoney);
         }
         finally
         {
-            lock (game.Server.World) { onServer.St = 0; onServer.StAt = null; Alice.Power = power; }
+            lock (game.Server.World) { onServer.St = 0; onServer.StAt = null; game.Alice.Power = power; }
             spot.Collected();
             TakeChairBack();
         }

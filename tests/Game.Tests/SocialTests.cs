@@ -18,8 +18,6 @@ public class SocialTests
         this.game = game;
     }
 
-    GameServer.Player Server(string id) => game.Server.World.User(id);
-
     /// <summary>What FixUi's park and beauty-contest buttons call.</summary>
     internal static void OpenPark(Locale at)
     {
@@ -49,17 +47,17 @@ public class SocialTests
             Assert.Equal("Bob", Cell(Bob).nick.text);
 
             ParkMgr.i.DelFrd(ParkMgr.i.GetFrdByYxId(Bob));
-            GameFixture.Until(() => !Server("10001").Friends.Contains(Bob), "u/8 on the server");
+            GameFixture.Until(() => !game.Alice.Friends.Contains(Bob), "u/8 on the server");
             Assert.Null(Cell(Bob));
-            Assert.DoesNotContain("10001", Server(Bob).Friends);
+            Assert.DoesNotContain("10001", game.User(Bob).Friends);
 
             ParkMgr.i.BeFrd(Bob);
             GameFixture.Until(() => ParkMgr.i.GetFrdByYxId(Bob) != null, "u/5 answered");
-            Assert.Contains(Bob, Server("10001").Friends);
+            Assert.Contains(Bob, game.Alice.Friends);
             Assert.NotNull(Cell(Bob));
 
             // u/16: the poller's online check marks a friend seen in the last minutes.
-            Server(Bob).LastLogin = System.DateTime.Now;
+            game.User(Bob).LastLogin = System.DateTime.Now;
             ParkMgr.i.ChkFrdLive();
             GameFixture.Until(() => ParkMgr.i.GetFrdByYxId(Bob).isOnline, "u/16 answered");
         }
@@ -79,8 +77,8 @@ public class SocialTests
             ParkMgr.i.SendAddToBlacklistRQ(Bob);
             GameFixture.Until(() => ParkMgr.i.IsInBlackList(Bob), "u/24 answered");
             Assert.Null(ParkMgr.i.GetFrdByYxId(Bob));
-            Assert.Contains(Bob, Server("10001").Black);
-            Assert.DoesNotContain(Bob, Server("10001").Friends);
+            Assert.Contains(Bob, game.Alice.Black);
+            Assert.DoesNotContain(Bob, game.Alice.Friends);
             Friend.i.SetShowType(Friend.BLACK_LIST);
             Assert.NotNull(Cell(Bob));
 
@@ -89,11 +87,11 @@ public class SocialTests
 
             // The blacklist's delete confirm (u/25), then befriending again (u/5).
             ParkMgr.i.DelFromBlackListt(ParkMgr.i.GetUserFromBlacklistByID(Bob));
-            GameFixture.Until(() => !Server("10001").Black.Contains(Bob), "u/25 on the server");
+            GameFixture.Until(() => !game.Alice.Black.Contains(Bob), "u/25 on the server");
             Assert.False(ParkMgr.i.IsInBlackList(Bob));
             Friend.i.SetShowType(Friend.FRIEND_LIST);
             ParkMgr.i.BeFrd(Bob);
-            GameFixture.Until(() => ParkMgr.i.GetFrdByYxId(Bob) != null && Server(Bob).Friends.Contains("10001"), "u/5 answered");
+            GameFixture.Until(() => ParkMgr.i.GetFrdByYxId(Bob) != null && game.User(Bob).Friends.Contains("10001"), "u/5 answered");
         }
         finally
         {
@@ -137,7 +135,7 @@ public class SocialTests
             Transform box = BoxDad.i.boxes[bobs.name];
             Park.i.SeekBox(box);
             GameFixture.Until(() => !Park.i.isOpenBox, "chest/1 answered and the box gone");
-            Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), Server("10001").Taken["chest_" + Bob]);
+            Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), game.Alice.Taken["chest_" + Bob]);
             Assert.Equal(power - Constants.USE_POWER_CHEST, DataFactory.MyUserData.power);
             Assert.False(BoxDad.i.boxes.ContainsKey(bobs.name));
         }
@@ -150,7 +148,7 @@ public class SocialTests
     [Fact]
     public void BeautyContestVoteNeedsTheLevelThenCountsForBob()
     {
-        GameServer.Player bob = Server(Bob);
+        GameServer.Player bob = game.User(Bob);
         bob.BtyNum = 1;
         bob.BtyDog = bob.MainDog > 0 ? bob.MainDog : bob.Dogs[0].Id;
         int level = DataFactory.MyUserData.level, free = DataFactory.MyUserData.beautyCnt;
@@ -178,14 +176,12 @@ public class SocialTests
         {
             DataFactory.MyUserData.level = level;
             DataFactory.MyUserData.beautyCnt = free;
-            Server("10001").BeautyCnt = free;
+            game.Alice.BeautyCnt = free;
             bob.BtyNum = 0;
             bob.BtyTkt = 0;
             GoHome();
         }
     }
-
-    static int InBag(string id) => GameFixture.Bag(id).Count;
 
     [Fact]
     public void GiftSentToBobReachesHisListAndBobsGiftLandsInAlicesBag()
@@ -220,7 +216,7 @@ public class SocialTests
         FixUi.i.MouseUp(roomYard, Vector3.zero);
         GameFixture.Until(() => Global.i.loc == Locale.Room && !House.i.isCaming, "her room, the door shut");
         GameFixture.Until(() => GiftManager.i.msgEnd, "her gifts looked up");
-        int had = InBag("20410001");
+        int had = GameFixture.Bag("20410001").Count;
         Assert.Equal("0", game.As(Bob, "g", "2", "u", "10001", "i", "20410001", "sm", CommonUtils.Base64Encode("Thanks!"))["rm"]);
         GiftManager.i.UpdatePerMin();
         GameFixture.Until(() => House.i.doorGiftAct, "the gift at the door");
@@ -228,17 +224,17 @@ public class SocialTests
         GameFixture.Until(() => DogMgr.i.oDog != null, "the messenger dog");
         // The messenger's arrival hands the gift over: the receive page opens and g/3 takes the balloon.
         GiftManager.i.ReceiveGift();
-        GameFixture.Until(() => InBag("20410001") == had + 1, "g/3 answered");
+        GameFixture.Until(() => GameFixture.Bag("20410001").Count == had + 1, "g/3 answered");
         Assert.True(GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_REC_UI);
         Assert.Equal("Thanks!", Field<GUIText>(GiftUI.i, "txtMsg").text);
         GiftUI.i.MouseUp(Field<GUITexture>(GiftUI.i, "guiBtnRecClose"), Vector3.zero);
         Assert.False(GiftUI.IsOpen);
         lock (game.Server.World)
         {
-            Assert.Contains(Server("10001").Bag, b => b.I == "20410001");
+            Assert.Contains(game.Alice.Bag, b => b.I == "20410001");
             // The coins both paid go back.
-            Server("10001").Gm += 100;
-            Server(Bob).Gm += 100;
+            game.Alice.Gm += 100;
+            game.User(Bob).Gm += 100;
         }
         me.gameMoney += 100;
         // Two seconds after the messenger came in, the door shuts behind it (GiftManager.CloseDoor).
@@ -251,7 +247,7 @@ public class SocialTests
         GameFixture.ClearScreen();
         UserData me = DataFactory.MyUserData;
         int level = me.level, bones = me.rmbMoney;
-        GameServer.Player alice = Server("10001");
+        GameServer.Player alice = game.Alice;
         int rmb = alice.Rmb, bind = alice.BindRmb;
         me.level = Constants.INTER_OPEN_LVL;
         GameServer.Relation rel = null;
@@ -374,7 +370,7 @@ public class SocialTests
             GiftUI.i.MouseUp(Field<GUITexture>(GiftUI.i, "guiBtnThksSend"), Vector3.zero);
             GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the send question");
             Player.Program.Run("tap okTt");
-            GameFixture.Until(() => Server(Bob).Mails.Any(n => n.From == "10001" && n.Text == "Lucky says woof"), "em/2 on the server");
+            GameFixture.Until(() => game.User(Bob).Mails.Any(n => n.From == "10001" && n.Text == "Lucky says woof"), "em/2 on the server");
             Assert.False(GiftUI.IsOpen);
             NewsUI.Unact();
 
@@ -391,7 +387,7 @@ public class SocialTests
             // Its delete button and the question's ok (em/3).
             NewsUI.i.MouseUp(NewsUI.i.itemList[0].guiBtnDel, Vector3.zero);
             Player.Program.Run("tap okTt");
-            GameFixture.Until(() => { lock (game.Server.World) return !Server("10001").Mails.Any(n => n.From == Bob); }, "em/3 on the server");
+            GameFixture.Until(() => { lock (game.Server.World) return !game.Alice.Mails.Any(n => n.From == Bob); }, "em/3 on the server");
             // Read now: the house's next look at the box (on coming in) finds nothing unread, so the light stays off.
             NewsUI.Unact();
             GoHome();
@@ -401,8 +397,8 @@ public class SocialTests
         {
             lock (game.Server.World)
             {
-                Server(Bob).Mails.RemoveAll(n => n.From == "10001");
-                Server("10001").Mails.RemoveAll(n => n.From == Bob);
+                game.User(Bob).Mails.RemoveAll(n => n.From == "10001");
+                game.Alice.Mails.RemoveAll(n => n.From == Bob);
             }
             GiftUI.Unact();
             NewsUI.Unact();
@@ -418,11 +414,11 @@ public class SocialTests
         GameData lucky = DataFactory.MyGameData;
         GameServer.World w = game.Server.World;
         GameServer.Relation rel;
-        int dogs = Server("10001").Dogs.Count;
+        int dogs = game.Alice.Dogs.Count;
         lock (w)
         {
             // Lucky and Coco are a couple; bob asks for a puppy (inter/103) and Coco has one.
-            rel = w.Rel("10001", lucky.dogId, Bob, Server(Bob).MainDog);
+            rel = w.Rel("10001", lucky.dogId, Bob, game.User(Bob).MainDog);
             rel.Opt = "7";
             rel.Rate = 100;
         }
@@ -448,14 +444,14 @@ public class SocialTests
             GameFixture.Until(() => MsgConfirmUI.i.IsAct, "baby/4 answered");
             Assert.False(BabyUI.IsOpen);
             lock (w)
-                Assert.Equal(dogs + 1, Server("10001").Dogs.Count);
+                Assert.Equal(dogs + 1, game.Alice.Dogs.Count);
             Player.Program.Run("tap btnTopClose");
         }
         finally
         {
             lock (w)
             {
-                Server("10001").Dogs.RemoveRange(dogs, Server("10001").Dogs.Count - dogs);
+                game.Alice.Dogs.RemoveRange(dogs, game.Alice.Dogs.Count - dogs);
                 w.Babies.RemoveAll(b => b.Tdi == lucky.dogId);
                 rel.Opt = "1";
                 rel.Rate = 30;

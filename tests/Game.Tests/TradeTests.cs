@@ -16,7 +16,6 @@ public class TradeTests
     }
 
     World W => game.Server.World;
-    GameServer.Player Alice => W.User("10001");
     GameServer.Player Bob => W.User("10002");
 
     /// <summary>A request bob's game would send, answered by the server stand-in.</summary>
@@ -29,8 +28,6 @@ public class TradeTests
         GameFixture.Until(() => TipDlg.i.isAct, "the confirmation");
         TipDlg.i.SendMessage("OnClickOK");
     }
-
-    static int BagCount(string id) => Enumerable.Range(0, 4).SelectMany(t => BagMgr.i.GetData(t)).Count(b => b.sId == id);
 
     static MarketListItemAttr[] Rows() => MarketUI.i.m_listViewChild.GetComponentsInChildren<MarketListItemAttr>();
 
@@ -53,24 +50,24 @@ public class TradeTests
         string bobIdx = Bob.Bag.Last(b => b.I == "30510001").Idx;
         Assert.Equal("0", AsBob("market", "3", ("obj_type", 1), ("i", "30510001"), ("idx", bobIdx), ("price", 50), ("price_is_gold", 1),
             ("time_limit", 1), ("seller_des", ""))["rm"]);
-        int bobGm = Bob.Gm, aliceGm = DataFactory.MyUserData.gameMoney, had = BagCount("30510001");
+        int bobGm = Bob.Gm, aliceGm = DataFactory.MyUserData.gameMoney, had = GameFixture.Bag("30510001").Count;
         MarketUI.OpenUI();
         GameFixture.Until(() => MarketUI.i != null && Rows().Length > 0, "bob's lot in the market");
         Rows()[0].SendMessage("OnBtnClick", Rows()[0].m_btnBuy);
         ConfirmOk();
-        GameFixture.Until(() => BagCount("30510001") > had, "the bought item in alice's bag");
+        GameFixture.Until(() => GameFixture.Bag("30510001").Count > had, "the bought item in alice's bag");
         Assert.Equal(aliceGm - 50, DataFactory.MyUserData.gameMoney);
         Assert.Equal(bobGm + 50, Bob.Gm);
 
         // Alice lists it again for 50 coins (MarketAddUI's add button, confirmed); bob buys it back.
-        BagItem bought = Enumerable.Range(0, 4).SelectMany(t => BagMgr.i.GetData(t)).Last(b => b.sId == "30510001");
+        BagItem bought = GameFixture.Bag("30510001").Last();
         MarketMgr.i.SendAddItemRQ(bought.sId, bought.idx, 50, true, 1, bought.std.name, "");
         ConfirmOk();
-        GameFixture.Until(() => BagCount("30510001") == had && MyLotsShown(), "alice's lot among her lots");
+        GameFixture.Until(() => GameFixture.Bag("30510001").Count == had && MyLotsShown(), "alice's lot among her lots");
         int uuid = MarketMgr.i.GetList((int)MarketType.MyAdd, 1)[0].m_tradeData.m_nUUID;
-        int aliceServerGm = Alice.Gm;
+        int aliceServerGm = game.Alice.Gm;
         Assert.Equal("0", AsBob("market", "2", ("uuid", uuid))["rm"]);
-        Assert.Equal(aliceServerGm + 50, Alice.Gm);
+        Assert.Equal(aliceServerGm + 50, game.Alice.Gm);
         Assert.Contains(Bob.Bag, b => b.I == "30510001");
         CloseMarket();
     }
@@ -78,7 +75,7 @@ public class TradeTests
     [Fact]
     public void MarketLotPastItsTimeRelistedThenWithdrawn()
     {
-        BagItem item = Enumerable.Range(0, 4).SelectMany(t => BagMgr.i.GetData(t)).First(b => b.sId == "30410001");
+        BagItem item = GameFixture.Bag("30410001").First();
         MarketUI.OpenUI();
         GameFixture.Until(() => MarketUI.i != null, "the market");
         MarketMgr.i.SendAddItemRQ(item.sId, item.idx, 30, true, 1, item.std.name, "");
@@ -99,7 +96,7 @@ public class TradeTests
         // Withdrawn: the item comes back to the bag.
         Rows()[0].SendMessage("OnBtnClick", Rows()[0].m_btnRemove);
         ConfirmOk();
-        GameFixture.Until(() => BagCount("30410001") > 0, "the withdrawn item in the bag");
+        GameFixture.Until(() => GameFixture.Bag("30410001").Count > 0, "the withdrawn item in the bag");
         Assert.DoesNotContain(W.Market, l => l.Id == uuid);
         CloseMarket();
     }
@@ -114,14 +111,16 @@ public class TradeTests
         return Num.Int(((J)reply["auction_data"])["id"].ToString());
     }
 
-    /// <summary>The way into the street's first store (AuctionHomeInfoUI's visit): its lots in their slots.</summary>
-    static void EnterHouse()
+    /// <summary>The way into the street's first store (AuctionHomeInfoUI's visit), until it is ready as the caller
+    /// needs it (by default: its lots in their slots).</summary>
+    static void EnterHouse(Func<bool> ready = null, string what = "the auction house's lots")
     {
+        ready ??= () => AuctionHouseMgr.i.m_auctionHouseItemData.Count > 0;
         AuctionStreetLogic.SendGetStreet(null);
         GameFixture.Until(() => AuctionStreetMgr.i.m_storeLt.Count > 0, "the auction street's stores");
         AuctionHouseMgr.i.m_CurrentStoredata = AuctionStreetMgr.i.GetDataById(1);
         AuctionHouseScene.LoadAuctionHouse(Locale.AuctionHouse);
-        GameFixture.Until(() => AuctionHouseScene.i != null && AuctionHouseUI.i != null && AuctionHouseMgr.i.m_auctionHouseItemData.Count > 0, "the auction house's lots");
+        GameFixture.Until(() => AuctionHouseScene.i != null && AuctionHouseUI.i != null && ready(), what);
     }
 
     /// <summary>Home, as from the park.</summary>
@@ -149,13 +148,13 @@ public class TradeTests
     {
         int bidLot = BobLists("30510001", 1), buyLot = BobLists("30510001", 2);
         EnterHouse();
-        int gm = Gm, serverGm = Alice.Gm, had = BagCount("30510001");
+        int gm = Gm, serverGm = game.Alice.Gm, had = GameFixture.Bag("30510001").Count;
 
         // Alice bids 12 coins on bob's lot in slot 1: the bid is held.
         PreviewOk(1, "12");
         GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData[1].nTopPriceUserId == 10001, "alice's bid on the lot");
         Assert.Equal(gm - 12, Gm);
-        Assert.Equal(serverGm - 12, Alice.Gm);
+        Assert.Equal(serverGm - 12, game.Alice.Gm);
 
         // She buys the lot in slot 2 at its fixed price, 30 coins.
         PreviewOk(2, null);
@@ -164,9 +163,9 @@ public class TradeTests
         Assert.DoesNotContain(W.Auctions, l => l.Id == buyLot);
 
         // She lists her item 30410001 in slot 0 (the listing screen's add button) and takes it off again.
-        BagItem item = Enumerable.Range(0, 4).SelectMany(t => BagMgr.i.GetData(t)).First(b => b.sId == "30410001");
+        BagItem item = GameFixture.Bag("30410001").First();
         AuctionHouseLogic.SendAdd(AuctionHouseMgr.i.m_CurrentStoredata, 0, item, null, 2, 10, 20, "", null);
-        GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData.ContainsKey(0) && BagCount("30410001") == 0, "alice's lot in slot 0");
+        GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData.ContainsKey(0) && GameFixture.Bag("30410001").Count == 0, "alice's lot in slot 0");
         Assert.Contains(W.Auctions, l => l.Index == 0 && l.Seller == "10001");
         PreviewOk(0, null);
         GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData[0].itemType == 0, "slot 0 empty again");
@@ -178,8 +177,8 @@ public class TradeTests
         Assert.Equal("0", AsBob("auction", "4", ("id", bidLot))["rm"]);
         TakeMails();
         Assert.Equal(gm - 30, Gm);
-        Assert.Equal(had + 1, BagCount("30510001"));
-        Assert.Equal(1, BagCount("30410001"));
+        Assert.Equal(had + 1, GameFixture.Bag("30510001").Count);
+        Assert.Single(GameFixture.Bag("30410001"));
     }
 
     /// <summary>Bob's auction mail taken on the server, as his game would.</summary>
@@ -193,10 +192,10 @@ public class TradeTests
     public void AuctionMailPaysTheSellerAndRefundsTheBidder()
     {
         // Alice lists 30410001 (start 10, fixed 20); bob bids 11, then buys it at the fixed price.
-        BagItem item = Enumerable.Range(0, 4).SelectMany(t => BagMgr.i.GetData(t)).First(b => b.sId == "30410001");
+        BagItem item = GameFixture.Bag("30410001").First();
         AuctionHouseMgr.i.m_CurrentStoredata = AuctionStreetMgr.i.GetDataById(1) ?? new AuctionStoreData { nId = 1 };
         AuctionHouseLogic.SendAdd(AuctionHouseMgr.i.m_CurrentStoredata, 5, item, null, 2, 10, 20, "", null);
-        GameFixture.Until(() => BagCount("30410001") == 0, "alice's lot listed");
+        GameFixture.Until(() => GameFixture.Bag("30410001").Count == 0, "alice's lot listed");
         int lot = W.Auctions.First(l => l.Seller == "10001").Id, bobGm = Bob.Gm, gm = Gm;
         Assert.Equal("0", AsBob("auction", "2", ("id", lot), ("price", 11))["rm"]);
         Assert.Equal("0", AsBob("auction", "3", ("id", lot))["rm"]);
@@ -218,7 +217,7 @@ public class TradeTests
         GameFixture.Until(() => Gm == gm, "alice's purchase");
         TakeMails();
         BobTakesMails();
-        Assert.Equal(1, BagCount("30410001"));
+        Assert.Single(GameFixture.Bag("30410001"));
     }
 
     [Fact]
@@ -226,7 +225,7 @@ public class TradeTests
     {
         int lot = BobLists("30510001", 3);
         EnterHouse();
-        int gm = Gm, serverGm = Alice.Gm;
+        int gm = Gm, serverGm = game.Alice.Gm;
         // The preview refuses a bid below the current price (10) before sending.
         PreviewOk(3, "5");
         GameFixture.Frames(10);
@@ -234,7 +233,7 @@ public class TradeTests
         Assert.Equal("", W.Auctions.First(l => l.Id == lot).TopId);
         // Once alice holds the top bid (12), the server refuses a bid not above it (rm 3) and her money stays.
         PreviewOk(3, "12");
-        GameFixture.Until(() => Alice.Gm == serverGm - 12 && Gm == Alice.Gm, "alice's bid");
+        GameFixture.Until(() => game.Alice.Gm == serverGm - 12 && Gm == game.Alice.Gm, "alice's bid");
         AuctionHouseLogic.SendBid(lot, 12, null);
         GameFixture.Frames(20);
         Assert.Equal(serverGm - 12, Gm);
@@ -267,24 +266,12 @@ public class TradeTests
         GameFixture.Frames(1);
     }
 
-    // A user's tap on a picture of the HUD, once nothing covers it.
-    static void Tap(GUITexture t)
-    {
-        Vector2 at = Player.Program.ScreenPoint(t.gameObject);
-        GameFixture.Until(() => Global.i.actGuiLayer.HitTest(at) == t, "the " + t.name + " button");
-        StandIn.Tap(at);
-        GameFixture.Frames(2);
-    }
-
-    static GUITexture Hud(string name) =>
-        (GUITexture)typeof(FixUi).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(FixUi.i);
-
     /// <summary>The park's guild button, then the family list's create button (once in a family: "my family").</summary>
     static void Guild()
     {
-        Tap(FixUi.i.guiMenuPark);
+        GameFixture.Tap(FixUi.i.guiMenuPark);
         GameFixture.Frames(10);
-        Tap(Hud("guiGuild"));
+        GameFixture.Tap(GameFixture.Field<GUITexture>(FixUi.i, "guiGuild"));
         GameFixture.Until(() => HomePageUI.i != null && FamilyMgr.i.familiesDic.ContainsKey(" "), "the family list");
         HomePageUI.i.SendMessage("ClickButtons", HomePageUI.i.t_create.gameObject);
     }
@@ -306,12 +293,7 @@ public class TradeTests
         {
             // Alice founds a family from the park's guild button (raised to what founding asks) and leads it.
             ud.level = 35; ud.gameMoney = 5000; ud.rmbMoney = 100;
-            Player.Program.Run("tap parkTt");
-            GameFixture.Until(() => Global.i.loc == Locale.Park && FixUi.i.guiMenuPark.gameObject.activeInHierarchy, "the park");
-            Guild();
-            CreateFamilyUI.i.yx_inputName.text = "Traders";
-            CreateFamilyUI.i.SendMessage("CreateFamily");
-            GameFixture.Until(() => FMainPageUI.i != null && ud.family_id > 0, "the new family's page");
+            FamilyNewsTests.Found("Traders");
             ud.level = level; ud.gameMoney = gm; ud.rmbMoney = rmb;
             FMainPageUI.i.SendMessage("ClickButtons", FMainPageUI.i.btn_close.gameObject);
 
@@ -345,14 +327,11 @@ public class TradeTests
             // Back on the street, to the park, where she dismisses the family.
             AuctionHouseUI.i.OnClickExitHouse();
             GameFixture.Until(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null, "the street again");
-            Tap(Hud("roomYard"));
+            GameFixture.Tap(GameFixture.Field<GUITexture>(FixUi.i, "roomYard"));
             GameFixture.Until(() => Global.i.loc == Locale.Park && FixUi.i.guiMenuPark.gameObject.activeInHierarchy, "the park");
             Guild();
             GameFixture.Until(() => FMainPageUI.i != null, "the family page");
-            FMainPageUI.i.SendMessage("ClickButtons", FMainPageUI.i.btn_mgr.gameObject);
-            FamilyMgrUI.i.SendMessage("ClickButtons", FamilyMgrUI.i.btn_dismiss.gameObject);
-            TipDlg.i.SendMessage("OnClickOK");
-            GameFixture.Until(() => ud.family_id == 0 && FamilyUI.i == null, "the family dismissed");
+            FamilyNewsTests.Dismiss();
         }
         finally
         {
@@ -379,8 +358,6 @@ public class TradeTests
         GameFixture.Until(() => AuctionStreetScene.i == null && Global.i.IsMyRoom && (Global.i.loc == Locale.Room || Global.i.loc == Locale.Yard), "the house");
     }
 
-    static BagItem Item(string id) => Enumerable.Range(0, 4).SelectMany(t => BagMgr.i.GetData(t)).First(b => b.sId == id);
-
     /// <summary>The item's row in a listing screen's list, once it is there.</summary>
     static Transform Row(Transform list, BagItem item) => list.Cast<Transform>().FirstOrDefault(t => t.name == "item_" + item.key);
 
@@ -388,7 +365,7 @@ public class TradeTests
     public void ItemListedOnTheMarketThroughItsListingScreen()
     {
         // The market's add button, then "an item": the listing screen shows the bag; alice picks 30410001 and asks 30 coins.
-        BagItem item = Item("30410001");
+        BagItem item = GameFixture.Bag("30410001").First();
         MarketUI.OpenUI();
         GameFixture.Until(() => MarketUI.i != null, "the market");
         MarketUI.i.SendMessage("OnBtnClick", MarketUI.i.m_btnAdd);
@@ -402,26 +379,22 @@ public class TradeTests
         ConfirmOk();
         GameFixture.Until(MyLotsShown, "alice's lot among her lots");
         Assert.Contains(W.Market, l => l.Seller == "10001" && l.Price == 30 && l.Item?.I == "30410001");
-        Assert.Equal(0, BagCount("30410001"));
+        Assert.Empty(GameFixture.Bag("30410001"));
 
         // Withdrawn, the item comes back.
         Rows()[0].SendMessage("OnBtnClick", Rows()[0].m_btnRemove);
         ConfirmOk();
-        GameFixture.Until(() => BagCount("30410001") == 1, "the withdrawn item in the bag");
+        GameFixture.Until(() => GameFixture.Bag("30410001").Count == 1, "the withdrawn item in the bag");
         CloseMarket();
     }
 
     [Fact]
     public void ItemListedInAnEmptySlotOfTheAuctionHouse()
     {
-        AuctionStreetLogic.SendGetStreet(null);
-        GameFixture.Until(() => AuctionStreetMgr.i.m_storeLt.Count > 0, "the auction street's stores");
-        AuctionHouseMgr.i.m_CurrentStoredata = AuctionStreetMgr.i.GetDataById(1);
-        AuctionHouseScene.LoadAuctionHouse(Locale.AuctionHouse);
-        GameFixture.Until(() => AuctionHouseScene.i != null && AuctionHouseUI.i != null && !NewDarkUI.i.isAct, "the auction house");
+        EnterHouse(() => !NewDarkUI.i.isAct, "the auction house");
 
         // A tap on the empty slot 4 opens the listing screen; alice picks 30410001 on the items tab.
-        BagItem item = Item("30410001");
+        BagItem item = GameFixture.Bag("30410001").First();
         AuctionHouseScene.i.grid.transform.GetChild(4).SendMessage("OnClick");
         GameFixture.Until(() => AuctionMarketUI.i != null, "the listing screen");
         AuctionMarketUI ui = AuctionMarketUI.i;
@@ -442,7 +415,7 @@ public class TradeTests
         AuctionHouseItemData lot = AuctionHouseMgr.i.m_auctionHouseItemData[4];
         Assert.Equal((1, 10, 20, "30410001"), (lot.itemType, lot.nCurrentPrice, lot.nFixedPrice, lot.strItemId));
         Assert.False(lot.OverDue);
-        Assert.Equal(0, BagCount("30410001"));
+        Assert.Empty(GameFixture.Bag("30410001"));
         Assert.Contains(W.Auctions, l => l.Index == 4 && l.Seller == "10001" && l.Gold);
 
         // Taken off again; the item comes back by mail.
@@ -451,6 +424,6 @@ public class TradeTests
         TipDlg.i.SendMessage("OnClose");
         LeaveHouse();
         TakeMails();
-        Assert.Equal(1, BagCount("30410001"));
+        Assert.Single(GameFixture.Bag("30410001"));
     }
 }
