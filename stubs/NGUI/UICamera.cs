@@ -67,8 +67,13 @@ public class UICamera : MonoBehaviour
 		if (list.Count == 0 || list[0] != this) return;
 		foreach (Touch t in Input.touches)
 		{
-			RaycastHit h = new RaycastHit();
-			GameObject over = Raycast(t.position, ref h) ? h.collider.gameObject : null;
+			// What lies under the touch matters only where it begins and where it ends (for a click).
+			GameObject over = null;
+			if (t.phase == TouchPhase.Began || t.phase == TouchPhase.Ended)
+			{
+				RaycastHit h = new RaycastHit();
+				if (Raycast(t.position, ref h)) over = h.collider.gameObject;
+			}
 			GameObject down;
 			pressed.TryGetValue(t.fingerId, out down);
 			switch (t.phase)

@@ -161,10 +161,7 @@ namespace Player
         // Looks without adding: on scene-made objects GetComponent of an engine type adds it.
         static T Has<T>(GameObject g) where T : Component
         {
-            foreach (Component c in g.GetComponents<Component>())
-                if (c is T)
-                    return (T)c;
-            return null;
+            return g.GetComponents<T>().FirstOrDefault();
         }
 
         /// <summary>The centre of an element on the screen.</summary>
@@ -229,8 +226,8 @@ namespace Player
                         text = ((GUIText)c).text;
                     else if (c is TextMesh)
                         text = ((TextMesh)c).text;
-                    else if (c.GetType().Name == "UILabel")
-                        text = c.GetType().GetProperty("text").GetValue(c) as string;
+                    else if (c is UILabel l)
+                        text = l.text;
                     if (!string.IsNullOrEmpty(text) && ((c is Behaviour) ? ((Behaviour)c).enabled : true))
                         sb.AppendLine("  " + g.name + ": " + text.Replace("\n", " / "));
                     if (c is GUITexture && ((GUITexture)c).enabled)

@@ -34,6 +34,8 @@ public class NativeDevice : MonoBehaviour
 
 	void Update()
 	{
+		if (due.Count == 0 && queued.Count == 0)
+			return;
 		List<string[]> now = due;
 		due = queued;
 		queued = new List<string[]>();
@@ -58,11 +60,11 @@ public class NativeDevice : MonoBehaviour
 	// A device id made once and kept under the persistent path.
 	public static string GetMeid()
 	{
+		// The getter makes the folder.
 		string path = Path.Combine(Application.persistentDataPath, "meid");
 		if (File.Exists(path))
 			return File.ReadAllText(path).Trim();
 		string meid = Guid.NewGuid().ToString("N");
-		Directory.CreateDirectory(Application.persistentDataPath);
 		File.WriteAllText(path, meid);
 		return meid;
 	}

@@ -72,11 +72,5 @@ namespace UnityEngine
             loadedLevel = index;
             loadedLevelName = name;
         }
-
-        internal static void ResetLevels()
-        {
-            loadedLevel = -1;
-            loadedLevelName = "";
-        }
     }
 }

@@ -29,10 +29,12 @@ namespace UnityEngine
 			}
 		}
 
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, bounds); }
+
+		// Against bounds already taken from this collider.
+		internal bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, Bounds b)
 		{
 			hitInfo = new RaycastHit();
-			Bounds b = bounds;
 			float d;
 			if (!b.IntersectRay(ray, out d) || d > distance) return false;
 			Vector3 p = ray.GetPoint(d);

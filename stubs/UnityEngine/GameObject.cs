@@ -12,6 +12,7 @@ namespace UnityEngine
         internal bool inScene;      // false for prefabs (Resources, asset bundles): never updated or found
         internal bool sceneMade;    // made by the stand-in as a scene or prefab held it (see StandIn.IsSceneType)
         internal bool keepOnLoad;   // DontDestroyOnLoad
+        internal long order;        // when it joined StandIn.objects: their order there
         readonly Transform tr;
 
         public GameObject() : this("New Game Object") { }
@@ -30,7 +31,7 @@ namespace UnityEngine
             tr = new Transform();
             tr.go = this;
             components.Add(tr);
-            if (inScene) StandIn.objects.Add(this);
+            if (inScene) StandIn.Join(this);
         }
 
         public Transform transform { get { return tr; } }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode (Unity 4): no device; the player and the tests feed
-// touches, the mouse and keys through StandIn (Tap, Drag, Key, Mouse), one queued entry per frame.
+// touches, the mouse and keys through StandIn (Tap, Drag, Key), one queued entry per frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,7 +31,7 @@ namespace UnityEngine
         {
             internal TouchPhase? touch;
             internal Vector2 pos;
-            internal bool mouseDown, mouseUp, mouseMoveOnly;
+            internal bool mouseDown, mouseUp;
             internal KeyCode key;
         }
 
@@ -78,7 +78,6 @@ namespace UnityEngine
             if (queue.Count == 0) return;
             FrameInput f = queue.Dequeue();
             keyDown = f.key;
-            if (f.mouseMoveOnly) { mousePosition = new Vector3(f.pos.x, f.pos.y, 0f); return; }
             if (f.touch == null) return;
             TouchPhase phase = f.touch.Value;
             Vector2 delta = phase == TouchPhase.Began ? new Vector2(0f, 0f) : new Vector2(f.pos.x - lastTouch.x, f.pos.y - lastTouch.y);
@@ -87,15 +86,6 @@ namespace UnityEngine
             mousePosition = new Vector3(f.pos.x, f.pos.y, 0f);
             if (f.mouseDown) { mouseDown = true; mouseHeld = true; }
             if (f.mouseUp) { mouseUp = true; mouseHeld = false; }
-        }
-
-        internal static void ResetInput()
-        {
-            queue.Clear();
-            current = new Touch[0];
-            mouseHeld = mouseDown = mouseUp = false;
-            keyDown = KeyCode.None;
-            mousePosition = new Vector3(0f, 0f, 0f);
         }
     }
 }

@@ -46,14 +46,17 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
 			var hits = new List<RaycastHit>();
-			foreach (GameObject g in StandIn.objects.ToArray())
+			// Nothing here changes the objects or their components.
+			foreach (GameObject g in StandIn.objects)
 			{
 				if (!g.activeInHierarchy || (layerMask & (1 << g.layer)) == 0) continue;
-				foreach (Component c in g.components.ToArray())
+				foreach (Component c in g.components)
 				{
+					if (!(c is Collider col) || col.destroyed || !col.enabled) continue;
+					Bounds b = col.bounds;
 					RaycastHit h;
 					// As in Unity, a collider the ray starts inside is not hit.
-					if (c is Collider col && !col.destroyed && col.enabled && !col.bounds.Contains(ray.origin) && col.Raycast(ray, out h, distance)) hits.Add(h);
+					if (!b.Contains(ray.origin) && col.Raycast(ray, out h, distance, b)) hits.Add(h);
 				}
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));

@@ -121,11 +121,5 @@ namespace UnityEngine
         }
 
         public static void UnloadAsset(Object assetToUnload) { }
-
-        internal static void ClearCache()
-        {
-            loaded.Clear();
-            files = null;
-        }
     }
 }

@@ -3,6 +3,7 @@
 // the scene table and the scene-made objects, and input feeding for the player and the tests.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -42,6 +43,11 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
+        // Engine components on scene objects whose class takes part in frames (overrides StandInFrame or
+        // StandInFixedStep), in the order of their objects in 'objects' and, on one object, of its components.
+        static readonly List<Component> framed = new List<Component>();
+        static readonly Dictionary<Type, bool> framedTypes = new Dictionary<Type, bool>();
+        static long joined;
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly List<KeyValuePair<int, bool>> pendingLoads = new List<KeyValuePair<int, bool>>();
         static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
@@ -68,19 +74,26 @@ namespace UnityEngine
                 Time.fixedTime += Time.fixedDeltaTime;
                 Time.inFixed = true;
                 foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb)) { Begin(mb); Call(mb, "FixedUpdate"); }
-                foreach (Component c in EngineComponents()) c.StandInFixedStep();
+                foreach (Component c in Framed()) c.StandInFixedStep();
                 Time.inFixed = false;
             }
             foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb)) { Begin(mb); Call(mb, "Update"); }
             RunCoroutines(false);
             RunInvokes();
-            foreach (Component c in EngineComponents()) c.StandInFrame();
+            foreach (Component c in Framed()) c.StandInFrame();
             foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb) && mb.started) Call(mb, "LateUpdate");
             guiButtons.Clear();
             foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb) && mb.started) Call(mb, "OnGUI");
             RunCoroutines(true);
             RunDestroys();
             RunLoads();
+        }
+
+        // A scene object joins the live objects.
+        internal static void Join(GameObject g)
+        {
+            g.order = ++joined;
+            objects.Add(g);
         }
 
         static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.enabledFlag && mb.go.activeInHierarchy; }
@@ -92,28 +105,31 @@ namespace UnityEngine
             Call(mb, "Start");
         }
 
-        static List<Component> EngineComponents()
+        // The framed components that are live now (the others' hooks do nothing).
+        static List<Component> Framed()
         {
             var list = new List<Component>();
-            foreach (GameObject g in objects.ToArray())
-                if (g.activeInHierarchy)
-                    foreach (Component c in g.components)
-                        if (!(c is MonoBehaviour) && !(c is Transform) && !c.destroyed) list.Add(c);
+            foreach (Component c in framed) if (!c.destroyed && c.go.activeInHierarchy) list.Add(c);
             return list;
         }
 
-        // Clears every object, coroutine, invoke, pending load, input and the clock (for tests).
-        public static void Reset()
+        // Where StandInAdded is called: keeps a component of a framed class on a scene object, placed after those of
+        // its object and of the objects before it (objects only join 'objects' at its end, through Join).
+        static void AddFramed(Component c)
         {
-            foreach (GameObject g in objects.ToArray()) if (g.transform.parentTr == null) DestroyNow(g);
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
-            pendingDestroy.Clear(); pendingLoads.Clear(); pendingOps.Clear();
-            quit = false;
-            loadedScenes.Clear();
-            Time.ResetClock();
-            Input.ResetInput();
-            Resources.ClearCache();
-            Application.ResetLevels();
+            if (c is MonoBehaviour || c is Transform || !c.go.inScene) return;
+            Type t = c.GetType();
+            if (!framedTypes.TryGetValue(t, out bool takesPart))
+            {
+                const BindingFlags hook = BindingFlags.Instance | BindingFlags.NonPublic;
+                takesPart = t.GetMethod("StandInFrame", hook).DeclaringType != typeof(Component)
+                    || t.GetMethod("StandInFixedStep", hook).DeclaringType != typeof(Component);
+                framedTypes[t] = takesPart;
+            }
+            if (!takesPart) return;
+            int at = framed.Count;
+            while (at > 0 && framed[at - 1].go.order > c.go.order) at--;
+            framed.Insert(at, c);
         }
 
         // ---------------------------------------------------------------- reflection on scripts
@@ -143,10 +159,23 @@ namespace UnityEngine
             }
         }
 
+        static readonly ConcurrentDictionary<(Type, string), MethodInfo> messageCache = new ConcurrentDictionary<(Type, string), MethodInfo>();
+
+        // The method a message without an argument calls (FindMethod's, when it takes no parameter), or null.
+        static MethodInfo MessageMethod(Type type, string name)
+        {
+            var key = (type, name);
+            if (messageCache.TryGetValue(key, out MethodInfo found)) return found;
+            MethodInfo m = FindMethod(type, name, false);
+            if (m != null && m.GetParameters().Length != 0) m = null;
+            messageCache[key] = m;
+            return m;
+        }
+
         internal static void Call(MonoBehaviour mb, string message)
         {
-            MethodInfo m = FindMethod(mb.GetType(), message, false);
-            if (m == null || m.GetParameters().Length != 0) return;
+            MethodInfo m = MessageMethod(mb.GetType(), message);
+            if (m == null) return;
             object r = Invoke(mb, m, null);
             if (r is IEnumerator e && !mb.destroyed) StartCoroutine(mb, e, message);
         }
@@ -249,6 +278,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.go = g;
             g.components.Add(c);
+            AddFramed(c);
             c.StandInAdded();
             if (c is MonoBehaviour mb)
             {
@@ -263,11 +293,23 @@ namespace UnityEngine
             if (mb.awoken || mb.destroyed) return;
             mb.awoken = true;
             Call(mb, "Awake");
-            if (!mb.destroyed && mb.enabledFlag && !mb.enableCalled && mb.go.activeInHierarchy)
-            {
-                mb.enableCalled = true;
-                Call(mb, "OnEnable");
-            }
+            if (!mb.destroyed && mb.enabledFlag && mb.go.activeInHierarchy) Enable(mb);
+        }
+
+        // OnEnable, unless it was the last of the two called.
+        static void Enable(MonoBehaviour mb)
+        {
+            if (mb.enableCalled) return;
+            mb.enableCalled = true;
+            Call(mb, "OnEnable");
+        }
+
+        // OnDisable, if OnEnable was the last of the two called.
+        static void Disable(MonoBehaviour mb)
+        {
+            if (!mb.enableCalled) return;
+            mb.enableCalled = false;
+            Call(mb, "OnDisable");
         }
 
         // After a change of active state or parent: Awake/OnEnable what became active, OnDisable what did not.
@@ -281,11 +323,11 @@ namespace UnityEngine
                 if (act)
                 {
                     if (!mb.awoken) Awaken(mb);
-                    else if (mb.enabledFlag && !mb.enableCalled) { mb.enableCalled = true; Call(mb, "OnEnable"); }
+                    else if (mb.enabledFlag) Enable(mb);
                 }
                 else
                 {
-                    if (mb.enableCalled) { mb.enableCalled = false; Call(mb, "OnDisable"); }
+                    Disable(mb);
                     StopCoroutines(mb, x => true);
                 }
             }
@@ -298,9 +340,9 @@ namespace UnityEngine
             if (mb.enabledFlag)
             {
                 if (!mb.awoken) Awaken(mb);
-                else if (!mb.enableCalled) { mb.enableCalled = true; Call(mb, "OnEnable"); }
+                else Enable(mb);
             }
-            else if (mb.enableCalled) { mb.enableCalled = false; Call(mb, "OnDisable"); }
+            else Disable(mb);
         }
 
         internal static void ScheduleDestroy(Object o, float time)
@@ -327,7 +369,7 @@ namespace UnityEngine
                 Gather(g.transform, tree);
                 foreach (GameObject x in tree)
                     foreach (Component c in x.components.ToArray())
-                        if (c is MonoBehaviour mb && mb.enableCalled) { mb.enableCalled = false; Call(mb, "OnDisable"); }
+                        if (c is MonoBehaviour mb) Disable(mb);
                 foreach (GameObject x in tree)
                     foreach (Component c in x.components.ToArray())
                         if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Call(mb, "OnDestroy");
@@ -345,7 +387,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb)
                 {
-                    if (mb.enableCalled) { mb.enableCalled = false; Call(mb, "OnDisable"); }
+                    Disable(mb);
                     if (mb.awoken) Call(mb, "OnDestroy");
                 }
                 Forget(c);
@@ -370,7 +412,11 @@ namespace UnityEngine
                 StopCoroutines(mb, x => true);
                 invokes.RemoveAll(i => i.owner == mb);
             }
-            else c.StandInDestroyed();
+            else
+            {
+                framed.Remove(c);
+                c.StandInDestroyed();
+            }
         }
 
         internal static GameObject FindObject(string path)
@@ -461,8 +507,8 @@ namespace UnityEngine
                 if (Time.time < i.time - 1e-5f) continue;
                 if (i.rate < 0f) invokes.Remove(i);
                 else i.time += Math.Max(i.rate, frameStep);
-                MethodInfo m = FindMethod(i.owner.GetType(), i.method, false);
-                if (m != null && m.GetParameters().Length == 0) Invoke(i.owner, m, null);
+                MethodInfo m = MessageMethod(i.owner.GetType(), i.method);
+                if (m != null) Invoke(i.owner, m, null);
                 else Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
             }
         }
@@ -494,11 +540,11 @@ namespace UnityEngine
             root.transform.localRotation = rotation ?? src.transform.rotation;
             var tree = new List<GameObject>();
             Gather(root.transform, tree);
-            foreach (GameObject g in tree) { g.inScene = true; objects.Add(g); }
+            foreach (GameObject g in tree) { g.inScene = true; Join(g); }
             foreach (var p in pairs)
             {
                 if (p.Value is MonoBehaviour mb) behaviours.Add(mb);
-                else p.Value.StandInAdded();
+                else { AddFramed(p.Value); p.Value.StandInAdded(); }
             }
             RefreshActive(root);
             return (Object)map[original];
@@ -706,12 +752,10 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in k.GetFields(All))
                 {
-                    if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                    if (emptyFields.Contains(k.Name + "." + f.Name)) continue;
+                    if (!Serialized(f) || emptyFields.Contains(k.Name + "." + f.Name)) continue;
                     Type ft = f.FieldType;
                     // A scene's array of parts (arraySizes) replaces the array the field was initialised with, as Unity's serializer does.
-                    if (f.GetValue(c) != null && !(ft.IsArray && PartLength(c.GetType(), f.Name) > 0) || !Storable(ft, true)) continue;
+                    if (f.GetValue(c) != null && !(ft.IsArray && PartLength(c.GetType(), f.Name) > 0)) continue;
                     object value = null;
                     if (ft == typeof(string)) value = "";
                     else if (ft.IsArray)
@@ -861,9 +905,6 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- input feeding
 
-        public static int screenWidth { get { return Screen.width; } set { Screen.width = value; } }
-        public static int screenHeight { get { return Screen.height; } set { Screen.height = value; } }
-
         // A touch that begins in one frame and ends in the next, with the left mouse button down and up in those frames.
         public static void Tap(Vector2 screenPos)
         {
@@ -897,12 +938,6 @@ namespace UnityEngine
         public static void Key(KeyCode key)
         {
             Input.Queue(new Input.FrameInput { key = key });
-        }
-
-        // Moves the mouse pointer (no button change) from the next frame on.
-        public static void Mouse(Vector2 screenPos)
-        {
-            Input.Queue(new Input.FrameInput { pos = screenPos, mouseMoveOnly = true });
         }
     }
 }

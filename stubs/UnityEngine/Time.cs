@@ -25,16 +25,5 @@ namespace UnityEngine
             unscaled += frameStep;
             frameCount++;
         }
-
-        internal static void ResetClock()
-        {
-            now = unscaled = 0;
-            step = 0f;
-            fixedTime = 0f;
-            timeScale = 1f;
-            fixedDeltaTime = 0.02f;
-            frameCount = 0;
-            inFixed = false;
-        }
     }
 }
