@@ -88,7 +88,10 @@ public class DogCareTests : IDisposable
     {
         AnimationManager am = AnimationManager.GetInstance(Dog.name);
         CmdData cd = DataFactory.GetData<CmdData>(Dog.name);
-        // sitBark goes on to aiSit by itself (auto); eat may only be left for what its breakeds name.
+        // From a standing dog (not one busy with its own play): sitBark goes on to aiSit by itself (auto); eat may
+        // only be left for what its breakeds name.
+        DogMgr.i.DogStand(Dog);
+        GameFixture.Until(() => cd.NowState == "stand", "the dog standing");
         Assert.True(am.PlayTargetAnimation(Dog.animation, "sitBark"));
         GameFixture.Until(() => cd.NowState == "aiSit", "aiSit after sitBark", 20);
         Assert.True(am.PlayTargetAnimation(Dog.animation, "eat"));
