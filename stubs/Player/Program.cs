@@ -63,10 +63,17 @@ namespace Player
                     Frames(2);
                     break;
                 case "drag":
+                    // drag NAME DX DY [SECONDS]: a touch held for that long (a few frames if not given) on its way.
                     string[] d = line.Split(' ');
+                    int steps = 5;
+                    if (d.Length > 4 && d.Skip(d.Length - 3).All(IsNumber))
+                    {
+                        steps = Math.Max(steps, (int)(Float(d[d.Length - 1]) / StandIn.frameStep));
+                        d = d.Take(d.Length - 1).ToArray();
+                    }
                     Vector2 from = ScreenPoint(Touchable(Element(string.Join(" ", d.Skip(1).Take(d.Length - 3)))));
-                    StandIn.Drag(from, from + new Vector2(Float(d[d.Length - 2]), Float(d[d.Length - 1])));
-                    Frames(8);
+                    StandIn.Drag(from, from + new Vector2(Float(d[d.Length - 2]), Float(d[d.Length - 1])), steps);
+                    Frames(steps + 3);
                     break;
                 case "key":
                     StandIn.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
@@ -125,13 +132,22 @@ namespace Player
             return float.Parse(s, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>The active object of that name that is on the screen: a GUI element, or an object with a collider.</summary>
+        static bool IsNumber(string s)
+        {
+            return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+        }
+
+        /// <summary>
+        /// The active object of that name that is on the screen: a GUI element, or an object with a collider. A name may
+        /// be a path ("landCells2/flower": an object under its parents), where several objects share the last name.
+        /// </summary>
         public static GameObject Element(string name)
         {
             GameObject found = null;
+            string[] path = name.Split('/');
             foreach (GameObject g in StandIn.AllObjects)
             {
-                if (g == null || !g.activeInHierarchy || g.name != name)
+                if (g == null || !g.activeInHierarchy || !Named(g, path))
                     continue;
                 if (Has<GUIElement>(g) || Has<Collider>(g))
                     return g;
@@ -141,6 +157,15 @@ namespace Player
             if (found == null)
                 throw new Exception("no element " + name);
             return found;
+        }
+
+        static bool Named(GameObject g, string[] path)
+        {
+            Transform t = g.transform;
+            for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+                if (t == null || t.name != path[i])
+                    return false;
+            return true;
         }
 
         // A 3D object the player taps was clickable in its scene: it held a collider there. The scene kept it in front

@@ -44,8 +44,13 @@ namespace Player
             new[] { "Sport", "Sport", "SportOutUi@Sport/SportOutUi", "SportInUi@Sport/SportInUi", "BaseCam@Sport/cam", "SportUnit@Sport/unit1", "SportUnit@Sport/unit2" },
             new[] { "Fresbee", "FresbeeMgr" },
             new[] { "BigStomach", "BigStomachDog" },
-            new[] { "MarketUI", "MarketUI", "TextMesh@MarketUI/m_tabs*/label", "TextMesh@MarketUI/m_btnAdd*/label", "TextMesh@MarketUI/m_gLockTip/label",
-                "MarketListItemAttr@MarketUI/m_listItemPrefab", "TextMesh@MarketUI/m_listItemPrefab/m_btn*/label", "GetMoreItemAttr@MarketUI/m_getMoreItemPrefab" },
+            new[] { "MarketUI", "MarketUI", "TextMesh@MarketUI/m_tabs*/label", "TextMesh@MarketUI/m_btnAdd/label", "TextMesh@MarketUI/m_gLockTip/label",
+                "UIButtonMessage@MarketUI/m_btnClose=OnBtnClick", "UIButtonMessage@MarketUI/m_btnLeft=OnBtnClick", "UIButtonMessage@MarketUI/m_btnRight=OnBtnClick",
+                "UIButtonMessage@MarketUI/m_btnAdd=OnBtnClick", "UIButtonMessage@MarketUI/m_tabs*=OnBtnClick", "UIButtonMessage@MarketUI/m_gAddWindow/m_gAddBg=OnBtnClick",
+                "UIButtonMessage@MarketUI/m_gAddWindow/m_btnAddObj=OnBtnClick", "UIButtonMessage@MarketUI/m_gAddWindow/m_btnAddPet=OnBtnClick",
+                "TextMesh@MarketUI/m_gAddWindow/m_btnAdd*/label",
+                "MarketListItemAttr@MarketUI/m_listItemPrefab", "TextMesh@MarketUI/m_listItemPrefab/m_btn*/label", "UIButtonMessage@MarketUI/m_listItemPrefab=OnBtnClick",
+                "UIButtonMessage@MarketUI/m_listItemPrefab/m_btn*=OnBtnClick", "GetMoreItemAttr@MarketUI/m_getMoreItemPrefab", "UIButtonMessage@MarketUI/m_getMoreItemPrefab=OnBtnClick" },
             new[] { "MarketAuctionUI", "MarketAuctionUI", "MarketBagUI@MarketAuctionUI/m_bagUI", "TabItemAttr@MarketAuctionUI/m_bagUI/m_tabs*", "MarketAddUI@MarketAuctionUI/m_bagUI/m_addUI",
                 "YxInput@MarketAuctionUI/m_bagUI/m_addUI/m_input", "YxInput@MarketAuctionUI/m_bagUI/m_addUI/m_inputDes", "MarketItemAttr@MarketAuctionUI/m_bagUI/m_marketItemPrefab", "DogCardAttr@MarketAuctionUI/m_bagUI/m_dogCardPrefab" },
             new[] { "MarketDetailUI", "MarketDetailUI" },
@@ -98,7 +103,7 @@ namespace Player
             { "WorshipItem.worshipItems", 3 },
             { "MarketUI.m_tabs", 4 },
             { "MarketBagUI.m_tabs", 5 }, { "ZoneUnit.house1", 3 }, { "ZoneUnit.house2", 3 },
-            { "RMenuUi.menus", 4 }, { "RMenuUi.menuOns", 4 }, { "SettleUi.itemParents", 6 },
+            { "RMenuUi.menus", 5 }, { "RMenuUi.menuOns", 5 }, { "SettleUi.itemParents", 6 },
             { "ShopUi.types", 6 }, { "ShopUi.typeOns", 6 }, { "ShopUi.feedSubs", 10 }, { "ShopUi.feedSubOns", 10 },
             { "ShopUi.dressSubs", 9 }, { "ShopUi.dressSubOns", 9 }, { "ShopUi.paintSubs", 16 }, { "ShopUi.paintSubOns", 16 },
             { "ShopUi.yardSubs", 6 }, { "ShopUi.yardSubOns", 6 }, { "ShopUi.houseSubs", 3 }, { "ShopUi.houseSubOns", 3 },
@@ -106,8 +111,26 @@ namespace Player
             { "FireWorkMgr.simpleParticles", 3 }, { "FireWorkMgr.normalParticles", 3 },
         };
 
-        // Serialized fields ("Class.field") the scene left empty, set by the script at run time.
-        static readonly string[] emptyFields = { "UnitRoom.bDog", "Friend.nbUnit", "Balloon.parent" };
+        // Serialized fields ("Class.field") the scene left empty, set by the script at run time (those the script builds
+        // itself, e.g. with Tool.BldGuiTt, were empty too).
+        static readonly string[] emptyFields = { "UnitRoom.bDog", "Friend.nbUnit", "Balloon.parent",
+            "DarkUi.dark", "DarkUi.wait", "NewDarkUI.dark", "NewDarkUI.wait", "FixUi.guiMenuPark", "BaseDogScript.guiBaby",
+            "ConfirmUi.disLine", "ConfirmUi.iconBg", "ConfirmUi.priceBg", "ParkUi.findBg", "ParkUi.findExt", "ParkUi.findFold",
+            "ParkUi.findOk", "ParkUi.rdm", "SportOutUi.slct", "LoginUi.boy", "LoginUi.choose", "LoginUi.end", "LoginUi.entry",
+            "LoginUi.fb", "LoginUi.gBg", "LoginUi.gain", "LoginUi.girl", "LoginUi.goOn", "LoginUi.huawei", "LoginUi.idBg",
+            "LoginUi.jy", "LoginUi.lBg", "LoginUi.lTipBg", "LoginUi.minu", "LoginUi.nickBg", "LoginUi.nickRtn", "LoginUi.ok",
+            "LoginUi.oppo", "LoginUi.pwBg", "LoginUi.qihoo", "LoginUi.rBg", "LoginUi.rTipBg", "LoginUi.reg", "LoginUi.regRtn",
+            "LoginUi.rr", "LoginUi.xRtn" };
+
+        // Array items that were another field's part in the scene: "Class.fieldN" -> that field (the menu's fifth item
+        // is its cart).
+        static readonly Dictionary<string, string> sameParts = new Dictionary<string, string>
+        {
+            { "RMenuUi.menus4", "shop" }, { "RMenuUi.menuOns4", "shopOn" },
+        };
+
+        // Serialized GameObject fields ("Class.field") that held a prefab the script instantiates (not a part of the scene).
+        static readonly string[] prefabFields = { "MarketUI.m_listItemPrefab", "MarketUI.m_getMoreItemPrefab" };
 
         // Resources prefab path -> the script classes the prefab held.
         static readonly string[][] prefabs =
@@ -145,6 +168,11 @@ namespace Player
             StandIn.arraySizes.Clear();
             foreach (KeyValuePair<string, int> size in arraySizes)
                 StandIn.arraySizes[size.Key] = size.Value;
+            StandIn.sameParts.Clear();
+            foreach (KeyValuePair<string, string> same in sameParts)
+                StandIn.sameParts[same.Key] = same.Value;
+            StandIn.prefabFields.Clear();
+            StandIn.prefabFields.UnionWith(prefabFields);
             StandIn.emptyFields.Clear();
             StandIn.emptyFields.UnionWith(emptyFields);
             StandIn.prefabs.Clear();

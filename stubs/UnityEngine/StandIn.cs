@@ -691,23 +691,29 @@ namespace UnityEngine
                     if (!g.destroyed && g.transform.parentTr == null && !g.keepOnLoad) DestroyNow(g);
             var roots = new List<GameObject>();
             var made = new List<Component>();
+            var buttons = new List<GameObject>();
+            placeAt.TryGetValue(scenes[index].Key, out var placed);
+            placed = placed ?? new List<KeyValuePair<Type, string>>();
             suspendAwake++;
             try
             {
                 foreach (Type t in scenes[index].Value)
                 {
-                    var g = new GameObject(t.Name) { sceneMade = true };
+                    // An NGUI screen (one whose parts the scene gave button messages) lies on the UI layer, seen by the UI camera.
+                    bool ui = placed.Exists(p => p.Value.StartsWith(t.Name + "/") && p.Value.Contains("="));
+                    var g = new GameObject(t.Name) { sceneMade = true, layer = ui ? UILayer : 0 };
                     roots.Add(g);
                     Component c = AddComponent(g, t, false);
                     if (c != null) { Fill(c, 0); made.Add(c); }
                 }
-                placeAt.TryGetValue(scenes[index].Key, out var placed);
-                foreach (var place in placed ?? new List<KeyValuePair<Type, string>>())
+                foreach (var place in placed)
                 {
                     Type t = place.Key;
+                    // "path=Function": an NGUI button's message, sent to the nearest object above it whose script has that method.
+                    string[] message = place.Value.Split('=');
                     // "path!": a screen the scene held switched off directly under its root, beside the screen that opens it.
-                    bool off = place.Value.EndsWith("!");
-                    string path = place.Value.TrimEnd('!');
+                    bool off = message[0].EndsWith("!");
+                    string path = message[0].TrimEnd('!');
                     int cut = path.IndexOf('/');
                     GameObject root = roots.Find(r => r.name == (cut < 0 ? path : path.Substring(0, cut)));
                     if (root == null) continue;
@@ -718,20 +724,23 @@ namespace UnityEngine
                         {
                             var next = new List<Transform>();
                             foreach (Transform t0 in targets)
-                                if (!part.EndsWith("*")) next.Add(t0.Find(part));
+                                if (!part.EndsWith("*")) next.Add(Part(t0, part));
                                 else foreach (Transform child in t0) if (child.name.StartsWith(part.TrimEnd('*'))) next.Add(child);
                             targets = next;
                         }
                     foreach (GameObject g in targets.ConvertAll(x => x.gameObject))
                     {
                         if (off) { g.transform.parent = root.transform; g.SetActive(false); }
-                        Component c = AddComponent(g, t, false);
-                        if (c != null) { Fill(c, 0); made.Add(c); }
+                        Component c = g.GetComponents(t).Length > 0 ? g.GetComponents(t)[0] : AddComponent(g, t, false);
+                        if (c != null && message.Length > 1) { Button(c, message[1]); buttons.Add(g); }
+                        else if (c != null) { Fill(c, 0); made.Add(c); }
                     }
                 }
                 Link(made);
+                PlaceButtons(buttons);
             }
             finally { suspendAwake--; }
+            if (uiCamera != null) RefreshActive(uiCamera);
             if (!additive) { Application.SetLoaded(index, scenes[index].Key); loadedScenes.Clear(); }
             loadedScenes.Add(scenes[index].Key);
             foreach (GameObject g in roots) RefreshActive(g);
@@ -769,7 +778,7 @@ namespace UnityEngine
                         for (int i = 0; i < n; i++)
                         {
                             if (!part) { arr.SetValue(Blank(et, i.ToString()), i); continue; }
-                            GameObject g = Child(c, f.Name + i);
+                            GameObject g = Child(c, sameParts.TryGetValue(c.GetType().Name + "." + f.Name + i, out string same) ? same : f.Name + i);
                             arr.SetValue(et == typeof(GameObject) ? g : et == typeof(Transform) ? g.transform : (object)g.GetComponent(et), i);
                         }
                         value = arr;
@@ -784,11 +793,14 @@ namespace UnityEngine
                     }
                     else if (!typeof(Object).IsAssignableFrom(ft)) value = ft.IsValueType ? null : New(ft);
                     else if (f.IsDefined(typeof(HideInInspector), false)) continue;
-                    else if (ft == typeof(GameObject)) value = Child(c, f.Name);
+                    else if (ft == typeof(GameObject)) value = prefabFields.Contains(k.Name + "." + f.Name) ? Template(c, f.Name) : Child(c, f.Name);
                     else if (ft == typeof(Transform)) value = Child(c, f.Name).transform;
                     else if (typeof(Component).IsAssignableFrom(ft))
                     {
-                        if (!IsSceneType(ft) || ConcreteType(ft) == null) continue;
+                        // A part of an abstract engine type (e.g. GUIElement) that an array's item already made.
+                        if (IsSceneType(ft) && ConcreteType(ft) == null && Made(c, f.Name) is GameObject made0)
+                            value = made0.GetComponents(ft).Length > 0 ? made0.GetComponents(ft)[0] : null;
+                        if (!IsSceneType(ft) || ConcreteType(ft) == null) { if (value != null) f.SetValue(c, value); continue; }
                         Component made = Child(c, f.Name).GetComponent(ft);
                         if (made != null && depth < 1) Fill(made, depth + 1);
                         value = made;
@@ -799,6 +811,66 @@ namespace UnityEngine
                 }
             }
         }
+
+        // The child of that name; one that a script's field made beside (under an object above) 'at' is held here, as the
+        // scene held it lower down; else Find's (a new part on scene-made objects).
+        static Transform Part(Transform at, string name)
+        {
+            Transform found = at.children.Find(c => c.go.name == name && !c.destroyed);
+            for (Transform up = at.parentTr; found == null && up != null; up = up.parentTr)
+            {
+                Transform beside = up.children.Find(c => c.go.name == name && !c.destroyed && c.go.sceneMade);
+                if (beside != null) { beside.parent = at; found = beside; }
+            }
+            return found ?? at.Find(name);
+        }
+
+        // The layer of the NGUI screens, which the UI camera sees (and no other scene camera needs).
+        public const int UILayer = 5;
+
+        // An NGUI button as its prefab held it: a box collider and a message to the handler above it.
+        static void Button(Component message, string function)
+        {
+            Transform to = message.transform;
+            while (to != null && !to.go.components.Exists(c => c is MonoBehaviour && FindMethod(c.GetType(), function, true) != null)) to = to.parentTr;
+            Type t = message.GetType();
+            t.GetField("functionName").SetValue(message, function);
+            t.GetField("target").SetValue(message, to != null ? to.go : null);
+            if (message.go.GetComponents(typeof(Collider)).Length == 0) AddComponent(message.go, typeof(BoxCollider), false);
+        }
+
+        static GameObject uiCamera;
+
+        // Each button of an NGUI screen has its own place on the screen (a cell of a grid over it, in the screen's pixels, as
+        // NGUI's root lays its screens out), in front of the screens loaded before; the UI camera, made with the first
+        // screen, looks at them.
+        static void PlaceButtons(List<GameObject> buttons)
+        {
+            if (buttons.Count == 0) return;
+            if (uiCamera == null || uiCamera.destroyed)
+            {
+                uiCamera = new GameObject("UICamera") { layer = UILayer, keepOnLoad = true };
+                Camera cam = (Camera)AddComponent(uiCamera, typeof(Camera), false);
+                cam.orthographic = true;
+                cam.orthographicSize = Screen.height / 2f;
+                cam.depth = 10;
+                cam.cullingMask = 1 << UILayer;
+                cam.clearFlags = CameraClearFlags.Depth;
+                cam.farClipPlane = 2000f;
+                uiCamera.transform.position = new Vector3(0f, 0f, -1000f);
+                AddComponent(uiCamera, FindType("UICamera"), true);
+            }
+            float front = -(++uiScreens);
+            for (int i = 0; i < buttons.Count; i++)
+            {
+                int col = i % 11, row = i / 11 % 11;
+                buttons[i].transform.position = new Vector3(-420f + 84f * col, 280f - 56f * row, front);
+                BoxCollider box = (BoxCollider)buttons[i].GetComponents(typeof(BoxCollider))[0];
+                box.size = new Vector3(40f, 16f, 0.5f);
+            }
+        }
+
+        static int uiScreens;
 
         // As a scene file links them: an empty serialized field of a game script's type gets the script of that type
         // that the same scene holds.
@@ -857,9 +929,33 @@ namespace UnityEngine
                 && t != typeof(TextAsset) && t.Assembly == engine;
         }
 
+        // Array items that are the object of another field of the same script: "Class.fieldN" -> that field's name.
+        public static readonly Dictionary<string, string> sameParts = new Dictionary<string, string>();
+
+        // The child of that name the fill made already (an array item that is also another field's part).
+        static GameObject Made(Component owner, string name)
+        {
+            foreach (Transform t in owner.transform.children)
+                if (t.go.name == name && t.go.sceneMade && !t.destroyed) return t.go;
+            return null;
+        }
+
+        // Serialized GameObject fields ("Class.field") that held a prefab, which the script instantiates: kept below the
+        // script's object (for the scene table's paths) but not in the scene, so never updated, shown or hit.
+        public static readonly HashSet<string> prefabFields = new HashSet<string>();
+
+        static GameObject Template(Component owner, string name)
+        {
+            var g = new GameObject(name, false) { sceneMade = true, layer = owner.go.layer };
+            g.transform.parentTr = owner.transform;
+            owner.transform.children.Add(g.transform);
+            return g;
+        }
+
         static GameObject Child(Component owner, string name)
         {
-            var g = new GameObject(name) { sceneMade = true, layer = owner.go.layer };
+            if (sameParts.ContainsValue(name) && Made(owner, name) is GameObject made) return made;
+            var g = new GameObject(name, owner.go.inScene) { sceneMade = true, layer = owner.go.layer };
             g.transform.parent = owner.transform;
             return g;
         }
@@ -912,10 +1008,9 @@ namespace UnityEngine
             Input.Queue(new Input.FrameInput { touch = TouchPhase.Ended, pos = screenPos, mouseUp = true });
         }
 
-        // A touch (and left mouse button) pressed at 'from', moved over a few frames to 'to', released there.
-        public static void Drag(Vector2 from, Vector2 to)
+        // A touch (and left mouse button) pressed at 'from', moved over some frames to 'to', released there.
+        public static void Drag(Vector2 from, Vector2 to, int steps = 5)
         {
-            const int steps = 5;
             Input.Queue(new Input.FrameInput { touch = TouchPhase.Began, pos = from, mouseDown = true });
             for (int i = 1; i <= steps; i++)
             {
