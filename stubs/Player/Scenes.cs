@@ -141,6 +141,20 @@ namespace Player
             new[] { "ItemRes/firework/FireWorkMgr", "FireWorkMgr" },
         };
 
+        // Where a scene held a part (its scene geometry, which the code reads): "Root/path" -> "x y z [/ rx ry rz [/ sx sy sz]]",
+        // local position, Euler angles and scale ("-" keeps one as made).
+        static readonly Dictionary<string, string> places = new Dictionary<string, string>
+        {
+        };
+
+        static Vector3? Vector(string s)
+        {
+            if (s == null || s.Trim() == "-")
+                return null;
+            float[] v = s.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            return v.Length == 3 ? new Vector3(v[0], v[1], v[2]) : (Vector3?)null;
+        }
+
         /// <summary>Fills the engine's scene and prefab tables; a class the build does not hold is left out.</summary>
         public static void Register()
         {
@@ -177,7 +191,12 @@ namespace Player
             StandIn.emptyFields.UnionWith(emptyFields);
             StandIn.prefabs.Clear();
             foreach (string[] prefab in prefabs)
-                StandIn.prefabs[prefab[0]] = prefab.Skip(1).Select(n => game.GetType(n)).Where(t => t != null).ToArray();
+                StandIn.prefabs[prefab[0]] = prefab.Skip(1).Select(n => n.Split('@'))
+                    .Select(at => new KeyValuePair<Type, string>(game.GetType(at[0]) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + at[0]), at.Length > 1 ? at[1] : null))
+                    .Where(p => p.Key != null).ToArray();
+            StandIn.places.Clear();
+            foreach (KeyValuePair<string, string> place in places)
+                StandIn.places[place.Key] = place.Value.Split('/').Concat(new string[3]).Take(3).Select(Vector).ToArray();
         }
     }
 }

@@ -22,8 +22,11 @@ namespace UnityEngine
         // Scripts that a scene holds lower in its hierarchy than a root: scene name -> (script class, path of the
         // object that holds it, starting with the name of a root object of that scene, e.g. "House/yard/Tree/TreeFbx").
         public static readonly Dictionary<string, List<KeyValuePair<Type, string>>> placeAt = new Dictionary<string, List<KeyValuePair<Type, string>>>();
-        // Resources prefabs that held game scripts: the Resources path -> the script classes on the prefab's root.
-        public static readonly Dictionary<string, Type[]> prefabs = new Dictionary<string, Type[]>();
+        // Resources prefabs that held game scripts or parts: the Resources path -> the classes the prefab held, each on the
+        // object at its path under the prefab's root (null: on the root).
+        public static readonly Dictionary<string, KeyValuePair<Type, string>[]> prefabs = new Dictionary<string, KeyValuePair<Type, string>[]>();
+        // Where a scene held its parts: "Root/path" -> local position, rotation (Euler angles) and scale (null: as made).
+        public static readonly Dictionary<string, Vector3?[]> places = new Dictionary<string, Vector3?[]>();
         // The scenes loaded since the last non-additive load, in order (the player shows them).
         public static readonly List<string> loadedScenes = new List<string>();
         // Every live object, for the player's view of the screen.
@@ -738,6 +741,17 @@ namespace UnityEngine
                 }
                 Link(made);
                 PlaceButtons(buttons);
+                foreach (var place in places)
+                {
+                    string[] path = place.Key.Split('/');
+                    GameObject root = roots.Find(r => r.name == path[0]);
+                    if (root == null) continue;
+                    Transform t = root.transform;
+                    for (int i = 1; i < path.Length; i++) t = Part(t, path[i]);
+                    if (place.Value[0] is Vector3 pos) t.localPosition = pos;
+                    if (place.Value[1] is Vector3 euler) t.localEulerAngles = euler;
+                    if (place.Value[2] is Vector3 scale) t.localScale = scale;
+                }
             }
             finally { suspendAwake--; }
             if (uiCamera != null) RefreshActive(uiCamera);
@@ -985,14 +999,14 @@ namespace UnityEngine
             return new GameObject(name, false) { sceneMade = true };
         }
 
-        // A prefab that holds game scripts, as the prefab file held them (see prefabs).
-        internal static GameObject Prefab(string name, Type[] scripts)
+        // A prefab that holds game scripts or parts, as the prefab file held them (see prefabs).
+        internal static GameObject Prefab(string name, KeyValuePair<Type, string>[] scripts)
         {
             GameObject g = Prefab(name);
             var made = new List<Component>();
-            foreach (Type t in scripts)
+            foreach (var script in scripts)
             {
-                Component c = AddComponent(g, t, false);
+                Component c = AddComponent(script.Value == null ? g : g.transform.Find(script.Value).go, script.Key, false);
                 if (c != null) { Fill(c, 0); made.Add(c); }
             }
             Link(made);
