@@ -167,7 +167,7 @@ public class CacheMng
 			}
 			tempTable = (Hashtable)tempTable [tempKey];
 		}
-		tempTable [keys [keys.Length - 1]] = val;
+		tempTable [keys [keys.Length - 1].ToString ()] = val;
 		Save ();
 	}
 	

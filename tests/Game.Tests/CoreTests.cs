@@ -86,6 +86,17 @@ public class CoreTests
         CacheMng.i.DelVal("core_test");
     }
 
+    // Issue 19: a dog's exp, kept under its id's text (GameData.allExp), and its needs, kept whole under its int id
+    // (the dog's update, UserDataAction), are one entry of the cache: its upload names the dog once.
+    [Fact]
+    public void CacheKeepsADogUnderOneKey()
+    {
+        GameData dog = Me.mainDogData;
+        dog.allExp = dog.allExp;
+        CacheMng.i.SaveVal(dog.cacheTable, "dd", dog.dogId);
+        Assert.Single(CacheMng.i.GetVal<Hashtable>("dd").Keys.Cast<object>(), k => k.ToString() == dog.dogId.ToString());
+    }
+
     static string ReadShared(string path)
     {
         using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
