@@ -38,24 +38,32 @@ public class EventTests
     [Fact]
     public void DailyRewardBoxGivesTheDrawnReward()
     {
-        lock (game.Server.World) (game.Alice.RwdTimes, game.Alice.Gm) = (1, DataFactory.MyUserData.gameMoney);
-        DataFactory.MyUserData.rwdTimes = 1;
+        // Boxes are opened, last first (an opened box's number lies over the next one's centre), until one draws coins
+        // (six draws in ten do); the HUD shows the coins the reply brings.
+        int coins = DataFactory.MyUserData.gameMoney, opened = 0;
+        lock (game.Server.World) (game.Alice.RwdTimes, game.Alice.Gm) = (9, coins);
+        DataFactory.MyUserData.rwdTimes = 9;
         RwdUI.OpenUI();
         GameFixture.Until(() => RwdUI.IsOpen, "the daily reward screen");
-        GUITexture box = Field<GUITexture[]>(RwdUI.i, "guiItemBoxArr")[0];
+        GUITexture[] boxes = Field<GUITexture[]>(RwdUI.i, "guiItemBoxArr");
+        while (DataFactory.MyUserData.gameMoney == coins && opened < boxes.Length)
+        {
+            GUITexture box = boxes[boxes.Length - ++opened];
+            Tap(box);
+            GameFixture.Until(() => !box.enabled || !box.gameObject.activeSelf, "the reward");
+        }
 
-        RwdUI.i.MouseUp(box, Vector3.zero);
-        GameFixture.Until(() => !box.enabled || !box.gameObject.activeSelf, "the reward");
-
-        Assert.Equal(0, DataFactory.MyUserData.rwdTimes);
+        Assert.Equal(9 - opened, DataFactory.MyUserData.rwdTimes);
         lock (game.Server.World)
         {
-            Assert.Equal(0, game.Alice.RwdTimes);
+            Assert.Equal(9 - opened, game.Alice.RwdTimes);
             Assert.Equal(game.Alice.Gm, DataFactory.MyUserData.gameMoney);
         }
-        RwdUI.i.MouseUp(Field<GUITexture>(RwdUI.i, "guiClose"), Vector3.zero);
+        Assert.Contains("txtMoney: " + DataFactory.MyUserData.gameMoney + Environment.NewLine, Player.Program.Show());
+        Tap(Field<GUITexture>(RwdUI.i, "guiClose"));
         GameFixture.Frames(5);
         Assert.False(RwdUI.IsOpen);
+        lock (game.Server.World) game.Alice.RwdTimes = DataFactory.MyUserData.rwdTimes = 0;
     }
 
     [Fact]
