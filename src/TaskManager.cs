@@ -1004,6 +1004,7 @@ public class TaskManager
         {
             return;
         }
+        FreshTaskIcon();
 
         // With no active tasks and the welcome task not yet in the complete string, the welcome
         // task is started at arrow step 0.
@@ -1030,7 +1031,6 @@ public class TaskManager
         {
             ChkSpecialTaskById(id);
         }
-        FreshTaskIcon();
     }
 
     private static void ChkReceiveTaskComplete()

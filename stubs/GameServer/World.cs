@@ -133,9 +133,11 @@ public sealed partial class World
         return p;
     }
 
-    /// <summary>What a new account starts with.</summary>
+    /// <summary>What a new account starts with: coins, bones, items, and the id of the main dog it has yet to adopt (the game
+    /// keeps that dog, of type 0, from its first user data on: d/1 adopts it, and the first task and the cache name it).</summary>
     public void Welcome(Player p)
     {
+        p.MainDog = nextDog++;
         p.Gm += Rules.NewGm;
         p.Rmb += Rules.NewRmb;
         foreach (string id in Rules.NewItems) p.AddItem(Tables, id);
@@ -144,7 +146,7 @@ public sealed partial class World
     public Dog NewDog(Player owner, int type, string name, string sex)
     {
         var max = Tables.DogMax(1);
-        Dog d = new Dog { Id = nextDog++, Type = type, Name = name, Sex = sex, Hunger = max.hunger, Water = max.water, Clean = max.clean,
+        Dog d = new Dog { Id = owner.Dogs.Count == 0 && owner.MainDog != 0 ? owner.MainDog : nextDog++, Type = type, Name = name, Sex = sex, Hunger = max.hunger, Water = max.water, Clean = max.clean,
             Joy = Tables.MaxProp(3), Health = Tables.MaxProp(4), Skin = Rules.Skins.GetValueOrDefault(type, Rules.Skins.GetValueOrDefault(1, "")) };
         owner.Dogs.Add(d);
         if (owner.MainDog == 0) owner.MainDog = d.Id;
