@@ -1215,6 +1215,7 @@ public class BaseDogScript : BaseBehaviour
     IEnumerator NewBB()
     {
         Vector3 pos = anim.transform.position;
+        string uuid = CommonUtils.GenUUID();
 
         if (characterName.Equals(DogMgr.i.iDog.name))
         {
@@ -1231,6 +1232,7 @@ public class BaseDogScript : BaseBehaviour
             }
             json.Add("px", (int)pos.x);
             json.Add("pz", (int)pos.z);
+            json.Add("uuid", uuid);
             GameUtils.SendMsg(json);
         }
 
@@ -1245,7 +1247,7 @@ public class BaseDogScript : BaseBehaviour
             userId = DataFactory.VisitUserId;
         }
 
-        Shit shit = ShitManager.CreateShit(userId, CommonUtils.GenUUID(), (int)pos.x, (int)pos.z);
+        Shit shit = ShitManager.CreateShit(userId, uuid, (int)pos.x, (int)pos.z);
         if (shit != null)
         {
             shit.DogTf = transform;

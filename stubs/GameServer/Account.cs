@@ -13,7 +13,7 @@ public static class Account
     public static void Register(Server s)
     {
         World w = s.World;
-        // No activity or sale runs: their windows lie in the past.
+        // The activities run in the seed's window; no sale runs: its window lies in the past.
         const string PastStart = "2014-01-01 00:00:00", PastEnd = "2014-01-02 00:00:00";
 
         s.On("h", "*", r => new J
@@ -22,7 +22,7 @@ public static class Account
             ["cookie"] = "sid=" + (r.Sid != null && w.Sessions.ContainsKey(r.Sid) ? r.Sid : w.NewSession(null)),
             ["use_cookie"] = "0", ["amozon_pay"] = "0", ["ignore_online"] = "0", ["cdn_server_url"] = Uri.EscapeDataString(s.BaseUrl),
             ["act_key"] = "", ["now_server_time"] = DateTime.Now, ["cur_root_ver"] = s.InnerVersion, ["weather"] = 0,
-            ["act_view"] = 0, ["act_spring_view"] = 0, ["act_start_time"] = PastStart, ["act_end_time"] = PastEnd, ["show_world_msg"] = 1,
+            ["act_view"] = 0, ["act_spring_view"] = 0, ["act_start_time"] = w.Rules.ActStart, ["act_end_time"] = w.Rules.ActEnd, ["show_world_msg"] = 1,
             ["sale_start_time"] = PastStart, ["sale_end_time"] = PastEnd, ["isalert"] = w.Rules.AdImg == null ? "1" : "0",
             ["img_url"] = Uri.EscapeDataString(w.Rules.AdImg ?? ""), ["dapp"] = Num.B64(w.Rules.AdLink ?? ""), ["img_v"] = w.Rules.AdVer, ["ad_plat"] = 0,
         });

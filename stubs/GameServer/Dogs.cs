@@ -122,22 +122,19 @@ public static class Dogs
             return new J { ["rm"] = "0", ["dd"] = dogs };
         });
 
-        // sh/1 {u, px, pz}: a dropping in u's house; sh/5 {uuid, u}: one is cleaned up. The game names its droppings
-        // itself (BaseDogScript.NewBB) and reads no "sh" reply, so the uuid it cleans is not the server's.
+        // sh/1 {u, uuid, px, pz}: a dropping in u's house; sh/5 {uuid, u}: that one is cleaned up.
         s.On("sh", "1", r =>
         {
             Player owner = w.User(r.S("u")) ?? r.User;
             if (owner == null) return Account.NoUser();
-            owner.Poops.Add(new Poop { X = r.I("px"), Z = r.I("pz") });
+            owner.Poops.Add(new Poop { Uuid = r.S("uuid"), X = r.I("px"), Z = r.I("pz") });
             return J.Ok();
         });
         s.On("sh", "5", r =>
         {
             Player owner = w.User(r.S("u")) ?? r.User;
             if (owner == null) return Account.NoUser();
-            if (owner.Poops.Count == 0) return J.Refuse();
-            owner.Poops.RemoveAt(0);
-            return J.Ok();
+            return owner.Poops.RemoveAll(x => x.Uuid == r.S("uuid")) > 0 ? J.Ok() : J.Refuse();
         });
     }
 }

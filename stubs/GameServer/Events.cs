@@ -18,8 +18,14 @@ public sealed partial class Player
 {
     public Dictionary<string, int> Ach = new Dictionary<string, int>();
     /// <summary>Sign-in days, last sign-in, reward ids taken ("register", "recharge", "children"), candies, points.</summary>
-    public int RegDays, Candy, Points, ChildDays, ChildAdded, CareEnergy, ChestsToday, BonesCharged;
+    public int RegDays, Candy, Points, ChildDays, ChildAdded, ChestsToday, BonesCharged;
     public DateTime? RegAt, ChildAt;
+    /// <summary>The care robot: until when it works, its energy, its automatic care.</summary>
+    public DateTime? RobotUntil;
+    public int CareEnergy;
+    public bool AutoCare;
+    /// <summary>The robot's hours left (upda hcm).</summary>
+    public int RobotHours => RobotUntil > DateTime.Now ? (int)Math.Ceiling((RobotUntil.Value - DateTime.Now).TotalHours) : 0;
     public Dictionary<string, string> Taken = new Dictionary<string, string>();
     public List<Cell> Farm = new List<Cell>();
 }
@@ -47,27 +53,35 @@ public static class Events
             return got;
         }
 
-        // phb/<n> {p}: ranking n, page p of 10: dphb rows {u, id, pn, o, n, fname, v}, mphb the asker's; 6 the beauty contest.
+        // phb/<n> {p}: ranking n (CPhbUI's tabs: 0 level, 1 coins, 2 popularity, 3 love, 4 families), page p (from 0) of
+        // 10: dphb rows {u, id, pn, o, n, fname, v}, mphb the asker's (a family's row: its head and money); 6 the beauty contest.
         s.On("phb", "*", r =>
         {
             Player me = r.User;
-            int page = Math.Max(1, r.I("p"));
+            int skip = Math.Max(0, r.I("p")) * 10;
             if (r.Cmd == "6")
             {
                 List<Player> bty = w.Players.Where(x => x.BtyNum > 0).OrderByDescending(x => x.BtyTkt).ToList();
                 J Row(Player x) => new J { ["uid"] = x.Id, ["n"] = Num.B64(x.Nick), ["o"] = bty.IndexOf(x) + 1, ["num"] = x.BtyNum, ["t"] = x.BtyTkt };
-                J b = new J { ["rm"] = "0", ["dphb"] = bty.Skip((page - 1) * 10).Take(10).Select(Row).ToList() };
+                J b = new J { ["rm"] = "0", ["dphb"] = bty.Skip(skip).Take(10).Select(Row).ToList() };
                 if (me != null && me.BtyNum > 0) b["mphb"] = Row(me);
                 return b;
             }
-            Func<Player, int> val = r.Cmd switch
+            if (r.Cmd == "4")
             {
-                "2" => x => x.Gm, "3" => x => x.Love, "4" => x => x.Dogs.Select(d => d.Exp).DefaultIfEmpty(0).Max(), "5" => x => x.VipVal, _ => x => x.Exp,
-            };
+                List<Family> fams = w.FamilyRanking();
+                J F(Family f) => new J { ["u"] = f.LeaderId, ["id"] = f.Id, ["pn"] = w.User(f.LeaderId)?.Plate ?? 0, ["o"] = fams.IndexOf(f) + 1,
+                    ["n"] = Num.B64(w.User(f.LeaderId)?.Nick ?? ""), ["fname"] = Num.B64(f.Name), ["v"] = f.Money };
+                J fr = new J { ["rm"] = "0", ["dphb"] = fams.Skip(skip).Take(10).Select(F).ToList() };
+                if (w.FamilyOf(me) is Family mine) fr["mphb"] = F(mine);
+                return fr;
+            }
+            // The level tab ranks by experience and shows the level.
+            Func<Player, int> val = r.Cmd switch { "1" => x => x.Gm, "2" => x => x.Popularity, "3" => x => x.Love, _ => x => x.Exp };
             List<Player> all = w.Players.OrderByDescending(val).ToList();
             J R(Player x) => new J { ["u"] = x.Id, ["id"] = x.Id, ["pn"] = x.Plate, ["o"] = all.IndexOf(x) + 1, ["n"] = Num.B64(x.Nick),
-                ["fname"] = Num.B64(w.FamilyOf(x)?.Name ?? ""), ["v"] = val(x) };
-            J reply = new J { ["rm"] = "0", ["dphb"] = all.Skip((page - 1) * 10).Take(10).Select(R).ToList() };
+                ["fname"] = Num.B64(w.FamilyOf(x)?.Name ?? ""), ["v"] = r.Cmd is "1" or "2" or "3" ? val(x) : t.Level(x.Exp) };
+            J reply = new J { ["rm"] = "0", ["dphb"] = all.Skip(skip).Take(10).Select(R).ToList() };
             if (me != null) reply["mphb"] = R(me);
             return reply;
         });
@@ -356,11 +370,11 @@ public static class Events
             return new J { ["rm"] = "0", ["t"] = "3", ["v"] = 1 };
         });
 
-        // care/1 {acdf} the robot's automatic care on/off; care/2 {n} n bones of energy (10 energy each).
+        // care/1 {acdf} the robot's automatic care on/off; care/2 {n} n bones of energy (10 energy each, up to the robot's).
         s.On("care", "1", r =>
         {
             if (r.User == null) return Account.NoUser();
-            r.User.CareSwitch = r.I("acdf");
+            r.User.AutoCare = r.I("acdf") == 1;
             return new J { ["rm"] = "0", ["cme"] = r.User.CareEnergy };
         });
         s.On("care", "2", r =>
@@ -368,7 +382,7 @@ public static class Events
             Player p = r.User;
             if (p == null) return Account.NoUser();
             int n = r.I("n");
-            if (n <= 0 || !p.Pay(true, n)) return J.Refuse();
+            if (n <= 0 || p.CareEnergy + n * 10 > w.Rules.RobotEnergy || !p.Pay(true, n)) return J.Refuse();
             p.CareEnergy += n * 10;
             return new J { ["rm"] = "0", ["rmb"] = p.Rmb, ["cme"] = p.CareEnergy };
         });

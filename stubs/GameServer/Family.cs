@@ -31,6 +31,8 @@ public sealed partial class World
     public Family FamilyOf(Player p) => p == null ? null : Families.FirstOrDefault(f => f.Posts.TryGetValue(p.Id, out int post) && post <= 105);
     public int FamilyPost(Player p) => FamilyOf(p) is Family f ? f.Posts[p.Id] : 0;
     public Family NewFamily() { Family f = new Family { Id = nextFamily++ }; Families.Add(f); return f; }
+    /// <summary>The families by rank (level, then money): each family's place, and the rankings' family tab.</summary>
+    public List<Family> FamilyRanking() => Families.OrderByDescending(x => x.Level).ThenByDescending(x => x.Money).ToList();
 }
 
 public static class Families
@@ -42,7 +44,7 @@ public static class Families
     {
         ["id"] = f.Id, ["img_ver"] = f.ImgVer, ["name"] = Num.B64(f.Name), ["level"] = f.Level, ["money"] = f.Money, ["user_id"] = f.LeaderId,
         ["nick_name"] = Num.B64(w.User(f.LeaderId)?.Nick ?? ""), ["declaration"] = Num.B64(f.Declare), ["bulletin"] = Num.B64(f.Bulletin),
-        ["num"] = f.Members.Count(), ["people_cnt"] = f.Members.Count(), ["pming"] = w.Families.OrderByDescending(x => x.Level).ThenByDescending(x => x.Money).ToList().IndexOf(f) + 1,
+        ["num"] = f.Members.Count(), ["people_cnt"] = f.Members.Count(), ["pming"] = w.FamilyRanking().IndexOf(f) + 1,
         ["shop_lvl"] = f.ShopLvl, ["store_lvl"] = f.StoreLvl, ["store_vals"] = f.StoreVals, ["shop_vals"] = f.ShopVals, ["expire_time"] = f.Expire,
     };
 

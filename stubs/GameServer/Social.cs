@@ -1,5 +1,5 @@
 // Stands in for the game server's social side: friends, blacklist, visits, the park's rooms and the beauty contest,
-// profile and head picture, the care robot ("u", read by ParkMgr), the visit-related user properties "up" 4/6-9
+// profile and head picture, dog-sitting ("u", read by ParkMgr), the visit-related user properties "up" 4/6-9
 // (UserPropAction), the news lists "msg" (MsgManager), notice boards "notice" (NoticeUserMng, GGUI), world messages
 // "world_msg" (WorldMsgMng) and the house mailbox "em" (EmailMng).
 namespace GameServer;
@@ -19,8 +19,13 @@ public sealed partial class Player
     public List<Note> Mails = new List<Note>();
     public string Notice = "";
     public DateTime? NoticeAt;
-    /// <summary>Park room number (p_n), beauty contest entry (number, tickets, dog), free votes left, care switch.</summary>
-    public int Plate, BtyNum, BtyTkt, BtyDog, BeautyCnt = 3, CareSwitch;
+    /// <summary>Park room number (p_n), beauty contest entry (number, tickets, dog), free votes left, first visits
+    /// received (popularity), who may look after this player's dogs (c_t: CareType 1 none, 2 friends, 3 lovers).</summary>
+    public int Plate, BtyNum, BtyTkt, BtyDog, BeautyCnt = 3, Popularity, CareAllow = 1;
+    /// <summary>The money tree: its waterings in all; shakes on the day of ShakeDay.</summary>
+    public int TreeWaterings, Shakes;
+    public string ShakeDay = "";
+    public int ShakesToday => ShakeDay == DateTime.Now.ToString("yyyy-MM-dd") ? Shakes : 0;
     /// <summary>Dogs of others this player's care robot looks after: "owner_dog" → until.</summary>
     public Dictionary<string, DateTime> Caring = new Dictionary<string, DateTime>();
 }
@@ -38,7 +43,7 @@ public sealed partial class World
         J j = UserBase(p);
         Dog d = p.Dog(p.MainDog) ?? p.Dogs.FirstOrDefault();
         AssignPlate(p);
-        j["p_n"] = p.Plate; j["lvl"] = Tables.Level(p.Exp); j["love"] = p.Love; j["pp"] = p.Star; j["vipv"] = p.VipVal;
+        j["p_n"] = p.Plate; j["lvl"] = Tables.Level(p.Exp); j["love"] = p.Love; j["pp"] = p.Popularity; j["vipv"] = p.VipVal;
         j["lft"] = p.LastLogin ?? DateTime.Now.AddDays(-30);
         if (d != null) { j["di"] = d.Id; j["name"] = Num.B64(d.Name); j["s"] = d.Sex; j["t"] = d.Type; j["lv"] = Tables.Level(d.Exp); j["e"] = d.Exp; j["skin"] = d.Skin; }
         if (FamilyOf(p) is Family f) j["familyListData"] = new J { ["name"] = Num.B64(f.Name) };
@@ -131,13 +136,14 @@ public static class Social
             return o == null ? J.Ok() : new J { ["rm"] = "0", ["d"] = w.Card(o) };
         });
 
-        // u/1 {i, vr} visit: the house as ud gives it; the host gets a visit message (10099) on a first visit.
+        // u/1 {i, vr} visit: the house as ud gives it; the host gets a visit message (10099) and a point of popularity
+        // on a first visit.
         s.On("u", "1", r =>
         {
             Player p = r.User, o = w.User(r.S("i"));
             if (p == null) return Account.NoUser();
             if (o == null) return J.Refuse();
-            if (o != p && (r.S("vr") == "1" || r.S("vr") == "true")) w.AddNews(o, p, 5, "10099", p.Nick);
+            if (o != p && (r.S("vr") == "1" || r.S("vr") == "true")) { w.AddNews(o, p, 5, "10099", p.Nick); o.Popularity++; }
             J reply = new J
             {
                 ["rm"] = "0", ["d"] = w.UserBase(o), ["upda"] = w.Upda(o), ["bd"] = w.BagData(o), ["black"] = o.Black.Contains(p.Id) ? "1" : "0",
@@ -258,12 +264,12 @@ public static class Social
             return new J { ["rm"] = "0", ["iv"] = p.ImgVer };
         });
 
-        // u/17 {c_swit}: the care robot on/off; u/18 {c_dog, i}: take a friend's dog in care (c_on), give it back
+        // u/17 {c_swit}: who may look after the player's dogs (upda c_t); u/18 {c_dog, i}: take a friend's dog in care (c_on), give it back
         // (c_off), give back all (c_all), take one's own dog back from a carer (c_o_o). i is "owner_dog".
         s.On("u", "17", r =>
         {
             if (r.User == null) return Account.NoUser();
-            r.User.CareSwitch = r.I("c_swit");
+            r.User.CareAllow = r.I("c_swit");
             return J.Ok();
         });
         s.On("u", "18", r =>
@@ -288,7 +294,7 @@ public static class Social
         });
 
         // up/4 {love, u}: love earned at a friend's house; up/6 {mpk}: coins of a breeding reward; up/7: a beauty
-        // tree shake (1 bone, one more free vote); up/8: user properties; up/9: the Christmas reward (one item).
+        // tree shake (1 bone, one more free vote, one more shake of the day); up/8: user properties; up/9: the Christmas reward (one item).
         s.On("up", "4", r =>
         {
             if (r.User == null) return Account.NoUser();
@@ -307,6 +313,8 @@ public static class Social
             if (p == null) return Account.NoUser();
             if (!p.Pay(true, 1)) return J.Refuse();
             p.BeautyCnt++;
+            p.Shakes = p.ShakesToday + 1;
+            p.ShakeDay = DateTime.Now.ToString("yyyy-MM-dd");
             return new J { ["rm"] = "0", ["md"] = w.Money(p) };
         });
         s.On("up", "8", r =>

@@ -128,7 +128,7 @@ public static class Trade
         }
 
         // market/1 {market_type[, uuid]}: 1 item lots, 2 pet lots on sale, 3 all the player's lots (the game sorts out those past
-        // their time for its tab 4), 4 his lots past their time.
+        // their time for its tab 4).
         s.On("market", "1", r =>
         {
             Player p = r.User;
@@ -136,12 +136,7 @@ public static class Trade
             DateTime now = DateTime.Now;
             int type = r.I("market_type");
             IEnumerable<Lot> lots = w.Market;
-            lots = type switch
-            {
-                1 or 2 => lots.Where(l => l.Type == type && l.End > now),
-                3 => lots.Where(l => l.Seller == p.Id),
-                _ => lots.Where(l => l.Seller == p.Id && l.End <= now),
-            };
+            lots = type == 3 ? lots.Where(l => l.Seller == p.Id) : lots.Where(l => l.Type == type && l.End > now);
             if (r.Has("uuid")) lots = lots.Where(l => l.Id == r.I("uuid"));
             J data = new J();
             foreach (Lot l in lots.OrderByDescending(l => l.Id)) data[l.Id.ToString()] = MarketLot(l);
@@ -215,7 +210,7 @@ public static class Trade
         RegisterAuction(s);
     }
 
-    // ---- auction (see /tmp/auction_protocol.md): money_type 1 bones, 2 coins ----
+    // ---- auction: money_type 1 bones, 2 coins ----
 
     private static void RegisterAuction(Server s)
     {

@@ -2,6 +2,7 @@
 // memory and seeded from seed.json; and the blocks of user data ("d", "upda", "dd", "bd", "md") as the game's
 // UserDataAction, BagMgr and ShopMgr read them. World and Player are partial: later module groups keep their own
 // state (market, family, mail...) in their own files.
+using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
@@ -11,7 +12,7 @@ public sealed class Dog
 {
     public int Id, Type = 1, Exp, Hunger, Water, Clean, Joy, Health, Store = 1, FirstSex = 1;
     public string Name = "", Sex = "1", Skin = "";
-    public DateTime Updated = DateTime.Now;
+    public DateTime Updated = DateTime.Now, Born = DateTime.Now;
     public DateTime? SickSleep;
 }
 
@@ -25,6 +26,7 @@ public sealed class BagItem
 
 public sealed class Poop
 {
+    public string Uuid;
     public int X, Z;
 }
 
@@ -93,6 +95,25 @@ public sealed class Rules
     /// download link); no picture: no ad.</summary>
     public string AdImg, AdLink;
     public int AdVer = 1;
+    /// <summary>The window of the activities (the handshake's act_start_time, act_end_time).</summary>
+    public DateTime ActStart, ActEnd;
+    /// <summary>The energy a care robot holds.</summary>
+    public int RobotEnergy = 1000;
+}
+
+/// <summary>A date of the seed: a plain date, or "now", "now+N", "now-N" with N in days ("d") or hours ("h"),
+/// counted from the server's start.</summary>
+public sealed class SeedDate : JsonConverter<DateTime>
+{
+    public override DateTime Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions options)
+    {
+        string s = reader.GetString() ?? "";
+        if (!s.StartsWith("now")) return DateTime.Parse(s, CultureInfo.InvariantCulture);
+        double n = s.Length > 4 ? double.Parse(s[3..^1], CultureInfo.InvariantCulture) : 0;
+        return s.EndsWith("h") ? DateTime.Now.AddHours(n) : DateTime.Now.AddDays(n);
+    }
+
+    public override void Write(Utf8JsonWriter writer, DateTime value, JsonSerializerOptions options) => writer.WriteStringValue(Num.Date(value));
 }
 
 public sealed partial class World
@@ -106,6 +127,7 @@ public sealed partial class World
     private static readonly JsonSerializerOptions Opts = new JsonSerializerOptions
     {
         IncludeFields = true, PropertyNameCaseInsensitive = true, ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true,
+        Converters = { new SeedDate() },
     };
 
     public static World Load(string seedPath, Tables tables)
@@ -119,6 +141,8 @@ public sealed partial class World
             foreach (Dog d in p.Dogs) w.nextDog = Math.Max(w.nextDog, d.Id + 1);
             if (p.MainDog == 0 && p.Dogs.Count > 0) p.MainDog = p.Dogs[0].Id;
         }
+        w.nextLot = w.Market.Select(l => l.Id + 1).Append(w.nextLot).Max();
+        w.nextFamily = w.Families.Select(f => f.Id + 1).Append(w.nextFamily).Max();
         return w;
     }
 
@@ -159,14 +183,20 @@ public sealed partial class World
     }
 
     /// <summary>Needs fall one point per dog_sub_val_per_min minutes (by the dog's size step), as BaseDogScript
-    /// counts them down while the game runs; returns what each need lost.</summary>
+    /// counts them down while the game runs; health falls a point a step while a need is bad (GameData.GetNowState:
+    /// under STATE_BAD_RATE of its maximum), and a dog under full health is sick (GameData.IsSick). Returns what
+    /// each need lost.</summary>
     public (int hu, int w, int c, int j) Decay(Dog d, DateTime now)
     {
         float[] rates = Tables.Floats("dog_sub_val_per_min", "3,3,2,1.5,1.25,1");
-        int scale = Tables.DogMax(Tables.Level(d.Exp)).scale;
-        float rate = scale < rates.Length ? rates[scale] : 1f;
+        var max = Tables.DogMax(Tables.Level(d.Exp));
+        float rate = max.scale < rates.Length ? rates[max.scale] : 1f;
         int pts = rate > 0 ? (int)((now - d.Updated).TotalMinutes / rate) : 0;
         if (pts <= 0) return (0, 0, 0, 0);
+        // The first step after which a need is bad.
+        int Bad(int v, int m) => Math.Max(1, v - (int)Math.Ceiling(m * 0.3f) + 1);
+        int bad = Math.Min(Math.Min(Bad(d.Hunger, max.hunger), Bad(d.Water, max.water)), Math.Min(Bad(d.Clean, max.clean), Bad(d.Joy, Tables.MaxProp(3))));
+        d.Health = Math.Max(0, d.Health - Math.Max(0, pts - bad + 1));
         var sub = (Math.Min(pts, d.Hunger), Math.Min(pts, d.Water), Math.Min(pts, d.Clean), Math.Min(pts, d.Joy));
         d.Hunger -= sub.Item1; d.Water -= sub.Item2; d.Clean -= sub.Item3; d.Joy -= sub.Item4;
         d.Updated = d.Updated.AddMinutes(pts * rate);
@@ -186,13 +216,15 @@ public sealed partial class World
         ["data_json"] = new J { ["last_market_add_time"] = p.LastMarketAdd ?? DateTime.MinValue }, ["p_n"] = p.Plate > 0 ? p.Plate : Players.IndexOf(p) + 1, ["lvl"] = Tables.Level(p.Exp), ["exp"] = p.Exp, ["md"] = p.MainDog, ["mp"] = p.MaxPower,
         ["p"] = p.Power, ["mm"] = p.MaxMoney, ["star"] = p.Star, ["love"] = p.Love, ["vipv"] = p.VipVal, ["viptl"] = 0, ["vipte"] = "",
         ["cl"] = p.Leaf, ["store_lvl"] = p.StoreLvl, ["family_id"] = FamilyOf(p)?.Id ?? 0, ["post"] = FamilyPost(p), ["ft"] = 0, ["beauty_cnt"] = p.BeautyCnt,
+        ["hcm"] = p.RobotHours, ["cme"] = p.CareEnergy, ["mte"] = Rules.RobotEnergy, ["acdf"] = p.AutoCare, ["c_t"] = p.CareAllow,
+        ["tr_ttl_ts"] = p.TreeWaterings, ["s_tr_t"] = p.ShakesToday, ["s_c_b_t"] = p.ShakesToday,
     };
 
     public J DogData(Player owner, Dog d, (int hu, int w, int c, int j) sub = default) => new J
     {
         ["ui"] = owner.Id, ["di"] = d.Id, ["store"] = d.Store, ["name"] = Num.B64(d.Name), ["t"] = d.Type, ["lv"] = Tables.Level(d.Exp),
         ["s"] = d.Sex, ["skin"] = d.Skin, ["e"] = d.Exp, ["hu"] = d.Hunger, ["w"] = d.Water, ["c"] = d.Clean, ["j"] = d.Joy, ["h"] = d.Health,
-        ["subhu"] = sub.hu, ["subw"] = sub.w, ["subc"] = sub.c, ["subj"] = sub.j, ["bt"] = BabyTime(d),
+        ["subhu"] = sub.hu, ["subw"] = sub.w, ["subc"] = sub.c, ["subj"] = sub.j, ["bt"] = BabyTime(d), ["g_c"] = d.Born,
         ["dog_data_json"] = new J { ["first_sex"] = d.FirstSex },
     };
 

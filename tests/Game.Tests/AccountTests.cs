@@ -30,7 +30,7 @@ public class AccountTests
     }
 
     /// <summary>After a logout the game starts again at level 0: the licence alert, the answer behind it, the login screen.</summary>
-    static void BackAtTheLoginScreen()
+    internal static void BackAtTheLoginScreen()
     {
         GameFixture.Until(() => Global.i != null && !Global.i.isEnterGame && Shows(LocalLang.NetConst.JUZI_TY), "the licence alert again");
         GameObject.Find("Global").SendMessage("DoChkBusi", "1");
@@ -47,15 +47,25 @@ public class AccountTests
         Run("tap okTt");
     }
 
-    static void LogInAsAlice()
+    static void LogInAsAlice() => LogInTo(AliceMail, AlicePw, "10001");
+
+    static void LogInTo(string mail, string pw, string id)
     {
-        LogInAs(AliceMail, AlicePw);
-        GameFixture.Until(() => House.i != null && Global.i.isEnterGame && LoginUi.i == null, "alice's house");
+        LogInAs(mail, pw);
+        GameFixture.Until(() => House.i != null && Global.i.isEnterGame && LoginUi.i == null, "the house of " + mail);
         // The daily reward screen opens on a login while the day's reward is not taken; the user closes it.
         GameFixture.Frames(60);
         if (Shows("picDayLine"))
             Run("tap picClose");
-        Assert.Equal("10001", DataFactory.MyUserId);
+        Assert.Equal(id, DataFactory.MyUserId);
+    }
+
+    /// <summary>Logs out and, on the login screen, in as another seeded player, to his house.</summary>
+    internal static void SwitchTo(string mail, string pw, string id)
+    {
+        Native.i.Logout(true);
+        BackAtTheLoginScreen();
+        LogInTo(mail, pw, id);
     }
 
     [Fact]

@@ -80,6 +80,10 @@ public class DogCareTests : IDisposable
         InfoUi.i.inputMsg = "Lucky";
         TapInfo("guiBtnNameMdf");
         GameFixture.Until(() => game.Alice.Dog(1).Name == "Lucky", "the name back");
+        // The details tab: the birth date the server keeps (g_c).
+        InfoUi.i.MouseUp(GameFixture.Field<GUITexture[]>(InfoUi.i, "guiBtns")[1], Vector3.zero);
+        GameFixture.Frames(2);
+        Assert.Contains("2024-03-02", Player.Program.Show());
         InfoUi.Unact();
     }
 
@@ -243,6 +247,19 @@ public class DogCareTests : IDisposable
         Assert.Equal(0, medicine.num);
         Assert.Equal("stand", State);
         GameFixture.ClearScreen();
+    }
+
+    [Fact]
+    public void HealthFallsWhileANeedIsBad()
+    {
+        // Dana's puppy Mocha (3 minutes a step), fed up to 35 of 100 an hour ago: 20 steps, her hunger bad (under 31) from the 5th.
+        GameServer.Dog d = game.User("10003").Dog(5);
+        lock (game.Server.World) { d.Hunger = 35; d.Updated = System.DateTime.Now.AddMinutes(-60); }
+        Assert.Equal("84", ((GameServer.J)game.As("10003", "d", "12", "ui", "10003", "di", "5")["dd"])["h"].ToString());
+        // Well kept, she loses no more.
+        lock (game.Server.World) { d.Hunger = 100; d.Updated = System.DateTime.Now.AddMinutes(-60); }
+        Assert.Equal("84", ((GameServer.J)game.As("10003", "d", "12", "ui", "10003", "di", "5")["dd"])["h"].ToString());
+        lock (game.Server.World) d.Health = 100;
     }
 
     [Fact]

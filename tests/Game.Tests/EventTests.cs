@@ -59,14 +59,27 @@ public class EventTests
     }
 
     [Fact]
-    public void ChartsListThePlayersByExperience()
+    public void EachChartTabRanksWhatItNames()
     {
-        CPhbDataMgr.i.OpenPhbUI(0);
-        GameFixture.Until(() => CPhbUI.IsOpen && CPhbDataMgr.i[0].Count > 0, "the ranking");
-
-        Assert.Contains(CPhbDataMgr.i[0], p => p.userId == "10001");
-        Assert.Contains(CPhbDataMgr.i[0], p => p.userId == "10002");
+        // A different player tops each tab: dana the levels (35), huahua the coins, doudou the popularity, bob the love.
+        lock (game.Server.World) { game.User("10006").Gm = 99999; game.User("10000").Popularity = 999; game.User("10002").Love = 9999; }
+        Tap("parkTt");
+        GameFixture.Until(() => Global.i.loc == Locale.Park, "the park");
+        Tap("picMenuParkOpen");
+        GameFixture.Frames(10);
+        Tap("picCharts");
+        GameFixture.Until(() => CPhbUI.IsOpen && CPhbDataMgr.i[0].Count > 0, "the level ranking");
+        Assert.Equal(("10003", 35), (CPhbDataMgr.i[0][0].userId, CPhbDataMgr.i[0][0].nUserCurValue));
+        foreach (var (tab, n, top, v) in new[] { ("ImgtbCoins", 1, "10006", 99999), ("ImgtbRenqi", 2, "10000", 999), ("ImgtbLove", 3, "10002", 9999), ("imgtbFamily", 4, "10002", 1200) })
+        {
+            Tap(tab);
+            GameFixture.Until(() => CPhbDataMgr.i[n].Count > 0 && CPhbUI.nCurDataType == n, "the ranking of tab " + n);
+            Assert.Equal((top, v), (CPhbDataMgr.i[n][0].userId, CPhbDataMgr.i[n][0].nUserCurValue));
+        }
+        // The family tab lists the families: the seeded one, with its head.
+        Assert.Equal(("Pawprints", "Bob"), (CPhbDataMgr.i[4][0].fname, CPhbDataMgr.i[4][0].userNickname));
         CPhbUI.Close();
+        SocialTests.GoHome();
     }
 
     [Fact]
@@ -121,7 +134,8 @@ public class EventTests
     public void SigningInCountsADayAndItsTierRewardGoesToTheBag()
     {
         lock (game.Server.World) { game.Alice.RegDays = 0; game.Alice.RegAt = null; game.Alice.Taken.Remove("register"); }
-        ActivityUI.OpenUI();
+        // The activity button shows while the activity window of the handshake lasts.
+        Tap("picActivity");
         GameFixture.Until(() => ActivityUI.i != null && ActivityUI.i.lbl_btn_register.text == LocalLang.ACTIVITY.BTN_REGISTER, "the sign-in tab");
         int had = Bag("30110001").Count;
 
@@ -155,23 +169,23 @@ public class EventTests
         DataFactory.MyUserData.rmbMoney += CareRobotMgr.SUPPLY_BONE;
         int bones = DataFactory.MyUserData.allRMB;
         bool auto = DataFactory.MyUserData.prop.m_bAutoCare;
-        // What UserUi's robot button does.
-        if (CareRobotMgr.i == null)
-            Application.LoadLevelAdditive("RobotUI");
-        else
-            CareRobotMgr.i.SetAct(true);
+        // Alice's robot has time left (upda hcm): its button is in her house.
+        GameFixture.ClearScreen();
+        Tap("picCareMach");
         GameFixture.Until(() => CareRobotMgr.i != null && Field<GUITexture>(CareRobotMgr.i, "guiSupply") != null, "the robot screen");
+        Assert.Contains("0/1000", Player.Program.Show());
 
-        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiSupply"), Vector3.zero);
+        Tap("robotSupply");
         GameFixture.Until(() => DataFactory.MyUserData.CareMachineEnergy == 10 * CareRobotMgr.SUPPLY_BONE, "the energy");
         Assert.Equal(bones - CareRobotMgr.SUPPLY_BONE, DataFactory.MyUserData.allRMB);
-        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiSwitch"), Vector3.zero);
+        Tap("robotSwitch");
         GameFixture.Until(() => DataFactory.MyUserData.prop.m_bAutoCare != auto, "the switch");
-        lock (game.Server.World) Assert.Equal(auto ? 0 : 1, game.Alice.CareSwitch);
+        lock (game.Server.World) Assert.Equal(!auto, game.Alice.AutoCare);
 
-        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiSwitch"), Vector3.zero);
+        Tap("robotSwitch");
         GameFixture.Until(() => DataFactory.MyUserData.prop.m_bAutoCare == auto, "the switch back");
-        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiClose"), Vector3.zero);
+        Tap("robotClose");
+        Assert.DoesNotContain("robotSupply", Player.Program.Show());
     }
 
     [Fact]

@@ -97,30 +97,30 @@ public class FamilyNewsTests
     }
 
     [Fact]
-    public void AliceFoundsAFamilyThatBobFindsAndJoins()
+    public void DanaJoinsTheFamilyAliceFounds()
     {
         InFamily("Pack", f =>
         {
             Assert.Equal(100, f.Posts["10001"]);
             Assert.Equal("Pack", FamilyMgr.i.self_familyInfo.f_name);
 
-            // Bob searches for it and applies; alice lets him in from the members screen.
-            Assert.Equal("0", game.As("10002", "familylist", "12", "name", CommonUtils.Base64Encode("pac"))["rm"]);
-            Assert.Equal("0", game.As("10002", "familypeople", "2", "id", f.Id.ToString())["rm"]);
+            // Dana (level 35, in no family) searches for it and applies; alice lets her in from the members screen.
+            Assert.Equal("0", game.As("10003", "familylist", "12", "name", CommonUtils.Base64Encode("pac"))["rm"]);
+            Assert.Equal("0", game.As("10003", "familypeople", "2", "id", f.Id.ToString())["rm"]);
             Click(FMainPageUI.i, FMainPageUI.i.btn_member);
             Click(FMembermgrUI.i, FMembermgrUI.i.btn_applyTab, "ClickTabBtn");
-            GameFixture.Until(() => FamilyMembersMgr.i.applyingSize == 1, "bob's application");
+            GameFixture.Until(() => FamilyMembersMgr.i.applyingSize == 1, "dana's application");
             FMembermgrUI.i.SendMessage("ClickItem", FMembermgrUI.i.t_otheritems.GetChild(0).gameObject);
             FMembermgrUI.i.SendMessage("GreenBtn");
-            GameFixture.Until(() => f.Posts["10002"] == 105, "bob in the family");
+            GameFixture.Until(() => f.Posts["10003"] == 105, "dana in the family");
             Assert.Equal(2, FamilyMgr.i.self_familyInfo.f_num);
 
-            // She puts him out again (drop tab), so that she, alone, can dismiss it.
+            // She puts her out again (drop tab), so that she, alone, can dismiss it.
             Click(FMembermgrUI.i, FMembermgrUI.i.btn_dropTab, "ClickTabBtn");
-            Transform bobRow = FMembermgrUI.i.t_otheritems.Cast<Transform>().First(t => t.GetComponent<FMItemEvent>().data?.t_userid == "10002");
-            FMembermgrUI.i.SendMessage("ClickItem", bobRow.gameObject);
+            Transform danaRow = FMembermgrUI.i.t_otheritems.Cast<Transform>().First(t => t.GetComponent<FMItemEvent>().data?.t_userid == "10003");
+            FMembermgrUI.i.SendMessage("ClickItem", danaRow.gameObject);
             FMembermgrUI.i.SendMessage("YellowBtn");
-            GameFixture.Until(() => !f.Posts.ContainsKey("10002"), "bob put out");
+            GameFixture.Until(() => !f.Posts.ContainsKey("10003"), "dana put out");
             Assert.Equal(1, FamilyMgr.i.self_familyInfo.f_num);
             FMembermgrUI.i.SendMessage("Close");
         });

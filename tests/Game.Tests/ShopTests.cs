@@ -118,30 +118,30 @@ public class ShopTests
     [Fact]
     public void DogStorageOpensFromLevel30AndSavesTheFloors()
     {
-        GUITexture storage = Field<GUITexture>(UserUi.i, "guiStorage");
-        int level = Me.level;
-        Me.level = Constants.storageOpenLv - 1;
-        UserUi.i.MouseUp(storage, Vector3.zero);
+        // Alice, at level 5, is told the level it needs (what a tap on the button calls: her robot's button, as wide as
+        // its placeholder picture, covers its centre); dana, at 35, opens it.
+        UserUi.i.MouseUp(Field<GUITexture>(UserUi.i, "guiStorage"), Vector3.zero);
         GameFixture.Frames(10);
         Assert.True(StorageUI.i == null && TipDlg.i.gameObject.activeSelf);
         TipDlg.i.SendMessage("OnClickOK");
-        Me.level = Constants.storageOpenLv;
+        AccountTests.SwitchTo("dana@example.com", "dana123", "10003");
         try
         {
+            GameServer.Dog dog = game.User("10003").Dogs[0];
             // A stale place on the server: saving the screen's floors puts the dog back where the game has it.
-            lock (game.Server.World) game.Alice.Dogs[0].Store = 2;
-            UserUi.i.MouseUp(storage, Vector3.zero);
+            lock (game.Server.World) dog.Store = 2;
+            Tap(Field<GUITexture>(UserUi.i, "guiStorage"));
             GameFixture.Until(() => StorageUI.i != null && StorageUI.i.isAct, "the dog storage");
-            Assert.Contains(StorageMgr.i.storageDic[1], d => d.dogId == game.Alice.Dogs[0].Id);
+            Assert.Contains(StorageMgr.i.storageDic[1], d => d.dogId == dog.Id);
             StorageUI.i.OnClickButtons(StorageUI.i.ok.gameObject);
             GameFixture.Frames(2);
             TipDlg.i.SendMessage("OnClickOK");
-            GameFixture.Until(() => game.Alice.Dogs[0].Store == 1, "the floors saved");
+            GameFixture.Until(() => dog.Store == 1, "the floors saved");
             GameFixture.Until(() => StorageUI.i == null || !StorageUI.i.isAct, "the storage closed");
         }
         finally
         {
-            Me.level = level;
+            AccountTests.SwitchTo("alice@example.com", "alice123", "10001");
         }
     }
 

@@ -102,13 +102,17 @@ public class SocialTests
     [Fact]
     public void VisitBobsHouseAndComeBack()
     {
+        // Bob lets his friends look after his dogs (u/17): his house, asked anew, comes with it.
+        Assert.Equal("0", game.As(Bob, "u", "17", "c_swit", ((int)CareType.Friend).ToString())["rm"]);
+        Field<Dictionary<string, float>>(ParkMgr.i, "prevVstTimes").Remove(Bob);
         try
         {
             Assert.True(ParkMgr.i.VisitUser(Bob));
-            GameFixture.Until(() => DataFactory.VisitUserId == Bob && Global.i.loc == Locale.Room, "bob's house");
+            GameFixture.Until(() => DataFactory.VisitUserId == Bob && !Global.i.IsMyRoom && Global.i.loc == Locale.Room, "bob's house");
             Assert.False(Global.i.IsMyRoom);
             Assert.Equal("Bob", DataFactory.OUserData.NickName);
             Assert.Equal("Coco", DataFactory.OUserData.mainDogData.Name);
+            Assert.Equal(CareType.Friend, DataFactory.OUserData.allowCare);
         }
         finally
         {
