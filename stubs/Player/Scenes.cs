@@ -15,7 +15,8 @@ namespace Player
         static readonly string[][] table =
         {
             new[] { "PreLoad", "PreLoadUI" },
-            new[] { "Load", "Global", "LoadUi@Global/LoadUi", "NoticeUi@Global/NoticeUi", "DarkUi@Global/DarkUi", "NewDarkUI@Global/NewDarkUI", "MsgConfirmUI@Global/MsgConfirmUI", "TipDlg@Global/TipDlg", "FingerManager@Global", "DogRef@Global/DogRef", "BaseCam@Global/cam" },
+            new[] { "Load", "Global", "LoadUi@Global/LoadUi", "NoticeUi@Global/NoticeUi", "DarkUi@Global/DarkUi", "NewDarkUI@Global/NewDarkUI", "MsgConfirmUI@Global/MsgConfirmUI", "TipDlg@Global/TipDlg", "FingerManager@Global", "DogRef@Global/DogRef", "BaseCam@Global/cam",
+                "UIButtonMessage@Global/TipDlg/m_okBtn=OnClickOK", "UIButtonMessage@Global/TipDlg/m_cancalBtn=OnClickCancel", "UIButtonMessage@Global/TipDlg/m_btn=OnClose" },
             new[] { "LoginUi", "LoginUi" },
             new[] { "Adopt", "Adopt", "AdoptHouse@Adopt/currHouse" },
             new[] { "ConfirmUi", "ConfirmUi" },
@@ -52,8 +53,13 @@ namespace Player
                 "MarketListItemAttr@MarketUI/m_listItemPrefab", "TextMesh@MarketUI/m_listItemPrefab/m_btn*/label", "UIButtonMessage@MarketUI/m_listItemPrefab=OnBtnClick",
                 "UIButtonMessage@MarketUI/m_listItemPrefab/m_btn*=OnBtnClick", "GetMoreItemAttr@MarketUI/m_getMoreItemPrefab", "UIButtonMessage@MarketUI/m_getMoreItemPrefab=OnBtnClick" },
             new[] { "MarketAuctionUI", "MarketAuctionUI", "MarketBagUI@MarketAuctionUI/m_bagUI", "TabItemAttr@MarketAuctionUI/m_bagUI/m_tabs*", "MarketAddUI@MarketAuctionUI/m_bagUI/m_addUI",
-                "YxInput@MarketAuctionUI/m_bagUI/m_addUI/m_input", "YxInput@MarketAuctionUI/m_bagUI/m_addUI/m_inputDes", "MarketItemAttr@MarketAuctionUI/m_bagUI/m_marketItemPrefab", "DogCardAttr@MarketAuctionUI/m_bagUI/m_dogCardPrefab" },
-            new[] { "MarketDetailUI", "MarketDetailUI" },
+                "YxInput@MarketAuctionUI/m_bagUI/m_addUI/m_input", "YxInput@MarketAuctionUI/m_bagUI/m_addUI/m_inputDes", "MarketItemAttr@MarketAuctionUI/m_bagUI/m_marketItemPrefab", "DogCardAttr@MarketAuctionUI/m_bagUI/m_dogCardPrefab",
+                "UIButtonMessage@MarketAuctionUI/m_btnClose=OnBtnClick", "UIButtonMessage@MarketAuctionUI/m_bagUI/m_tabs*=OnBtnClick",
+                "UIButtonMessage@MarketAuctionUI/m_bagUI/m_marketItemPrefab=OnBtnClick", "UIButtonMessage@MarketAuctionUI/m_bagUI/m_dogCardPrefab=OnBtnClick",
+                "UIButtonMessage@MarketAuctionUI/m_bagUI/m_dogCardPrefab/m_btnDetail=OnBtnClick", "UIButtonMessage@MarketAuctionUI/m_bagUI/m_addUI/m_btn*=OnBtnClick", "UISprite@MarketAuctionUI/m_bagUI/m_addUI/m_btn*/bg",
+                "UICheckbox@MarketAuctionUI/m_bagUI/m_addUI/m_CheckGold=OnActivate" },
+            new[] { "MarketDetailUI", "MarketDetailUI", "DogCardAttr@MarketDetailUI/m_dogCard", "UIButtonMessage@MarketDetailUI/m_btnClose=OnBtnClick",
+                "TextMesh@MarketDetailUI/m_gItemDes/label", "TextMesh@MarketDetailUI/m_gDogDes/label" },
             new[] { "AuctionHouse", "AuctionHouseScene", "AuctionHouseShowInfo@AuctionHouseScene/showInfo", "ShowItemInHouse@AuctionHouseScene/goItemPrefab", "BaseCam@AuctionHouseScene/cam" },
             new[] { "AuctionHouseUI", "AuctionHouseUI", "AuctionHousePreviewUI@AuctionHouseUI/m_tranPreviewUI", "YxInput@AuctionHouseUI/m_tranPreviewUI/m_inputAuctionPrice", "AuctionHouseSettingUI",
                 "YxInput@AuctionHouseSettingUI/input_RateMoney", "YxInput@AuctionHouseSettingUI/input_Name", "YxInput@AuctionHouseSettingUI/input_Des" },
@@ -130,7 +136,8 @@ namespace Player
         };
 
         // Serialized GameObject fields ("Class.field") that held a prefab the script instantiates (not a part of the scene).
-        static readonly string[] prefabFields = { "MarketUI.m_listItemPrefab", "MarketUI.m_getMoreItemPrefab" };
+        static readonly string[] prefabFields = { "MarketUI.m_listItemPrefab", "MarketUI.m_getMoreItemPrefab",
+            "MarketBagUI.m_marketItemPrefab", "MarketBagUI.m_dogCardPrefab" };
 
         // Resources prefab path -> the script classes the prefab held.
         static readonly string[][] prefabs =
@@ -145,6 +152,7 @@ namespace Player
         // local position, Euler angles and scale ("-" keeps one as made).
         static readonly Dictionary<string, string> places = new Dictionary<string, string>
         {
+            { "Global/TipDlg/m_okBtn", "-60 -100 -900" }, { "Global/TipDlg/m_cancalBtn", "60 -100 -900" }, { "Global/TipDlg/m_btn", "0 -100 -900" },
         };
 
         static Vector3? Vector(string s)

@@ -842,14 +842,15 @@ namespace UnityEngine
         // The layer of the NGUI screens, which the UI camera sees (and no other scene camera needs).
         public const int UILayer = 5;
 
-        // An NGUI button as its prefab held it: a box collider and a message to the handler above it.
+        // An NGUI button as its prefab held it: a box collider and a message to the handler above it (a checkbox: its
+        // event to its receiver).
         static void Button(Component message, string function)
         {
             Transform to = message.transform;
             while (to != null && !to.go.components.Exists(c => c is MonoBehaviour && FindMethod(c.GetType(), function, true) != null)) to = to.parentTr;
             Type t = message.GetType();
             t.GetField("functionName").SetValue(message, function);
-            t.GetField("target").SetValue(message, to != null ? to.go : null);
+            (t.GetField("target") ?? t.GetField("eventReceiver")).SetValue(message, to != null ? to.go : null);
             if (message.go.GetComponents(typeof(Collider)).Length == 0) AddComponent(message.go, typeof(BoxCollider), false);
         }
 
