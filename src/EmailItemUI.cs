@@ -23,7 +23,7 @@ public class EmailItemUI : MonoBehaviour
         m_lblState.text = m_data.nReadState == 2 ? LocalLang.READED : LocalLang.UNREAD;
     }
 
-    void OnClick()
+    void OnBtnClick()
     {
         if (m_data != null && AuctionEmailUI.i != null) AuctionEmailUI.i.SetRightData(m_data, this);
     }

@@ -52,7 +52,7 @@ public class ShowItemInHouse : MonoBehaviour
         AuctionHouseScene.i.ShowItemInfo(m_data, transform);
     }
 
-    void OnClick()
+    void OnBtnClick()
     {
         if (m_data == null) return;
         if (m_data.itemType == 0)

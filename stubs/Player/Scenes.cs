@@ -60,15 +60,29 @@ namespace Player
                 "UICheckbox@MarketAuctionUI/m_bagUI/m_addUI/m_CheckGold=OnActivate" },
             new[] { "MarketDetailUI", "MarketDetailUI", "DogCardAttr@MarketDetailUI/m_dogCard", "UIButtonMessage@MarketDetailUI/m_btnClose=OnBtnClick",
                 "TextMesh@MarketDetailUI/m_gItemDes/label", "TextMesh@MarketDetailUI/m_gDogDes/label" },
-            new[] { "AuctionHouse", "AuctionHouseScene", "AuctionHouseShowInfo@AuctionHouseScene/showInfo", "ShowItemInHouse@AuctionHouseScene/goItemPrefab", "BaseCam@AuctionHouseScene/cam" },
-            new[] { "AuctionHouseUI", "AuctionHouseUI", "AuctionHousePreviewUI@AuctionHouseUI/m_tranPreviewUI", "YxInput@AuctionHouseUI/m_tranPreviewUI/m_inputAuctionPrice", "AuctionHouseSettingUI",
-                "YxInput@AuctionHouseSettingUI/input_RateMoney", "YxInput@AuctionHouseSettingUI/input_Name", "YxInput@AuctionHouseSettingUI/input_Des" },
+            new[] { "AuctionHouse", "AuctionHouseScene", "AuctionHouseShowInfo@AuctionHouseScene/showInfo", "ShowItemInHouse@AuctionHouseScene/goItemPrefab", "BaseCam@AuctionHouseScene/cam",
+                "UIButtonMessage@AuctionHouseScene/goItemPrefab=OnBtnClick" },
+            new[] { "AuctionHouseUI", "AuctionHouseUI", "AuctionHousePreviewUI@AuctionHouseUI/m_tranPreviewUI", "YxInput@AuctionHouseUI/m_tranPreviewUI/m_objSellerCantSee/m_inputAuctionPrice", "AuctionHouseSettingUI",
+                "YxInput@AuctionHouseSettingUI/input_RateMoney", "YxInput@AuctionHouseSettingUI/input_Name", "YxInput@AuctionHouseSettingUI/input_Des",
+                "UIButtonMessage@AuctionHouseUI/m_objSettingBtn=OnClickSettingUI", "UIButtonMessage@AuctionHouseUI/btnExit=OnClickExitHouse", "UIButtonMessage@AuctionHouseUI/btnRefresh=OnClickRefreshBtn",
+                "UIButtonMessage@AuctionHouseUI/m_tranPreviewUI/m_btnSee=OnClickLeftBtn", "UIButtonMessage@AuctionHouseUI/m_tranPreviewUI/btnRight=OnClickRightBtn",
+                "UIButtonMessage@AuctionHouseUI/m_tranPreviewUI/btnVisit=OnClickVisitBtn", "UIButtonMessage@AuctionHouseUI/m_tranPreviewUI/btnClose=OnClickCloseBtn",
+                "UICheckbox@AuctionHouseUI/m_tranPreviewUI/m_objSellerCantSee/m_CheckAuction=OnActivate", "TextMesh@AuctionHouseUI/m_tranPreviewUI/m_objBuyerCantSee/m_lblURTopPricePerson",
+                "UIButtonMessage@AuctionHouseSettingUI/btnModify=OnClickModifyBtn", "UIButtonMessage@AuctionHouseSettingUI/btnCancel=OnClickCancelBtn" },
             new[] { "AuctionStreet", "AuctionStreetScene", "ZoneUnit@AuctionStreetScene/m_ZoneUnit", "ZoneItem@AuctionStreetScene/m_ZoneUnit/house*", "ZoneHouse@AuctionStreetScene/m_ZoneUnit/house*", "NbInfo@AuctionStreetScene/NbInfo", "BaseCam@AuctionStreetScene/cam" },
             new[] { "AuctionStreetUI", "AuctionStreetUI", "AuctionHomeInfoUI@AuctionStreetUI/homeInfo", "AuctionStoreItemDetailUI@AuctionStreetUI/m_storeDetailUI!",
-                "YxInput@AuctionStreetUI/m_storeDetailUI/input_RateMoney", "YxInput@AuctionStreetUI/m_storeDetailUI/input_Name", "YxInput@AuctionStreetUI/m_storeDetailUI/input_Des" },
-            new[] { "AuctionEmailUI", "AuctionEmailUI", "EmailItemUI@AuctionEmailUI/m_objEmailItemRes" },
-            new[] { "AuctionMarketUI", "AuctionMarketUI", "AuctionDogCardAttr@AuctionMarketUI/m_dogCardPrefab", "YxInput@AuctionMarketUI/m_inputPrice", "YxInput@AuctionMarketUI/m_inputFixedPrice", "YxInput@AuctionMarketUI/m_inputDes" },
-            new[] { "AuctionMarketDetailUI", "AuctionMarketDetailUI" },
+                "YxInput@AuctionStreetUI/m_storeDetailUI/input_RateMoney", "YxInput@AuctionStreetUI/m_storeDetailUI/input_Name", "YxInput@AuctionStreetUI/m_storeDetailUI/input_Des",
+                "UIButtonMessage@AuctionStreetUI/m_btnEmail=OnBtnClick", "UIButtonMessage@AuctionStreetUI/m_btnOpenStore=OnBtnClick", "UIButtonMessage@AuctionStreetUI/homeInfo/homeInfoPanel/btnVisit=Visit",
+                "UIButtonMessage@AuctionStreetUI/m_storeDetailUI/btnBuy=OnClickBuyBtn", "UIButtonMessage@AuctionStreetUI/m_storeDetailUI/btnCancel=OnClickCancelBtn" },
+            new[] { "AuctionEmailUI", "AuctionEmailUI", "EmailItemUI@AuctionEmailUI/m_objEmailItemRes", "UIButtonMessage@AuctionEmailUI/m_objEmailItemRes=OnBtnClick",
+                "UIButtonMessage@AuctionEmailUI/btnClose=OnClickCloseBtn", "UIButtonMessage@AuctionEmailUI/btnClear=OnClickClearBtn",
+                "UIButtonMessage@AuctionEmailUI/m_objRightPanel/btnRightClose=OnClickRightCloseBtn", "UIButtonMessage@AuctionEmailUI/m_objRightPanel/btnConfirm=SendReadMsg" },
+            new[] { "AuctionMarketUI", "AuctionMarketUI", "AuctionDogCardAttr@AuctionMarketUI/m_dogCardPrefab", "YxInput@AuctionMarketUI/m_gAddPanel/m_inputPrice",
+                "YxInput@AuctionMarketUI/m_gAddPanel/m_inputFixedPrice", "YxInput@AuctionMarketUI/m_gAddPanel/m_inputDes",
+                "UIButtonMessage@AuctionMarketUI/m_btnClose=OnBtnClick", "UIButtonMessage@AuctionMarketUI/m_btnDogTab=OnBtnClick", "UIButtonMessage@AuctionMarketUI/m_btnItemTab=OnBtnClick",
+                "UIButtonMessage@AuctionMarketUI/m_gAddPanel/m_btnAdd=OnBtnClick", "UICheckbox@AuctionMarketUI/m_gAddPanel/m_CheckGold=OnActivate",
+                "UIButtonMessage@AuctionMarketUI/m_itemPrefab=OnBtnClick", "UIButtonMessage@AuctionMarketUI/m_dogCardPrefab=OnBtnClick", "UIButtonMessage@AuctionMarketUI/m_dogCardPrefab/m_btnDetail=OnBtnClick" },
+            new[] { "AuctionMarketDetailUI", "AuctionMarketDetailUI", "UIButtonMessage@AuctionMarketDetailUI/m_btnClose=OnBtnClick" },
             new[] { "Family", "FamilyUI", "FMainPageUI@FamilyUI/FMainPageUI", "YxInput@FamilyUI/FMainPageUI/yx_input",
                 "FJuanXianUI@FamilyUI/FMainPageUI/t_JuanXianUI!", "YxInput@FamilyUI/t_JuanXianUI/yx_input", "FMemberLookUI@FamilyUI/FMainPageUI/t_MemberLookUI!",
                 "FMembermgrUI@FamilyUI/FMainPageUI/t_MembermgrUI!", "YxInput@FamilyUI/t_MembermgrUI/yx_input",
@@ -137,7 +151,8 @@ namespace Player
 
         // Serialized GameObject fields ("Class.field") that held a prefab the script instantiates (not a part of the scene).
         static readonly string[] prefabFields = { "MarketUI.m_listItemPrefab", "MarketUI.m_getMoreItemPrefab",
-            "MarketBagUI.m_marketItemPrefab", "MarketBagUI.m_dogCardPrefab" };
+            "MarketBagUI.m_marketItemPrefab", "MarketBagUI.m_dogCardPrefab",
+            "AuctionHouseScene.goItemPrefab", "AuctionMarketUI.m_itemPrefab", "AuctionMarketUI.m_dogCardPrefab", "AuctionEmailUI.m_objEmailItemRes" };
 
         // Resources prefab path -> the script classes the prefab held.
         static readonly string[][] prefabs =
@@ -152,6 +167,7 @@ namespace Player
         // local position, Euler angles and scale ("-" keeps one as made).
         static readonly Dictionary<string, string> places = new Dictionary<string, string>
         {
+            { "AuctionHouseScene/sprBg", "0 0 1" }, { "AuctionStreetUI/homeInfo/homeInfoPanel/btnVisit", "0 -60 -1" },
             { "Global/TipDlg/m_okBtn", "-60 -100 -900" }, { "Global/TipDlg/m_cancalBtn", "60 -100 -900" }, { "Global/TipDlg/m_btn", "0 -100 -900" },
         };
 

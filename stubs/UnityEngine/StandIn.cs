@@ -740,7 +740,7 @@ namespace UnityEngine
                     }
                 }
                 Link(made);
-                PlaceButtons(buttons);
+                PlaceButtons(buttons, roots);
                 foreach (var place in places)
                 {
                     string[] path = place.Key.Split('/');
@@ -857,13 +857,14 @@ namespace UnityEngine
         static GameObject uiCamera;
 
         // Each button of an NGUI screen has its own place on the screen (a cell of a grid over it, in the screen's pixels, as
-        // NGUI's root lays its screens out), in front of the screens loaded before; the UI camera, made with the first
-        // screen, looks at them.
-        static void PlaceButtons(List<GameObject> buttons)
+        // NGUI's root lays its screens out), in front of the screens loaded before, as is the rest of a screen loaded over
+        // them (its lists); the UI camera, made with the first screen, looks at them.
+        static void PlaceButtons(List<GameObject> buttons, List<GameObject> over)
         {
             if (buttons.Count == 0) return;
             if (uiCamera == null || uiCamera.destroyed)
             {
+                over = null;
                 uiCamera = new GameObject("UICamera") { layer = UILayer, keepOnLoad = true };
                 Camera cam = (Camera)AddComponent(uiCamera, typeof(Camera), false);
                 cam.orthographic = true;
@@ -876,6 +877,7 @@ namespace UnityEngine
                 AddComponent(uiCamera, FindType("UICamera"), true);
             }
             float front = -(++uiScreens);
+            if (over != null) foreach (GameObject root in over) if (root.layer == UILayer) root.transform.position = new Vector3(0f, 0f, front);
             for (int i = 0; i < buttons.Count; i++)
             {
                 int col = i % 11, row = i / 11 % 11;
