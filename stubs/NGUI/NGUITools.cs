@@ -4,9 +4,13 @@ using UnityEngine;
 
 public static class NGUITools
 {
+	// As NGUI's Activate did: switching a window on switches on its parts too (the window then hides what it doesn't show).
 	public static void SetActive(GameObject go, bool state)
 	{
 		go.SetActive(state);
+		if (state)
+			foreach (Transform child in go.transform)
+				SetActive(child.gameObject, true);
 	}
 
 	public static void SetActiveSelf(GameObject go, bool state)
