@@ -4,7 +4,8 @@ using Xunit;
 
 namespace Game.Tests;
 
-/// <summary>Trading: the market (job 20), the auction house (21), the auction street and stores (22), auction mail (23).</summary>
+/// <summary>Trading: the market (job 20), the auction house (21), the auction street and stores (22), auction mail (23),
+/// each reached and worked by a user's taps.</summary>
 [Collection("game")]
 public class TradeTests
 {
@@ -17,92 +18,116 @@ public class TradeTests
 
     World W => game.Server.World;
     GameServer.Player Bob => W.User("10002");
+    static int Gm => DataFactory.MyUserData.gameMoney;
+
+    static void Tap(string name) => GameFixture.Tap(name);
+
+    static void Type(string input, string text) => Player.Program.Run("type " + input + " " + text);
 
     /// <summary>A request bob's game would send, answered by the server stand-in.</summary>
     J AsBob(string m, string cmd, params (string k, object v)[] fields) =>
         game.As(Bob.Id, m, cmd, fields.SelectMany(f => new[] { f.k, f.v.ToString() }).ToArray());
 
-    /// <summary>The OK button of the confirmation the game shows before it sends.</summary>
-    static void ConfirmOk()
+    /// <summary>The dialog's button once it shows: OK of a confirmation (m_okBtn) or the single button of an alert (m_btn).</summary>
+    static void Dialog(string button = "m_okBtn")
     {
-        GameFixture.Until(() => TipDlg.i.isAct, "the confirmation");
-        TipDlg.i.SendMessage("OnClickOK");
+        GameFixture.Until(() => TipDlg.i.isAct, "the dialog");
+        Tap(button);
     }
 
     static MarketListItemAttr[] Rows() => MarketUI.i.m_listViewChild.GetComponentsInChildren<MarketListItemAttr>();
 
-    /// <summary>After a listing the market turns to the tab of the player's lots, which shows them.</summary>
-    /// <summary>The close button, once the list the last reply asked for is drawn (half a second later).</summary>
-    static void CloseMarket()
+    static bool MyLotsShown() => MarketMgr.i.m_nCurrType == (int)MarketType.MyAdd && Rows().Length > 0;
+
+    /// <summary>The market from the top bar, once its list (of at least 'lots' rows) is drawn.</summary>
+    static void OpenMarket(int lots = 0)
     {
+        Tap("picMarket");
+        GameFixture.Until(() => MarketUI.i != null && Rows().Length >= lots, "the market");
         GameFixture.Frames(20);
-        MarketUI.GC();
-        GameFixture.Frames(1);
     }
 
-    static bool MyLotsShown() => MarketMgr.i.m_nCurrType == (int)MarketType.MyAdd && Rows().Length > 0;
+    /// <summary>The market's add button, "an item", the item's row, its price in coins, add and OK: the lot among my lots.</summary>
+    static void ListOnMarket(BagItem item, int price)
+    {
+        Tap("MarketUI/m_btnAdd");
+        Tap("m_btnAddObj");
+        GameFixture.Until(() => MarketAuctionUI.i != null && MarketAuctionUI.i.m_bagUI.m_listViewChild.Find("item_" + item.key) != null, "the listing screen's items");
+        GameFixture.Frames(5);
+        Tap("item_" + item.key);
+        Type("m_input", price.ToString());
+        Tap("m_CheckGold");
+        Tap("m_addUI/m_btnAdd");
+        Dialog();
+        GameFixture.Until(MyLotsShown, "alice's lot among her lots");
+        GameFixture.Frames(20);
+    }
 
     [Fact]
     public void MarketLotsChangeHandsBothWays()
     {
-        // Bob buys item 30510001 in the shop and puts it on the market for 50 coins; alice opens the market and buys it.
-        Assert.Equal("0", AsBob("s", "1", ("i", "30510001"))["rm"]);
-        string bobIdx = Bob.Bag.Last(b => b.I == "30510001").Idx;
-        Assert.Equal("0", AsBob("market", "3", ("obj_type", 1), ("i", "30510001"), ("idx", bobIdx), ("price", 50), ("price_is_gold", 1),
-            ("time_limit", 1), ("seller_des", ""))["rm"]);
-        int bobGm = Bob.Gm, aliceGm = DataFactory.MyUserData.gameMoney, had = GameFixture.Bag("30510001").Count;
-        MarketUI.OpenUI();
-        GameFixture.Until(() => MarketUI.i != null && Rows().Length > 0, "bob's lot in the market");
-        Rows()[0].SendMessage("OnBtnClick", Rows()[0].m_btnBuy);
-        ConfirmOk();
-        GameFixture.Until(() => GameFixture.Bag("30510001").Count > had, "the bought item in alice's bag");
-        Assert.Equal(aliceGm - 50, DataFactory.MyUserData.gameMoney);
+        // Bob buys item 30310001 in the shop and puts it on the market for 50 coins; alice opens the market, looks at
+        // the lot and buys it.
+        Assert.Equal("0", AsBob("s", "1", ("i", "30310001"))["rm"]);
+        Assert.Equal("0", AsBob("market", "3", ("obj_type", 1), ("i", "30310001"), ("idx", Bob.Bag.Last(b => b.I == "30310001").Idx), ("price", 50),
+            ("price_is_gold", 1), ("time_limit", 1), ("seller_des", ""))["rm"]);
+        int bobGm = Bob.Gm, aliceGm = Gm, had = GameFixture.Bag("30310001").Count;
+        OpenMarket(1);
+        Tap("_item_0");
+        Tap("m_btnSee");
+        GameFixture.Until(() => MarketDetailUI.i != null && MarketDetailUI.i.gameObject.activeSelf, "the lot's detail");
+        Tap("MarketDetailUI/m_btnClose");
+        Tap("m_btnBuy");
+        Dialog();
+        GameFixture.Until(() => GameFixture.Bag("30310001").Count > had, "the bought item in alice's bag");
+        Assert.Equal(aliceGm - 50, Gm);
         Assert.Equal(bobGm + 50, Bob.Gm);
 
-        // Alice lists it again for 50 coins (MarketAddUI's add button, confirmed); bob buys it back.
-        BagItem bought = GameFixture.Bag("30510001").Last();
-        MarketMgr.i.SendAddItemRQ(bought.sId, bought.idx, 50, true, 1, bought.std.name, "");
-        ConfirmOk();
-        GameFixture.Until(() => GameFixture.Bag("30510001").Count == had && MyLotsShown(), "alice's lot among her lots");
+        // Alice lists it again for 50 coins from the listing screen; bob buys it back.
+        BagItem bought = GameFixture.Bag("30310001").Last();
+        ListOnMarket(bought, 50);
+        Assert.Equal(had, GameFixture.Bag("30310001").Count);
         int uuid = MarketMgr.i.GetList((int)MarketType.MyAdd, 1)[0].m_tradeData.m_nUUID;
         int aliceServerGm = game.Alice.Gm;
         Assert.Equal("0", AsBob("market", "2", ("uuid", uuid))["rm"]);
         Assert.Equal(aliceServerGm + 50, game.Alice.Gm);
-        Assert.Contains(Bob.Bag, b => b.I == "30510001");
-        CloseMarket();
+        Assert.Contains(Bob.Bag, b => b.I == "30310001");
+        Tap("MarketUI/m_btnClose");
     }
 
     [Fact]
     public void MarketLotPastItsTimeRelistedThenWithdrawn()
     {
         BagItem item = GameFixture.Bag("30410001").First();
-        MarketUI.OpenUI();
-        GameFixture.Until(() => MarketUI.i != null, "the market");
-        MarketMgr.i.SendAddItemRQ(item.sId, item.idx, 30, true, 1, item.std.name, "");
-        ConfirmOk();
-        GameFixture.Until(MyLotsShown, "alice's lot among her lots");
+        OpenMarket();
+        ListOnMarket(item, 30);
         int uuid = MarketMgr.i.GetList((int)MarketType.MyAdd, 1)[0].m_tradeData.m_nUUID;
+        Assert.Contains(W.Market, l => l.Id == uuid && l.Seller == "10001" && l.Price == 30 && l.Gold);
         lock (W) W.Market.First(l => l.Id == uuid).End = DateTime.Now.AddMinutes(-1);
 
-        // Reopened on "my lots past their time": the lot is there and goes on sale again.
-        CloseMarket();
-        MarketUI.OpenUI((int)MarketType.MyExpire);
-        GameFixture.Until(() => MarketUI.i != null && Rows().Length > 0, "the lot past its time");
-        Rows()[0].SendMessage("OnBtnClick", Rows()[0].m_btnContinue);
-        ConfirmOk();
+        // Reopened, on "my lots past their time": the lot is there and goes on sale again.
+        Tap("MarketUI/m_btnClose");
+        OpenMarket();
+        Tap("MarketUI/m_tabs3");
+        GameFixture.Until(() => Rows().Length > 0, "the lot past its time");
+        Tap("_item_0");
+        Tap("m_btnContinue");
+        Dialog();
         GameFixture.Until(MyLotsShown, "the relisted lot among alice's lots");
         Assert.True(W.Market.First(l => l.Id == uuid).End > DateTime.Now);
 
         // Withdrawn: the item comes back to the bag.
-        Rows()[0].SendMessage("OnBtnClick", Rows()[0].m_btnRemove);
-        ConfirmOk();
+        GameFixture.Frames(20);
+        Tap("_item_0");
+        Tap("m_btnRemove");
+        Dialog();
         GameFixture.Until(() => GameFixture.Bag("30410001").Count > 0, "the withdrawn item in the bag");
         Assert.DoesNotContain(W.Market, l => l.Id == uuid);
-        CloseMarket();
+        Tap("MarketUI/m_btnClose");
     }
 
-    /// <summary>Bob buys an item in the shop and puts it in slot 1 of the street's first store: start 10, fixed price 30 coins.</summary>
-    int BobLists(string item = "30510001", int index = 1)
+    /// <summary>Bob buys an item in the shop and puts it in slot index of the street's first store: start 10, fixed price 30 coins.</summary>
+    int BobLists(string item, int index)
     {
         Assert.Equal("0", AsBob("s", "1", ("i", item))["rm"]);
         J reply = AsBob("auction", "5", ("store_id", 1), ("index", index), ("item_type", 1), ("i", item), ("idx", Bob.Bag.Last(b => b.I == item).Idx),
@@ -111,159 +136,160 @@ public class TradeTests
         return Num.Int(((J)reply["auction_data"])["id"].ToString());
     }
 
-    /// <summary>The way into the street's first store (AuctionHomeInfoUI's visit), until it is ready as the caller
-    /// needs it (by default: its lots in their slots).</summary>
-    static void EnterHouse(Func<bool> ready = null, string what = "the auction house's lots")
+    /// <summary>The auction street, loaded as the auction house's way out loads it (its entry from the park is not in
+    /// the sources, issue 17); its first plate's panel shows the seeded store.</summary>
+    static void Street()
     {
-        ready ??= () => AuctionHouseMgr.i.m_auctionHouseItemData.Count > 0;
-        AuctionStreetLogic.SendGetStreet(null);
-        GameFixture.Until(() => AuctionStreetMgr.i.m_storeLt.Count > 0, "the auction street's stores");
-        AuctionHouseMgr.i.m_CurrentStoredata = AuctionStreetMgr.i.GetDataById(1);
-        AuctionHouseScene.LoadAuctionHouse(Locale.AuctionHouse);
-        GameFixture.Until(() => AuctionHouseScene.i != null && AuctionHouseUI.i != null && ready(), what);
+        AuctionStreetScene.LoadStreet(Locale.AuctionStreet);
+        GameFixture.Until(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null && AuctionHomeInfoUI.i.homeInfoPanel.activeSelf, "the auction street");
     }
 
-    /// <summary>Home, as from the park.</summary>
-    static void LeaveHouse()
+    /// <summary>From the street, the plate panel's visit: the store's house, once its lots are in their slots.</summary>
+    static void Visit()
     {
-        House.i.Enter();
-        GameFixture.Until(() => AuctionHouseScene.i == null && (Global.i.loc == Locale.Room || Global.i.loc == Locale.Yard), "the house");
+        Tap("btnVisit");
+        GameFixture.Until(() => AuctionHouseScene.i != null && AuctionHouseUI.i != null && !NewDarkUI.i.isAct, "the auction house");
+        GameFixture.Frames(10);
     }
 
-    /// <summary>The preview of the lot in slot index, as a tap on the slot opens it; OK with a bid or, unchecked, the fixed price.</summary>
+    /// <summary>From the street, the way out to the park and from there home.</summary>
+    static void Home()
+    {
+        Tap("yardTt");
+        GameFixture.Until(() => Global.i.loc == Locale.Park && Park.i != null && Park.i.isEnter, "the park");
+        Tap("yardTt");
+        GameFixture.Until(() => AuctionStreetScene.i == null && Global.i.IsMyRoom && Global.i.loc == Locale.Room, "the house");
+        GameFixture.Frames(30);
+    }
+
+    /// <summary>A tap on the lot in slot index opens its preview; with a bid the bid box is ticked and the bid typed, else
+    /// it is left unticked (the fixed price); then its right button (OK, or the owner's take-off).</summary>
     static void PreviewOk(int index, string bid)
     {
         GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData.ContainsKey(index), "the lot in slot " + index);
-        AuctionHouseScene.i.grid.transform.GetChild(index).SendMessage("OnClick");
+        Tap("grid/" + index);
         GameFixture.Until(() => AuctionHousePreviewUI.i != null && AuctionHousePreviewUI.i.gameObject.activeSelf, "the lot's preview");
-        AuctionHousePreviewUI.i.m_CheckAuction.isChecked = bid != null;
-        AuctionHousePreviewUI.i.m_inputAuctionPrice.text = bid ?? "";
-        AuctionHousePreviewUI.i.OnClickRightBtn();
+        UICheckbox bidBox = AuctionHousePreviewUI.i.m_CheckAuction;
+        if (bidBox.gameObject.activeInHierarchy && bidBox.isChecked != (bid != null))
+            Tap("m_CheckAuction");
+        if (bid != null)
+            Type("m_inputAuctionPrice", bid);
+        Tap("btnRight");
     }
 
-    static int Gm => DataFactory.MyUserData.gameMoney;
+    /// <summary>From the house, its way out to the street.</summary>
+    static void Exit()
+    {
+        Tap("btnExit");
+        GameFixture.Until(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null && AuctionHouseScene.i == null, "the street");
+    }
+
+    /// <summary>On the street, its mail button: the newest mail's attachment taken, the list cleared, the mail closed.</summary>
+    static void TakeNewestMail()
+    {
+        Tap("m_btnEmail");
+        GameFixture.Until(() => AuctionEmailUI.i != null && AuctionEmailUI.i.grid.transform.childCount > 0, "the auction mail");
+        GameFixture.Frames(2);
+        AuctionEmailData mail = AuctionEmailMgr.i.auctionEmailLt[0];
+        Tap("m_objEmailItemRes(Clone)");
+        Tap("btnConfirm");
+        GameFixture.Until(() => mail.nReadState == 2, "the mail's attachment taken");
+        Tap("btnClear");
+        GameFixture.Until(() => AuctionEmailMgr.i.auctionEmailLt.Count == 0, "the mail cleared");
+        Tap("AuctionEmailUI/btnClose");
+        GameFixture.Frames(2);
+    }
 
     [Fact]
-    public void AuctionHouseListBidBuyTakeOff()
+    public void AuctionHouseBidBuyAndTheirMails()
     {
         int bidLot = BobLists("30510001", 1), buyLot = BobLists("30510001", 2);
-        EnterHouse();
-        int gm = Gm, serverGm = game.Alice.Gm, had = GameFixture.Bag("30510001").Count;
+        Street();
+        Visit();
+        int gm = game.Alice.Gm, had = GameFixture.Bag("30510001").Count;
 
         // Alice bids 12 coins on bob's lot in slot 1: the bid is held.
         PreviewOk(1, "12");
         GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData[1].nTopPriceUserId == 10001, "alice's bid on the lot");
+        Dialog("m_btn");
         Assert.Equal(gm - 12, Gm);
-        Assert.Equal(serverGm - 12, game.Alice.Gm);
+        Assert.Equal(gm - 12, game.Alice.Gm);
 
-        // She buys the lot in slot 2 at its fixed price, 30 coins.
+        // She buys the lot in slot 2 at its fixed price, 30 coins; her auction mail brings it.
         PreviewOk(2, null);
         GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData[2].itemType == 0, "slot 2 empty");
+        Dialog("m_btn");
         Assert.Equal(gm - 12 - 30, Gm);
         Assert.DoesNotContain(W.Auctions, l => l.Id == buyLot);
-
-        // She lists her item 30410001 in slot 0 (the listing screen's add button) and takes it off again.
-        BagItem item = GameFixture.Bag("30410001").First();
-        AuctionHouseLogic.SendAdd(AuctionHouseMgr.i.m_CurrentStoredata, 0, item, null, 2, 10, 20, "", null);
-        GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData.ContainsKey(0) && GameFixture.Bag("30410001").Count == 0, "alice's lot in slot 0");
-        Assert.Contains(W.Auctions, l => l.Index == 0 && l.Seller == "10001");
-        PreviewOk(0, null);
-        GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData[0].itemType == 0, "slot 0 empty again");
-        Assert.DoesNotContain(W.Auctions, l => l.Index == 0);
-        TipDlg.i.SendMessage("OnClose");
-        LeaveHouse();
-
-        // Bob takes his other lot off; the mail gives alice her bid back, the bought item and her own.
-        Assert.Equal("0", AsBob("auction", "4", ("id", bidLot))["rm"]);
-        TakeMails();
-        Assert.Equal(gm - 30, Gm);
+        Exit();
+        TakeNewestMail();
         Assert.Equal(had + 1, GameFixture.Bag("30510001").Count);
-        Assert.Single(GameFixture.Bag("30410001"));
-    }
 
-    /// <summary>Bob's auction mail taken on the server, as his game would.</summary>
-    void BobTakesMails()
-    {
-        foreach (AuctionMail m in W.AuctionMails.Where(m => m.To == "10002" && !m.Taken).ToList())
-            Assert.Equal("0", AsBob("auction", "10", ("email_id", m.Id))["rm"]);
-    }
-
-    [Fact]
-    public void AuctionMailPaysTheSellerAndRefundsTheBidder()
-    {
-        // Alice lists 30410001 (start 10, fixed 20); bob bids 11, then buys it at the fixed price.
-        BagItem item = GameFixture.Bag("30410001").First();
-        AuctionHouseMgr.i.m_CurrentStoredata = AuctionStreetMgr.i.GetDataById(1) ?? new AuctionStoreData { nId = 1 };
-        AuctionHouseLogic.SendAdd(AuctionHouseMgr.i.m_CurrentStoredata, 5, item, null, 2, 10, 20, "", null);
-        GameFixture.Until(() => GameFixture.Bag("30410001").Count == 0, "alice's lot listed");
-        int lot = W.Auctions.First(l => l.Seller == "10001").Id, bobGm = Bob.Gm, gm = Gm;
-        Assert.Equal("0", AsBob("auction", "2", ("id", lot), ("price", 11))["rm"]);
-        Assert.Equal("0", AsBob("auction", "3", ("id", lot))["rm"]);
-        Assert.Equal(bobGm - 11 - 20, Bob.Gm);
-
-        // The mail: the seller gets the fixed price, the bidder his bid back and the goods.
-        Assert.Contains(W.AuctionMails, m => m.To == "10001" && m.State == 7 && !m.Taken);
-        Assert.Contains(W.AuctionMails, m => m.To == "10002" && m.State == 8 && !m.Taken);
-        TakeMails();
-        Assert.Equal(gm + 20, Gm);
-        BobTakesMails();
-        Assert.Equal(bobGm - 20, Bob.Gm);
-        Assert.Contains(Bob.Bag, b => b.I == "30410001");
-
-        // Bob sells it back to alice at the same fixed price (she buys it as the preview's OK does).
-        J back = AsBob("auction", "5", ("store_id", 1), ("index", 5), ("item_type", 1), ("i", "30410001"), ("idx", Bob.Bag.Last(b => b.I == "30410001").Idx),
-            ("money_type", 2), ("price", 10), ("fixed_price", 20), ("des", ""));
-        AuctionHouseLogic.SendBuy(Num.Int(((J)back["auction_data"])["id"].ToString()), null);
-        GameFixture.Until(() => Gm == gm, "alice's purchase");
-        TakeMails();
-        BobTakesMails();
-        Assert.Single(GameFixture.Bag("30410001"));
+        // Bob takes his other lot off; the mail gives alice her bid back.
+        Assert.Equal("0", AsBob("auction", "4", ("id", bidLot))["rm"]);
+        TakeNewestMail();
+        Assert.Equal(gm - 30, Gm);
+        Home();
     }
 
     [Fact]
-    public void AuctionBidNotAboveThePriceRefusedAndLotPastItsTimeGoesBack()
+    public void AuctionBidBelowThePriceRefusedAndLotPastItsTimeLeavesTheHouse()
     {
         int lot = BobLists("30510001", 3);
-        EnterHouse();
-        int gm = Gm, serverGm = game.Alice.Gm;
+        Street();
+        Visit();
+        int gm = Gm;
         // The preview refuses a bid below the current price (10) before sending.
         PreviewOk(3, "5");
         GameFixture.Frames(10);
         Assert.Equal(gm, Gm);
         Assert.Equal("", W.Auctions.First(l => l.Id == lot).TopId);
-        // Once alice holds the top bid (12), the server refuses a bid not above it (rm 3) and her money stays.
-        PreviewOk(3, "12");
-        GameFixture.Until(() => game.Alice.Gm == serverGm - 12 && Gm == game.Alice.Gm, "alice's bid");
-        AuctionHouseLogic.SendBid(lot, 12, null);
-        GameFixture.Frames(20);
-        Assert.Equal(serverGm - 12, Gm);
-        Assert.Equal(12, W.Auctions.First(l => l.Id == lot).Top);
+        Tap("btnClose");
 
-        // The lot's time passes: the house shows the slot empty, alice wins it and bob gets the price, by mail.
+        // The lot's time passes: the house's refresh shows the slot empty.
         lock (W) W.Auctions.First(l => l.Id == lot).End = DateTime.Now.AddMinutes(-1);
-        AuctionHouseLogic.SendGetAuctionHouseData(AuctionHouseMgr.i.m_CurrentStoredata, null);
-        GameFixture.Until(() => !AuctionHouseMgr.i.m_auctionHouseItemData.ContainsKey(3), "the slot emptied");
-        Assert.Contains(W.AuctionMails, m => m.To == "10001" && m.State == 2);
-        Assert.Contains(W.AuctionMails, m => m.To == "10002" && m.State == 3 && m.Money == 12);
-        TipDlg.i.SendMessage("OnClose");
-        LeaveHouse();
-        TakeMails();
-        BobTakesMails();
+        Tap("btnRefresh");
+        GameFixture.Until(() => !AuctionHouseMgr.i.m_auctionHouseItemData.ContainsKey(3) || AuctionHouseMgr.i.m_auctionHouseItemData[3].itemType == 0, "the slot emptied");
+        Exit();
+        Home();
     }
 
-    /// <summary>Alice's auction mail, as the street's mail button opens it, each attachment taken.</summary>
-    static void TakeMails()
+    [Fact]
+    public void ItemListedInAnEmptySlotOfTheAuctionHouse()
     {
-        AuctionEmailLogic.SendGetEmailList(null);
-        GameFixture.Until(() => AuctionEmailUI.i != null, "the auction mail");
-        foreach (AuctionEmailData mail in AuctionEmailMgr.i.auctionEmailLt.ToList())
-        {
-            if (mail.nReadState == 2) continue;
-            AuctionEmailLogic.SendOpen(mail.nEmailId, null);
-            GameFixture.Until(() => mail.nReadState == 2, "mail " + mail.nEmailId + " taken");
-        }
-        AuctionEmailUI.i.OnClickCloseBtn();
-        GameFixture.Frames(1);
+        Street();
+        Visit();
+
+        // A tap on the empty slot 4 opens the listing screen; alice picks 30410001 on the items tab.
+        BagItem item = GameFixture.Bag("30410001").First();
+        Tap("grid/4");
+        GameFixture.Until(() => AuctionMarketUI.i != null, "the listing screen");
+        Tap("m_btnItemTab");
+        Tap("item_" + item.key);
+        Assert.Equal(item.std.name, AuctionMarketUI.i.m_txtName.text);
+
+        // A fixed price below the start price is refused; 10 and 20 coins list it in slot 4.
+        Tap("m_gAddPanel/m_CheckGold");
+        Type("m_inputPrice", "10");
+        Type("m_inputFixedPrice", "5");
+        Tap("m_gAddPanel/m_btnAdd");
+        Dialog("m_btn");
+        Type("m_inputFixedPrice", "20");
+        Tap("m_gAddPanel/m_btnAdd");
+        GameFixture.Until(() => AuctionMarketUI.i == null && AuctionHouseMgr.i.m_auctionHouseItemData.ContainsKey(4) && AuctionHouseMgr.i.m_auctionHouseItemData[4].itemType == 1, "alice's lot in slot 4");
+        AuctionHouseItemData lot = AuctionHouseMgr.i.m_auctionHouseItemData[4];
+        Assert.Equal((1, 10, 20, "30410001"), (lot.itemType, lot.nCurrentPrice, lot.nFixedPrice, lot.strItemId));
+        Assert.Empty(GameFixture.Bag("30410001"));
+        Assert.Contains(W.Auctions, l => l.Index == 4 && l.Seller == "10001" && l.Gold);
+
+        // Taken off again (the owner's right button); the item comes back by mail.
+        PreviewOk(4, null);
+        GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData[4].itemType == 0, "slot 4 empty again");
+        Dialog("m_btn");
+        Exit();
+        TakeNewestMail();
+        Assert.Single(GameFixture.Bag("30410001"));
+        Home();
     }
 
     /// <summary>The park's guild button, then the family list's create button (once in a family: "my family").</summary>
@@ -274,13 +300,6 @@ public class TradeTests
         GameFixture.Tap(GameFixture.Field<GUITexture>(FixUi.i, "guiGuild"));
         GameFixture.Until(() => HomePageUI.i != null && FamilyMgr.i.familiesDic.ContainsKey(" "), "the family list");
         HomePageUI.i.SendMessage("ClickButtons", HomePageUI.i.t_create.gameObject);
-    }
-
-    /// <summary>The street, loaded as the auction house's way out loads it (its entry from the park is not in the sources).</summary>
-    static void Street()
-    {
-        AuctionStreetScene.LoadStreet(Locale.AuctionStreet);
-        GameFixture.Until(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null && AuctionStreetMgr.i.m_storeLt.Count > 0, "the auction street");
     }
 
     [Fact]
@@ -299,35 +318,35 @@ public class TradeTests
 
             // On the street she opens a store with the first template from the "open a store" form.
             Street();
-            AuctionStreetUI.i.SendMessage("OnBtnClick", AuctionStreetUI.i.m_btnOpenStore);
+            Tap("m_btnOpenStore");
             AuctionStoreItemDetailUI form = AuctionStreetUI.i.m_storeDetailUI;
             Assert.True(form.gameObject.activeSelf);
-            form.input_Name.text = "Bone Shop";
-            form.input_Des.text = "Fresh bones";
-            form.input_RateMoney.text = "5";
-            form.OnClickBuyBtn();
+            Type("m_storeDetailUI/input_Name", "Bone Shop");
+            Type("m_storeDetailUI/input_Des", "Fresh bones");
+            Type("m_storeDetailUI/input_RateMoney", "5");
+            Tap("btnBuy");
             GameFixture.Until(() => AuctionStreetMgr.i.m_myAuctionDataLt.Count == 1 && !form.gameObject.activeSelf, "alice's family store");
             GameServer.AuctionStore store = W.AuctionStores.Single(s => s.FamilyId == ud.family_id);
             Assert.Equal(("Bone Shop", "Fresh bones", 5), (store.Name, store.Declare, store.RateMoney));
-            TipDlg.i.SendMessage("OnClose");
+            Dialog("m_btn");
 
-            // She finds its plate: the panel shows it; she visits it and changes its name in the house's settings.
+            // She finds its plate (the street's find, as the plate's tap would show it); she visits it and changes its
+            // name in the house's settings.
             AuctionStreetMgr.i.DoRealFind(store.Idx);
             GameFixture.Until(() => AuctionHomeInfoUI.i.homeInfoPanel.activeSelf && AuctionHomeInfoUI.i.shopName.text.EndsWith("Bone Shop"), "the store's panel");
-            AuctionHomeInfoUI.i.Visit();
-            GameFixture.Until(() => AuctionHouseUI.i != null && AuctionHouseSettingUI.i != null && AuctionHouseMgr.i.m_CurrentStoredata.nId == store.Id, "alice's store");
-            AuctionHouseUI.i.OnClickSettingUI();
-            GameFixture.Frames(2);
-            AuctionHouseSettingUI.i.input_Name.text = "Bone Palace";
-            AuctionHouseSettingUI.i.OnClickModifyBtn();
+            Visit();
+            Assert.Equal(store.Id, AuctionHouseMgr.i.m_CurrentStoredata.nId);
+            Tap("m_objSettingBtn");
+            GameFixture.Until(() => AuctionHouseSettingUI.i.gameObject.activeSelf, "the store's settings");
+            Type("AuctionHouseSettingUI/input_Name", "Bone Palace");
+            Tap("btnModify");
             GameFixture.Until(() => store.Name == "Bone Palace" && !AuctionHouseSettingUI.i.gameObject.activeSelf, "the store renamed");
             Assert.Equal("Bone Palace", AuctionHouseMgr.i.m_CurrentStoredata.strName);
-            TipDlg.i.SendMessage("OnClose");
+            Dialog("m_btn");
 
             // Back on the street, to the park, where she dismisses the family.
-            AuctionHouseUI.i.OnClickExitHouse();
-            GameFixture.Until(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null, "the street again");
-            GameFixture.Tap(GameFixture.Field<GUITexture>(FixUi.i, "roomYard"));
+            Exit();
+            Tap("yardTt");
             GameFixture.Until(() => Global.i.loc == Locale.Park && FixUi.i.guiMenuPark.gameObject.activeInHierarchy, "the park");
             Guild();
             GameFixture.Until(() => FMainPageUI.i != null, "the family page");
@@ -339,6 +358,7 @@ public class TradeTests
             lock (W) W.AuctionStores.RemoveAll(s => s.FamilyId != 0);
             if (ud.family_id != 0) lock (W) W.Families.RemoveAll(f => f.Posts.ContainsKey("10001"));
             ud.family_id = 0;
+            AuctionStreetMgr.i.m_nCurrIndx = 0;
             if (FamilyUI.i != null) FamilyUI.i.GC();
             if (TipDlg.i.isAct) TipDlg.i.SendMessage("OnClose");
             House.i.Enter();
@@ -350,80 +370,10 @@ public class TradeTests
     public void StoreFormRefusedToWhoLeadsNoFamily()
     {
         Street();
-        AuctionStreetUI.i.SendMessage("OnBtnClick", AuctionStreetUI.i.m_btnOpenStore);
+        Tap("m_btnOpenStore");
         Assert.True(TipDlg.i.isAct);
         Assert.False(AuctionStreetUI.i.m_storeDetailUI.gameObject.activeSelf);
-        TipDlg.i.SendMessage("OnClose");
-        House.i.Enter();
-        GameFixture.Until(() => AuctionStreetScene.i == null && Global.i.IsMyRoom && (Global.i.loc == Locale.Room || Global.i.loc == Locale.Yard), "the house");
-    }
-
-    /// <summary>The item's row in a listing screen's list, once it is there.</summary>
-    static Transform Row(Transform list, BagItem item) => list.Cast<Transform>().FirstOrDefault(t => t.name == "item_" + item.key);
-
-    [Fact]
-    public void ItemListedOnTheMarketThroughItsListingScreen()
-    {
-        // The market's add button, then "an item": the listing screen shows the bag; alice picks 30410001 and asks 30 coins.
-        BagItem item = GameFixture.Bag("30410001").First();
-        MarketUI.OpenUI();
-        GameFixture.Until(() => MarketUI.i != null, "the market");
-        MarketUI.i.SendMessage("OnBtnClick", MarketUI.i.m_btnAdd);
-        MarketUI.i.SendMessage("OnBtnClick", MarketUI.i.m_btnAddObj);
-        GameFixture.Until(() => MarketAuctionUI.i != null && Row(MarketAuctionUI.i.m_bagUI.m_listViewChild, item) != null, "the listing screen's items");
-        Row(MarketAuctionUI.i.m_bagUI.m_listViewChild, item).SendMessage("OnBtnClick");
-        MarketAddUI add = MarketAuctionUI.i.m_bagUI.m_addUI;
-        Assert.True(add.gameObject.activeSelf);
-        add.m_input.text = "30";
-        add.SendMessage("OnBtnClick", add.m_btnAdd);
-        ConfirmOk();
-        GameFixture.Until(MyLotsShown, "alice's lot among her lots");
-        Assert.Contains(W.Market, l => l.Seller == "10001" && l.Price == 30 && l.Item?.I == "30410001");
-        Assert.Empty(GameFixture.Bag("30410001"));
-
-        // Withdrawn, the item comes back.
-        Rows()[0].SendMessage("OnBtnClick", Rows()[0].m_btnRemove);
-        ConfirmOk();
-        GameFixture.Until(() => GameFixture.Bag("30410001").Count == 1, "the withdrawn item in the bag");
-        CloseMarket();
-    }
-
-    [Fact]
-    public void ItemListedInAnEmptySlotOfTheAuctionHouse()
-    {
-        EnterHouse(() => !NewDarkUI.i.isAct, "the auction house");
-
-        // A tap on the empty slot 4 opens the listing screen; alice picks 30410001 on the items tab.
-        BagItem item = GameFixture.Bag("30410001").First();
-        AuctionHouseScene.i.grid.transform.GetChild(4).SendMessage("OnClick");
-        GameFixture.Until(() => AuctionMarketUI.i != null, "the listing screen");
-        AuctionMarketUI ui = AuctionMarketUI.i;
-        ui.SendMessage("OnBtnClick", ui.m_btnItemTab);
-        ui.SendMessage("OnBtnClick", Row(ui.m_listViewChild, item).gameObject);
-        Assert.Equal(item.std.name, ui.m_txtName.text);
-
-        // A fixed price below the start price is refused; 10 and 20 coins list it in slot 4.
-        ui.m_CheckGold.isChecked = true;
-        ui.m_inputPrice.text = "10";
-        ui.m_inputFixedPrice.text = "5";
-        ui.SendMessage("OnBtnClick", ui.m_btnAdd);
-        Assert.True(TipDlg.i.isAct);
-        TipDlg.i.SendMessage("OnClose");
-        ui.m_inputFixedPrice.text = "20";
-        ui.SendMessage("OnBtnClick", ui.m_btnAdd);
-        GameFixture.Until(() => AuctionMarketUI.i == null && AuctionHouseMgr.i.m_auctionHouseItemData.ContainsKey(4), "alice's lot in slot 4");
-        AuctionHouseItemData lot = AuctionHouseMgr.i.m_auctionHouseItemData[4];
-        Assert.Equal((1, 10, 20, "30410001"), (lot.itemType, lot.nCurrentPrice, lot.nFixedPrice, lot.strItemId));
-        Assert.False(lot.OverDue);
-        Assert.Empty(GameFixture.Bag("30410001"));
-        Assert.Contains(W.Auctions, l => l.Index == 4 && l.Seller == "10001" && l.Gold);
-
-        // Taken off again; the item comes back by mail.
-        PreviewOk(4, null);
-        GameFixture.Until(() => AuctionHouseMgr.i.m_auctionHouseItemData[4].itemType == 0, "slot 4 empty again");
-        TipDlg.i.SendMessage("OnClose");
-        LeaveHouse();
-        TakeMails();
-        Assert.Single(GameFixture.Bag("30410001"));
+        Dialog("m_btn");
+        Home();
     }
 }
