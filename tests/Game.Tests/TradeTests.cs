@@ -315,6 +315,8 @@ public class TradeTests
             FamilyNewsTests.Found("Traders");
             ud.level = level; ud.gameMoney = gm; ud.rmbMoney = rmb;
             FMainPageUI.i.SendMessage("ClickButtons", FMainPageUI.i.btn_close.gameObject);
+            Tap("yardTt");
+            GameFixture.Until(() => Park.i == null && Global.i.IsMyRoom && Global.i.loc == Locale.Room, "the house");
 
             // On the street she opens a store with the first template from the "open a store" form.
             Street();
@@ -330,9 +332,13 @@ public class TradeTests
             Assert.Equal(("Bone Shop", "Fresh bones", 5), (store.Name, store.Declare, store.RateMoney));
             Dialog("m_btn");
 
-            // She finds its plate (the street's find, as the plate's tap would show it); she visits it and changes its
-            // name in the house's settings.
-            AuctionStreetMgr.i.DoRealFind(store.Idx);
+            // She finds its plate by its number (the street's find panel); she visits it and changes its name in the
+            // house's settings.
+            Tap("findExtTt");
+            GameFixture.Until(() => StandIn.guiButtons.Count > 0, "the find panel's number field");
+            Tap("#1");
+            Player.Program.Run("type keyboard " + (store.Idx + 1));
+            Tap("findOkTt");
             GameFixture.Until(() => AuctionHomeInfoUI.i.homeInfoPanel.activeSelf && AuctionHomeInfoUI.i.shopName.text.EndsWith("Bone Shop"), "the store's panel");
             Visit();
             Assert.Equal(store.Id, AuctionHouseMgr.i.m_CurrentStoredata.nId);
