@@ -68,9 +68,9 @@ public class AuctionHouseMgr
         data.nCurrentPrice = CommonUtils.GetVal<int>(table, "current_price");
         data.nFixedPrice = CommonUtils.GetVal<int>(table, "fixed_price");
         data.nTopPriceUserId = CommonUtils.GetVal<int>(table, "top_user_id");
-        data.strTopPriceUserName = CommonUtils.GetVal<string>(table, "top_user_name") ?? string.Empty;
+        data.strTopPriceUserName = CommonUtils.Base64Decode(CommonUtils.GetVal<string>(table, "top_user_name"));
         data.strOwnerUserId = CommonUtils.GetVal<string>(table, "owner_id") ?? string.Empty;
-        data.strOwberUserName = CommonUtils.GetVal<string>(table, "owner_name") ?? string.Empty;
+        data.strOwberUserName = CommonUtils.Base64Decode(CommonUtils.GetVal<string>(table, "owner_name"));
         data.nOwnerSex = CommonUtils.GetVal<int>(table, "owner_sex");
         data.strItemDes = CommonUtils.GetVal<string>(table, "des") ?? string.Empty;
         data.endTime = CommonUtils.GetVal<DateTime>(table, "end_time");
