@@ -2118,12 +2118,10 @@ public static class Tool {
             return;
         }
         // Destroy is deferred to the end of the frame, so childCount stays the same during the
-        // loop and every child is visited; the children are then detached, so a list rebuilt in
-        // the same frame lays out only its new rows.
+        // loop and every child is visited.
         for (int i = 0; i < tfParent.childCount; i++) {
             GameObject.Destroy(tfParent.GetChild(i).gameObject);
         }
-        tfParent.DetachChildren();
     }
     #endregion
 

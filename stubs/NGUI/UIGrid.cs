@@ -26,7 +26,8 @@ public class UIGrid : MonoBehaviour
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform t = transform.GetChild(i);
-			if (!t.gameObject.activeSelf) continue;
+			// A row destroyed this frame (a list rebuilt at once) is gone before the grid is drawn.
+			if (!t.gameObject.activeSelf || StandIn.Destroying(t.gameObject)) continue;
 			float z = t.localPosition.z;
 			t.localPosition = arrangement == Arrangement.Horizontal
 				? new Vector3(cellWidth * x, -cellHeight * y, z)

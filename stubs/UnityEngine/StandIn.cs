@@ -348,6 +348,14 @@ namespace UnityEngine
             else Disable(mb);
         }
 
+        // Whether Destroy was called on the object (or an object above it) and it goes at the end of this frame.
+        public static bool Destroying(GameObject g)
+        {
+            for (Transform t = g.transform; t != null; t = t.parentTr)
+                if (pendingDestroy.Exists(p => ReferenceEquals(p.Key, t.go) && p.Value <= Time.time + 1e-5f)) return true;
+            return false;
+        }
+
         internal static void ScheduleDestroy(Object o, float time)
         {
             pendingDestroy.Add(new KeyValuePair<Object, float>(o, time));
