@@ -27,6 +27,8 @@ namespace UnityEngine
         public static readonly Dictionary<string, KeyValuePair<Type, string>[]> prefabs = new Dictionary<string, KeyValuePair<Type, string>[]>();
         // Where a scene held its parts: "Root/path" -> local position, rotation (Euler angles) and scale (null: as made).
         public static readonly Dictionary<string, Vector3?[]> places = new Dictionary<string, Vector3?[]>();
+        // The layer a scene held a part on: "Root/path" -> layer (scene-made parts are on their owner's layer otherwise).
+        public static readonly Dictionary<string, int> layers = new Dictionary<string, int>();
         // The scenes loaded since the last non-additive load, in order (the player shows them).
         public static readonly List<string> loadedScenes = new List<string>();
         // Every live object, for the player's view of the screen.
@@ -717,20 +719,9 @@ namespace UnityEngine
                     // "path!": a screen the scene held switched off directly under its root, beside the screen that opens it.
                     bool off = message[0].EndsWith("!");
                     string path = message[0].TrimEnd('!');
-                    int cut = path.IndexOf('/');
-                    GameObject root = roots.Find(r => r.name == (cut < 0 ? path : path.Substring(0, cut)));
+                    GameObject root = roots.Find(r => r.name == path.Split('/')[0]);
                     if (root == null) continue;
-                    // Each path part names a child; "prefix*" stands for every child whose name starts with prefix.
-                    var targets = new List<Transform> { root.transform };
-                    if (cut >= 0)
-                        foreach (string part in path.Substring(cut + 1).Split('/'))
-                        {
-                            var next = new List<Transform>();
-                            foreach (Transform t0 in targets)
-                                if (!part.EndsWith("*")) next.Add(Part(t0, part));
-                                else foreach (Transform child in t0) if (child.name.StartsWith(part.TrimEnd('*'))) next.Add(child);
-                            targets = next;
-                        }
+                    List<Transform> targets = Parts(roots, path);
                     foreach (GameObject g in targets.ConvertAll(x => x.gameObject))
                     {
                         if (off) { g.transform.parent = root.transform; g.SetActive(false); }
@@ -742,16 +733,14 @@ namespace UnityEngine
                 Link(made);
                 PlaceButtons(buttons);
                 foreach (var place in places)
-                {
-                    string[] path = place.Key.Split('/');
-                    GameObject root = roots.Find(r => r.name == path[0]);
-                    if (root == null) continue;
-                    Transform t = root.transform;
-                    for (int i = 1; i < path.Length; i++) t = Part(t, path[i]);
-                    if (place.Value[0] is Vector3 pos) t.localPosition = pos;
-                    if (place.Value[1] is Vector3 euler) t.localEulerAngles = euler;
-                    if (place.Value[2] is Vector3 scale) t.localScale = scale;
-                }
+                    foreach (Transform t in Parts(roots, place.Key))
+                    {
+                        if (place.Value[0] is Vector3 pos) t.localPosition = pos;
+                        if (place.Value[1] is Vector3 euler) t.localEulerAngles = euler;
+                        if (place.Value[2] is Vector3 scale) t.localScale = scale;
+                    }
+                foreach (var layer in layers)
+                    foreach (Transform t in Parts(roots, layer.Key)) t.go.layer = layer.Value;
             }
             finally { suspendAwake--; }
             if (uiCamera != null) RefreshActive(uiCamera);
@@ -764,6 +753,25 @@ namespace UnityEngine
                     MethodInfo m = FindMethod(mb.GetType(), "OnLevelWasLoaded", true);
                     if (m != null && m.GetParameters().Length == 1) Invoke(mb, m, new object[] { index });
                 }
+        }
+
+        // The objects a path names under the scene's roots ("Root/a/b"; none if no root has that name): each part names a
+        // child (Part), "prefix*" every child whose name starts with prefix.
+        static List<Transform> Parts(List<GameObject> roots, string path)
+        {
+            string[] parts = path.Split('/');
+            GameObject root = roots.Find(r => r.name == parts[0]);
+            var targets = new List<Transform>();
+            if (root != null) targets.Add(root.transform);
+            for (int i = 1; i < parts.Length; i++)
+            {
+                var next = new List<Transform>();
+                foreach (Transform t0 in targets)
+                    if (!parts[i].EndsWith("*")) next.Add(Part(t0, parts[i]));
+                    else foreach (Transform child in t0) if (child.name.StartsWith(parts[i].TrimEnd('*'))) next.Add(child);
+                targets = next;
+            }
+            return targets;
         }
 
         // As a scene file would: each serialized, not hidden, still empty field of an engine or [StandInType] type gets
