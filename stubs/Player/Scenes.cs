@@ -40,8 +40,8 @@ namespace Player
             new[] { "InterUI", "InterUI" },
             new[] { "BabyUI", "BabyUI" },
             new[] { "Friend", "Friend", "FrdUnit@Friend/currUnit", "FrdUnit@Friend/m_blacklistUnit", "FrdCell@Friend/currUnit/cells*", "FrdCell@Friend/m_blacklistUnit/cells*" },
-            new[] { "Park", "Park", "ParkUi@Park/ParkUi", "NbInfo@Park/NbInfo", "BoxDad@Park/BoxDad", "ParkUnit@Park/unit", "UnitRoom@Park/unit/rooms*", "UnitRoom@Park/unit/bPlayer", "BaseCam@Park/cam" },
-            new[] { "Sport", "Sport", "SportOutUi@Sport/SportOutUi", "SportInUi@Sport/SportInUi", "BaseCam@Sport/cam", "SportUnit@Sport/unit1", "SportUnit@Sport/unit2" },
+            new[] { "Park", "Park", "ParkUi@Park/ParkUi", "NbInfo@Park/NbInfo", "BoxDad@Park/BoxDad", "ParkUnit@Park/unit", "UnitRoom@Park/unit/rooms*", "UnitRoom@Park/unit/bPlayer", "BaseCam@Park/cam", "Camera@Park/cam" },
+            new[] { "Sport", "Sport", "SportOutUi@Sport/SportOutUi", "SportInUi@Sport/SportInUi", "BaseCam@Sport/cam", "SportUnit@Sport/unit1", "SportUnit@Sport/unit2", "Camera@Sport/cam" },
             new[] { "Fresbee", "FresbeeMgr" },
             new[] { "BigStomach", "BigStomachDog" },
             new[] { "MarketUI", "MarketUI", "TextMesh@MarketUI/m_tabs*/label", "TextMesh@MarketUI/m_btnAdd/label", "TextMesh@MarketUI/m_gLockTip/label",
@@ -145,6 +145,30 @@ namespace Player
         // local position, Euler angles and scale ("-" keeps one as made).
         static readonly Dictionary<string, string> places = new Dictionary<string, string>
         {
+            // The park: its camera looks down the row of houses (numbers fall towards +x, the screen's left), the houses
+            // stand behind the dog's road, a chest and a house's info panel in front of them.
+            { "Park/cam", "0 80 400 / 0 180 0" },
+            { "Park/unit/rooms0", "300 100 -100" }, { "Park/unit/rooms1", "0 100 -100" }, { "Park/unit/rooms2", "-300 100 -100" },
+            { "Park/unit/rooms*/msgBox", "80 -60 20" }, { "Park/BoxDad/stdBox", "0 20 -70" }, { "Park/unit/bPlayer", "0 40 -100" }, { "Park/unit/bChair", "0 10 -120" },
+            { "Park/NbInfo", "0 120 -60" }, { "Park/NbInfo/bgT", "0 0 -2" }, { "Park/NbInfo/vipBg", "20 15 0" },
+            { "Park/NbInfo/visit", "-15 -15 0" }, { "Park/NbInfo/textVisit", "-15 -15 0" },
+            { "Park/NbInfo/beFrd", "15 -15 0" }, { "Park/NbInfo/textAddFriend", "15 -15 0" },
+            { "Park/NbInfo/vote", "0 -15 0" }, { "Park/NbInfo/textVote", "0 -15 0" },
+            // The friend list (held before the park's or the sport's camera): a row of cells, a row step apart, its page
+            // buttons at its ends and its two tabs above it.
+            { "Friend/currUnit/cells1", "-15.8 0 0" }, { "Friend/currUnit/cells2", "-31.6 0 0" }, { "Friend/currUnit/cells3", "-47.4 0 0" },
+            { "Friend/currUnit/cells4", "-63.2 0 0" }, { "Friend/currUnit/cells5", "-79 0 0" },
+            { "Friend/m_blacklistUnit/cells1", "-15.8 0 0" }, { "Friend/m_blacklistUnit/cells2", "-31.6 0 0" }, { "Friend/m_blacklistUnit/cells3", "-47.4 0 0" },
+            { "Friend/m_blacklistUnit/cells4", "-63.2 0 0" }, { "Friend/m_blacklistUnit/cells5", "-79 0 0" },
+            { "Friend/prev", "10 0 0" }, { "Friend/prevAll", "18 0 0" }, { "Friend/next", "-90 0 0" }, { "Friend/nextAll", "-98 0 0" }, { "Friend/invite", "-106 0 0" },
+            { "Friend/m_friendBtn", "0 12 0" }, { "Friend/m_friendBtnTxt", "0 12 0" }, { "Friend/m_blacklistBtn", "-16 12 0" }, { "Friend/m_blacklistBtnTxt", "-16 12 0" },
+        };
+
+        // The layer a scene held a part on, by the project's layer names (what the code tells the parts by).
+        static readonly Dictionary<string, string> layers = new Dictionary<string, string>
+        {
+            { "Friend/currUnit/cells*/bg", "Item" }, { "Friend/m_blacklistUnit/cells*/bg", "Item" },
+            { "Park/unit/rooms*", "Item" }, { "Park/unit/bPlayer", "Item" }, { "Park/BoxDad/stdBox", "Item" }, { "Park/road", "Drag" }, { "Park/ground", "Drag" },
         };
 
         static Vector3? Vector(string s)
@@ -197,6 +221,9 @@ namespace Player
             StandIn.places.Clear();
             foreach (KeyValuePair<string, string> place in places)
                 StandIn.places[place.Key] = place.Value.Split('/').Concat(new string[3]).Take(3).Select(Vector).ToArray();
+            StandIn.layers.Clear();
+            foreach (KeyValuePair<string, string> layer in layers)
+                StandIn.layers[layer.Key] = LayerMask.NameToLayer(layer.Value);
         }
     }
 }
