@@ -41,17 +41,22 @@ public sealed class GameFixture : IDisposable
         // A closed window may let the next queued one show, so this goes on until a few frames pass with none.
         for (int quiet = 0; quiet < 10; )
         {
-            bool open = MsgConfirmUI.i.IsAct || RwdUI.IsOpen || TaskComUI.i != null && TaskComUI.i.IsAct;
+            // A task's or level's window that opened with its scene (TaskComUI.Start) is up without IsAct.
+            bool task = TaskComUI.i != null && (TaskComUI.i.IsAct || TaskWindow("showTask") || TaskWindow("levelUp"));
+            bool open = MsgConfirmUI.i.IsAct || RwdUI.IsOpen || task;
             if (MsgConfirmUI.i.IsAct)
                 Player.Program.Run("tap btnTopClose");
             if (RwdUI.IsOpen)
                 RwdUI.i.MouseUp(Field<GUITexture>(RwdUI.i, "guiClose"), Vector3.zero);
-            if (TaskComUI.i != null && TaskComUI.i.IsAct)
+            if (task)
                 TaskComUI.i.MouseUp(Field<GUITexture>(TaskComUI.i, "btnOK"), Vector3.zero);
             Frames(2);
             quiet = open ? 0 : quiet + 1;
         }
     }
+
+    static bool TaskWindow(string flag) =>
+        (bool)typeof(TaskComUI).GetField(flag, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
 
     /// <summary>A field of a game object as the scene or the game set it (any access level).</summary>
     internal static T Field<T>(object o, string name) =>
