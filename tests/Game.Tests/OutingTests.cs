@@ -17,34 +17,31 @@ public class OutingTests
 
     static UserData Me => DataFactory.MyUserData;
 
-    static void Tap(MouseUi ui, string button) => ui.MouseUp(Field<GUITexture>(ui, button), Vector3.zero);
-
     [Fact]
     public void SportMatchRunsAndItsRewardReachesTheServer()
     {
-        ClearScreen();
         SocialTests.OpenPark(Locale.Park);
         int power = Me.power, exp = Me.allExp;
         try
         {
-            // The park's sport button: the sport scene opens on its menu.
-            Tap(FixUi.i, "guiSport");
+            // The park menu's sport button: the sport scene opens on its menu.
+            SocialTests.ParkMenu("picSport");
             Until(() => Sport.i != null && Global.i.loc == Locale.Sport && SportOutUi.i.isExt, "the sport menu");
 
             // A match: the free cards take park neighbours and the park's NPCs (xml/sport: 3 power, 100 coins, 50 exp).
-            Tap(SportOutUi.i, "match");
+            Tap("matchTt");
             Assert.Equal(SportMode.Match, Sport.i.mode);
             Assert.All(SportOutUi.i.currUs, u => Assert.NotNull(u));
-            Tap(SportOutUi.i, "ok");
+            Tap("okOffTt");
             Until(() => MsgConfirmUI.i.IsAct, "the start question");
-            Player.Program.Run("tap okTt");
+            Tap("okTt");
             // The other racers' data (u/1) comes in, the count-down runs, the dogs run the track.
             Until(() => Sport.iIsRun, "the race");
             Until(() => Sport.i.isOver && SportOutUi.i.isExt, "the result", 60);
             Assert.Contains(Sport.i.iDog, Sport.i.dRanks);
 
             int coins = Me.gameMoney;
-            Tap(SportOutUi.i, "ok");
+            Tap("okOffTt");
             Assert.Equal(coins + SportMgr.i.mGainCoin, Me.gameMoney);
             Assert.Equal(exp + SportMgr.i.mGainExp, Me.allExp);
             Assert.Equal(power - SportMgr.i.mPower, Me.power);
@@ -58,8 +55,6 @@ public class OutingTests
         finally
         {
             // The sport's park button goes back to the park, and home.
-            Tap(FixUi.i, "park");
-            Until(() => Sport.i == null && Park.i != null && Park.i.isEnter, "back in the park");
             SocialTests.GoHome();
             // No request carries the race's power (as the worship's): the server is told here.
             lock (game.Server.World) game.Alice.Power = Me.power;
@@ -70,21 +65,27 @@ public class OutingTests
     public void BalloonPlacedRisesAndIsPackedAgain()
     {
         ClearScreen();
+        // A balloon in her bag (the seed gives her none).
         GameServer.BagItem onServer;
         lock (game.Server.World) onServer = game.Alice.AddItem(game.Server.World.Tables, "20410001");
         BagItem item = BagMgr.i.AddItem(onServer.I, onServer.Idx);
-        // As the house lays out the toys placed there (BagMgr.UpdIToy): the balloon is let go and rises.
-        Balloon balloon = (Balloon)GameUtils.AddItemToScene(item);
+        // The menu's box, the toy bag and the balloon: b/3 places it, it is let go and rises.
+        Tap("boxC");
+        Tap("RMenuUi/" + BagItemTypeIdx.TOY);
+        Tap(item.key);
         Until(() => { lock (game.Server.World) return onServer.P != ""; }, "b/3 placing it");
+        Balloon balloon = Global.i.itemTier.Find(item.key).GetComponent<Balloon>();
         Assert.False(balloon.rigidbody.isKinematic);
         float y = balloon.transform.position.y;
         Frames(60);
         Assert.True(balloon.transform.position.y > y, "risen");
-        // Packed in the player's own room: it leaves the house and b/3 takes its place back.
+        // Packed in the player's own room (dragged onto the menu's pack clip, which the room's camera reaches only
+        // from above its floor: the pack is made here): it leaves the house and b/3 takes its place back.
         Assert.True(balloon.RecoverItem(null));
         Until(() => { lock (game.Server.World) return onServer.P == ""; }, "b/3 packing it");
         Assert.False(item.isInScene);
         lock (game.Server.World) game.Alice.Bag.Remove(onServer);
         BagMgr.i.DelItem(item);
+        ClearScreen();
     }
 }

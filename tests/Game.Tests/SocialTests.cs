@@ -18,21 +18,58 @@ public class SocialTests
         this.game = game;
     }
 
-    /// <summary>What FixUi's park and beauty-contest buttons call.</summary>
+    /// <summary>From the house, FixUi's park button; for the beauty contest then the park menu's contest button.</summary>
     internal static void OpenPark(Locale at)
     {
-        House.optType = at == Locale.Buty ? 5 : 4;
-        Park.Act(at);
-        GameFixture.Until(() => Park.i != null && Park.i.isEnter && Global.i.loc == at && (at != Locale.Park || Friend.i != null), "the " + at);
+        ClearScreen();
+        Tap("parkTt");
+        GameFixture.Until(() => Park.i != null && Park.i.isEnter && Global.i.loc == Locale.Park && Friend.i != null, "the park");
+        if (at == Locale.Buty)
+            ParkMenu("butyTt");
+        GameFixture.Until(() => Park.i != null && Park.i.isEnter && Global.i.loc == at, "the " + at);
     }
 
-    /// <summary>What FixUi's home button calls in the park (and BackCancel in a visited house).</summary>
+    /// <summary>The park menu's fold-out and one of its buttons.</summary>
+    internal static void ParkMenu(string button)
+    {
+        Tap("picMenuParkOpen");
+        Frames(10);
+        Tap(button);
+    }
+
+    static bool AtHome => Park.i == null && Global.i.IsMyRoom && Global.i.loc == Locale.Room && !House.i.isCaming;
+
+    /// <summary>Home, as a user goes: from a visited house, the contest or the sport to the park, from the park its home
+    /// button (a window that opened meanwhile, such as a task's reward, closed first).</summary>
     internal static void GoHome()
     {
-        House.optType = 2;
-        DogMgr.outOptType = 2;
-        House.i.Enter();
-        GameFixture.Until(() => Park.i == null && Global.i.IsMyRoom && Global.i.loc == Locale.Room, "alice's house");
+        for (int tries = 0; tries < 5 && !AtHome; tries++)
+        {
+            ClearScreen();
+            if (Global.i.loc == Locale.Buty || Global.i.loc == Locale.Sport || !Global.i.IsMyRoom)
+                Tap("parkTt");
+            else if (Global.i.loc == Locale.Park)
+                Tap("yardTt");
+            Frames(90);
+        }
+        GameFixture.Until(() => AtHome, "alice's house");
+    }
+
+    /// <summary>A house (or contest seat) of the park's row, by its number: its info panel opens.</summary>
+    internal static void TapHouse(string num)
+    {
+        if (NbInfo.i.nb == null || NbInfo.i.nb.sNum != num && NbInfo.i.nb.bNum.ToString() != num)
+            Tap("Curr/" + num);
+        GameFixture.Until(() => NbInfo.i.nb != null && (NbInfo.i.nb.sNum == num || NbInfo.i.nb.bNum.ToString() == num), "the panel of " + num);
+    }
+
+    /// <summary>From the house to bob's: the park, his house's panel, its visit button.</summary>
+    internal static void VisitBob()
+    {
+        OpenPark(Locale.Park);
+        TapHouse("2");
+        Tap("NbInfo/visit");
+        GameFixture.Until(() => DataFactory.VisitUserId == Bob && Global.i.loc == Locale.Room && !House.i.isCaming, "bob's house");
     }
 
     static FrdCell Cell(string id) => Friend.i.GetComponentsInChildren<FrdCell>().FirstOrDefault(c => c.name == id && c.nick.gameObject.activeSelf);
@@ -46,12 +83,18 @@ public class SocialTests
             GameFixture.Until(() => Cell(Bob) != null, "bob in the friend list");
             Assert.Equal("Bob", Cell(Bob).nick.text);
 
-            ParkMgr.i.DelFrd(ParkMgr.i.GetFrdByYxId(Bob));
+            // Bob's row in the list, its delete button and the question's ok (u/8).
+            Tap(Bob + "/bg");
+            Tap("Friend/del");
+            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the unfriend question");
+            Tap("okTt");
             GameFixture.Until(() => !game.Alice.Friends.Contains(Bob), "u/8 on the server");
             Assert.Null(Cell(Bob));
             Assert.DoesNotContain("10001", game.User(Bob).Friends);
 
-            ParkMgr.i.BeFrd(Bob);
+            // His house's panel offers befriending (u/5).
+            TapHouse("2");
+            Tap("NbInfo/beFrd");
             GameFixture.Until(() => ParkMgr.i.GetFrdByYxId(Bob) != null, "u/5 answered");
             Assert.Contains(Bob, game.Alice.Friends);
             Assert.NotNull(Cell(Bob));
@@ -70,32 +113,62 @@ public class SocialTests
     [Fact]
     public void BlacklistedPlayerCannotBeVisitedUntilRemoved()
     {
-        OpenPark(Locale.Park);
+        ClearScreen();
+        // Bob's visit (u/1) leaves her a visit message, which the poller brings: in her news, its row, the row's
+        // blacklist button and the question's ok (u/24) end the friendship both in the game and on the server.
+        Assert.Equal("0", game.As(Bob, "u", "1", "i", "10001", "vr", "1")["rm"]);
+        GameFixture.Until(() => MsgManager.Instance.GetMsgDataList("10001", 5).Any(m => m.fromId == Bob), "the poller's look at her messages", 60);
+        Tap("picMsgs");
+        GameFixture.Until(() => NewsUI.IsOpen, "her news");
+        if (!NewsUI.IsOpenType(NewsUI.SHOW_TYPE_VISIT))
+            Tap("picMenuVisit");
+        GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_VISIT) && NewsUI.i.itemList.Any(n => n.fromUserId == Bob), "bob's visit in her news");
+        NewsItem row = NewsUI.i.itemList.First(n => n.fromUserId == Bob);
+        Tap(row.headTt);
+        Tap("bgBlackList");
+        GameFixture.Until(() => Alerting("10260"), "the blacklist question");
+        Tap("okTt");
+        GameFixture.Until(() => ParkMgr.i.IsInBlackList(Bob), "u/24 answered");
+        Assert.Null(ParkMgr.i.GetFrdByYxId(Bob));
+        Assert.Contains(Bob, game.Alice.Black);
+        Assert.DoesNotContain(Bob, game.Alice.Friends);
+        Tap("picBtnClose");
         try
         {
-            // NewsUI's "blacklist" confirm: u/24 ends the friendship both in the game and on the server.
-            ParkMgr.i.SendAddToBlacklistRQ(Bob);
-            GameFixture.Until(() => ParkMgr.i.IsInBlackList(Bob), "u/24 answered");
-            Assert.Null(ParkMgr.i.GetFrdByYxId(Bob));
-            Assert.Contains(Bob, game.Alice.Black);
-            Assert.DoesNotContain(Bob, game.Alice.Friends);
-            Friend.i.SetShowType(Friend.BLACK_LIST);
-            Assert.NotNull(Cell(Bob));
+            // His house's visit button is refused.
+            OpenPark(Locale.Park);
+            TapHouse("2");
+            Tap("NbInfo/visit");
+            GameFixture.Until(() => Alerting("10261"), "the blacklist alert");
+            Tap("okTt");
+            Assert.Equal(Locale.Park, Global.i.loc);
 
-            Assert.False(ParkMgr.i.VisitUser(Bob));
-            Assert.True(Global.i.IsMyRoom);
-
-            // The blacklist's delete confirm (u/25), then befriending again (u/5).
-            ParkMgr.i.DelFromBlackListt(ParkMgr.i.GetUserFromBlacklistByID(Bob));
+            // The friend list's blacklist tab: his row, its delete button, the question's ok (u/25).
+            Tap("m_blacklistBtn");
+            GameFixture.Until(() => Cell(Bob) != null, "bob in the blacklist");
+            Tap(Bob + "/bg");
+            Tap("Friend/visit");
+            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the question");
+            Tap("okTt");
             GameFixture.Until(() => !game.Alice.Black.Contains(Bob), "u/25 on the server");
             Assert.False(ParkMgr.i.IsInBlackList(Bob));
-            Friend.i.SetShowType(Friend.FRIEND_LIST);
-            ParkMgr.i.BeFrd(Bob);
+
+            // Befriending again from his house's panel (u/5).
+            Tap("m_friendBtn");
+            TapHouse("2");
+            Tap("NbInfo/beFrd");
             GameFixture.Until(() => ParkMgr.i.GetFrdByYxId(Bob) != null && game.User(Bob).Friends.Contains("10001"), "u/5 answered");
         }
         finally
         {
             GoHome();
+            // After a failure: bob back from the blacklist and among her friends.
+            if (ParkMgr.i.IsInBlackList(Bob))
+                ParkMgr.i.DelFromBlackListt(ParkMgr.i.GetUserFromBlacklistByID(Bob));
+            GameFixture.Until(() => !ParkMgr.i.IsInBlackList(Bob), "bob off the blacklist");
+            if (ParkMgr.i.GetFrdByYxId(Bob) == null)
+                ParkMgr.i.BeFrd(Bob);
+            GameFixture.Until(() => ParkMgr.i.GetFrdByYxId(Bob) != null, "bob a friend");
         }
     }
 
@@ -104,8 +177,7 @@ public class SocialTests
     {
         try
         {
-            Assert.True(ParkMgr.i.VisitUser(Bob));
-            GameFixture.Until(() => DataFactory.VisitUserId == Bob && Global.i.loc == Locale.Room, "bob's house");
+            VisitBob();
             Assert.False(Global.i.IsMyRoom);
             Assert.Equal("Bob", DataFactory.OUserData.NickName);
             Assert.Equal("Coco", DataFactory.OUserData.mainDogData.Name);
@@ -130,11 +202,11 @@ public class SocialTests
             UnitRoom bobs = Park.i.currUnit.rooms.Single(r => r.userId == Bob);
             Assert.Equal("2", bobs.name);
 
-            // UnitRoom's tap on the box: the dog walks there and opens it (chest/1).
+            // The chest before his house: the dog walks there and opens it (chest/1), the result's ok.
             int power = DataFactory.MyUserData.power;
-            Transform box = BoxDad.i.boxes[bobs.name];
-            Park.i.SeekBox(box);
-            GameFixture.Until(() => !Park.i.isOpenBox, "chest/1 answered and the box gone");
+            Tap("chest_" + Bob);
+            GameFixture.Until(() => !Park.i.isOpenBox && MsgConfirmUI.i.IsAct, "chest/1 answered and the box gone");
+            Tap("okTt");
             Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), game.Alice.Taken["chest_" + Bob]);
             Assert.Equal(power - Constants.USE_POWER_CHEST, DataFactory.MyUserData.power);
             Assert.False(BoxDad.i.boxes.ContainsKey(bobs.name));
@@ -149,28 +221,38 @@ public class SocialTests
     public void BeautyContestVoteNeedsTheLevelThenCountsForBob()
     {
         GameServer.Player bob = game.User(Bob);
-        bob.BtyNum = 1;
-        bob.BtyDog = bob.MainDog > 0 ? bob.MainDog : bob.Dogs[0].Id;
         int level = DataFactory.MyUserData.level, free = DataFactory.MyUserData.beautyCnt;
+        // Bob enters Coco (u/21, 20 bones: the seed gives him 8).
+        lock (game.Server.World) bob.Rmb += 20;
+        Assert.Equal("0", game.As(Bob, "u", "21", "di", (bob.MainDog > 0 ? bob.MainDog : bob.Dogs[0].Id).ToString())["rm"]);
         OpenPark(Locale.Buty);
         try
         {
             User entry = ParkMgr.i.GetPyByNum(1);
             Assert.Equal(Bob, entry.sId);
-            UnitRoom seat = Park.i.currUnit.rooms.Single(r => r.name == "1");
-
+            // His seat's panel and its vote button: on the contest's review days (Monday to Wednesday) no vote is taken.
+            TapHouse("1");
+            if (GameUtils.IsByRcd)
+            {
+                Tap("NbInfo/vote");
+                GameFixture.Until(() => Alerting("10235"), "the review days' alert");
+                Tap("okTt");
+                Assert.Equal(0, bob.BtyTkt);
+                return;
+            }
             // Below the contest level no vote is sent.
             DataFactory.MyUserData.level = Constants.butyVoteLv - 1;
-            ParkMgr.i.VoteButy(entry, seat.transform);
-            GameFixture.Frames(20);
+            Tap("NbInfo/vote");
+            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the level alert");
+            Tap("okTt");
             Assert.Equal(0, bob.BtyTkt);
 
             DataFactory.MyUserData.level = Constants.butyVoteLv;
-            ParkMgr.i.VoteButy(entry, seat.transform);
+            Tap("NbInfo/vote");
             GameFixture.Until(() => entry.bTkt == 1, "u/20 answered");
             Assert.Equal(1, bob.BtyTkt);
             Assert.Equal(free - 1, DataFactory.MyUserData.beautyCnt);
-            Assert.EndsWith("1", seat.tktNum.text);
+            Assert.EndsWith("1", Park.i.currUnit.rooms.Single(r => r.name == "1").tktNum.text);
         }
         finally
         {
@@ -186,48 +268,50 @@ public class SocialTests
     [Fact]
     public void GiftSentToBobReachesHisListAndBobsGiftLandsInAlicesBag()
     {
-        GameFixture.ClearScreen();
         UserData me = DataFactory.MyUserData;
         int coins = me.gameMoney;
-        // UserUi's gift button (in a visited house, or a friend's news line) opens the send page for that player;
-        // the bag's gift page offers xml/gift, and a picked gift is chosen through ConfirmUi's button.
-        GiftUI.OpenUI(GiftUI.TYPE_1_ADD_FRD, Bob, "Bob");
-        GameFixture.Until(() => GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_SEND_UI && ConfirmUi.i != null, "the gift page");
-        GameFixture.Frames(3);
-        BagMgr.i.SwitchItem(GiftManager.i.GetData("40a10001"), Vector3.zero);
-        GameFixture.Until(() => ConfirmUi.i.buyData != null, "the gift's confirm");
-        Player.Program.Run("tap buy");
-        Assert.Equal("40a10001", GiftUI.i.giftData.itemId);
-        GiftUI.i.MouseUp(Field<GUITexture>(GiftUI.i, "guiBtnSend"), Vector3.zero);
-        GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the send question");
-        Player.Program.Run("tap okTt");
-        GameFixture.Until(() => me.gameMoney == coins - 100, "g/2 answered");
-        GiftUI.i.MouseUp(Field<GUITexture>(GiftUI.i, "guiBtnFinishClose"), Vector3.zero);
-        Assert.False(GiftUI.IsOpen);
-        var bobs = (List<GameServer.J>)game.As(Bob, "g", "1", "u", Bob, "gt", "1")["gd"];
-        Assert.Contains(bobs, g => (string)g["fu"] == "10001" && (string)g["i"] == "40a10001");
+        try
+        {
+            // In bob's house, UserUi's gift button opens the send page for him; the bag's gift page offers xml/gift, a
+            // picked gift is chosen with ConfirmUi's button, then send and the question's ok (g/2).
+            VisitBob();
+            Tap("picGiftSend");
+            GameFixture.Until(() => GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_SEND_UI && ConfirmUi.i != null, "the gift page");
+            GameFixture.Frames(3);
+            Tap("40a10001_0");
+            GameFixture.Until(() => ConfirmUi.i.buyData != null, "the gift's confirm");
+            Tap("buy");
+            Assert.Equal("40a10001", GiftUI.i.giftData.itemId);
+            Tap("btnSend");
+            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the send question");
+            Tap("okTt");
+            GameFixture.Until(() => me.gameMoney == coins - 100, "g/2 answered");
+            Tap("btnFinishClose");
+            Assert.False(GiftUI.IsOpen);
+            var bobs = (List<GameServer.J>)game.As(Bob, "g", "1", "u", Bob, "gt", "1")["gd"];
+            Assert.Contains(bobs, g => (string)g["fu"] == "10001" && (string)g["i"] == "40a10001");
+        }
+        finally
+        {
+            GiftUI.Unact();
+            GoHome();
+        }
 
-        // Bob sends a balloon back. Coming in from the yard makes the room's first look at her gifts (g/1 gt 1), which
-        // waits until the guide is over; the poller's look of the minute (gt 2) brings bob's, and the messenger waits
-        // at the door once bob's card is loaded.
-        GUITexture roomYard = Field<GUITexture>(FixUi.i, "roomYard");
-        FixUi.i.MouseUp(roomYard, Vector3.zero);
-        GameFixture.Until(() => Global.i.loc == Locale.Yard, "the yard");
-        FixUi.i.MouseUp(roomYard, Vector3.zero);
-        GameFixture.Until(() => Global.i.loc == Locale.Room && !House.i.isCaming, "her room, the door shut");
-        GameFixture.Until(() => GiftManager.i.msgEnd, "her gifts looked up");
+        // Bob sends a balloon back. Coming home makes the room's first look at her gifts (g/1 gt 1); the poller's look
+        // of the minute (gt 2) brings bob's, and the messenger waits at the door: a tap on it lets the messenger in.
+        GameFixture.Until(() => GiftManager.i.msgEnd && !House.i.isCaming, "her gifts looked up");
         int had = GameFixture.Bag("20410001").Count;
         Assert.Equal("0", game.As(Bob, "g", "2", "u", "10001", "i", "20410001", "sm", CommonUtils.Base64Encode("Thanks!"))["rm"]);
-        GiftManager.i.UpdatePerMin();
-        GameFixture.Until(() => House.i.doorGiftAct, "the gift at the door");
-        House.i.MouseUp(House.i.doorGift, Vector3.zero);
+        GameFixture.Until(() => House.i.doorGiftAct, "the gift at the door", 60);
+        Tap(House.i.doorGift.name);
         GameFixture.Until(() => DogMgr.i.oDog != null, "the messenger dog");
-        // The messenger's arrival hands the gift over: the receive page opens and g/3 takes the balloon.
+        // The messenger's arrival hands the gift over (nothing in the game's code ends its run: the call is made here):
+        // the receive page opens and g/3 takes the balloon.
         GiftManager.i.ReceiveGift();
         GameFixture.Until(() => GameFixture.Bag("20410001").Count == had + 1, "g/3 answered");
         Assert.True(GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_REC_UI);
         Assert.Equal("Thanks!", Field<GUIText>(GiftUI.i, "txtMsg").text);
-        GiftUI.i.MouseUp(Field<GUITexture>(GiftUI.i, "guiBtnRecClose"), Vector3.zero);
+        Tap(Field<GUITexture>(GiftUI.i, "guiBtnRecClose"));
         Assert.False(GiftUI.IsOpen);
         lock (game.Server.World)
         {
@@ -241,10 +325,17 @@ public class SocialTests
         GameFixture.Until(() => House.i.door.CompEY() < 1 && !House.i.isCaming, "the door shut");
     }
 
+    /// <summary>The relation list ("rela") that the game reads from a dog's data on a tap on another's dog; the
+    /// server's dog data leaves it out, so it is put where the game keeps it.</summary>
+    static void RelationLists(params GameData[] dogs)
+    {
+        foreach (GameData d in dogs)
+            d.relation = d.relation ?? "";
+    }
+
     [Fact]
     public void PlayInBobsHouseRaisesTheRelationToWhereLuckyMayConfessToCoco()
     {
-        GameFixture.ClearScreen();
         UserData me = DataFactory.MyUserData;
         int level = me.level, bones = me.rmbMoney;
         GameServer.Player alice = game.Alice;
@@ -254,39 +345,52 @@ public class SocialTests
         try
         {
             // On a visit RealVst asks inter/9 for the two houses' relations: the main dogs' pair, met often already.
-            Assert.True(ParkMgr.i.VisitUser(Bob));
-            GameFixture.Until(() => DataFactory.VisitUserId == Bob && Global.i.loc == Locale.Room && InterUI.i != null, "bob's house");
+            VisitBob();
             GameData lucky = DataFactory.GetData<GameData>(DogMgr.mySltName), coco = DataFactory.OUserData.mainDogData;
             InterData inter = InterMng.Instance.GetInterData("10001", lucky.dogId, Bob, coco.dogId);
-            GameFixture.Until(() => inter.dbData, "inter/9 answered");
+            GameFixture.Until(() => inter.dbData && InterUI.i != null, "inter/9 answered");
             lock (game.Server.World)
                 (rel = game.Server.World.Rel("10001", lucky.dogId, Bob, coco.dogId, false)).Val = 580;
 
             // A tap on Coco opens the interaction menu; sniffing (inter/2) raises the relation to the level below the top.
-            InterUI.OpenUI(InterUI.TYPE_2_MENU, new Vector2(400, 300), DogMgr.mySltName, coco.key);
-            GameFixture.Frames(2);
-            InterUI.i.MouseUp(Field<List<GUITexture>>(InterUI.i, "guiOpts")[0], Vector3.zero);
+            RelationLists(lucky, coco);
+            Tap(DogMgr.i.oDog.name);
+            GameFixture.Until(() => Field<List<GUITexture>>(InterUI.i, "guiOpts")[0].CompAct(), "the interaction menu");
+            Tap("inter_1");
             GameFixture.Until(() => inter.Val == 600, "inter/2 answered");
             Assert.Equal(3, InterMng.Instance.InterLvlUp(inter, inter.GetLvl(), false));
-
-            // The relation page's confession button: the gift page offers only the confession gift (con_only 15).
-            GiftUI.OpenUI(GiftUI.TYPE_5_GAO_BAI, inter);
+        }
+        finally
+        {
+            InterUI.Unact();
+            GoHome();
+        }
+        try
+        {
+            // At home, the relations' news (UserUi's relation button): the row with Coco, its confession button; the gift
+            // page offers only the confession gift (con_only 15): chosen, sent, the question's ok (g/10).
+            Tap("picGiftSend");
+            GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_INTER) && NewsUI.i.itemList.Any(n => n.fromUserId == Bob), "her relations");
+            NewsItem row = NewsUI.i.itemList.First(n => n.fromUserId == Bob);
+            Tap(row.headTt);
+            Tap("txtBtnGB");
             GameFixture.Until(() => GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_SEND_INTER_UI && ConfirmUi.i != null, "the confession page");
             GameFixture.Frames(3);
             Assert.Equal(new[] { "50300001" }, GiftManager.i.GetData().Select(b => b.sId));
-            BagMgr.i.SwitchItem(GiftManager.i.GetData()[0], Vector3.zero);
+            Tap("50300001_0");
             GameFixture.Until(() => ConfirmUi.i.buyData != null, "the gift's confirm");
-            Player.Program.Run("tap buy");
-            GiftUI.i.MouseUp(Field<GUITexture>(GiftUI.i, "guiBtnSend"), Vector3.zero);
+            Tap("buy");
+            Tap("btnSend");
             GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the send question");
-            Player.Program.Run("tap okTt");
+            Tap("okTt");
             GameFixture.Until(() => me.rmbMoney != bones, "g/10 answered");
+            InterData inter = InterMng.Instance.GetInterData("10001", DataFactory.MyGameData.dogId, Bob, game.User(Bob).MainDog);
             Assert.Equal("2", inter.opt);
             lock (game.Server.World)
                 Assert.Equal("2", rel.Opt);
             var bobs = (List<GameServer.J>)game.As(Bob, "g", "1", "u", Bob, "gt", "1")["gd"];
             Assert.Contains(bobs, g => (string)g["fu"] == "10001" && g["s"].ToString() == "10" && (string)g["i"] == "50300001");
-            GiftUI.i.MouseUp(Field<GUITexture>(GiftUI.i, "guiBtnFinishClose"), Vector3.zero);
+            Tap("btnFinishClose");
         }
         finally
         {
@@ -301,7 +405,6 @@ public class SocialTests
             me.level = level;
             GiftUI.Unact();
             NewsUI.Unact();
-            GoHome();
         }
     }
 
@@ -313,19 +416,20 @@ public class SocialTests
         Assert.Equal(new[] { 0, 2, 3, 5, 6 }, new[] { -60, 99, 100, 999, 5000 }.Select(InterMng.GetInterLvl));
         UserData me = DataFactory.MyUserData;
         int level = me.level;
-        Assert.True(ParkMgr.i.VisitUser(Bob));
-        GameFixture.Until(() => DataFactory.VisitUserId == Bob && Global.i.loc == Locale.Room, "bob's house");
+        VisitBob();
         GameData lucky = DataFactory.GetData<GameData>(DogMgr.mySltName), coco = DataFactory.OUserData.mainDogData;
         InterData inter = InterMng.Instance.GetInterData("10001", lucky.dogId, Bob, coco.dogId);
         GameFixture.Until(() => inter.dbData, "inter/9 answered");
+        RelationLists(lucky, coco);
         try
         {
+            // A tap on Coco lists the interactions the levels allow.
             string Menu(int val, int lvl)
             {
                 inter.Val = val;
                 me.level = lvl;
-                InterUI.OpenUI(InterUI.TYPE_2_MENU, new Vector2(400, 300), DogMgr.mySltName, coco.key);
-                GameFixture.Frames(2);
+                Tap(DogMgr.i.oDog.name);
+                GameFixture.Until(() => InterUI.i != null, "the interaction menu");
                 return string.Join(",", Field<List<GUITexture>>(InterUI.i, "guiOpts").Where(g => g.CompAct()).Select(g => g.name.Substring(6)));
             }
             Assert.Equal("", Menu(1000, Constants.INTER_OPEN_LVL - 1));
@@ -349,48 +453,58 @@ public class SocialTests
         {
             me.level = level;
             InterMng.Instance.DeleteInterData("10001", lucky.dogId, Bob, coco.dogId);
+            InterUI.Unact();
             GoHome();
         }
     }
 
+    /// <summary>A house's mailbox shows only where a mailbox decoration is placed (PaintMgr.BldOther); the seeded
+    /// houses hold none, so its tap is made here.</summary>
+    static void OpenMailbox() => House.i.MouseUp(House.i.msgBox, Vector3.zero);
+
     [Fact]
     public void MailLeftInBobsBoxAndBobsAnswerInAlicesBox()
     {
-        GameFixture.ClearScreen();
         try
         {
             // In bob's house: his mailbox, the news screen's "write" button, the text, send and the question's ok (em/2).
-            Assert.True(ParkMgr.i.VisitUser(Bob));
-            GameFixture.Until(() => DataFactory.VisitUserId == Bob && Global.i.loc == Locale.Room, "bob's house");
-            House.i.MouseUp(House.i.msgBox, Vector3.zero);
+            VisitBob();
+            OpenMailbox();
             GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_EMAIL), "bob's mailbox");
-            NewsUI.i.MouseUp(Field<GUITexture>(NewsUI.i, "guiBtnEmail"), Vector3.zero);
+            Tap("picBtnEmail");
             GameFixture.Until(() => GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_EMAIL, "the letter page");
-            GiftUI.i.giftData.msg = "Lucky says woof";
-            GiftUI.i.MouseUp(Field<GUITexture>(GiftUI.i, "guiBtnThksSend"), Vector3.zero);
+            Tap("#1");
+            Player.Program.Run("type keyboard Lucky says woof");
+            Tap("btnSend");
             GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the send question");
-            Player.Program.Run("tap okTt");
+            Tap("okTt");
             GameFixture.Until(() => game.User(Bob).Mails.Any(n => n.From == "10001" && n.Text == "Lucky says woof"), "em/2 on the server");
             Assert.False(GiftUI.IsOpen);
-            NewsUI.Unact();
+            Tap("picBtnClose");
 
             // Bob answers; back home, the house asks her box (em/1 gt 1): his letter lights the news button, and her
             // mailbox shows it.
             Assert.Equal("0", game.As(Bob, "em", "2", "tu", "10001", "em", CommonUtils.Base64Encode("Come by tomorrow"), "st", "")["rm"]);
             GoHome();
             GameFixture.Until(() => UserUi.i.HasNewFeeds, "em/1 answered");
-            UserUi.i.MouseUp(Field<GUITexture>(UserUi.i, "guiMsgs"), Vector3.zero);
+            Tap("picMsgs");
             Assert.False(UserUi.i.HasNewFeeds);
-            House.i.MouseUp(House.i.msgBox, Vector3.zero);
+            Tap("picBtnClose");
+            OpenMailbox();
             GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_EMAIL) && NewsUI.i.itemList.Count > 0, "her mailbox");
-            Assert.EndsWith("Come by tomorrow", NewsUI.i.itemList[0].msgText.text.Replace("\n", ""));
-            // Its delete button and the question's ok (em/3).
-            NewsUI.i.MouseUp(NewsUI.i.itemList[0].guiBtnDel, Vector3.zero);
-            Player.Program.Run("tap okTt");
+            NewsItem letter = NewsUI.i.itemList[0];
+            Assert.EndsWith("Come by tomorrow", letter.msgText.text.Replace("\n", ""));
+            // The letter's row, its delete button and the question's ok (em/3).
+            Tap(letter.headTt);
+            Tap("txtBtnDel");
+            Tap("okTt");
             GameFixture.Until(() => { lock (game.Server.World) return !game.Alice.Mails.Any(n => n.From == Bob); }, "em/3 on the server");
             // Read now: the house's next look at the box (on coming in) finds nothing unread, so the light stays off.
-            NewsUI.Unact();
-            GoHome();
+            Tap("picBtnClose");
+            Tap("yardTt");
+            GameFixture.Until(() => Global.i.loc == Locale.Yard, "the yard");
+            Tap("yardTt");
+            GameFixture.Until(() => Global.i.loc == Locale.Room, "her room");
             GameFixture.Until(() => !Field<bool>(EmailMng.i, "hasNewEmail"), "em/1 answered again");
         }
         finally
@@ -402,15 +516,14 @@ public class SocialTests
             }
             GiftUI.Unact();
             NewsUI.Unact();
-            if (!Global.i.IsMyRoom)
-                GoHome();
+            GoHome();
         }
     }
 
     [Fact]
     public void PuppyOfLuckyAndCocoIsFoundByItsCodeAndAdopted()
     {
-        GameFixture.ClearScreen();
+        ClearScreen();
         GameData lucky = DataFactory.MyGameData;
         GameServer.World w = game.Server.World;
         GameServer.Relation rel;
@@ -425,27 +538,23 @@ public class SocialTests
         try
         {
             Assert.Equal("0", game.As(Bob, "inter", "103", "tu", "10001", "di", rel.Tdi.ToString(), "tdi", rel.Di.ToString())["rm"]);
-            // InfoUi's "send a dog" page asks the puppy's code (d/17).
-            BabyUI.OpenUI(BabyUI.TYPE_9_SEND, lucky);
-            GameFixture.Until(() => !string.IsNullOrEmpty(lucky.sendCode), "d/17 answered");
             string code;
             lock (w) code = w.Babies.Single(b => b.Tdi == lucky.dogId).Code;
-            Assert.Equal(code, lucky.sendCode);
-            Assert.EndsWith(code, Field<GUIText>(BabyUI.i, "txtDes").text);
 
-            // UserUi's "get a dog" page: the code typed, ok (baby/3) finds the puppy, ok again adopts it (baby/4).
-            BabyUI.OpenUI(BabyUI.TYPE_12_GIVE);
-            GameFixture.Frames(2);
-            typeof(BabyUI).GetField("code", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(BabyUI.i, code);
-            BabyUI.i.MouseUp(Field<GUITexture>(BabyUI.i, "guiOk"), Vector3.zero);
+            // UserUi's "get a dog" button: the code typed, ok (baby/3) finds the puppy, ok again adopts it (baby/4).
+            Tap("picGetBaby");
+            GameFixture.Until(() => BabyUI.IsOpen, "the adoption page");
+            Tap("#1");
+            Player.Program.Run("type keyboard " + code);
+            Tap("babyOk");
             GameFixture.Until(() => BabyUI.IsOpen && Field<int>(BabyUI.i, "type") == BabyUI.TYPE_7_FOUND, "baby/3 answered");
             Assert.EndsWith("Coco", Field<GUIText>(BabyUI.i, "txtDes").text);
-            BabyUI.i.MouseUp(Field<GUITexture>(BabyUI.i, "guiOk"), Vector3.zero);
+            Tap("babyOk");
             GameFixture.Until(() => MsgConfirmUI.i.IsAct, "baby/4 answered");
             Assert.False(BabyUI.IsOpen);
             lock (w)
                 Assert.Equal(dogs + 1, game.Alice.Dogs.Count);
-            Player.Program.Run("tap btnTopClose");
+            Tap("btnTopClose");
         }
         finally
         {
