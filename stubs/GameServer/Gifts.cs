@@ -254,6 +254,7 @@ public static class Gifts
             if (b == null) return J.Refuse();
             b.State = 2;
             Dog d = w.NewDog(p, b.Type, b.Name, b.Sex);
+            d.Parents.AddRange(new[] { b.U + "_" + b.Di, b.Tu + "_" + b.Tdi });
             return new J { ["rm"] = "0", ["dd"] = w.DogData(p, d) };
         });
         // baby/1 {i} a dog card from the bag becomes a dog; baby/7 {di} a dog is let go; baby/8 the dog cards.

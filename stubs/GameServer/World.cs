@@ -14,6 +14,8 @@ public sealed class Dog
     public string Name = "", Sex = "1", Skin = "";
     public DateTime Updated = DateTime.Now, Born = DateTime.Now;
     public DateTime? SickSleep;
+    /// <summary>The keys ("user_dog") of its parents, for a puppy adopted from a litter.</summary>
+    public List<string> Parents = new List<string>();
 }
 
 public sealed class BagItem
@@ -221,13 +223,27 @@ public sealed partial class World
         ["tr_ttl_ts"] = p.TreeWaterings, ["s_tr_t"] = p.ShakesToday, ["s_c_b_t"] = p.ShakesToday,
     };
 
-    public J DogData(Player owner, Dog d, (int hu, int w, int c, int j) sub = default) => new J
+    public J DogData(Player owner, Dog d, (int hu, int w, int c, int j) sub = default)
     {
-        ["ui"] = owner.Id, ["di"] = d.Id, ["store"] = d.Store, ["name"] = Num.B64(d.Name), ["t"] = d.Type, ["lv"] = Tables.Level(d.Exp),
-        ["s"] = d.Sex, ["skin"] = d.Skin, ["e"] = d.Exp, ["hu"] = d.Hunger, ["w"] = d.Water, ["c"] = d.Clean, ["j"] = d.Joy, ["h"] = d.Health,
-        ["subhu"] = sub.hu, ["subw"] = sub.w, ["subc"] = sub.c, ["subj"] = sub.j, ["bt"] = BabyTime(d), ["g_c"] = d.Born,
-        ["dog_data_json"] = new J { ["first_sex"] = d.FirstSex },
-    };
+        J j = new J
+        {
+            ["ui"] = owner.Id, ["di"] = d.Id, ["store"] = d.Store, ["name"] = Num.B64(d.Name), ["t"] = d.Type, ["lv"] = Tables.Level(d.Exp),
+            ["s"] = d.Sex, ["skin"] = d.Skin, ["e"] = d.Exp, ["hu"] = d.Hunger, ["w"] = d.Water, ["c"] = d.Clean, ["j"] = d.Joy, ["h"] = d.Health,
+            ["subhu"] = sub.hu, ["subw"] = sub.w, ["subc"] = sub.c, ["subj"] = sub.j, ["bt"] = BabyTime(d), ["g_c"] = d.Born,
+            ["dog_data_json"] = new J { ["first_sex"] = d.FirstSex },
+            // Its relations: its own key first (which the game skips), then its parents', each with its name.
+            ["rela"] = string.Join(",", d.Parents.Prepend(owner.Id + "_" + d.Id)),
+        };
+        foreach (string k in d.Parents) j["rela_" + k] = Num.B64(DogOf(k)?.Name ?? "");
+        return j;
+    }
+
+    /// <summary>A dog by its key ("user_dog").</summary>
+    Dog DogOf(string key)
+    {
+        string[] k = key.Split('_');
+        return k.Length == 2 && int.TryParse(k[1], out int di) ? User(k[0])?.Dog(di) : null;
+    }
 
     /// <summary>Minutes until the puppy a mother carries (a baby not yet adopted) is born, 0 once it is; 4321 with none.</summary>
     int BabyTime(Dog d)
