@@ -4,9 +4,13 @@ using UnityEngine;
 
 public static class NGUITools
 {
+	// As NGUI of the game's time (Unity 3.5's active state was not nested): switching an object on switches on all
+	// of its children too.
 	public static void SetActive(GameObject go, bool state)
 	{
 		go.SetActive(state);
+		for (int i = 0; state && i < go.transform.childCount; i++)
+			SetActive(go.transform.GetChild(i).gameObject, true);
 	}
 
 	public static void SetActiveSelf(GameObject go, bool state)
