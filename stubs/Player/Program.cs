@@ -139,7 +139,8 @@ namespace Player
 
         /// <summary>
         /// The active object of that name that is on the screen: a GUI element, or an object with a collider. A name may
-        /// be a path ("landCells2/flower": an object under its parents), where several objects share the last name.
+        /// be a path ("landCells2/flower": an object under its parents), where several objects share the last name, and a
+        /// part of it an index ("prefab(Clone)[1]/yx_input").
         /// </summary>
         public static GameObject Element(string name)
         {
@@ -163,9 +164,25 @@ namespace Player
         {
             Transform t = g.transform;
             for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
-                if (t == null || t.name != path[i])
+                if (t == null || !Is(t, path[i]))
                     return false;
             return true;
+        }
+
+        // "name[k]": the k-th (from 0) of its parent's children of that name (the rows a list made from one prefab).
+        static bool Is(Transform t, string part)
+        {
+            int b = part.EndsWith("]") ? part.LastIndexOf('[') : -1;
+            if (b < 0)
+                return t.name == part;
+            int k = int.Parse(part.Substring(b + 1, part.Length - b - 2));
+            part = part.Substring(0, b);
+            if (t.name != part || t.parent == null)
+                return false;
+            for (int i = 0; i < t.parent.childCount; i++)
+                if (t.parent.GetChild(i).name == part && k-- == 0)
+                    return t.parent.GetChild(i) == t;
+            return false;
         }
 
         // A 3D object the player taps was clickable in its scene: it held a collider there. The scene kept it in front

@@ -734,6 +734,8 @@ namespace UnityEngine
                     foreach (GameObject g in targets.ConvertAll(x => x.gameObject))
                     {
                         if (off) { g.transform.parent = root.transform; g.SetActive(false); }
+                        // So is an NGUI screen held lower down (below a root that is not one).
+                        if (message.Length == 1 && placed.Exists(p => p.Value.StartsWith(path + "/") && p.Value.Contains("="))) g.layer = UILayer;
                         Component c = g.GetComponents(t).Length > 0 ? g.GetComponents(t)[0] : AddComponent(g, t, false);
                         if (c != null && message.Length > 1) { Button(c, message[1]); buttons.Add(g); }
                         else if (c != null) { Fill(c, 0); made.Add(c); }
