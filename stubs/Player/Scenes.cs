@@ -15,7 +15,8 @@ namespace Player
         static readonly string[][] table =
         {
             new[] { "PreLoad", "PreLoadUI" },
-            new[] { "Load", "Global", "LoadUi@Global/LoadUi", "NoticeUi@Global/NoticeUi", "DarkUi@Global/DarkUi", "NewDarkUI@Global/NewDarkUI", "MsgConfirmUI@Global/MsgConfirmUI", "TipDlg@Global/TipDlg", "FingerManager@Global", "DogRef@Global/DogRef", "BaseCam@Global/cam" },
+            new[] { "Load", "Global", "LoadUi@Global/LoadUi", "NoticeUi@Global/NoticeUi", "DarkUi@Global/DarkUi", "NewDarkUI@Global/NewDarkUI", "MsgConfirmUI@Global/MsgConfirmUI", "TipDlg@Global/TipDlg", "FingerManager@Global", "DogRef@Global/DogRef", "BaseCam@Global/cam",
+                "UIButtonMessage@Global/TipDlg/m_okBtn=OnClickOK", "UIButtonMessage@Global/TipDlg/m_cancalBtn=OnClickCancel", "UIButtonMessage@Global/TipDlg/m_btn=OnClose" },
             new[] { "LoginUi", "LoginUi" },
             new[] { "Adopt", "Adopt", "AdoptHouse@Adopt/currHouse" },
             new[] { "ConfirmUi", "ConfirmUi" },
@@ -73,11 +74,43 @@ namespace Player
                 "FDItemEvent@FamilyUI/t_DeviceMgrUI/prefab", "YxInput@FamilyUI/t_DeviceMgrUI/prefab/yx_input", "FStorageUI@FamilyUI/FMainPageUI/t_StorageUI!", "FamilyMgrUI@FamilyUI/FMainPageUI/t_FamilyMgrUI!",
                 "FUpgradeUI@FamilyUI/t_FamilyMgrUI/t_UpGradeUI!", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_familyTab/bg", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_storageTab/bg", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_shopTab/bg",
                 "FDelcareUI@FamilyUI/t_FamilyMgrUI/t_DelcareUI!", "YxInput@FamilyUI/t_DelcareUI/yx_input", "FPostMgrUI@FamilyUI/t_FamilyMgrUI/t_PostMgrUI!",
-                "FamilyAssignUI@FamilyUI/t_FamilyMgrUI/t_AssignUI!", "YxInput@FamilyUI/t_AssignUI/yx_input", "FamilyModifyName@FamilyUI/t_FamilyMgrUI/t_ModifyUI!", "YxInput@FamilyUI/t_ModifyUI/yx_input" },
+                "FamilyAssignUI@FamilyUI/t_FamilyMgrUI/t_AssignUI!", "YxInput@FamilyUI/t_AssignUI/yx_input", "FamilyModifyName@FamilyUI/t_FamilyMgrUI/t_ModifyUI!", "YxInput@FamilyUI/t_ModifyUI/yx_input",
+                "UIButtonMessage@FamilyUI/FMainPageUI/btn_*=ClickButtons", "UIButtonMessage@FamilyUI/FMainPageUI/tab_*=ClickButtons",
+                "UIButtonMessage@FamilyUI/t_JuanXianUI/btn_ok=ClickButton", "UIButtonMessage@FamilyUI/t_JuanXianUI/btn_close=ClickButton",
+                "FMItemEvent@FamilyUI/t_MemberLookUI/t_itemParent/row0", "FMItemEvent@FamilyUI/t_MemberLookUI/t_itemParent/row1", "FMItemEvent@FamilyUI/t_MemberLookUI/t_itemParent/row2",
+                "FMItemEvent@FamilyUI/t_MemberLookUI/t_itemParent/row3", "FMItemEvent@FamilyUI/t_MemberLookUI/t_itemParent/row4", "FMItemEvent@FamilyUI/t_MemberLookUI/t_itemParent/row5",
+                "UIButtonMessage@FamilyUI/t_MemberLookUI/t_lastPage=ShowLastPage", "UIButtonMessage@FamilyUI/t_MemberLookUI/t_nextPage=ShowNextPage", "UIButtonMessage@FamilyUI/t_MemberLookUI/btn_close=Close",
+                "UIButtonMessage@FamilyUI/t_MemberLookUI/t_itemParent/row*=ClickItem", "UIButtonMessage@FamilyUI/t_MemberLookUI/t_itemParent/row*/t_visit=Visit",
+                "UIButtonMessage@FamilyUI/t_MembermgrUI/t_down/btn_yellow=YellowBtn", "UIButtonMessage@FamilyUI/t_MembermgrUI/t_down/btn_green=GreenBtn",
+                "UIButtonMessage@FamilyUI/t_MembermgrUI/btn_lastPage=ShowLastPage", "UIButtonMessage@FamilyUI/t_MembermgrUI/btn_nextPage=ShowNextPage",
+                "UIButtonMessage@FamilyUI/t_MembermgrUI/btn_proTab=ClickTabBtn", "UIButtonMessage@FamilyUI/t_MembermgrUI/btn_applyTab=ClickTabBtn",
+                "UIButtonMessage@FamilyUI/t_MembermgrUI/btn_dropTab=ClickTabBtn", "UIButtonMessage@FamilyUI/t_MembermgrUI/btn_inviteTab=ClickTabBtn", "UIButtonMessage@FamilyUI/t_MembermgrUI/btn_send=SendInvite", "UIButtonMessage@FamilyUI/t_MembermgrUI/btn_close=Close",
+                "UIButtonMessage@FamilyUI/t_MembermgrUI/t_proitems/row*=ClickItem", "UIButtonMessage@FamilyUI/t_MembermgrUI/t_otheritems/row*=ClickItem",
+                "UIButtonMessage@FamilyUI/t_MembermgrUI/t_proitems/row*/t_visit=Visit", "UIButtonMessage@FamilyUI/t_MembermgrUI/t_otheritems/row*/t_visit=Visit",
+                "Transform@FamilyUI/t_DeviceMgrUI/t_listViewRoot/t_listView", "UIButtonMessage@FamilyUI/t_DeviceMgrUI/t_tab*=ClickTabBtn",
+                "UIButtonMessage@FamilyUI/t_DeviceMgrUI/t_modifyOk=ClickOk", "UIButtonMessage@FamilyUI/t_DeviceMgrUI/btn_close=Close",
+                "FStorageItemEvent@FamilyUI/t_StorageUI/prefab", "UIButtonMessage@FamilyUI/t_StorageUI/prefab=ClickLeftItem", "UIButtonMessage@FamilyUI/t_StorageUI/prefab/inOrOut=InputGetOut",
+                "Transform@FamilyUI/t_StorageUI/t_listViewRoot/t_leftListView", "Transform@FamilyUI/t_StorageUI/t_listViewRoot/t_rightListView",
+                "UIButtonMessage@FamilyUI/t_StorageUI/btn_ok=ClickOk", "UIButtonMessage@FamilyUI/t_StorageUI/btn_close=Close",
+                "UIButtonMessage@FamilyUI/t_FamilyMgrUI/btn_*=ClickButtons", "UIButtonMessage@FamilyUI/t_FamilyMgrUI/btn_close=Close",
+                "UIButtonMessage@FamilyUI/t_UpGradeUI/t_familyTab=ClickTabBtn", "UIButtonMessage@FamilyUI/t_UpGradeUI/t_storageTab=ClickTabBtn",
+                "UIButtonMessage@FamilyUI/t_UpGradeUI/t_shopTab=ClickTabBtn", "UIButtonMessage@FamilyUI/t_UpGradeUI/t_ok=UpGrage", "UIButtonMessage@FamilyUI/t_UpGradeUI/btn_close=Close",
+                "UIButtonMessage@FamilyUI/t_DelcareUI/btn_ok=ClickBtn", "UIButtonMessage@FamilyUI/t_DelcareUI/btn_close=Close",
+                "FPLItemEvent@FamilyUI/t_PostMgrUI/t_leftListView/row0", "FPLItemEvent@FamilyUI/t_PostMgrUI/t_leftListView/row1", "FPLItemEvent@FamilyUI/t_PostMgrUI/t_leftListView/row2",
+                "FPLItemEvent@FamilyUI/t_PostMgrUI/t_leftListView/row3", "FPLItemEvent@FamilyUI/t_PostMgrUI/t_leftListView/row4", "FPLItemEvent@FamilyUI/t_PostMgrUI/t_leftListView/row5",
+                "YxInput@FamilyUI/t_PostMgrUI/t_leftListView/row*/yx_input", "UIButtonMessage@FamilyUI/t_PostMgrUI/t_leftListView/row*=ClickLeftItem",
+                "UIButtonMessage@FamilyUI/t_PostMgrUI/t_leftListView/row*/btn_right=ClickRight", "FPRItemEvent@FamilyUI/t_PostMgrUI/rightPrefab",
+                "Transform@FamilyUI/t_PostMgrUI/t_authoryListViewRoot/t_authoryListView", "UIButtonMessage@FamilyUI/t_PostMgrUI/btn_close=Close",
+                "UIButtonMessage@FamilyUI/t_AssignUI/btn_*=ClickButton", "UIButtonMessage@FamilyUI/t_ModifyUI/btn_*=ClickButton" },
             new[] { "ActivityUI", "ActivityUI", "ActivityItemUI@ActivityUI/m_registerItemPrefab", "ActivityRechargeItemUI@ActivityUI/m_rechargeItemPrefab" },
             new[] { "CreateFamily", "FamilyHomePageUI", "HomePageUI@FamilyHomePageUI/HomePageUI", "YxInput@FamilyHomePageUI/HomePageUI/yx_search",
                 "HFamilyItem@FamilyHomePageUI/HomePageUI/prefab", "CreateFamilyUI@FamilyHomePageUI/HomePageUI/t_CreateFamilyUI!",
-                "YxInput@FamilyHomePageUI/t_CreateFamilyUI/yx_inputName", "BgClose@FamilyHomePageUI/bg" },
+                "YxInput@FamilyHomePageUI/t_CreateFamilyUI/yx_inputName", "BgClose@FamilyHomePageUI/bg",
+                "Transform@FamilyHomePageUI/HomePageUI/t_listViewRoot/t_listView", "UIButtonMessage@FamilyHomePageUI/HomePageUI/t_search=ClickButtons",
+                "UIButtonMessage@FamilyHomePageUI/HomePageUI/t_join=ClickButtons", "UIButtonMessage@FamilyHomePageUI/HomePageUI/t_create=ClickButtons",
+                "UIButtonMessage@FamilyHomePageUI/HomePageUI/t_more=GetMore", "UIButtonMessage@FamilyHomePageUI/HomePageUI/prefab=ClickItem",
+                "UIButtonMessage@FamilyHomePageUI/t_CreateFamilyUI/t_createButton=CreateFamily", "UIButtonMessage@FamilyHomePageUI/t_CreateFamilyUI/close=Close",
+                "UIButtonMessage@FamilyHomePageUI/bg/close=Close" },
             new[] { "storage", "StorageUI" },
             new[] { "LvMsg", "LeaveMsgUI" },
             new[] { "NActivity", "NActivity", "NActivityItem@NActivity/itemArray*", "LotteryTipUI@NActivity/m_tipUI" },
@@ -130,7 +163,8 @@ namespace Player
         };
 
         // Serialized GameObject fields ("Class.field") that held a prefab the script instantiates (not a part of the scene).
-        static readonly string[] prefabFields = { "MarketUI.m_listItemPrefab", "MarketUI.m_getMoreItemPrefab" };
+        static readonly string[] prefabFields = { "MarketUI.m_listItemPrefab", "MarketUI.m_getMoreItemPrefab",
+            "HomePageUI.prefab", "FDeviceMgrUI.prefab", "FStorageUI.prefab", "FPostMgrUI.rightPrefab" };
 
         // Resources prefab path -> the script classes the prefab held.
         static readonly string[][] prefabs =
@@ -145,6 +179,7 @@ namespace Player
         // local position, Euler angles and scale ("-" keeps one as made).
         static readonly Dictionary<string, string> places = new Dictionary<string, string>
         {
+            { "Global/TipDlg", "0 0 -100" }, // the alert dialog, in front of the screens
         };
 
         static Vector3? Vector(string s)

@@ -273,7 +273,7 @@ public class TradeTests
         GameFixture.Frames(10);
         GameFixture.Tap(GameFixture.Field<GUITexture>(FixUi.i, "guiGuild"));
         GameFixture.Until(() => HomePageUI.i != null && FamilyMgr.i.familiesDic.ContainsKey(" "), "the family list");
-        HomePageUI.i.SendMessage("ClickButtons", HomePageUI.i.t_create.gameObject);
+        Player.Program.Run("tap t_create");
     }
 
     /// <summary>The street, loaded as the auction house's way out loads it (its entry from the park is not in the sources).</summary>
