@@ -180,6 +180,7 @@ namespace Player
         static readonly Dictionary<string, string> places = new Dictionary<string, string>
         {
             { "Global/TipDlg", "0 0 -100" }, // the alert dialog, in front of the screens
+            { "FamilyUI/t_StorageUI/t_listViewRoot/t_leftListView", "-300 28 0" }, { "FamilyUI/t_StorageUI/t_listViewRoot/t_rightListView", "-300 -84 0" },
         };
 
         static Vector3? Vector(string s)
