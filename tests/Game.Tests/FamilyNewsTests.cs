@@ -17,61 +17,85 @@ public class FamilyNewsTests
         this.game = game;
     }
 
-    // What a button's UIButtonMessage sends to its screen when tapped.
-    static void Click(MonoBehaviour screen, Transform button, string handler = "ClickButtons")
+    static void Type(string name, string text) => Player.Program.Run("type " + name + " " + text);
+
+    /// <summary>A tap on the on-screen text field that shows this text (an immediate-mode field).</summary>
+    static void TapField(string shown) => Tap("#" + (StandIn.guiButtons.FindIndex(b => b.Value == shown) + 1));
+
+    /// <summary>From the house to the park, as FixUi's park button takes her.</summary>
+    static void ToPark()
     {
-        screen.SendMessage(handler, button.gameObject);
-        GameFixture.Frames(2);
+        Tap("parkTt");
+        GameFixture.Until(() => Global.i.loc == Locale.Park && Friend.i != null && FixUi.i.guiMenuPark.gameObject.activeInHierarchy, "the park");
+        GameFixture.Frames(10);
     }
 
-    static void OkTip()
+    /// <summary>The park's fold-out menu (news, sport, charts, contest, lottery, family), opened or folded.</summary>
+    static void ParkMenu()
     {
-        TipDlg.i.SendMessage("OnClickOK");
-        GameFixture.Frames(2);
+        Tap("picMenuParkOpen");
+        GameFixture.Frames(10);
     }
 
-    /// <summary>What covers the house when the game starts: the licence alert and the daily reward, closed as a user
-    /// closes them.</summary>
-    static void Unblock()
+    /// <summary>Back from the park to alice's house (FixUi's home button).</summary>
+    static void Home()
     {
-        if (StandIn.AllObjects.Any(g => g != null && g.activeInHierarchy && g.name == "btnTopClose"))
-            Player.Program.Run("tap btnTopClose");
-        if (RwdUI.IsOpen)
-            Tap(Field<GUITexture>(RwdUI.i, "guiClose"));
+        Tap("yardTt");
+        GameFixture.Until(() => House.i != null && Global.i.IsMyRoom && Global.i.loc == Locale.Room, "alice's house");
+        GameFixture.Frames(30);
     }
 
-    /// <summary>Alice, raised to what founding asks (level 35, 5000 coins, 100 bones), founds a family from the guild
-    /// button; the caller leaves it with Dismiss.</summary>
+    /// <summary>The family list, from the park menu's family button.</summary>
+    static void FamilyList()
+    {
+        GameFixture.ClearScreen();
+        ToPark();
+        ParkMenu();
+        Tap("picGuild");
+        GameFixture.Until(() => HomePageUI.i != null && HomePageUI.i.isAct && FamilyMgr.i.familiesDic.ContainsKey(FamilyMgr.i.s_index), "the family list");
+    }
+
+    /// <summary>The profile: the user frame's tap unfolds her panel, which opens it (a second tap folds the panel).</summary>
+    static void Profile()
+    {
+        GameFixture.ClearScreen();
+        if (UserUi.i.isAct)
+            Tap("picUser");
+        Tap("picUser");
+        GameFixture.Until(() => CenterUI.IsOpen, "the profile");
+    }
+
+    /// <summary>Taps the alert's button once it is up.</summary>
+    static void Answer(string button)
+    {
+        GameFixture.Until(() => TipDlg.i.isAct, "the alert");
+        Tap(button);
+    }
+
+    /// <summary>Alice (raised by the caller to what founding asks: level 35, 5000 coins, 100 bones) founds a family from
+    /// the park menu's family button; the caller leaves it with Dismiss.</summary>
     internal static void Found(string name)
     {
         UserData ud = DataFactory.MyUserData;
-        // The guild button is in the park's fold-out menu.
-        Unblock();
-        Player.Program.Run("tap parkTt");
-        GameFixture.Until(() => Global.i.loc == Locale.Park && FixUi.i.guiMenuPark.gameObject.activeInHierarchy, "the park");
-        Tap(FixUi.i.guiMenuPark);
-        GameFixture.Frames(10);
-        Tap(Field<GUITexture>(FixUi.i, "guiGuild"));
-        GameFixture.Until(() => HomePageUI.i != null && FamilyMgr.i.familiesDic.ContainsKey(" "), "the family list");
-        Click(HomePageUI.i, HomePageUI.i.t_create);
-        Assert.True(CreateFamilyUI.i != null && CreateFamilyUI.i.isAct && !HomePageUI.i.isAct);
-        CreateFamilyUI.i.yx_inputName.text = name;
-        CreateFamilyUI.i.SendMessage("CreateFamily");
-        GameFixture.Until(() => FMainPageUI.i != null && ud.family_id > 0, "the new family's page");
+        FamilyList();
+        Tap("t_create");
+        Type("yx_inputName", name);
+        Tap("t_createButton");
+        GameFixture.Until(() => FMainPageUI.i != null && FMainPageUI.i.isAct && ud.family_id > 0, "the new family's page");
         GameFixture.Frames(3);
     }
 
     /// <summary>The leader dismisses her family from its management screen (she must be alone in it).</summary>
     internal static void Dismiss()
     {
+        GameFixture.Until(() => FMainPageUI.i != null && (FMainPageUI.i.isAct || FamilyMgrUI.i != null && FamilyMgrUI.i.isAct), "the family page");
         if (FamilyMgrUI.i == null || !FamilyMgrUI.i.isAct)
-            Click(FMainPageUI.i, FMainPageUI.i.btn_mgr);
-        Click(FamilyMgrUI.i, FamilyMgrUI.i.btn_dismiss);
-        OkTip();
+            Tap("btn_mgr");
+        Tap("btn_dismiss");
+        Answer("m_okBtn");
         GameFixture.Until(() => DataFactory.MyUserData.family_id == 0 && FamilyUI.i == null, "the dismissed family");
-        Tap(FixUi.i.guiMenuPark);
-        GoHome();
-        GameFixture.Frames(30);
+        ParkMenu();
+        Home();
     }
 
     /// <summary>After a failed test: alice out of any family, every family screen closed, back home.</summary>
@@ -85,15 +109,7 @@ public class FamilyNewsTests
         if (FamilyHomePageUI.i != null) FamilyHomePageUI.i.GC();
         if (TipDlg.i.isAct) TipDlg.i.SendMessage("OnClose");
         GameFixture.Frames(2);
-        if (Global.i.loc == Locale.Park) GoHome();
-    }
-
-    /// <summary>Back from the park to alice's house.</summary>
-    static void GoHome()
-    {
-        Tap(Field<GUITexture>(FixUi.i, "roomYard"));
-        GameFixture.Until(() => House.i != null && Global.i.IsMyRoom && Global.i.loc == Locale.Room, "alice's house");
-        GameFixture.Frames(30);
+        if (Global.i.loc == Locale.Park) Home();
     }
 
     [Fact]
@@ -107,24 +123,60 @@ public class FamilyNewsTests
             // Bob searches for it and applies; alice lets him in from the members screen.
             Assert.Equal("0", game.As("10002", "familylist", "12", "name", CommonUtils.Base64Encode("pac"))["rm"]);
             Assert.Equal("0", game.As("10002", "familypeople", "2", "id", f.Id.ToString())["rm"]);
-            Click(FMainPageUI.i, FMainPageUI.i.btn_member);
-            Click(FMembermgrUI.i, FMembermgrUI.i.btn_applyTab, "ClickTabBtn");
+            Tap("btn_member");
+            Tap("btn_applyTab");
             GameFixture.Until(() => FamilyMembersMgr.i.applyingSize == 1, "bob's application");
-            FMembermgrUI.i.SendMessage("ClickItem", FMembermgrUI.i.t_otheritems.GetChild(0).gameObject);
-            FMembermgrUI.i.SendMessage("GreenBtn");
+            Tap("t_otheritems/row0");
+            Tap("btn_green");
             GameFixture.Until(() => f.Posts["10002"] == 105, "bob in the family");
             Assert.Equal(2, FamilyMgr.i.self_familyInfo.f_num);
 
             // She puts him out again (drop tab), so that she, alone, can dismiss it.
-            Click(FMembermgrUI.i, FMembermgrUI.i.btn_dropTab, "ClickTabBtn");
+            Tap("btn_dropTab");
             Transform bobRow = FMembermgrUI.i.t_otheritems.Cast<Transform>().First(t => t.GetComponent<FMItemEvent>().data?.t_userid == "10002");
-            FMembermgrUI.i.SendMessage("ClickItem", bobRow.gameObject);
-            FMembermgrUI.i.SendMessage("YellowBtn");
+            Tap("t_otheritems/" + bobRow.name);
+            Tap("btn_yellow");
             GameFixture.Until(() => !f.Posts.ContainsKey("10002"), "bob put out");
             Assert.Equal(1, FamilyMgr.i.self_familyInfo.f_num);
-            FMembermgrUI.i.SendMessage("Close");
+            Tap("t_MembermgrUI/btn_close");
         });
         Assert.DoesNotContain(game.Server.World.Families, x => x.Name == "Pack");
+    }
+
+    [Fact]
+    public void AliceFindsBobsFamilyBySearchAndAsksToJoin()
+    {
+        UserData ud = DataFactory.MyUserData;
+        int level = ud.level;
+        Assert.Equal("0", game.As("10002", "familylist", "2", "user_id", "10002", "nick_name", CommonUtils.Base64Encode("Bob"), "name", CommonUtils.Base64Encode("Bobs Pack"))["rm"]);
+        GameServer.Family bobs = game.Server.World.Families.Single(x => x.Name == "Bobs Pack");
+        // Joining asks level 20.
+        ud.level = 20;
+        try
+        {
+            FamilyList();
+            Type("yx_search", "bobs");
+            Tap("t_search");
+            GameFixture.Until(() => FamilyMgr.i.familiesDic.ContainsKey("bobs") && FamilyMgr.i.familiesDic["bobs"].Count == 1, "bob's family found");
+            GameFixture.Frames(2);
+            Tap("prefab(Clone)");
+            Tap("t_join");
+            GameFixture.Until(() => bobs.Posts.GetValueOrDefault("10001") == 106, "alice's application");
+            Answer("m_btn");
+            Assert.Equal((bobs.Id, 106), (ud.family_id, ud.family_post));
+            Tap("bg/close");
+            GameFixture.Until(() => FamilyHomePageUI.i == null, "the family list closed");
+            ParkMenu();
+            Home();
+        }
+        finally
+        {
+            ud.level = level;
+            lock (game.Server.World) game.Server.World.Families.Remove(bobs);
+            ud.family_id = 0;
+            ud.family_post = 0;
+            if (Global.i.loc != Locale.Room) Recover();
+        }
     }
 
     [Fact]
@@ -135,51 +187,52 @@ public class FamilyNewsTests
             lock (game.Server.World) { f.Money = 5100; game.Alice.Rmb += 10; }
 
             // Ten bones into the family's money.
-            Click(FMainPageUI.i, FMainPageUI.i.btn_juanxian);
+            Tap("btn_juanxian");
             Assert.True(FJuanXianUI.i.isAct && !FMainPageUI.i.isAct);
-            FJuanXianUI.i.yx_input.text = "10";
-            Click(FJuanXianUI.i, FJuanXianUI.i.btn_ok, "ClickButton");
+            Type("t_JuanXianUI/yx_input", "10");
+            Tap("t_JuanXianUI/btn_ok");
             GameFixture.Until(() => FamilyMgr.i.self_familyInfo.f_money == 5110, "the donation");
             Assert.Equal(10, FamilyMgr.i.selfInfo.t_juanxian);
             Assert.Equal(10, f.Gave["10001"]);
             Assert.Equal(90, DataFactory.MyUserData.rmbMoney);
-            Click(FJuanXianUI.i, FJuanXianUI.i.btn_close, "ClickButton");
+            Answer("m_btn");
+            Tap("t_JuanXianUI/btn_close");
 
             // The declaration, from the management screen.
-            Click(FMainPageUI.i, FMainPageUI.i.btn_mgr);
-            Click(FamilyMgrUI.i, FamilyMgrUI.i.btn_xuanyan);
-            FDelcareUI.i.yx_input.text = "We play fetch";
-            FDelcareUI.i.SendMessage("ClickBtn");
+            Tap("btn_mgr");
+            Tap("btn_xuanyan");
+            Type("t_DelcareUI/yx_input", "We play fetch");
+            Tap("t_DelcareUI/btn_ok");
             GameFixture.Until(() => FamilyMgr.i.self_familyInfo.f_declare == "We play fetch", "the declaration");
             Assert.Equal("We play fetch", f.Declare);
-            TipDlg.i.SendMessage("OnClose");
-            FDelcareUI.i.SendMessage("Close");
+            Answer("m_btn");
+            Tap("t_DelcareUI/btn_close");
 
             // Handing over to someone outside the family is refused.
-            Click(FamilyMgrUI.i, FamilyMgrUI.i.btn_zhuanrang);
-            FamilyAssignUI.i.yx_input.text = "10002";
-            Click(FamilyAssignUI.i, FamilyAssignUI.i.btn_ok, "ClickButton");
-            OkTip();
+            Tap("btn_zhuanrang");
+            Type("t_AssignUI/yx_input", "10002");
+            Tap("t_AssignUI/btn_ok");
+            Answer("m_okBtn");
             GameFixture.Until(() => TipDlg.i.isAct && TipDlg.i.m_content.text.Contains(LocalLang.FAMILY_NOT_HAVE_MEM.Substring(0, 4)), "the refusal");
             Assert.Equal("10001", f.LeaderId);
-            TipDlg.i.SendMessage("OnClose");
-            Click(FamilyAssignUI.i, FamilyAssignUI.i.btn_close, "ClickButton");
+            Tap("m_btn");
+            Tap("t_AssignUI/btn_close");
 
             // A new name costs 100 of the family's money, the next level 5000.
-            Click(FamilyMgrUI.i, FamilyMgrUI.i.btn_modify);
-            FamilyModifyName.i.yx_input.text = "Den2";
-            Click(FamilyModifyName.i, FamilyModifyName.i.btn_ok, "ClickButton");
-            OkTip();
+            Tap("btn_modify");
+            Type("t_ModifyUI/yx_input", "Den2");
+            Tap("t_ModifyUI/btn_ok");
+            Answer("m_okBtn");
             GameFixture.Until(() => f.Name == "Den2" && FMainPageUI.i.isAct, "the new name");
             Assert.Equal(5010, FamilyMgr.i.self_familyInfo.f_money);
-            Click(FMainPageUI.i, FMainPageUI.i.btn_mgr);
-            Click(FamilyMgrUI.i, FamilyMgrUI.i.btn_upgrade);
-            FUpgradeUI.i.SendMessage("UpGrage");
-            OkTip();
+            Tap("btn_mgr");
+            Tap("btn_upgrade");
+            Tap("t_ok");
+            Answer("m_okBtn");
             GameFixture.Until(() => FamilyMgr.i.self_familyInfo.f_level == 2, "the upgrade");
             Assert.True(f.Level == 2 && f.Money == 10 && FamilyMgr.i.self_familyInfo.f_money == 10);
-            TipDlg.i.SendMessage("OnClose");
-            FUpgradeUI.i.SendMessage("Close");
+            Answer("m_btn");
+            Tap("t_UpGradeUI/btn_close");
         });
     }
 
@@ -208,21 +261,21 @@ public class FamilyNewsTests
     {
         InFamily("Kennel", f =>
         {
-            Click(FMainPageUI.i, FMainPageUI.i.btn_device);
-            Transform rows = FDeviceMgrUI.i.t_listView;
-            Assert.Equal(5, rows.Cast<Transform>().Count(t => t.gameObject.activeSelf));
-            FDeviceMgrUI.i.SendMessage("ClickOk");
-            rows.GetChild(1).GetComponent<FDItemEvent>().yx_input.text = "30";
-            FDeviceMgrUI.i.SendMessage("ClickOk");
+            Tap("btn_device");
+            Assert.Equal(5, FDeviceMgrUI.i.t_listView.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+            // Modify opens each row's input; the second level's members give 30.
+            Tap("t_modifyOk");
+            Type("prefab(Clone)[1]/yx_input", "30");
+            Tap("t_modifyOk");
             GameFixture.Until(() => f.StoreVals == "0|30|0|0|0", "the storage values");
-            FDeviceMgrUI.i.SendMessage("ClickTabBtn", FDeviceMgrUI.i.t_tabShop.gameObject);
-            FDeviceMgrUI.i.SendMessage("ClickOk");
-            for (int n = 0; n < rows.childCount; n++)
-                rows.GetChild(n).GetComponent<FDItemEvent>().yx_input.text = n == 0 ? "5" : "";
-            FDeviceMgrUI.i.SendMessage("ClickOk");
+            Tap("t_tabShop");
+            Tap("t_modifyOk");
+            Type("prefab(Clone)[0]/yx_input", "5");
+            Type("prefab(Clone)[1]/yx_input", "");
+            Tap("t_modifyOk");
             GameFixture.Until(() => f.ShopVals == "5|0|0|0|0", "the shop values");
             Assert.Equal("5|0|0|0|0", FamilyMgr.i.self_familyInfo.device_shop);
-            FDeviceMgrUI.i.SendMessage("Close");
+            Tap("t_DeviceMgrUI/btn_close");
         });
     }
 
@@ -231,13 +284,13 @@ public class FamilyNewsTests
     {
         InFamily("Barkers", f =>
         {
-            FMainPageUI.i.yx_input.text = "hello pack";
-            Click(FMainPageUI.i, FMainPageUI.i.btn_send);
+            Type("FMainPageUI/yx_input", "hello pack");
+            Tap("btn_send");
             GameFixture.Until(() => FMainPageUI.i.txt_msgs.text.Contains("Alice: hello pack"), "alice's message");
             // Bob, let in on the server, answers; alice sees it when she looks at the chat again.
             lock (game.Server.World) f.Posts["10002"] = 105;
             Assert.Equal("0", game.As("10002", "familymsg", "2", "id", f.Id.ToString(), "type", "1", "content", CommonUtils.Base64Encode("woof"))["rm"]);
-            Click(FMainPageUI.i, FMainPageUI.i.tab_chat);
+            Tap("tab_chat");
             GameFixture.Until(() => FMainPageMgr.i.dataDic[FMainPageMgr.TYPE_CHAT].Count == 2, "bob's message");
             Assert.StartsWith("Bob: woof", FMainPageUI.i.txt_msgs.text);
             lock (game.Server.World) f.Posts.Remove("10002");
@@ -261,20 +314,33 @@ public class FamilyNewsTests
         Assert.Equal("0", game.As("10002", "u", "1", "i", "10001", "vr", "1")["rm"]);
         MsgManager.Instance.UpdatePerMin();
         GameFixture.Until(() => UserUi.i.HasNewFeeds, "the news light");
-        UserUi.i.MouseUp(Field<GUITexture>(UserUi.i, "guiMsgs"), Vector3.zero);
+        Tap("picMsgs");
         GameFixture.Until(() => NewsUI.IsOpen, "the news screen");
-        NewsUI.i.MouseUp(Field<GUITexture[]>(NewsUI.i, "guiMenuArr")[0], Vector3.zero);
+        Tap("picMenuVisit");
         Assert.Equal(NewsUI.SHOW_TYPE_VISIT, NewsUI.i.showType);
         Assert.Contains(MsgManager.GetMsgContent("10099", "Bob"), NewsRows());
+        Tap("picBtnClose");
+        Assert.False(NewsUI.IsOpen);
 
-        // The city board (FixUi's news button): NoticeUserMng asks notice/2, newest first.
+        // The city board (the park menu's news button): NoticeUserMng asks notice/2, newest first.
         BobPostsToTheCity("Found a red ball");
         NoticeUserMng.i.preGetTime = DateTime.Now.AddMinutes(-6);
-        FixUi.i.MouseUp(Field<GUITexture>(FixUi.i, "guiCity"), Vector3.zero);
-        GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY) && NewsRows().Any(t => t.EndsWith("Found a red ball")), "bob's post on the city board");
-        Assert.Equal("Bob", NoticeUserMng.i.msgList[0].fromName);
-        NewsUI.i.MouseUp(Field<GUITexture>(NewsUI.i, "btnClose"), Vector3.zero);
-        Assert.False(NewsUI.IsOpen);
+        ToPark();
+        try
+        {
+            ParkMenu();
+            Tap("picCity");
+            GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY) && NewsRows().Any(t => t.EndsWith("Found a red ball")), "bob's post on the city board");
+            Assert.Equal("Bob", NoticeUserMng.i.msgList[0].fromName);
+            Tap("picBtnClose");
+            Assert.False(NewsUI.IsOpen);
+            ParkMenu();
+        }
+        finally
+        {
+            NewsUI.Unact();
+            Home();
+        }
     }
 
     [Fact]
@@ -284,29 +350,34 @@ public class FamilyNewsTests
         UserData me = DataFactory.MyUserData;
         GameServer.Player alice = game.Alice;
         lock (game.Server.World) game.User("10002").Notice = "Walks at noon";
-        SocialTests.OpenPark(Locale.Park);
+        ToPark();
         try
         {
-            // Her own board on her house (type 4): free.
+            // Her own board, the mailbox of her house in the park (type 4): free.
+            // (The park's houses are not yet placed in the park's scene, so its mailbox takes no tap: what the tap calls.)
             UnitRoom mine = Park.i.currUnit.rooms.Single(r => r.userId == "10001");
             mine.MouseUp(mine.msgBox, Vector3.zero);
             GameFixture.Until(() => GGUI.IsOpen && !NoticeUserMng.i.firstClickGGUI, "her notice board");
             int bones = me.allRMB;
-            GGUI.i.inputMsg = "Back at six";
-            GGUI.i.MouseUp(Field<GUITexture>(GGUI.i, "guiBtnFB"), Vector3.zero);
+            TapField(GGUI.i.inputMsg);
+            Player.Program.Run("type keyboard Back at six");
+            Tap("picBtnFB");
             GameFixture.Until(() => alice.Notice == "Back at six", "notice/4 on the server");
             Assert.Equal("Back at six", MsgManager.GetMsgContent(DataFactory.GetData<MsgData>("10001")));
             Assert.Equal(bones, me.allRMB);
+            Tap("picBtnTopClose");
 
             // A city broadcast from the news screen costs NOTICE_CITY_RMB bones once confirmed.
-            FixUi.i.MouseUp(Field<GUITexture>(FixUi.i, "guiCity"), Vector3.zero);
+            ParkMenu();
+            Tap("picCity");
             GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY), "the city board");
-            NewsUI.i.MouseUp(Field<GUITexture>(NewsUI.i, "guiBtnCity"), Vector3.zero);
-            GameFixture.Frames(2);
-            GGUI.i.inputMsg = "Puppy party tonight";
-            GGUI.i.MouseUp(Field<GUITexture>(GGUI.i, "guiBtnFB"), Vector3.zero);
+            Tap("picBtnCity");
+            GameFixture.Until(() => GGUI.IsOpen, "the broadcast form");
+            TapField(GGUI.i.inputMsg);
+            Player.Program.Run("type keyboard Puppy party tonight");
+            Tap("picBtnFB");
             GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the cost question");
-            Player.Program.Run("tap okTt");
+            Tap("okTt");
             GameFixture.Until(() => me.allRMB == bones - Constants.NOTICE_CITY_RMB, "the bones paid");
             lock (game.Server.World)
             {
@@ -315,19 +386,21 @@ public class FamilyNewsTests
                 alice.Rmb += Constants.NOTICE_CITY_RMB;
             }
             me.rmbMoney += Constants.NOTICE_CITY_RMB;
-            NewsUI.Unact();
+            Tap("picBtnClose");
+            ParkMenu();
 
             // Bob's board (type 1, read only): notice/1 {u} answers his text.
             UnitRoom bobs = Park.i.currUnit.rooms.Single(r => r.userId == "10002");
             bobs.MouseUp(bobs.msgBox, Vector3.zero);
-            GameFixture.Until(() => Field<GUIText>(GGUI.i, "guiTxtMsg").text == "Walks at noon", "bob's notice");
+            GameFixture.Until(() => GGUI.IsOpen && Field<GUIText>(GGUI.i, "guiTxtMsg").text == "Walks at noon", "bob's notice");
             Assert.False(Field<GUITexture>(GGUI.i, "guiBtnFB").gameObject.activeSelf);
+            Tap("picBtnTopClose");
         }
         finally
         {
             GGUI.Unact();
             NewsUI.Unact();
-            SocialTests.GoHome();
+            Home();
         }
     }
 
@@ -352,27 +425,29 @@ public class FamilyNewsTests
         GameServer.Player alice = game.Alice;
         string sign = me.Sign;
         int imgVer = alice.ImgVer;
-        CenterUI.OpenUI(me);
-        GameFixture.Until(() => CenterUI.IsOpen, "the profile");
+        Profile();
         try
         {
             UserInfoItem info = Field<UserInfoItem>(CenterUI.i, "infoItem");
-            CenterUI.i.MouseUp(info.btnModify, Vector3.zero);
+            Tap("btnModify");
             GameFixture.Frames(2);
             // The fields drawn in edit mode: nick name, then the sign.
             int nick = StandIn.guiButtons.FindIndex(b => b.Value == me.NickName);
-            Player.Program.Run("tap #" + (nick + 2));
+            Tap("#" + (nick + 2));
             Player.Program.Run("type keyboard Loves fetch");
-            CenterUI.i.MouseUp(info.btnHead, Vector3.zero);
+            Tap("btnHead");
             GameFixture.Frames(10);
             Assert.True(string.IsNullOrEmpty(info.headURL));
-            CenterUI.i.MouseUp(info.btnComplete, Vector3.zero);
+            Tap("btnComplete");
             GameFixture.Until(() => alice.Sign == "Loves fetch", "u/4 on the server");
             Assert.Equal("Loves fetch", me.Sign);
             Assert.Equal("Alice", alice.Nick);
             Assert.False(info.IsEditor);
             GameFixture.Frames(10);
             Assert.Equal(imgVer, alice.ImgVer);
+            Tap("menuClose");
+            Assert.False(CenterUI.IsOpen);
+            Tap("picUser");
         }
         finally
         {
@@ -396,15 +471,17 @@ public class FamilyNewsTests
         AchieveData data = DataFactory.GetData<AchieveData>("10001");
         try
         {
+            // What the game asks at login (msg/1 gt 1).
             AchieveManager.SendGetMsg("10001");
             GameFixture.Until(() => data.Visit == 50, "ach/1 answered");
             Assert.Equal(2, data.VisitLvl);
-            CenterUI.OpenUI(DataFactory.MyUserData);
-            GameFixture.Until(() => CenterUI.IsOpen, "the profile");
-            CenterUI.i.MouseUp(Field<GUITexture>(CenterUI.i, "btnMenuAchieve"), Vector3.zero);
+            Profile();
+            Tap("menuAchieve");
             CenterAItem visits = Field<List<CenterAItem>>(CenterUI.i, "achieveList")[0];
             Assert.Same(CenterUI.i.bgCupSliver, visits.bgCup.texture);
             Assert.EndsWith("50/200", Field<GUIText>(visits, "txtProcess").text);
+            Tap("menuClose");
+            Tap("picUser");
         }
         finally
         {
