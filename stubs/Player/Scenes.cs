@@ -109,7 +109,7 @@ namespace Player
                 "Transform@FamilyHomePageUI/HomePageUI/t_listViewRoot/t_listView", "UIButtonMessage@FamilyHomePageUI/HomePageUI/t_search=ClickButtons",
                 "UIButtonMessage@FamilyHomePageUI/HomePageUI/t_join=ClickButtons", "UIButtonMessage@FamilyHomePageUI/HomePageUI/t_create=ClickButtons",
                 "UIButtonMessage@FamilyHomePageUI/HomePageUI/t_more=GetMore", "UIButtonMessage@FamilyHomePageUI/HomePageUI/prefab=ClickItem",
-                "UIButtonMessage@FamilyHomePageUI/t_CreateFamilyUI/t_createButton=CreateFamily", "UIButtonMessage@FamilyHomePageUI/t_CreateFamilyUI/close=Close",
+                "UIButtonMessage@FamilyHomePageUI/t_CreateFamilyUI/t_createButton=CreateFamily", "UIButtonMessage@FamilyHomePageUI/t_CreateFamilyUI/btn_close=Close",
                 "UIButtonMessage@FamilyHomePageUI/bg/close=Close" },
             new[] { "storage", "StorageUI" },
             new[] { "LvMsg", "LeaveMsgUI" },
