@@ -299,7 +299,7 @@ public class TradeTests
         GameFixture.Frames(10);
         GameFixture.Tap(GameFixture.Field<GUITexture>(FixUi.i, "guiGuild"));
         GameFixture.Until(() => HomePageUI.i != null && FamilyMgr.i.familiesDic.ContainsKey(" "), "the family list");
-        HomePageUI.i.SendMessage("ClickButtons", HomePageUI.i.t_create.gameObject);
+        Player.Program.Run("tap t_create");
     }
 
     [Fact]
