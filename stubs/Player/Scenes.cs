@@ -135,7 +135,8 @@ namespace Player
             new[] { "storage", "StorageUI" },
             new[] { "LvMsg", "LeaveMsgUI" },
             new[] { "NActivity", "NActivity", "NActivityItem@NActivity/itemArray*", "LotteryTipUI@NActivity/m_tipUI" },
-            new[] { "WeiboUI", "WeiboUI" },
+            new[] { "WeiboUI", "WeiboUI", "YxInput@WeiboUI/m_userName", "YxInput@WeiboUI/m_passworld",
+                "UIButtonMessage@WeiboUI/txt_btnLogin=OnClickLogin", "UIButtonMessage@WeiboUI/txt_btnCancel=OnClickCancel" },
             new[] { "WorshipUI", "WorshipUI", "YxInput@WorshipUI/input", "WorshipItem@WorshipUI/awardItem" },
             new[] { "RRBind", "RRBind" },
         };

@@ -2,7 +2,7 @@
 // (licence check, store billing, platform SDK sign-in, pickers, screen shot, storage, analytics). As native code
 // does with UnitySendMessage, it answers by a message to the "Global" object, delivered on a later frame.
 // The licence check always refuses ("0"), billing never gives a receipt, sign-in answers "not signed in",
-// the pickers and the screen shot give no picture, analytics marks are dropped.
+// the pickers give no picture, the screen shot is blank (nothing is drawn), analytics marks are dropped.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -118,10 +118,15 @@ public class NativeDevice : MonoBehaviour
 		Answer("ChooseOk", "close");
 	}
 
-	// No picture: an answer without the "path,time" of a picture.
+	// A blank picture (a white pixel: nothing is drawn) saved at path, answered with "path,time".
+	static readonly byte[] blankPng = Convert.FromBase64String(
+		"iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGP4DwQACfsD/fteaysAAAAASUVORK5CYII=");
+
 	public static void CropScreenShot(string path)
 	{
-		Answer("CallbackScreenShot", string.Empty);
+		Directory.CreateDirectory(Path.GetDirectoryName(path));
+		File.WriteAllBytes(path, blankPng);
+		Answer("CallbackScreenShot", path + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm"));
 	}
 
 	// The store answers with no receipt.
