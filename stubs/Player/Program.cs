@@ -138,25 +138,41 @@ namespace Player
         }
 
         /// <summary>
-        /// The active object of that name that is on the screen: a GUI element, or an object with a collider. A name may
-        /// be a path ("landCells2/flower": an object under its parents), where several objects share the last name.
+        /// The active object of that name that is on the screen: a GUI element, or an object with a collider, a shown one
+        /// first. A name may be a path ("landCells2/flower": an object under its parents), where several objects share the
+        /// last name, and may end in "#N": the Nth shown element of that name, in the order they were made ("3#2").
         /// </summary>
         public static GameObject Element(string name)
         {
-            GameObject found = null;
+            GameObject found = null, hidden = null;
+            int hash = name.LastIndexOf('#'), nth = 1;
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth))
+                name = name.Substring(0, hash);
+            else
+                nth = 1;
             string[] path = name.Split('/');
             foreach (GameObject g in StandIn.AllObjects)
             {
                 if (g == null || !g.activeInHierarchy || !Named(g, path))
                     continue;
                 if (Has<GUIElement>(g) || Has<Collider>(g))
-                    return g;
-                if (found == null)
+                {
+                    if (Shown(g) && --nth == 0)
+                        return g;
+                    if (hidden == null)
+                        hidden = g;
+                }
+                else if (found == null)
                     found = g;
             }
-            if (found == null)
+            if (nth > 1 || (hidden ?? found) == null)
                 throw new Exception("no element " + name);
-            return found;
+            return hidden ?? found;
+        }
+
+        static bool Shown(GameObject g)
+        {
+            return g.GetComponents<GUIElement>().Any(e => e.enabled) || g.GetComponents<Collider>().Any(c => c.enabled);
         }
 
         static bool Named(GameObject g, string[] path)
