@@ -39,13 +39,13 @@ public class PaintUi : MouseUi
 		i = this;
 		transform.parent = Global.i.transform;
 		Texture2D tt = Tool.Bld1PxTt(255, 200, 97);
-		guiFwd = Btn(tt, "paintFwd", 820, 200);
-		guiBack = Btn(tt, "paintBack", 820, 80);
-		guiLeft = Btn(tt, "paintLeft", 760, 140);
-		guiRight = Btn(tt, "paintRight", 880, 140);
-		guiPack = Btn(tt, "paintPack", 820, 20);
-		guiPic = Btn(tt, "paintPic", 760, 20);
-		txtPack = GameUtils.GetGUITextOrgMat(transform, "txtPaintPack", TextAnchor.MiddleCenter, 845, 45, LocalLang.UITxtConst.BTNHUISHOU);
+		guiFwd = Btn(tt, "paintFwd", 250, 260);
+		guiBack = Btn(tt, "paintBack", 250, 140);
+		guiLeft = Btn(tt, "paintLeft", 190, 200);
+		guiRight = Btn(tt, "paintRight", 310, 200);
+		guiPack = Btn(tt, "paintPack", 250, 80);
+		guiPic = Btn(tt, "paintPic", 190, 80);
+		txtPack = GameUtils.GetGUITextOrgMat(transform, "txtPaintPack", TextAnchor.MiddleCenter, 275, 105, LocalLang.UITxtConst.BTNHUISHOU);
 		Tool.DepthComp(2000f, guiFwd, guiBack, guiLeft, guiRight, guiPack, guiPic, txtPack);
 	}
 

@@ -15,7 +15,8 @@ namespace Player
         static readonly string[][] table =
         {
             new[] { "PreLoad", "PreLoadUI" },
-            new[] { "Load", "Global", "LoadUi@Global/LoadUi", "NoticeUi@Global/NoticeUi", "DarkUi@Global/DarkUi", "NewDarkUI@Global/NewDarkUI", "MsgConfirmUI@Global/MsgConfirmUI", "TipDlg@Global/TipDlg", "FingerManager@Global", "DogRef@Global/DogRef", "BaseCam@Global/cam" },
+            new[] { "Load", "Global", "LoadUi@Global/LoadUi", "NoticeUi@Global/NoticeUi", "DarkUi@Global/DarkUi", "NewDarkUI@Global/NewDarkUI", "MsgConfirmUI@Global/MsgConfirmUI", "TipDlg@Global/TipDlg", "FingerManager@Global", "DogRef@Global/DogRef", "BaseCam@Global/cam",
+                "UIButtonMessage@Global/TipDlg/m_okBtn=OnClickOK", "UIButtonMessage@Global/TipDlg/m_cancalBtn=OnClickCancel", "UIButtonMessage@Global/TipDlg/m_btn=OnClose" },
             new[] { "LoginUi", "LoginUi" },
             new[] { "Adopt", "Adopt", "AdoptHouse@Adopt/currHouse" },
             new[] { "ConfirmUi", "ConfirmUi" },
@@ -78,7 +79,12 @@ namespace Player
             new[] { "CreateFamily", "FamilyHomePageUI", "HomePageUI@FamilyHomePageUI/HomePageUI", "YxInput@FamilyHomePageUI/HomePageUI/yx_search",
                 "HFamilyItem@FamilyHomePageUI/HomePageUI/prefab", "CreateFamilyUI@FamilyHomePageUI/HomePageUI/t_CreateFamilyUI!",
                 "YxInput@FamilyHomePageUI/t_CreateFamilyUI/yx_inputName", "BgClose@FamilyHomePageUI/bg" },
-            new[] { "storage", "StorageUI" },
+            new[] { "storage", "StorageUI",
+                "UIButtonMessage@StorageUI/firstFloor=OnClickButtons", "UIButtonMessage@StorageUI/secondFloor=OnClickButtons",
+                "UISprite@StorageUI/firstFloor/bg", "UISprite@StorageUI/secondFloor/bg",
+                "UIButtonMessage@StorageUI/ok=OnClickButtons", "UIButtonMessage@StorageUI/close=OnClickButtons",
+                "StorageItem@StorageUI/prefab", "TextMesh@StorageUI/prefab/upOrDown/txtUpDown", "TextMesh@StorageUI/prefab/storeDog/txtStoreDog", "UIButtonMessage@StorageUI/prefab=ClickItem",
+                "UIButtonMessage@StorageUI/prefab/upOrDown=OnClickButtons", "UIButtonMessage@StorageUI/prefab/storeDog=OnClickButtons" },
             new[] { "LvMsg", "LeaveMsgUI" },
             new[] { "NActivity", "NActivity", "NActivityItem@NActivity/itemArray*", "LotteryTipUI@NActivity/m_tipUI" },
             new[] { "WeiboUI", "WeiboUI" },
@@ -130,7 +136,8 @@ namespace Player
         };
 
         // Serialized GameObject fields ("Class.field") that held a prefab the script instantiates (not a part of the scene).
-        static readonly string[] prefabFields = { "MarketUI.m_listItemPrefab", "MarketUI.m_getMoreItemPrefab" };
+        static readonly string[] prefabFields = { "MarketUI.m_listItemPrefab", "MarketUI.m_getMoreItemPrefab",
+            "StorageUI.prefab" };
 
         // Resources prefab path -> the script classes the prefab held.
         static readonly string[][] prefabs =
@@ -145,6 +152,8 @@ namespace Player
         // local position, Euler angles and scale ("-" keeps one as made).
         static readonly Dictionary<string, string> places = new Dictionary<string, string>
         {
+            { "StorageUI/leftListParent", "-420 -200 0" }, { "StorageUI/rightListParent", "-100 -50 0" },
+            { "Global/TipDlg/m_okBtn", "-60 -200 -500" }, { "Global/TipDlg/m_cancalBtn", "60 -200 -500" }, { "Global/TipDlg/m_btn", "0 -200 -500" },
         };
 
         static Vector3? Vector(string s)
