@@ -26,7 +26,7 @@ namespace Player
             new[] { "Empty" },
             new[] { "RobotUI", "CareRobotMgr" },
             new[] { "Shop", "ShopUi" },
-            new[] { "NShopUI", "NShopUI" },
+            new[] { "NShopUI", "NShopUI", "ItemDetailUI@NShopUI/detail" }.Concat(NShopParts()).ToArray(),
             new[] { "AdUI", "AdUi" },
             new[] { "PhbUI", "CPhbUI" },
             new[] { "CenterUI", "CenterUI" },
@@ -155,6 +155,24 @@ namespace Player
             { "StorageUI/leftListParent", "-420 -200 0" }, { "StorageUI/rightListParent", "-100 -50 0" },
             { "Global/TipDlg/m_okBtn", "-60 -200 -500" }, { "Global/TipDlg/m_cancalBtn", "60 -200 -500" }, { "Global/TipDlg/m_btn", "0 -200 -500" },
         };
+
+        // The seed shop's buttons, its type tab and its 20 goods cells (each with its sell button), as its prefab held them.
+        static IEnumerable<string> NShopParts()
+        {
+            foreach (string b in new[] { "tfBag=ClickBag", "tfShop=ClickShop", "btnBuy=BuyItem", "btnClose=OnClickClose", "tfBtnBackN=OnClickBack",
+                "btnReset=OnClickReset", "btnChg=OnClickChg", "detail/btnBuy=ClickFunc", "detail/btnClose=ClickFunc", "detail/btnGetBone=ClickFunc" })
+                yield return "UIButtonMessage@NShopUI/" + b;
+            yield return "TypeItemAttr@NShopUI/typeItem";
+            yield return "UIButtonMessage@NShopUI/typeItem=ClickGoodsType";
+            for (int n = 0; n < NShopUI.ITEM_NUM; n++)
+            {
+                string cell = "@NShopUI/t_goodsLVParent/goods" + n.ToString("D2");
+                yield return "GoodsItemAttr" + cell;
+                yield return "YxProgress" + cell + "/yxProgress";
+                yield return "UIButtonMessage" + cell + "=ClickGoodsItem";
+                yield return "UIButtonMessage" + cell + "/btnBack=OnClickItemBack";
+            }
+        }
 
         static Vector3? Vector(string s)
         {
