@@ -16,7 +16,7 @@ namespace Player
         {
             new[] { "PreLoad", "PreLoadUI" },
             new[] { "Load", "Global", "LoadUi@Global/LoadUi", "NoticeUi@Global/NoticeUi", "DarkUi@Global/DarkUi", "NewDarkUI@Global/NewDarkUI", "MsgConfirmUI@Global/MsgConfirmUI", "TipDlg@Global/TipDlg", "FingerManager@Global", "DogRef@Global/DogRef", "BaseCam@Global/cam",
-                "UIButtonMessage@Global/TipDlg/m_okBtn=OnClickOK", "UIButtonMessage@Global/TipDlg/m_cancalBtn=OnClickCancel", "UIButtonMessage@Global/TipDlg/m_btn=OnClose" },
+                "UIButtonMessage@Global/TipDlg/m_okBtn=OnClickOK", "UIButtonMessage@Global/TipDlg/m_cancalBtn=OnClickCancel", "UIButtonMessage@Global/TipDlg/m_btn=OnClickOK" },
             new[] { "LoginUi", "LoginUi" },
             new[] { "Adopt", "Adopt", "AdoptHouse@Adopt/currHouse" },
             new[] { "ConfirmUi", "ConfirmUi" },
@@ -75,7 +75,10 @@ namespace Player
                 "FUpgradeUI@FamilyUI/t_FamilyMgrUI/t_UpGradeUI!", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_familyTab/bg", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_storageTab/bg", "UISlicedSprite@FamilyUI/t_UpGradeUI/t_shopTab/bg",
                 "FDelcareUI@FamilyUI/t_FamilyMgrUI/t_DelcareUI!", "YxInput@FamilyUI/t_DelcareUI/yx_input", "FPostMgrUI@FamilyUI/t_FamilyMgrUI/t_PostMgrUI!",
                 "FamilyAssignUI@FamilyUI/t_FamilyMgrUI/t_AssignUI!", "YxInput@FamilyUI/t_AssignUI/yx_input", "FamilyModifyName@FamilyUI/t_FamilyMgrUI/t_ModifyUI!", "YxInput@FamilyUI/t_ModifyUI/yx_input" },
-            new[] { "ActivityUI", "ActivityUI", "ActivityItemUI@ActivityUI/m_registerItemPrefab", "ActivityRechargeItemUI@ActivityUI/m_rechargeItemPrefab" },
+            new[] { "ActivityUI", "ActivityUI", "ActivityItemUI@ActivityUI/m_registerItemPrefab", "ActivityRechargeItemUI@ActivityUI/m_rechargeItemPrefab",
+                "UIButtonMessage@ActivityUI/btn_tabRegister=ClickButtons", "UIButtonMessage@ActivityUI/btn_tabRecharge=ClickButtons", "UIButtonMessage@ActivityUI/btn_close=ClickButtons",
+                "UIButtonMessage@ActivityUI/m_registerPanel/m_btn_register=ClickButtons", "Transform@ActivityUI/m_registerPanel/m_registerItemParent", "Transform@ActivityUI/m_rechargePanel/m_rechargeItemParent",
+                "UIButtonMessage@ActivityUI/m_registerItemPrefab/m_btn_receive=ClickReceive", "UIButtonMessage@ActivityUI/m_rechargeItemPrefab/m_btn_receive=ClickReceive" },
             new[] { "CreateFamily", "FamilyHomePageUI", "HomePageUI@FamilyHomePageUI/HomePageUI", "YxInput@FamilyHomePageUI/HomePageUI/yx_search",
                 "HFamilyItem@FamilyHomePageUI/HomePageUI/prefab", "CreateFamilyUI@FamilyHomePageUI/HomePageUI/t_CreateFamilyUI!",
                 "YxInput@FamilyHomePageUI/t_CreateFamilyUI/yx_inputName", "BgClose@FamilyHomePageUI/bg" },
@@ -86,7 +89,8 @@ namespace Player
                 "StorageItem@StorageUI/prefab", "TextMesh@StorageUI/prefab/upOrDown/txtUpDown", "TextMesh@StorageUI/prefab/storeDog/txtStoreDog", "UIButtonMessage@StorageUI/prefab=ClickItem",
                 "UIButtonMessage@StorageUI/prefab/upOrDown=OnClickButtons", "UIButtonMessage@StorageUI/prefab/storeDog=OnClickButtons" },
             new[] { "LvMsg", "LeaveMsgUI" },
-            new[] { "NActivity", "NActivity", "NActivityItem@NActivity/itemArray*", "LotteryTipUI@NActivity/m_tipUI" },
+            new[] { "NActivity", "NActivity", "NActivityItem@NActivity/itemArray*", "LotteryTipUI@NActivity/m_tipUI!",
+                "UIButtonMessage@NActivity/m_btn_start=OnBtnClick", "UIButtonMessage@NActivity/m_btn_close=OnBtnClick", "UIButtonMessage@NActivity/m_tipUI/btnOK=OnClickClose" },
             new[] { "WeiboUI", "WeiboUI" },
             new[] { "WorshipUI", "WorshipUI", "YxInput@WorshipUI/input", "WorshipItem@WorshipUI/awardItem" },
             new[] { "RRBind", "RRBind" },
@@ -137,7 +141,7 @@ namespace Player
 
         // Serialized GameObject fields ("Class.field") that held a prefab the script instantiates (not a part of the scene).
         static readonly string[] prefabFields = { "MarketUI.m_listItemPrefab", "MarketUI.m_getMoreItemPrefab",
-            "StorageUI.prefab" };
+            "StorageUI.prefab", "ActivityUI.m_registerItemPrefab", "ActivityUI.m_rechargeItemPrefab" };
 
         // Resources prefab path -> the script classes the prefab held.
         static readonly string[][] prefabs =
