@@ -92,7 +92,9 @@ namespace Player
             new[] { "NActivity", "NActivity", "NActivityItem@NActivity/itemArray*", "LotteryTipUI@NActivity/m_tipUI!",
                 "UIButtonMessage@NActivity/m_btn_start=OnBtnClick", "UIButtonMessage@NActivity/m_btn_close=OnBtnClick", "UIButtonMessage@NActivity/m_tipUI/btnOK=OnClickClose" },
             new[] { "WeiboUI", "WeiboUI" },
-            new[] { "WorshipUI", "WorshipUI", "YxInput@WorshipUI/input", "WorshipItem@WorshipUI/awardItem" },
+            new[] { "WorshipUI", "WorshipUI", "YxInput@WorshipUI/input", "WorshipItem@WorshipUI/awardItem",
+                "UIButtonMessage@WorshipUI/tfMain/btnClose=OnBtnClick", "UIButtonMessage@WorshipUI/tfMain/btnWorship=OnBtnClick", "UIButtonMessage@WorshipUI/tfMain/tabCoin=OnBtnClick",
+                "UIButtonMessage@WorshipUI/tfMain/tabBone=OnBtnClick", "UIButtonMessage@WorshipUI/tf1/btnOK=OnBtnClick" },
             new[] { "RRBind", "RRBind" },
         };
 
@@ -137,6 +139,8 @@ namespace Player
         static readonly Dictionary<string, string> sameParts = new Dictionary<string, string>
         {
             { "RMenuUi.menus4", "shop" }, { "RMenuUi.menuOns4", "shopOn" },
+            { "SettleUi.itemParents0", "item_0" }, { "SettleUi.itemParents1", "item_1" }, { "SettleUi.itemParents2", "item_2" },
+            { "SettleUi.itemParents3", "item_3" }, { "SettleUi.itemParents4", "item_4" }, { "SettleUi.itemParents5", "item_5" },
         };
 
         // Serialized GameObject fields ("Class.field") that held a prefab the script instantiates (not a part of the scene).
