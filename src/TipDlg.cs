@@ -186,6 +186,8 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		NGUITools.SetActive(gameObject, true);
 		// The confirm layout shows OK and Cancel and hides the single button. The one-button
 		// overload does the opposite.
+		NGUITools.SetActive(m_okBtn, true);
+		NGUITools.SetActive(m_cancalBtn, true);
 		NGUITools.SetActive(m_btn.gameObject, false);
 		
 		return;
@@ -211,6 +213,7 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		m_top.transform.localPosition = new UnityEngine.Vector3(0, change.y / 2 - 5, 0);
 		m_bottom.transform.localPosition = new UnityEngine.Vector3(0, -change.y / 2 + 3, 0);
 		NGUITools.SetActive(gameObject, true);
+		NGUITools.SetActive(m_btn.gameObject, true);
 		NGUITools.SetActive(m_okBtn, false);
 		NGUITools.SetActive(m_cancalBtn, false);
 		
@@ -259,6 +262,7 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		m_top.transform.localPosition = new UnityEngine.Vector3(0, change.y / 2 - 5, 0);
 		m_bottom.transform.localPosition = new UnityEngine.Vector3(0, -change.y / 2 + 3, 0);
 		NGUITools.SetActive(gameObject, true);
+		NGUITools.SetActive(m_btn.gameObject, true);
 		NGUITools.SetActive(m_okBtn, false);
 		NGUITools.SetActive(m_cancalBtn, false);
 		

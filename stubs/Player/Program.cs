@@ -170,7 +170,7 @@ namespace Player
             return hidden ?? found;
         }
 
-        static bool Shown(GameObject g)
+        public static bool Shown(GameObject g)
         {
             return g.GetComponents<GUIElement>().Any(e => e.enabled) || g.GetComponents<Collider>().Any(c => c.enabled);
         }

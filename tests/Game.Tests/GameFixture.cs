@@ -41,16 +41,29 @@ public sealed class GameFixture : IDisposable
         // A closed window may let the next queued one show, so this goes on until a few frames pass with none.
         for (int quiet = 0; quiet < 10; )
         {
-            bool open = MsgConfirmUI.i.IsAct || RwdUI.IsOpen || TaskComUI.i != null && TaskComUI.i.IsAct;
+            bool open = MsgConfirmUI.i.IsAct || RwdUI.IsOpen || TaskRewardButton() != null;
             if (MsgConfirmUI.i.IsAct)
                 Player.Program.Run("tap btnTopClose");
             if (RwdUI.IsOpen)
-                RwdUI.i.MouseUp(Field<GUITexture>(RwdUI.i, "guiClose"), Vector3.zero);
-            if (TaskComUI.i != null && TaskComUI.i.IsAct)
-                TaskComUI.i.MouseUp(Field<GUITexture>(TaskComUI.i, "btnOK"), Vector3.zero);
-            Frames(2);
+                Player.Program.Run("tap RwdUI/picClose");
+            if (TaskRewardButton() != null)
+                Player.Program.Run("tap TaskComUI/" + TaskRewardButton());
+            // A request still on its way may bring a window (a task's reward after a purchase): quiet is a while.
+            Frames(6);
+            Thread.Sleep(10);
             quiet = open ? 0 : quiet + 1;
         }
+    }
+
+    /// <summary>The button that closes the task's reward (or the welcome, or the level-up) on the screen, if one is.</summary>
+    static string TaskRewardButton()
+    {
+        if (TaskComUI.i == null)
+            return null;
+        foreach (string field in new[] { "btnClose", "btnOK", "lvlUpClose" })
+            if (Field<GUITexture>(TaskComUI.i, field) is GUITexture t && t.CompAct())
+                return t.name;
+        return null;
     }
 
     /// <summary>A field of a game object as the scene or the game set it (any access level).</summary>
@@ -79,6 +92,13 @@ public sealed class GameFixture : IDisposable
 
     /// <summary>A tap at the centre of the named on-screen element, as the player's "tap" command does.</summary>
     internal static void Tap(string name) => Player.Program.Run("tap " + name);
+
+    /// <summary>A tap on the named element once it shows (a screen still loading or sliding in).</summary>
+    internal static void TapShown(string name)
+    {
+        Until(() => { try { return Player.Program.Shown(Player.Program.Element(name)); } catch (Exception) { return false; } }, name);
+        Tap(name);
+    }
 
     /// <summary>A user's tap on a picture, once nothing covers it any more.</summary>
     internal static void Tap(GUITexture t)

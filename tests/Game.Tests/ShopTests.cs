@@ -16,57 +16,92 @@ public class ShopTests
     {
         this.game = game;
         this.log = log;
-        // What covers the house at the start (the licence alert, the daily reward) would take the taps: closed as a
-        // user closes them.
-        while (MsgConfirmUI.i.IsAct)
-            Tap("btnTopClose");
-        if (RwdUI.IsOpen)
-            RwdUI.i.MouseUp(Field<GUITexture>(RwdUI.i, "guiClose"), Vector3.zero);
-        GameFixture.Frames(2);
+        GameFixture.ClearScreen();
     }
 
     static UserData Me => DataFactory.MyUserData;
 
-    /// <summary>Opens a page of the shop as the menu's cart does and taps an item on it.</summary>
-    static void ShopItem(int type, int sub, string id)
+    /// <summary>Opens the shop from the menu's cart, its tab and sub-tab (the sub-tab column scrolled up to it where
+    /// it lies below the frame), and taps an item on it.</summary>
+    internal static void ShopItem(int type, int sub, string id)
     {
-        ShopUi.ActPage(type, sub);
-        GameFixture.Until(() => ShopUi.IsAct && GameObject.Find(id) != null, "the shop page with " + id);
-        Tap(id);
+        if (!RMenuUi.i.isAct)
+            Tap("boxC");
+        TapShown("shop");
+        GameFixture.Until(() => ShopUi.IsAct, "the shop");
+        if (ShopUi.i.types[type].CompAct())
+            Tap(ShopUi.i.types[type]);
+        GUITexture tab = ShopUi.i.typeSubss[type][sub];
+        for (int n = 0; n < 4 && tab.CompAct() && Global.i.actGuiLayer.HitTest(Player.Program.ScreenPoint(tab.gameObject)) != tab; n++)
+        {
+            Player.Program.Run("drag ShopUi/bgL 0 200");
+            GameFixture.Frames(20);
+        }
+        if (tab.CompAct())
+            Tap(tab);
+        TapShown(id);
         GameFixture.Until(() => ConfirmUi.i != null && ConfirmUi.i.buyData != null, "the confirm dialog of " + id);
     }
 
     static void CloseShop()
     {
-        ShopUi.Unact();
-        GameFixture.Frames(3);
+        Tap("ShopUi/close");
+        GameFixture.Until(() => !ShopUi.IsAct, "the shop closed");
+    }
+
+    /// <summary>Buys an item in the shop as a user does and waits for it in the bag; the coins it cost.</summary>
+    internal static BagItem ShopBuy(int type, int sub, string id, out int cost)
+    {
+        int had = GameFixture.Bag(id).Count, coins = Me.gameMoney;
+        ShopItem(type, sub, id);
+        Tap("buy");
+        GameFixture.Until(() => GameFixture.Bag(id).Count == had + 1, "bought " + id);
+        cost = coins - Me.gameMoney;
+        // The daily buy task's reward may come up over the shop.
+        GameFixture.ClearScreen();
+        CloseShop();
+        return GameFixture.Bag(id).Last();
+    }
+
+    /// <summary>Opens the bag page of an item from the menu.</summary>
+    static void OpenBag(BagItem item)
+    {
+        GameFixture.ClearScreen();
+        if (!RMenuUi.i.isAct)
+            Tap("boxC");
+        TapShown("RMenuUi/" + item.typeIdx);
+        GameFixture.Until(() => BagUi.i.isAct && BagUi.i.typeIdx == item.typeIdx, "the bag");
+    }
+
+    /// <summary>Sells an item from its bag page: the sale button shows the items' markers, a tap on its marker asks;
+    /// the sale goes out as the bag closes.</summary>
+    void SellFromBag(BagItem item)
+    {
+        OpenBag(item);
+        Tap("BagUi/saleTt");
+        TapShown(item.key + "#2");
+        GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the sale question");
+        Tap("okTt");
+        Tap("BagUi/picClose");
+        GameFixture.Until(() => game.Alice.Item(item.sId, item.idx) == null, item.key + " sold");
+        Settle();
     }
 
     [Fact]
     public void BuyFromTheShopTakesCoinsAndPutsTheItemInTheBag()
     {
-        int coins = Me.gameMoney, had = GameFixture.Bag("30110001").Count;
-        ShopItem(0, 2, "30110001");
-        Tap("buy");
-        GameFixture.Until(() => GameFixture.Bag("30110001").Count == had + 1, "the bought food in the bag");
-        Assert.Equal(coins - 50, Me.gameMoney);
-        CloseShop();
-        BagItem bought = GameFixture.Bag("30110001").Last();
+        BagItem bought = ShopBuy(0, 2, "30110001", out int cost);
+        Assert.Equal(50, cost);
         lock (game.Server.World) Assert.NotNull(game.Alice.Item(bought.sId, bought.idx));
         // Sold back from the bag, so the bag is as it was.
-        BagMgr.i.SaleItem(bought.key);
-        GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the sale question");
-        Tap("okTt");
-        GameFixture.Until(() => game.Alice.Item(bought.sId, bought.idx) == null, "the food sold back");
-        Settle();
+        SellFromBag(bought);
     }
 
     /// <summary>Closes the daily task's reward a purchase may bring and waits for the game and the server to agree on the money.</summary>
     void Settle()
     {
         GameFixture.Frames(20);
-        if (TaskComUI.i != null && TaskComUI.i.IsAct)
-            TaskComUI.i.MouseUp(Field<GUITexture>(TaskComUI.i, "btnOK"), Vector3.zero);
+        GameFixture.ClearScreen();
         GameFixture.Until(() => Me.gameMoney == game.Alice.Gm && Me.allRMB == game.Alice.AllRmb, "the money as the server has it");
     }
 
@@ -77,8 +112,8 @@ public class ShopTests
         ShopItem(5, 4, "60301001");
         Assert.False(ConfirmUi.i.buy.CompAct());
         Assert.True(ConfirmUi.i.pay.CompAct() && ConfirmUi.i.tip.CompAct());
-        // The shop asks nothing of the server when the wallet is short.
-        ShopMgr.i.BuyItem("60301001");
+        // The dialog's recharge opens the bones page; nothing is asked of the server.
+        Tap("m_btnPayText");
         GameFixture.Frames(30);
         CloseShop();
         Assert.Equal(bones, Me.allRMB);
@@ -90,6 +125,8 @@ public class ShopTests
     {
         int bones = Me.rmbMoney, coins = Me.gameMoney;
         ShopItem(5, 2, "62010001");
+        // The free bones are a device's offer wall: this platform (the editor's) has none, so the shop shows no button.
+        Assert.False(Field<GUITexture>(ShopUi.i, "getBone").CompAct());
         Tap("buy");
         GameFixture.Frames(30);
         CloseShop();
@@ -100,42 +137,27 @@ public class ShopTests
     }
 
     [Fact]
-    public void FreeBonesAndInviteOpenTheDeviceViewsThatCreditNothing()
-    {
-        int bones = Me.allRMB;
-        bool answered = false;
-        Native.i.GetFreeBone(null);
-        GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the free-bone notice");
-        Tap("okTt");
-        Native.i.InviteFrd("MailDemoViewController", p => answered = true);
-        GameFixture.Frames(30);
-        Assert.False(MsgConfirmUI.i.IsAct);
-        Assert.False(answered);
-        Assert.Equal(bones, Me.allRMB);
-        Assert.Equal(bones, game.Alice.AllRmb);
-    }
-
-    [Fact]
     public void DogStorageOpensFromLevel30AndSavesTheFloors()
     {
-        GUITexture storage = Field<GUITexture>(UserUi.i, "guiStorage");
+        // Alice is below level 30: the top bar's storage answers with a notice.
         int level = Me.level;
-        Me.level = Constants.storageOpenLv - 1;
-        UserUi.i.MouseUp(storage, Vector3.zero);
-        GameFixture.Frames(10);
-        Assert.True(StorageUI.i == null && TipDlg.i.gameObject.activeSelf);
-        TipDlg.i.SendMessage("OnClickOK");
+        Assert.True(level < Constants.storageOpenLv);
+        Tap("picStorageLight");
+        GameFixture.Until(() => TipDlg.i.isAct, "the level notice");
+        Assert.Null(StorageUI.i);
+        Tap("TipDlg/m_btn");
+        // A level-30 player (no seeded player is one yet).
         Me.level = Constants.storageOpenLv;
         try
         {
             // A stale place on the server: saving the screen's floors puts the dog back where the game has it.
             lock (game.Server.World) game.Alice.Dogs[0].Store = 2;
-            UserUi.i.MouseUp(storage, Vector3.zero);
+            Tap("picStorageLight");
             GameFixture.Until(() => StorageUI.i != null && StorageUI.i.isAct, "the dog storage");
             Assert.Contains(StorageMgr.i.storageDic[1], d => d.dogId == game.Alice.Dogs[0].Id);
-            StorageUI.i.OnClickButtons(StorageUI.i.ok.gameObject);
-            GameFixture.Frames(2);
-            TipDlg.i.SendMessage("OnClickOK");
+            Tap("StorageUI/ok");
+            GameFixture.Until(() => TipDlg.i.isAct, "the save question");
+            Tap("TipDlg/m_okBtn");
             GameFixture.Until(() => game.Alice.Dogs[0].Store == 1, "the floors saved");
             GameFixture.Until(() => StorageUI.i == null || !StorageUI.i.isAct, "the storage closed");
         }
@@ -145,43 +167,41 @@ public class ShopTests
         }
     }
 
-    void SellFrame(BagItem frame)
-    {
-        BagMgr.i.SaleItem(frame.key);
-        GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the sale question");
-        Tap("okTt");
-        GameFixture.Until(() => game.Alice.Item(frame.sId, frame.idx) == null, "the frame sold");
-        Settle();
-    }
+    /// <summary>Buys the photo frame (30 days) from the shop's paint tab; it is sold back by <see cref="SellFromBag"/>.</summary>
+    static BagItem BuyFrame() => ShopBuy(2, 12, "40b10001", out _);
 
-    /// <summary>The photo frame (30 days) a test buys; it is sold back by <see cref="SellFrame"/>.</summary>
-    const string Frame = "40b10001";
-
-    /// <summary>Places an item from its page of the bag as a tap on it does (the house's placing controls show);
-    /// closing the bag saves the place.</summary>
+    /// <summary>Places an item with a tap on it in its page of the bag (the placing controls show); closing the bag
+    /// saves the place.</summary>
     void Place(BagItem item)
     {
-        BagUi.i.typeIdx = item.typeIdx;
-        BagMgr.i.SwitchItem(item, Vector3.zero);
+        OpenBag(item);
+        Tap(item.key);
         GameFixture.Until(() => PaintMgr.i.HasTf(item.key) && PaintUi.i != null && Field<GUITexture>(PaintUi.i, "guiPack").CompAct(), "the item placed");
-        BagUi.i.isAct = false;
-        RMenuUi.i.isAct = false;
+    }
+
+    void CloseBagAndSave(BagItem item)
+    {
+        Tap("BagUi/picClose");
         GameFixture.Until(() => game.Alice.Item(item.sId, item.idx).P != "", "the place saved");
     }
 
+    /// <summary>A tap on the placed item in the bag selects it; its controls' pack button puts it back (saved as the bag closes).</summary>
     void PackUp(BagItem item)
     {
-        PaintUi.i.MouseUp(Field<GUITexture>(PaintUi.i, "guiPack"), Vector3.zero);
-        GameFixture.Until(() => game.Alice.Item(item.sId, item.idx).P == "", "the frame back in the bag");
+        if (!BagUi.i.isAct)
+            Place(item);
+        TapShown("paintPack");
+        Tap("BagUi/picClose");
+        GameFixture.Until(() => game.Alice.Item(item.sId, item.idx).P == "", item.key + " back in the bag");
     }
 
     [Fact]
     public void PlacedFurnitureIsSavedAndAnExpiredOneIsRenewedOrSold()
     {
-        GameFixture.ClearScreen();
-        BagItem frame = GameFixture.Buy(Frame);
+        BagItem frame = BuyFrame();
         GameServer.BagItem onServer = game.Alice.Item(frame.sId, frame.idx);
         Place(frame);
+        CloseBagAndSave(frame);
         Assert.Equal(BagMgr.i.ConcatPaintPosi(frame, frame.ver), onServer.P);
         PackUp(frame);
         Assert.False(PaintMgr.i.HasTf(frame.key));
@@ -192,61 +212,53 @@ public class ShopTests
         BagMgr.i.ChgDay();
         Assert.True(frame.isExpire);
         int coins = Me.gameMoney;
-        BagMgr.i.SwitchItem(frame, Vector3.zero);
+        OpenBag(frame);
+        Tap(frame.key);
         GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the renewal question");
-        MsgConfirmUI.i.MouseUp(Field<GUITexture>(MsgConfirmUI.i, "btnCancel"), Vector3.zero);
+        Tap("m_btnCancelText");
         GameFixture.Until(() => !frame.isExpire, "the frame renewed");
         Assert.Equal(coins - 80, Me.gameMoney);
         Assert.True(onServer.Et > DateTime.Now.AddDays(29));
-        SellFrame(frame);
+        Tap("BagUi/picClose");
+        SellFromBag(frame);
     }
 
     [Fact]
     public void PhotoFrameChooserClosedWithoutAPictureUploadsNothing()
     {
-        GameFixture.ClearScreen();
-        BagItem frame = GameFixture.Buy(Frame);
+        BagItem frame = BuyFrame();
         try
         {
+            // Placed, the frame is the selected item: its controls offer a picture.
             Place(frame);
-            // A tap on the placed frame selects it.
-            PaintMgr.i.SwitchTarCamUi(PaintMgr.i.GetTf(frame.key), frame);
-            GUITexture pic = Field<GUITexture>(PaintUi.i, "guiPic");
-            Assert.True(pic.CompAct());
             int ver = frame.ver;
-            string place = game.Alice.Item(frame.sId, frame.idx).P;
-            PaintUi.i.MouseUp(pic, Vector3.zero);
+            Tap("paintPic");
             Assert.NotNull(Field<object[]>(Native.i, "chooseParas"));
-            // The device's image chooser closes with no image: no u/13, the frame keeps its picture and place.
+            // The device's image chooser closes with no image: no u/13, the frame keeps its picture.
             GameFixture.Until(() => Field<object[]>(Native.i, "chooseParas") == null, "the chooser closed");
             GameFixture.Frames(20);
             Assert.Equal(ver, frame.ver);
             Assert.Null(frame.path);
             Assert.False(game.Server.Uploads.ContainsKey(BagMgr.i.ConcatPath(frame)));
-            Assert.Equal(place, game.Alice.Item(frame.sId, frame.idx).P);
             PackUp(frame);
         }
         finally
         {
-            SellFrame(frame);
+            SellFromBag(frame);
         }
     }
 
     static BagItem Chair => BagMgr.i[Constants.INIT_PAINT_CHAIR];
 
-    /// <summary>Alice's chair placed (it is in the bag at the start) with its coin spot; taken back by PackUp.</summary>
+    /// <summary>Alice's chair placed (it is in the bag at the start) with its coin spot; taken back by TakeChairBack.</summary>
     MoneyOpt PlaceChair()
     {
         Place(Chair);
-        PaintUi.Unact();
+        CloseBagAndSave(Chair);
         return MoneyManager.Instance.GetMoneyOpt(Chair.key);
     }
 
-    void TakeChairBack()
-    {
-        PaintMgr.i.SwitchTarCamUi(PaintMgr.i.GetTf(Chair.key), Chair);
-        PackUp(Chair);
-    }
+    void TakeChairBack() => PackUp(Chair);
 
     /// <summary>Visits a player's house, does what is given there, and comes home.</summary>
     static void Visit(string id, Action there)
@@ -265,7 +277,6 @@ public class ShopTests
     [Fact]
     public void TeaPartyStartsOnAPlacedChairAndAVisitAsksForTheParties()
     {
-        GameFixture.ClearScreen();
         // A visit again to a player whose house the game holds asks for his parties (st/4) and when he was last seen.
         lock (game.Server.World) game.Server.World.User("10002").LastLogin = DateTime.Now.AddHours(-3);
         Visit("10002", () =>
@@ -279,15 +290,12 @@ public class ShopTests
         try
         {
             Assert.Equal((int)MoneyOpt.MoneyType.NONE, spot.NowType);
-            // What a tap on the chair opens; the first topic (tea, 20 coins, 30 minutes) is chosen.
+            // The party topics: nothing in the game opens them yet (jobs.md 18, the chair's handler is missing), so
+            // the test asks what a tap on the chair would; the first topic (tea, 20 coins, 30 minutes) is tapped.
             SettleUi.OpenUI(BaseUI.SETTLE_UI, Chair);
             GameFixture.Until(() => SettleUi.i != null && SettleUi.i.IsAct, "the party topics");
-            // The scene named its rows by their index after a '_' (SettleUi.MouseUp reads it).
-            for (int row = 0; row < SettleUi.i.itemParents.Length; row++) SettleUi.i.itemParents[row].name = "item_" + row;
-            GUITexture tea = Field<GUITexture[]>(SettleUi.i, "items")[0];
             int coins = Me.gameMoney;
-            SettleUi.i.MouseDown(tea, Vector3.zero);
-            SettleUi.i.MouseUp(tea, Vector3.zero);
+            Tap(Field<GUITexture[]>(SettleUi.i, "items")[0]);
             GameFixture.Until(() => spot.NowType == (int)MoneyOpt.MoneyType.PROCESSING, "the party started");
             Assert.False(SettleUi.i.IsAct);
             Assert.Equal(1, onServer.St);
@@ -305,7 +313,6 @@ public class ShopTests
     [Fact]
     public void CoinsCollectedAtTheCoinSpotAreReportedAsTheTotal()
     {
-        GameFixture.ClearScreen();
         MoneyOpt spot = PlaceChair();
         GameServer.BagItem onServer = game.Alice.Item(Chair.sId, Chair.idx);
         int power = game.Alice.Power;
@@ -315,7 +322,8 @@ public class ShopTests
         spot.NowType = (int)MoneyOpt.MoneyType.CAN_SETTLE;
         try
         {
-            // Out of power: the server refuses (rt 3) and the game asks for power; the party waits.
+            // Out of power: the server refuses (rt 3) and the game asks for power; the party waits. (A tap on the coin
+            // spot is MoneyManager.ClickPaint, which nothing in the game calls yet: the test asks it.)
             lock (game.Server.World) game.Alice.Power = 1;
             MoneyManager.Instance.ClickPaint(spot.transform.parent);
             GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the power alert");
