@@ -141,28 +141,20 @@ public class CoreTests
     [Fact]
     public void SettingsKeepMusicAndEffects()
     {
-        CloseAlerts();
-        OptUI.ToggleUI("OptUI");
+        GameFixture.AtHome();
+        Player.Program.Run("tap optTt");
         GameFixture.Until(() => OptUI.i != null && Player.Program.Show().Contains(LocalLang.UITxtConst.BTNMUSIC), "the settings");
         bool music = Constants.isMusicOn, effect = Constants.isEffectOn;
-        Tap("m_btnMusucText");
-        Tap("m_btnSoundText");
+        Player.Program.Run("tap m_btnMusucText");
+        Player.Program.Run("tap m_btnSoundText");
         Assert.Equal(!music, Constants.isMusicOn);
         Assert.Equal(music ? "0" : "1", PlayerPrefs.GetString("music"));
         Assert.Equal(effect ? "0" : "1", PlayerPrefs.GetString("soundEffect"));
-        Tap("m_btnMusucText");
-        Tap("m_btnSoundText");
+        Player.Program.Run("tap m_btnMusucText");
+        Player.Program.Run("tap m_btnSoundText");
         Assert.Equal(music, Constants.isMusicOn);
         Assert.Equal(effect, Constants.isEffectOn);
-        OptUI.Unact();
-    }
-
-    // What a tap on the settings' label calls (the start leaves the daily reward screen over it).
-    static void Tap(string label)
-    {
-        GUIText text = OptUI.i.transform.Find(label).GetComponent<GUIText>();
-        OptUI.i.MouseDown(text, Vector3.zero);
-        OptUI.i.MouseUp(text, Vector3.zero);
+        Player.Program.Run("tap OptUI/picClose");
     }
 
     // Job 56: the handshake offers the game's own ad; the banner shows once its picture is in.
@@ -181,6 +173,7 @@ public class CoreTests
             PlayerPrefs.DeleteKey("adNoRemindData");
             Native.i.CheckNetAble();
             GameFixture.Until(() => Native.i.netState == NetState.ABLE, "the handshake");
+            // The game opens the ad as it enters the house (Global.AdShow); nothing else opens it.
             AdUi.OpenUI();
             GameFixture.Until(() => AdUi.IsOpen, "the ad");
             Player.Program.Run("tap m_btnCloseText");

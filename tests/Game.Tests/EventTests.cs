@@ -19,32 +19,38 @@ public class EventTests
     [Fact]
     public void BuyingCompletesTheDailyBuyTaskAndPaysItsReward()
     {
+        GameFixture.AtHome();
         lock (game.Server.World) game.Alice.DailyDone.Remove("90003");
+        // A new day's tasks, as the game asks for them when it starts.
         TaskManager.SendTaskGetMsg();
         GameFixture.Until(() => TaskManager.IsCurrentTask("90003"), "the daily buy task");
         int coins = DataFactory.MyUserData.gameMoney;
         int price = ShopMgr.i["30110001"].money;
 
-        ShopMgr.i.BuyItem("30110001");
-        GameFixture.Until(() => TaskComUI.i != null && !TaskManager.IsCurrentTask("90003")
+        ShopTests.ShopItem(0, 2, "30110001");
+        Tap("buy");
+        GameFixture.Until(() => TaskComUI.i != null && Field<GUITexture>(TaskComUI.i, "btnClose").CompAct() && !TaskManager.IsCurrentTask("90003")
             && DataFactory.MyUserData.gameMoney == coins - price + 50, "the task done and its reward");
 
         lock (game.Server.World) Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), game.Alice.DailyDone["90003"]);
-        TaskComUI.i.MouseUp(Field<GUITexture>(TaskComUI.i, "btnOK"), Vector3.zero);
+        Tap("TaskComUI/btnClose");
         GameFixture.Frames(5);
-        Assert.False(TaskComUI.i.IsAct);
+        Assert.False(Field<GUITexture>(TaskComUI.i, "btnClose").CompAct());
+        Tap("ShopUi/close");
     }
 
     [Fact]
     public void DailyRewardBoxGivesTheDrawnReward()
     {
+        GameFixture.AtHome();
         lock (game.Server.World) (game.Alice.RwdTimes, game.Alice.Gm) = (1, DataFactory.MyUserData.gameMoney);
         DataFactory.MyUserData.rwdTimes = 1;
+        // The game opens the daily reward as it enters the house (Global.DailyShow); nothing else opens it.
         RwdUI.OpenUI();
         GameFixture.Until(() => RwdUI.IsOpen, "the daily reward screen");
         GUITexture box = Field<GUITexture[]>(RwdUI.i, "guiItemBoxArr")[0];
 
-        RwdUI.i.MouseUp(box, Vector3.zero);
+        Tap(box);
         GameFixture.Until(() => !box.enabled || !box.gameObject.activeSelf, "the reward");
 
         Assert.Equal(0, DataFactory.MyUserData.rwdTimes);
@@ -53,20 +59,41 @@ public class EventTests
             Assert.Equal(0, game.Alice.RwdTimes);
             Assert.Equal(game.Alice.Gm, DataFactory.MyUserData.gameMoney);
         }
-        RwdUI.i.MouseUp(Field<GUITexture>(RwdUI.i, "guiClose"), Vector3.zero);
+        Tap("RwdUI/picClose");
         GameFixture.Frames(5);
         Assert.False(RwdUI.IsOpen);
+    }
+
+    /// <summary>Goes to the park and opens its menu on the right (rankings, lottery).</summary>
+    static void ParkMenu()
+    {
+        GameFixture.AtHome();
+        Tap("parkTt");
+        GameFixture.Until(() => Global.i.loc == Locale.Park && !DarkUi.i.isAct, "the park");
+        if (!Showing("picCharts"))
+            TapShown("picMenuParkOpen");
+    }
+
+    /// <summary>Home from the park.</summary>
+    static void Home()
+    {
+        TapShown("yardTt");
+        GameFixture.Until(() => Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct, "the house");
+        GameFixture.Frames(30);
     }
 
     [Fact]
     public void ChartsListThePlayersByExperience()
     {
-        CPhbDataMgr.i.OpenPhbUI(0);
+        ParkMenu();
+        TapShown("picCharts");
         GameFixture.Until(() => CPhbUI.IsOpen && CPhbDataMgr.i[0].Count > 0, "the ranking");
 
         Assert.Contains(CPhbDataMgr.i[0], p => p.userId == "10001");
         Assert.Contains(CPhbDataMgr.i[0], p => p.userId == "10002");
-        CPhbUI.Close();
+        Tap("ImgbtnCloseNormal");
+        GameFixture.Until(() => !CPhbUI.IsOpen, "the ranking closed");
+        Home();
     }
 
     [Fact]
@@ -74,18 +101,21 @@ public class EventTests
     {
         lock (game.Server.World) game.Alice.Rmb += 60;
         DataFactory.MyUserData.rmbMoney += 60;
-        NActivity.OpenUI();
+        ParkMenu();
+        TapShown("picLottery");
         GameFixture.Until(() => NActivity.i != null && NActivity.i.itemArray.Any(a => !string.IsNullOrEmpty(a.GetItemId())), "the lottery");
         int bones = DataFactory.MyUserData.allRMB;
 
-        // What the confirm dialog of the start button calls.
-        typeof(NActivity).GetMethod("DoRealStart", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(NActivity.i, new object[] { null });
+        TapShown("m_btn_start");
+        TapShown("TipDlg/m_btn");
         GameFixture.Until(() => NActivityMgr.i.awardItem != "", "the draw");
 
         Assert.Equal(bones - 60, DataFactory.MyUserData.allRMB);
         Assert.True(BagMgr.i.HasDataById(NActivityMgr.i.awardItem) || ShopMgr.i[NActivityMgr.i.awardItem]?.sub == 0x60300000);
         lock (game.Server.World) Assert.Equal(bones - 60, game.Alice.AllRmb);
-        NActivity.i.CloseUI();
+        Tap("m_btn_close");
+        GameFixture.Until(() => NActivity.i == null, "the lottery closed");
+        Home();
     }
 
     [Fact]
@@ -117,35 +147,53 @@ public class EventTests
         TreeMgr.i.HidePanels();
     }
 
+    /// <summary>Out to the yard and back: the room's top bar shows what it shows in the room afresh.</summary>
+    static void RoomAgain()
+    {
+        GameFixture.AtHome();
+        Tap("yardTt");
+        GameFixture.Until(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, "the yard");
+        Tap("yardTt");
+        GameFixture.Until(() => Global.i.loc == Locale.Room && !DarkUi.i.isAct, "the room");
+    }
+
     [Fact]
     public void SigningInCountsADayAndItsTierRewardGoesToTheBag()
     {
         lock (game.Server.World) { game.Alice.RegDays = 0; game.Alice.RegAt = null; game.Alice.Taken.Remove("register"); }
-        ActivityUI.OpenUI();
+        // The top bar shows the activities within the handshake's activity dates, which the server stand-in gives as
+        // past ones: the test stands in for dates around now.
+        typeof(UserUi).GetField("isInActivity", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(UserUi.i, true);
+        RoomAgain();
+        TapShown("picActivity");
         GameFixture.Until(() => ActivityUI.i != null && ActivityUI.i.lbl_btn_register.text == LocalLang.ACTIVITY.BTN_REGISTER, "the sign-in tab");
         int had = Bag("30110001").Count;
 
-        ActivityUI.i.SendMessage("ClickButtons", ActivityUI.i.m_btn_register);
+        Tap("m_btn_register");
         GameFixture.Until(() => ActivityUI.i.lbl_btn_register.text == LocalLang.ACTIVITY.BTN_HAVE_REGISTER, "the sign-in");
         Assert.Equal(LocalLang.ACTIVITY.REGISTER_DIRECTION_1 + 1, ActivityUI.i.lbl_register_num.text);
-        ActivityItemUI first = ActivityUI.i.GetComponentsInChildren<ActivityItemUI>().First(r => r.AwardID == 1);
-        ActivityUI.i.SendMessage("ClickReceive", first.m_btn_receive);
+        Assert.Equal(1, ActivityUI.i.GetComponentsInChildren<ActivityItemUI>().First(r => r.name == "item_0").AwardID);
+        TapShown("item_0/m_btn_receive");
         GameFixture.Until(() => Bag("30110001").Count == had + 2, "the day-1 reward");
 
         lock (game.Server.World) Assert.Equal("_1", game.Alice.Taken["register"]);
-        ActivityUI.i.SendMessage("ClickButtons", ActivityUI.i.btn_close.gameObject);
+        Tap("btn_close");
         Assert.False(ActivityUI.i.isAct);
     }
 
     [Fact]
     public void NewsFirstPageLoadsMyAchievementCounters()
     {
-        lock (game.Server.World) game.Alice.Ach["1"] = 12;
-        // What the news screen asks for its first page (msg/1 gt 1), which asks ach/1 for the same user.
-        MsgManager.Instance.SendMsg(DataFactory.MyUserId, MsgManager.TYPE_VISIT, "1");
-        GameFixture.Until(() => DataFactory.GetData<AchieveData>(DataFactory.MyUserId).Visit == 12, "my achievements");
-        Assert.Equal(AchieveManager.GetAchieveLvl("1", 12), DataFactory.GetData<AchieveData>(DataFactory.MyUserId).VisitLvl);
-        Assert.True(DataFactory.GetData<AchieveData>(DataFactory.MyUserId).Inited);
+        GameFixture.AtHome();
+        // The news screen's visit page asks for its first page (msg/1 gt 1) once a run, which asks ach/1 for the
+        // same user: the counters are the server's.
+        Tap("picMsgs");
+        TapShown("picMenuVisit");
+        AchieveData mine = DataFactory.GetData<AchieveData>(DataFactory.MyUserId);
+        int visits = 0;
+        GameFixture.Until(() => { lock (game.Server.World) visits = game.Alice.Ach.TryGetValue("1", out int v) ? v : 0; return mine.Inited && mine.Visit == visits; }, "my achievements");
+        Assert.Equal(AchieveManager.GetAchieveLvl("1", visits), mine.VisitLvl);
+        Tap("picBtnClose");
     }
 
     [Fact]
@@ -153,42 +201,43 @@ public class EventTests
     {
         lock (game.Server.World) { game.Alice.Rmb += CareRobotMgr.SUPPLY_BONE; game.Alice.CareEnergy = 0; }
         DataFactory.MyUserData.rmbMoney += CareRobotMgr.SUPPLY_BONE;
+        // The top bar shows the care robot while its time lasts ("hcm" of the user data, which the server stand-in
+        // does not send): the test stands in for it.
+        DataFactory.MyUserData.prop.m_fLeftTime = 60;
+        RoomAgain();
         int bones = DataFactory.MyUserData.allRMB;
         bool auto = DataFactory.MyUserData.prop.m_bAutoCare;
-        // What UserUi's robot button does.
-        if (CareRobotMgr.i == null)
-            Application.LoadLevelAdditive("RobotUI");
-        else
-            CareRobotMgr.i.SetAct(true);
-        GameFixture.Until(() => CareRobotMgr.i != null && Field<GUITexture>(CareRobotMgr.i, "guiSupply") != null, "the robot screen");
+        TapShown("picCareMach");
+        GameFixture.Until(() => CareRobotMgr.i != null && Showing("robotSupply"), "the robot screen");
 
-        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiSupply"), Vector3.zero);
+        Tap("robotSupply");
         GameFixture.Until(() => DataFactory.MyUserData.CareMachineEnergy == 10 * CareRobotMgr.SUPPLY_BONE, "the energy");
         Assert.Equal(bones - CareRobotMgr.SUPPLY_BONE, DataFactory.MyUserData.allRMB);
-        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiSwitch"), Vector3.zero);
+        Tap("robotSwitch");
         GameFixture.Until(() => DataFactory.MyUserData.prop.m_bAutoCare != auto, "the switch");
         lock (game.Server.World) Assert.Equal(auto ? 0 : 1, game.Alice.CareSwitch);
 
-        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiSwitch"), Vector3.zero);
+        Tap("robotSwitch");
         GameFixture.Until(() => DataFactory.MyUserData.prop.m_bAutoCare == auto, "the switch back");
-        CareRobotMgr.i.MouseUp(Field<GUITexture>(CareRobotMgr.i, "guiClose"), Vector3.zero);
+        Tap("robotClose");
     }
 
     [Fact]
     public void WorshipOffersCoinsAndEightPowerForAnItem()
     {
+        GameFixture.AtHome();
         lock (game.Server.World) { game.Alice.Gm += 500; game.Alice.Power += 8; }
         DataFactory.MyUserData.gameMoney += 500;
         DataFactory.MyUserData.power += 8;
         int coins = DataFactory.MyUserData.gameMoney, power = DataFactory.MyUserData.power, gm, items;
         lock (game.Server.World) (gm, items) = (game.Alice.Gm, game.Alice.Bag.Count);
-        // What the god's worship button does.
+        // A placed god's worship button opens it (Worship.OnBtnClick); nothing places one with it yet.
         WorshipUI.OpenUI(BagMgr.i["40800001_1"]);
         GameFixture.Until(() => WorshipUI.i != null && WorshipUI.i.txtBtnWorship.text == LocalLang.WORSHIP_GOD, "the worship screen");
 
-        WorshipUI.i.input.text = "500";
-        WorshipUI.i.OnBtnClick(WorshipUI.i.tabCoin);
-        WorshipUI.i.OnBtnClick(WorshipUI.i.btnWorship);
+        Player.Program.Run("type WorshipUI/input 500");
+        Tap("tfMain/tabCoin");
+        Tap("tfMain/btnWorship");
         Assert.Equal(power - 8, DataFactory.MyUserData.power);
         Assert.Equal(coins - 500, DataFactory.MyUserData.gameMoney);
         GameFixture.Until(() => WorshipUI.i.tf1.activeSelf, "the award");
@@ -198,7 +247,7 @@ public class EventTests
             Assert.Equal((gm - 500, items + 1), (game.Alice.Gm, game.Alice.Bag.Count));
             Assert.NotNull(BagMgr.i[game.Alice.Bag.Last().Key]);
         }
-        WorshipUI.i.OnBtnClick(WorshipUI.i.btnOK);
+        Tap("tf1/btnOK");
         GameFixture.Frames(2);
         Assert.Null(WorshipUI.i);
     }

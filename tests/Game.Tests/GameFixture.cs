@@ -55,6 +55,28 @@ public sealed class GameFixture : IDisposable
         }
     }
 
+    /// <summary>Back in the house's room, as a user goes: from another player's house by the park, from the park (or
+    /// the yard) by the home button.</summary>
+    internal static void AtHome()
+    {
+        // A way still being gone (the dark cover up) ends first.
+        Until(() => !DarkUi.i.isAct, "the way's end");
+        ClearScreen();
+        // The top bar shows whose house it is (another's head on a visit).
+        bool visiting = !Global.i.IsMyRoom || Showing("guiOHead");
+        if (!visiting && Global.i.loc == Locale.Room)
+            return;
+        if (visiting)
+        {
+            TapShown("parkTt");
+            Until(() => Global.i.loc == Locale.Park && !DarkUi.i.isAct, "the park");
+        }
+        TapShown("yardTt");
+        Until(() => Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct, "the house");
+        Frames(30);
+        ClearScreen();
+    }
+
     /// <summary>The button that closes the task's reward (or the welcome, or the level-up) on the screen, if one is.</summary>
     static string TaskRewardButton()
     {
@@ -96,8 +118,15 @@ public sealed class GameFixture : IDisposable
     /// <summary>A tap on the named element once it shows (a screen still loading or sliding in).</summary>
     internal static void TapShown(string name)
     {
-        Until(() => { try { return Player.Program.Shown(Player.Program.Element(name)); } catch (Exception) { return false; } }, name);
+        Until(() => Showing(name), name);
         Tap(name);
+    }
+
+    /// <summary>The named element is on the screen.</summary>
+    internal static bool Showing(string name)
+    {
+        try { return Player.Program.Shown(Player.Program.Element(name)); }
+        catch (Exception) { return false; }
     }
 
     /// <summary>A user's tap on a picture, once nothing covers it any more.</summary>

@@ -16,7 +16,7 @@ public class ShopTests
     {
         this.game = game;
         this.log = log;
-        GameFixture.ClearScreen();
+        GameFixture.AtHome();
     }
 
     static UserData Me => DataFactory.MyUserData;
@@ -142,7 +142,7 @@ public class ShopTests
         // Alice is below level 30: the top bar's storage answers with a notice.
         int level = Me.level;
         Assert.True(level < Constants.storageOpenLv);
-        Tap("picStorageLight");
+        TapShown("picStorageLight");
         GameFixture.Until(() => TipDlg.i.isAct, "the level notice");
         Assert.Null(StorageUI.i);
         Tap("TipDlg/m_btn");
