@@ -135,7 +135,7 @@ namespace Player
             "LoginUi.rr", "LoginUi.xRtn" };
 
         // Array items that were another field's part in the scene: "Class.fieldN" -> that field (the menu's fifth item
-        // is its cart).
+        // is its cart); or the name the scene gave the item (the tea party's rows, named by their index after a '_').
         static readonly Dictionary<string, string> sameParts = new Dictionary<string, string>
         {
             { "RMenuUi.menus4", "shop" }, { "RMenuUi.menuOns4", "shopOn" },
@@ -161,6 +161,7 @@ namespace Player
         static readonly Dictionary<string, string> places = new Dictionary<string, string>
         {
             { "StorageUI/leftListParent", "-420 -200 0" }, { "StorageUI/rightListParent", "-100 -50 0" },
+            // The dialog's buttons below its text, in front of the screens it comes up over.
             { "Global/TipDlg/m_okBtn", "-60 -200 -500" }, { "Global/TipDlg/m_cancalBtn", "60 -200 -500" }, { "Global/TipDlg/m_btn", "0 -200 -500" },
         };
 
