@@ -78,8 +78,19 @@ public class ShopTests
     void SellFromBag(BagItem item)
     {
         OpenBag(item);
-        Tap("BagUi/saleTt");
-        TapShown(item.key + "#2");
+        GUITexture marker = BagUi.i.itemDelsss[0][item.typeIdx][item.key];
+        if (!marker.CompAct())
+            Tap("BagUi/saleTt");
+        // A list scrolled away (by an earlier drag) is dragged back to the item.
+        for (int n = 0; n < 4; n++)
+        {
+            Vector2 at = Player.Program.ScreenPoint(marker.gameObject);
+            if (Global.i.actGuiLayer.HitTest(at) == marker)
+                break;
+            Player.Program.Run("drag BagUi/picBgM 0 " + (at.y < Screen.height / 2 ? 200 : -200));
+            GameFixture.Frames(20);
+        }
+        Tap(marker);
         GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the sale question");
         Tap("okTt");
         Tap("BagUi/picClose");
