@@ -31,6 +31,7 @@ public class ScreenShotShow : MouseUi {
 	void Awake() {
 		transform.parent = Global.i.transform;
 		pic = Tool.BldGuiTt(0f, 0f, 960f, 640f, this);
+		pic.name = "screenShot";
 		timeTx = FontTool.GetGUITextWhiteMatCC(this, 480f, 40f, string.Empty);
 		ResInfo shareInfo = ResInfoMgr.i.GetPic("Lang/b_share");
 		share = Tool.BldGuiTt(Store.i.GetRes<Texture2D>("Lang/b_share"), 940f - shareInfo.h, 20f, this, "Lang/b_share");

@@ -138,51 +138,41 @@ namespace Player
         }
 
         /// <summary>
-        /// The active object of that name that is on the screen: a GUI element, or an object with a collider. A name may
-        /// be a path ("landCells2/flower": an object under its parents), where several objects share the last name, and a
-        /// part of it an index ("prefab(Clone)[1]/yx_input").
+        /// The active object of that name that is on the screen: a GUI element, or an object with a collider, a shown one
+        /// first. A name may be a path ("landCells2/flower": an object under its parents), where several objects share the
+        /// last name, and may end in "#N": the Nth shown element of that name, in the order they were made ("3#2").
         /// </summary>
         public static GameObject Element(string name)
         {
-            GameObject found = null;
+            int hash = name.LastIndexOf('#'), nth = 1;
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth))
+                name = name.Substring(0, hash);
+            else
+                nth = 1;
             string[] path = name.Split('/');
-            foreach (GameObject g in StandIn.AllObjects)
-            {
-                if (g == null || !g.activeInHierarchy || !Named(g, path))
-                    continue;
-                if (Has<GUIElement>(g) || Has<Collider>(g))
-                    return g;
-                if (found == null)
-                    found = g;
-            }
-            if (found == null)
+            List<GameObject> named = StandIn.AllObjects.Where(g => g != null && g.activeInHierarchy && Named(g, path)).ToList();
+            // Shown elements first, then hidden ones (with a GUI element or a collider), then any object of the name.
+            List<GameObject> shown = named.Where(Shown).ToList();
+            List<GameObject> hits = shown.Count >= nth ? shown : named.Where(g => Has<GUIElement>(g) || Has<Collider>(g)).ToList();
+            if (hits.Count < nth)
+                hits = named;
+            if (hits.Count < nth)
                 throw new Exception("no element " + name);
-            return found;
+            return hits[nth - 1];
+        }
+
+        public static bool Shown(GameObject g)
+        {
+            return g.GetComponents<GUIElement>().Any(e => e.enabled) || g.GetComponents<Collider>().Any(c => c.enabled);
         }
 
         static bool Named(GameObject g, string[] path)
         {
             Transform t = g.transform;
             for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
-                if (t == null || !Is(t, path[i]))
+                if (t == null || t.name != path[i])
                     return false;
             return true;
-        }
-
-        // "name[k]": the k-th (from 0) of its parent's children of that name (the rows a list made from one prefab).
-        static bool Is(Transform t, string part)
-        {
-            int b = part.EndsWith("]") ? part.LastIndexOf('[') : -1;
-            if (b < 0)
-                return t.name == part;
-            int k = int.Parse(part.Substring(b + 1, part.Length - b - 2));
-            part = part.Substring(0, b);
-            if (t.name != part || t.parent == null)
-                return false;
-            for (int i = 0; i < t.parent.childCount; i++)
-                if (t.parent.GetChild(i).name == part && k-- == 0)
-                    return t.parent.GetChild(i) == t;
-            return false;
         }
 
         // A 3D object the player taps was clickable in its scene: it held a collider there. The scene kept it in front

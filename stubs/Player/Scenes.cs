@@ -16,7 +16,7 @@ namespace Player
         {
             new[] { "PreLoad", "PreLoadUI" },
             new[] { "Load", "Global", "LoadUi@Global/LoadUi", "NoticeUi@Global/NoticeUi", "DarkUi@Global/DarkUi", "NewDarkUI@Global/NewDarkUI", "MsgConfirmUI@Global/MsgConfirmUI", "TipDlg@Global/TipDlg", "FingerManager@Global", "DogRef@Global/DogRef", "BaseCam@Global/cam",
-                "UIButtonMessage@Global/TipDlg/m_okBtn=OnClickOK", "UIButtonMessage@Global/TipDlg/m_cancalBtn=OnClickCancel", "UIButtonMessage@Global/TipDlg/m_btn=OnClose" },
+                "UIButtonMessage@Global/TipDlg/m_okBtn=OnClickOK", "UIButtonMessage@Global/TipDlg/m_cancalBtn=OnClickCancel", "UIButtonMessage@Global/TipDlg/m_btn=OnClickOK" },
             new[] { "LoginUi", "LoginUi" },
             new[] { "Adopt", "Adopt", "AdoptHouse@Adopt/currHouse" },
             new[] { "ConfirmUi", "ConfirmUi" },
@@ -26,7 +26,7 @@ namespace Player
             new[] { "Empty" },
             new[] { "RobotUI", "CareRobotMgr" },
             new[] { "Shop", "ShopUi" },
-            new[] { "NShopUI", "NShopUI" },
+            new[] { "NShopUI", "NShopUI", "ItemDetailUI@NShopUI/detail" }.Concat(NShopParts()).ToArray(),
             new[] { "AdUI", "AdUi" },
             new[] { "PhbUI", "CPhbUI" },
             new[] { "CenterUI", "CenterUI" },
@@ -123,7 +123,10 @@ namespace Player
                 "UIButtonMessage@FamilyUI/t_PostMgrUI/t_leftListView/row*/btn_right=ClickRight", "FPRItemEvent@FamilyUI/t_PostMgrUI/rightPrefab",
                 "Transform@FamilyUI/t_PostMgrUI/t_authoryListViewRoot/t_authoryListView", "UIButtonMessage@FamilyUI/t_PostMgrUI/btn_close=Close",
                 "UIButtonMessage@FamilyUI/t_AssignUI/btn_*=ClickButton", "UIButtonMessage@FamilyUI/t_ModifyUI/btn_*=ClickButton" },
-            new[] { "ActivityUI", "ActivityUI", "ActivityItemUI@ActivityUI/m_registerItemPrefab", "ActivityRechargeItemUI@ActivityUI/m_rechargeItemPrefab" },
+            new[] { "ActivityUI", "ActivityUI", "ActivityItemUI@ActivityUI/m_registerItemPrefab", "ActivityRechargeItemUI@ActivityUI/m_rechargeItemPrefab",
+                "UIButtonMessage@ActivityUI/btn_tabRegister=ClickButtons", "UIButtonMessage@ActivityUI/btn_tabRecharge=ClickButtons", "UIButtonMessage@ActivityUI/btn_close=ClickButtons",
+                "UIButtonMessage@ActivityUI/m_registerPanel/m_btn_register=ClickButtons", "Transform@ActivityUI/m_registerPanel/m_registerItemParent", "Transform@ActivityUI/m_rechargePanel/m_rechargeItemParent",
+                "UIButtonMessage@ActivityUI/m_registerItemPrefab/m_btn_receive=ClickReceive", "UIButtonMessage@ActivityUI/m_rechargeItemPrefab/m_btn_receive=ClickReceive" },
             new[] { "CreateFamily", "FamilyHomePageUI", "HomePageUI@FamilyHomePageUI/HomePageUI", "YxInput@FamilyHomePageUI/HomePageUI/yx_search",
                 "HFamilyItem@FamilyHomePageUI/HomePageUI/prefab", "CreateFamilyUI@FamilyHomePageUI/HomePageUI/t_CreateFamilyUI!",
                 "YxInput@FamilyHomePageUI/t_CreateFamilyUI/yx_inputName", "BgClose@FamilyHomePageUI/bg",
@@ -132,12 +135,20 @@ namespace Player
                 "UIButtonMessage@FamilyHomePageUI/HomePageUI/t_more=GetMore", "UIButtonMessage@FamilyHomePageUI/HomePageUI/prefab=ClickItem",
                 "UIButtonMessage@FamilyHomePageUI/t_CreateFamilyUI/t_createButton=CreateFamily", "UIButtonMessage@FamilyHomePageUI/t_CreateFamilyUI/btn_close=Close",
                 "UIButtonMessage@FamilyHomePageUI/bg/close=Close" },
-            new[] { "storage", "StorageUI" },
+            new[] { "storage", "StorageUI",
+                "UIButtonMessage@StorageUI/firstFloor=OnClickButtons", "UIButtonMessage@StorageUI/secondFloor=OnClickButtons",
+                "UISprite@StorageUI/firstFloor/bg", "UISprite@StorageUI/secondFloor/bg",
+                "UIButtonMessage@StorageUI/ok=OnClickButtons", "UIButtonMessage@StorageUI/close=OnClickButtons",
+                "StorageItem@StorageUI/prefab", "TextMesh@StorageUI/prefab/upOrDown/txtUpDown", "TextMesh@StorageUI/prefab/storeDog/txtStoreDog", "UIButtonMessage@StorageUI/prefab=ClickItem",
+                "UIButtonMessage@StorageUI/prefab/upOrDown=OnClickButtons", "UIButtonMessage@StorageUI/prefab/storeDog=OnClickButtons" },
             new[] { "LvMsg", "LeaveMsgUI" },
-            new[] { "NActivity", "NActivity", "NActivityItem@NActivity/itemArray*", "LotteryTipUI@NActivity/m_tipUI" },
+            new[] { "NActivity", "NActivity", "NActivityItem@NActivity/itemArray*", "LotteryTipUI@NActivity/m_tipUI!",
+                "UIButtonMessage@NActivity/m_btn_start=OnBtnClick", "UIButtonMessage@NActivity/m_btn_close=OnBtnClick", "UIButtonMessage@NActivity/m_tipUI/btnOK=OnClickClose" },
             new[] { "WeiboUI", "WeiboUI", "YxInput@WeiboUI/m_userName", "YxInput@WeiboUI/m_passworld",
                 "UIButtonMessage@WeiboUI/txt_btnLogin=OnClickLogin", "UIButtonMessage@WeiboUI/txt_btnCancel=OnClickCancel" },
-            new[] { "WorshipUI", "WorshipUI", "YxInput@WorshipUI/input", "WorshipItem@WorshipUI/awardItem" },
+            new[] { "WorshipUI", "WorshipUI", "YxInput@WorshipUI/input", "WorshipItem@WorshipUI/awardItem",
+                "UIButtonMessage@WorshipUI/tfMain/btnClose=OnBtnClick", "UIButtonMessage@WorshipUI/tfMain/btnWorship=OnBtnClick", "UIButtonMessage@WorshipUI/tfMain/tabCoin=OnBtnClick",
+                "UIButtonMessage@WorshipUI/tfMain/tabBone=OnBtnClick", "UIButtonMessage@WorshipUI/tf1/btnOK=OnBtnClick" },
             new[] { "RRBind", "RRBind" },
         };
 
@@ -178,17 +189,20 @@ namespace Player
             "LoginUi.rr", "LoginUi.xRtn" };
 
         // Array items that were another field's part in the scene: "Class.fieldN" -> that field (the menu's fifth item
-        // is its cart).
+        // is its cart); or the name the scene gave the item (the tea party's rows, named by their index after a '_').
         static readonly Dictionary<string, string> sameParts = new Dictionary<string, string>
         {
             { "RMenuUi.menus4", "shop" }, { "RMenuUi.menuOns4", "shopOn" },
+            { "SettleUi.itemParents0", "item_0" }, { "SettleUi.itemParents1", "item_1" }, { "SettleUi.itemParents2", "item_2" },
+            { "SettleUi.itemParents3", "item_3" }, { "SettleUi.itemParents4", "item_4" }, { "SettleUi.itemParents5", "item_5" },
         };
 
         // Serialized GameObject fields ("Class.field") that held a prefab the script instantiates (not a part of the scene).
         static readonly string[] prefabFields = { "MarketUI.m_listItemPrefab", "MarketUI.m_getMoreItemPrefab",
             "MarketBagUI.m_marketItemPrefab", "MarketBagUI.m_dogCardPrefab",
             "AuctionHouseScene.goItemPrefab", "AuctionMarketUI.m_itemPrefab", "AuctionMarketUI.m_dogCardPrefab", "AuctionEmailUI.m_objEmailItemRes",
-            "HomePageUI.prefab", "FDeviceMgrUI.prefab", "FStorageUI.prefab", "FPostMgrUI.rightPrefab" };
+            "HomePageUI.prefab", "FDeviceMgrUI.prefab", "FStorageUI.prefab", "FPostMgrUI.rightPrefab",
+            "StorageUI.prefab", "ActivityUI.m_registerItemPrefab", "ActivityUI.m_rechargeItemPrefab" };
 
         // Resources prefab path -> the script classes the prefab held.
         static readonly string[][] prefabs =
@@ -223,6 +237,7 @@ namespace Player
             { "Friend/prev", "10 0 0" }, { "Friend/prevAll", "18 0 0" }, { "Friend/next", "-90 0 0" }, { "Friend/nextAll", "-98 0 0" }, { "Friend/invite", "-106 0 0" },
             { "Friend/m_friendBtn", "0 12 0" }, { "Friend/m_friendBtnTxt", "0 12 0" }, { "Friend/m_blacklistBtn", "-16 12 0" }, { "Friend/m_blacklistBtnTxt", "-16 12 0" },
             { "FamilyUI/t_StorageUI/t_listViewRoot/t_leftListView", "-300 28 0" }, { "FamilyUI/t_StorageUI/t_listViewRoot/t_rightListView", "-300 -84 0" },
+            { "StorageUI/leftListParent", "-420 -200 0" }, { "StorageUI/rightListParent", "-100 -50 0" },
         };
 
         // The layer a scene held a part on, by the project's layer names (what the code tells the parts by).
@@ -231,6 +246,24 @@ namespace Player
             { "Friend/currUnit/cells*/bg", "Item" }, { "Friend/m_blacklistUnit/cells*/bg", "Item" },
             { "Park/unit/rooms*", "Item" }, { "Park/unit/bPlayer", "Item" }, { "Park/BoxDad/stdBox", "Item" }, { "Park/road", "Drag" }, { "Park/ground", "Drag" },
         };
+
+        // The seed shop's buttons, its type tab and its 20 goods cells (each with its sell button), as its prefab held them.
+        static IEnumerable<string> NShopParts()
+        {
+            foreach (string b in new[] { "tfBag=ClickBag", "tfShop=ClickShop", "btnBuy=BuyItem", "btnClose=OnClickClose", "tfBtnBackN=OnClickBack",
+                "btnReset=OnClickReset", "btnChg=OnClickChg", "detail/btnBuy=ClickFunc", "detail/btnClose=ClickFunc", "detail/btnGetBone=ClickFunc" })
+                yield return "UIButtonMessage@NShopUI/" + b;
+            yield return "TypeItemAttr@NShopUI/typeItem";
+            yield return "UIButtonMessage@NShopUI/typeItem=ClickGoodsType";
+            for (int n = 0; n < NShopUI.ITEM_NUM; n++)
+            {
+                string cell = "@NShopUI/t_goodsLVParent/goods" + n.ToString("D2");
+                yield return "GoodsItemAttr" + cell;
+                yield return "YxProgress" + cell + "/yxProgress";
+                yield return "UIButtonMessage" + cell + "=ClickGoodsItem";
+                yield return "UIButtonMessage" + cell + "/btnBack=OnClickItemBack";
+            }
+        }
 
         static Vector3? Vector(string s)
         {

@@ -713,7 +713,7 @@ namespace UnityEngine
                 foreach (Type t in scenes[index].Value)
                 {
                     // An NGUI screen (one whose parts the scene gave button messages) lies on the UI layer, seen by the UI camera.
-                    bool ui = placed.Exists(p => p.Value.StartsWith(t.Name + "/") && p.Value.Contains("="));
+                    bool ui = placed.Exists(p => p.Value.StartsWith(t.Name + "/") && p.Value.Contains("=") && ScreenOf(placed, p.Value) == t.Name);
                     var g = new GameObject(t.Name) { sceneMade = true, layer = ui ? UILayer : 0 };
                     roots.Add(g);
                     Component c = AddComponent(g, t, false);
@@ -842,6 +842,18 @@ namespace UnityEngine
                     if (value != null) f.SetValue(c, value);
                 }
             }
+        }
+
+        // The screen a button of the scene table belongs to: the path of the deepest script placed above it, else its root.
+        static string ScreenOf(List<KeyValuePair<Type, string>> placed, string button)
+        {
+            string screen = button.Substring(0, button.IndexOf('/'));
+            foreach (var p in placed)
+            {
+                string path = p.Value.TrimEnd('!');
+                if (!p.Value.Contains("=") && button.StartsWith(path + "/") && path.Length > screen.Length) screen = path;
+            }
+            return screen;
         }
 
         // The child of that name; one that a script's field made beside (under an object above) 'at' is held here, as the

@@ -75,7 +75,7 @@ public class AccountTests
         Run("tap optTt");
         GameFixture.Until(() => Shows("m_btnLogoutText"), "the options");
         Run("tap m_btnLogoutText");
-        Assert.Contains("确定要注销当前账号吗", Player.Program.Show());
+        GameFixture.Until(() => Shows("确定要注销当前账号吗"), "the logout question", 5);
         Run("tap okTt");
         BackAtTheLoginScreen();
         Assert.True(before == null && Global.i != null);

@@ -152,82 +152,54 @@ public class CoreTests
     [Fact]
     public void SettingsKeepMusicAndEffects()
     {
-        CloseAlerts();
-        OptUI.ToggleUI("OptUI");
+        GameFixture.AtHome();
+        Player.Program.Run("tap optTt");
         GameFixture.Until(() => OptUI.i != null && Player.Program.Show().Contains(LocalLang.UITxtConst.BTNMUSIC), "the settings");
         bool music = Constants.isMusicOn, effect = Constants.isEffectOn;
-        Tap("m_btnMusucText");
-        Tap("m_btnSoundText");
+        Player.Program.Run("tap m_btnMusucText");
+        Player.Program.Run("tap m_btnSoundText");
         Assert.Equal(!music, Constants.isMusicOn);
         Assert.Equal(music ? "0" : "1", PlayerPrefs.GetString("music"));
         Assert.Equal(effect ? "0" : "1", PlayerPrefs.GetString("soundEffect"));
-        Tap("m_btnMusucText");
-        Tap("m_btnSoundText");
+        Player.Program.Run("tap m_btnMusucText");
+        Player.Program.Run("tap m_btnSoundText");
         Assert.Equal(music, Constants.isMusicOn);
         Assert.Equal(effect, Constants.isEffectOn);
-        OptUI.Unact();
-    }
-
-    // What a tap on the settings' label calls (the start leaves the daily reward screen over it).
-    static void Tap(string label)
-    {
-        GUIText text = OptUI.i.transform.Find(label).GetComponent<GUIText>();
-        OptUI.i.MouseDown(text, Vector3.zero);
-        OptUI.i.MouseUp(text, Vector3.zero);
+        Player.Program.Run("tap OptUI/picClose");
     }
 
     // Job 56: the handshake offers the game's own ad; the banner shows once its picture is in.
     [Fact]
     public void AdShownAsTheHandshakeSays()
     {
-        GameServer.Rules rules = game.Server.World.Rules;
-        lock (game.Server.World)
-        {
-            rules.AdImg = "ad/core_ad.png";
-            rules.AdLink = "http://127.0.0.1/app";
-            game.Server.Uploads["ad/core_ad.png"] = new byte[] { 1 };
-        }
-        try
-        {
-            PlayerPrefs.DeleteKey("adNoRemindData");
-            Native.i.CheckNetAble();
-            GameFixture.Until(() => Native.i.netState == NetState.ABLE, "the handshake");
-            AdUi.OpenUI();
-            GameFixture.Until(() => AdUi.IsOpen, "the ad");
-            Player.Program.Run("tap m_btnCloseText");
-            Assert.Null(AdUi.i);
-        }
-        finally
-        {
-            lock (game.Server.World)
-            {
-                rules.AdImg = null;
-                rules.AdLink = null;
-            }
-            Native.i.CheckNetAble();
-            GameFixture.Until(() => Native.i.netState == NetState.ABLE, "the handshake without ad");
-        }
+        // The seed's rules give an ad picture: the handshake offers it, and the game showed it on entering the house
+        // (the fixture closed it as a user does).
+        Assert.True(GameFixture.AdsClosed > 0);
+        Assert.Null(AdUi.i);
     }
 
-    // Job 57: with no social site, feeds go nowhere, Weibo asks for an account it cannot sign in, the device gives
-    // no screen shot.
+    // Job 57: with no social site, feeds go nowhere; the camera button's shot shared on Weibo asks for an account it
+    // cannot sign in.
     [Fact]
     public void SharingWithoutASiteSendsNothing()
     {
         IPlatform.IPlat.PublishFeed(IPlatform.FEED_ID_GETDOG, "1");
-        Weibo.i.TestStatuses("core test");
-        GameFixture.Until(() => WeiboUI.i != null, "the Weibo sign-in");
-        Assert.Null(Weibo.i.Authorize("someone", "secret"));
+        // The camera button's shot, shared: Weibo asks to sign in first, and the sign-in is refused.
+        GameFixture.AtHome();
+        GameFixture.Tap("picCamera");
+        GameFixture.Until(() => ScreenShot.InScreenShot() && GameFixture.Showing("b_share"), "the screen shot");
+        GameFixture.Tap("b_share");
+        GameFixture.Until(() => WeiboUI.i != null && GameFixture.Showing("txt_btnLogin"), "the Weibo sign-in");
+        Player.Program.Run("type m_userName someone");
+        Player.Program.Run("type m_passworld secret");
+        GameFixture.Tap("txt_btnLogin");
         GameFixture.Frames(3);
         Assert.False(Weibo.i.m_bHasLogin);
         Assert.False(PlayerPrefs.HasKey("WEIBO_PASSWORD"));
-        UnityEngine.Object.Destroy(WeiboUI.i.gameObject);
-
-        GameObject.Find("Global").SendMessage("CallbackClickScreenShotMenu", string.Empty);
-        GameFixture.Frames(5);
-        Assert.True(ScreenShot.InScreenShot());
-        Assert.Null(GameObject.Find("ScreenShotShow"));
-        ScreenShot.Hide();
+        GameFixture.Tap("txt_btnCancel");
+        GameFixture.Until(() => WeiboUI.i == null, "the sign-in closed");
+        GameFixture.Tap("screenShot");
+        Assert.False(ScreenShot.InScreenShot());
     }
 
     // Job 59: the minute poll sees a new day; the offline cache goes up and is cleared; a kept receipt is resent

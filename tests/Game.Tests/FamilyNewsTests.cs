@@ -264,13 +264,13 @@ public class FamilyNewsTests
             Assert.Equal(5, FDeviceMgrUI.i.t_listView.Cast<Transform>().Count(t => t.gameObject.activeSelf));
             // Modify opens each row's input; the second level's members give 30.
             Tap("t_modifyOk");
-            Type("prefab(Clone)[1]/yx_input", "30");
+            Type("prefab(Clone)/yx_input#2", "30");
             Tap("t_modifyOk");
             GameFixture.Until(() => f.StoreVals == "0|30|0|0|0", "the storage values");
             Tap("t_tabShop");
             Tap("t_modifyOk");
-            Type("prefab(Clone)[0]/yx_input", "5");
-            Type("prefab(Clone)[1]/yx_input", "");
+            Type("prefab(Clone)/yx_input#1", "5");
+            Type("prefab(Clone)/yx_input#2", "");
             Tap("t_modifyOk");
             GameFixture.Until(() => f.ShopVals == "5|0|0|0|0", "the shop values");
             Assert.Equal("5|0|0|0|0", FamilyMgr.i.self_familyInfo.device_shop);

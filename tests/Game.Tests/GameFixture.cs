@@ -36,27 +36,65 @@ public sealed class GameFixture : IDisposable
     /// Closes, as a user closes them, the windows that cover the house and would take a tap: the alerts (the licence
     /// alert stays up behind the check), the daily reward the game opens on entering, a task's reward.
     /// </summary>
+    /// <summary>How many times the game's ad was up and closed (it shows as the game enters the house, once a day).</summary>
+    public static int AdsClosed;
+
     public static void ClearScreen()
     {
         // A closed window may let the next queued one show, so this goes on until a few frames pass with none.
         for (int quiet = 0; quiet < 10; )
         {
-            // A task's or level's window that opened with its scene (TaskComUI.Start) is up without IsAct.
-            bool task = TaskComUI.i != null && (TaskComUI.i.IsAct || TaskWindow("showTask") || TaskWindow("levelUp"));
-            bool open = MsgConfirmUI.i.IsAct || RwdUI.IsOpen || task;
+            bool open = MsgConfirmUI.i.IsAct || RwdUI.IsOpen || AdUi.IsOpen || TaskRewardButton() != null;
             if (MsgConfirmUI.i.IsAct)
                 Player.Program.Run("tap btnTopClose");
+            if (AdUi.IsOpen)
+            {
+                AdsClosed++;
+                Player.Program.Run("tap m_btnCloseText");
+            }
             if (RwdUI.IsOpen)
-                RwdUI.i.MouseUp(Field<GUITexture>(RwdUI.i, "guiClose"), Vector3.zero);
-            if (task)
-                TaskComUI.i.MouseUp(Field<GUITexture>(TaskComUI.i, "btnOK"), Vector3.zero);
-            Frames(2);
+                Player.Program.Run("tap RwdUI/picClose");
+            if (TaskRewardButton() != null)
+                Player.Program.Run("tap TaskComUI/" + TaskRewardButton());
+            // A request still on its way may bring a window (a task's reward after a purchase): quiet is a while.
+            Frames(6);
+            Thread.Sleep(10);
             quiet = open ? 0 : quiet + 1;
         }
     }
 
-    static bool TaskWindow(string flag) =>
-        (bool)typeof(TaskComUI).GetField(flag, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+    /// <summary>Back in the house's room, as a user goes: from another player's house by the park, from the park (or
+    /// the yard) by the home button.</summary>
+    internal static void AtHome()
+    {
+        // A way still being gone (the dark cover up) ends first.
+        Until(() => !DarkUi.i.isAct, "the way's end");
+        ClearScreen();
+        // The top bar shows whose house it is (another's head on a visit).
+        bool visiting = !Global.i.IsMyRoom || Showing("guiOHead");
+        if (!visiting && Global.i.loc == Locale.Room)
+            return;
+        if (visiting)
+        {
+            TapShown("parkTt");
+            Until(() => Global.i.loc == Locale.Park && !DarkUi.i.isAct, "the park");
+        }
+        TapShown("yardTt");
+        Until(() => Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct, "the house");
+        Frames(30);
+        ClearScreen();
+    }
+
+    /// <summary>The button that closes the task's reward (or the welcome, or the level-up) on the screen, if one is.</summary>
+    static string TaskRewardButton()
+    {
+        if (TaskComUI.i == null)
+            return null;
+        foreach (string field in new[] { "btnClose", "btnOK", "lvlUpClose" })
+            if (Field<GUITexture>(TaskComUI.i, field) is GUITexture t && t.CompAct())
+                return t.name;
+        return null;
+    }
 
     /// <summary>A field of a game object as the scene or the game set it (any access level).</summary>
     internal static T Field<T>(object o, string name) =>
@@ -84,6 +122,20 @@ public sealed class GameFixture : IDisposable
 
     /// <summary>A tap at the centre of the named on-screen element, as the player's "tap" command does.</summary>
     internal static void Tap(string name) => Player.Program.Run("tap " + name);
+
+    /// <summary>A tap on the named element once it shows (a screen still loading or sliding in).</summary>
+    internal static void TapShown(string name)
+    {
+        Until(() => Showing(name), name);
+        Tap(name);
+    }
+
+    /// <summary>The named element is on the screen.</summary>
+    internal static bool Showing(string name)
+    {
+        try { return Player.Program.Shown(Player.Program.Element(name)); }
+        catch (Exception) { return false; }
+    }
 
     /// <summary>A user's tap on a picture, once nothing covers it any more.</summary>
     internal static void Tap(GUITexture t)
