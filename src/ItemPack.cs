@@ -15,6 +15,12 @@ public class ItemPack : ItemBase
     {
     }
 
+    /// <summary>Keeps a set-down pack in the house and on its floor, as each kind with its own Update does there.</summary>
+    void Update()
+    {
+        UpdFunction();
+    }
+
     public override void FingerTouchMove(FingerTouch evt)
     {
         base.FingerTouchMove(evt);

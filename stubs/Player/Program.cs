@@ -138,9 +138,9 @@ namespace Player
         }
 
         /// <summary>
-        /// The active object of that name that is on the screen: a GUI element, or an object with a collider, a shown one
-        /// first. A name may be a path ("landCells2/flower": an object under its parents), where several objects share the
-        /// last name, and may end in "#N": the Nth shown element of that name, in the order they were made ("3#2").
+        /// The active object of that name that is on the screen: a GUI element, or an object with a collider, one on the
+        /// screen first. A name may be a path ("landCells2/flower": an object under its parents), where several objects share
+        /// the last name, and may end in "#N": the Nth of that name, in that order ("3#2").
         /// </summary>
         public static GameObject Element(string name)
         {
@@ -150,20 +150,39 @@ namespace Player
             else
                 nth = 1;
             string[] path = name.Split('/');
-            List<GameObject> named = StandIn.AllObjects.Where(g => g != null && g.activeInHierarchy && Named(g, path)).ToList();
-            // Shown elements first, then hidden ones (with a GUI element or a collider), then any object of the name.
-            List<GameObject> shown = named.Where(Shown).ToList();
-            List<GameObject> hits = shown.Count >= nth ? shown : named.Where(g => Has<GUIElement>(g) || Has<Collider>(g)).ToList();
-            if (hits.Count < nth)
-                hits = named;
+            // On the screen first, then one that takes taps (a GUI element or a collider), each in the order they were made.
+            List<GameObject> hits = StandIn.AllObjects.Where(g => g != null && g.activeInHierarchy && Named(g, path))
+                .OrderByDescending(g => (OnScreen(g) ? 2 : 0) + (Has<GUIElement>(g) || Has<Collider>(g) ? 1 : 0)).ToList();
             if (hits.Count < nth)
                 throw new Exception("no element " + name);
             return hits[nth - 1];
         }
 
+        /// <summary>The element takes taps (an enabled GUI element or collider) where the screen shows it.</summary>
         public static bool Shown(GameObject g)
         {
-            return g.GetComponents<GUIElement>().Any(e => e.enabled) || g.GetComponents<Collider>().Any(c => c.enabled);
+            return (g.GetComponents<GUIElement>().Any(e => e.enabled) || g.GetComponents<Collider>().Any(c => c.enabled)) && OnScreen(g);
+        }
+
+        static bool OnScreen(GameObject g)
+        {
+            Vector3 p;
+            GUIElement gui = Has<GUIElement>(g);
+            if (gui != null && !gui.enabled)
+                return false;
+            if (gui != null)
+                p = gui.GetScreenRect().center;
+            else
+            {
+                Collider col = Has<Collider>(g);
+                Camera cam = CameraOf(g);
+                if (cam == null)
+                    return false;
+                p = cam.WorldToScreenPoint(col != null ? col.bounds.center : g.transform.position);
+                if (p.z <= 0)
+                    return false;
+            }
+            return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
         }
 
         static bool Named(GameObject g, string[] path)

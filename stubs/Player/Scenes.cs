@@ -22,7 +22,11 @@ namespace Player
             new[] { "ConfirmUi", "ConfirmUi" },
             new[] { "ResRef", "ResRef", "TepmUI", "RMenuUi", "UserUi", "FixUi", "BagUi", "InfoUi", "BrodcastUI", "GuideUI", "IconViewMng", "PicViewUi" },
             new[] { "IconDataViewUI", "IconDataViewUI" },
-            new[] { "House", "House", "TreeMgr@House/yard/Tree/TreeFbx", "Garden@House/yard/Garden", "landCell@House/yard/Garden/landCells*", "ShowTime@House/yard/Garden/landCells*/show", "Flower@House/yard/Garden/landCells*/flower", "Earth@House/yard/Garden/landCells*/earth", "CarePlant@House/yard/Garden/landCells*/think", "EnterPlant@House/yard/Garden/enterFarm", "BaseCam@House/yardCam", "BaseCam@House/m_firstCamera", "BaseCam@House/m_secondCamera" },
+            new[] { "House", "House", "TreeMgr@House/yard/Tree/TreeFbx", "Garden@House/yard/Garden", "landCell@House/yard/Garden/landCells*", "ShowTime@House/yard/Garden/landCells*/show", "Flower@House/yard/Garden/landCells*/flower", "Earth@House/yard/Garden/landCells*/earth", "CarePlant@House/yard/Garden/landCells*/think", "EnterPlant@House/yard/Garden/enterFarm", "BaseCam@House/yardCam", "BaseCam@House/m_firstCamera", "BaseCam@House/m_secondCamera",
+                "Camera@House/yardCam", "Camera@House/m_firstCamera", "Camera@House/m_secondCamera",
+                "BoxCollider@House/yard/Tree/TreeFbx/tree", "BoxCollider@House/ground",
+                "BoxCollider@House/m_downStairs/m_firstFloor", "BoxCollider@House/m_downStairs/m_firstWall", "Transform@House/m_downStairs/m_firstDoor",
+                "BoxCollider@House/m_upStairs/m_secondFloor", "BoxCollider@House/m_upStairs/m_secondWall", "Transform@House/m_upStairs/m_secondDoor" },
             new[] { "Empty" },
             new[] { "RobotUI", "CareRobotMgr" },
             new[] { "Shop", "ShopUi" },
@@ -175,6 +179,7 @@ namespace Player
             { "ShopUi.yardSubs", 6 }, { "ShopUi.yardSubOns", 6 }, { "ShopUi.houseSubs", 3 }, { "ShopUi.houseSubOns", 3 },
             { "ShopUi.boneSubs", 5 }, { "ShopUi.boneSubOns", 5 }, { "SportOutUi.bgTts", 4 },
             { "FireWorkMgr.simpleParticles", 3 }, { "FireWorkMgr.normalParticles", 3 },
+            { "InfoUi.picBtns", 3 }, { "InfoUi.picBtnsDwon", 3 },
         };
 
         // Serialized fields ("Class.field") the scene left empty, set by the script at run time (those the script builds
@@ -211,10 +216,17 @@ namespace Player
             new[] { "other/NumberGO", "NumberGO" },
             new[] { "ItemRes/toy/20410000", "Balloon" },
             new[] { "ItemRes/firework/FireWorkMgr", "FireWorkMgr" },
+            new[] { "characters/BorderCollie/BorderCollie1", "BoxCollider@BodyCube", "BoxCollider@rig/root/spine/chest/head/HeadCube",
+                "BoxCollider@rig/root/spine/chest/Lshought/Larm1/Larm2/Lhand1/LHandCube", "BoxCollider@rig/root/spine/chest/Rshought/Rarm1/Rarm2/Rhand1/RHandCube",
+                "BoxCollider@rig/root/spine/chest/Lshought/Larm1/Larm2/LLegCube", "BoxCollider@rig/root/spine/chest/Rshought/Rarm1/Rarm2/RLegCube",
+                "BoxCollider@rig/root/spine/FubuCube", "BoxCollider@rig/root/spine/AssCube", "BoxCollider@rig/root/tail1/TailCube",
+                "Transform@rig/root/spine/chest/head/FrisbeeCube" },
         };
 
-        // Where a scene held a part (its scene geometry, which the code reads): "Root/path" -> "x y z [/ rx ry rz [/ sx sy sz]]",
-        // local position, Euler angles and scale ("-" keeps one as made).
+        // Where a scene held a part (its scene geometry, which the code reads): "Root/path" -> "x y z [/ rx ry rz [/ sx sy sz
+        // [/ layer]]]", local position, Euler angles, scale and layer ("-" keeps one as made); "prefab path/child/path" for a Resources prefab's
+        // part; "prefix*" in a path: every child whose name starts with prefix. A plain part's box (its mesh, its collider)
+        // is a unit cube scaled by its scale.
         static readonly Dictionary<string, string> places = new Dictionary<string, string>
         {
             { "AuctionHouseScene/sprBg", "0 0 1" }, { "AuctionStreetUI/homeInfo/homeInfoPanel/btnVisit", "0 -60 -1" },
@@ -223,11 +235,16 @@ namespace Player
             // stand behind the dog's road, a chest and a house's info panel in front of them.
             { "Park/cam", "0 80 400 / 0 180 0" },
             { "Park/unit/rooms0", "300 100 -100" }, { "Park/unit/rooms1", "0 100 -100" }, { "Park/unit/rooms2", "-300 100 -100" },
-            { "Park/unit/rooms*/msgBox", "80 -60 20" }, { "Park/BoxDad/stdBox", "0 20 -70" }, { "Park/unit/bPlayer", "0 40 -100" }, { "Park/unit/bChair", "0 10 -120" },
+            { "Park/unit/rooms*/msgBox", "80 -60 20" }, { "Park/BoxDad/stdBox", "0 20 -70 / - / - / Item" }, { "Park/unit/bPlayer", "0 40 -100 / - / - / Item" }, { "Park/unit/bChair", "0 10 -120" },
             { "Park/NbInfo", "0 120 -60" }, { "Park/NbInfo/bgT", "0 0 -2" }, { "Park/NbInfo/vipBg", "20 15 0" },
             { "Park/NbInfo/visit", "-15 -15 0" }, { "Park/NbInfo/textVisit", "-15 -15 0" },
             { "Park/NbInfo/beFrd", "15 -15 0" }, { "Park/NbInfo/textAddFriend", "15 -15 0" },
             { "Park/NbInfo/vote", "0 -15 0" }, { "Park/NbInfo/textVote", "0 -15 0" },
+            { "Park/ground", "- / - / - / Drag" },
+            { "Park/road", "- / - / - / Drag" },
+            { "Park/unit/rooms*", "- / - / - / Item" },
+            { "Friend/m_blacklistUnit/cells*/bg", "- / - / - / Item" },
+            { "Friend/currUnit/cells*/bg", "- / - / - / Item" },
             // The friend list (held before the park's or the sport's camera): a row of cells, a row step apart, its page
             // buttons at its ends and its two tabs above it.
             { "Friend/currUnit/cells1", "-15.8 0 0" }, { "Friend/currUnit/cells2", "-31.6 0 0" }, { "Friend/currUnit/cells3", "-47.4 0 0" },
@@ -238,14 +255,61 @@ namespace Player
             { "Friend/m_friendBtn", "0 12 0" }, { "Friend/m_friendBtnTxt", "0 12 0" }, { "Friend/m_blacklistBtn", "-16 12 0" }, { "Friend/m_blacklistBtnTxt", "-16 12 0" },
             { "FamilyUI/t_StorageUI/t_listViewRoot/t_leftListView", "-300 28 0" }, { "FamilyUI/t_StorageUI/t_listViewRoot/t_rightListView", "-300 -84 0" },
             { "StorageUI/leftListParent", "-420 -200 0" }, { "StorageUI/rightListParent", "-100 -50 0" },
+            // The house: cameras look down -z; a called dog comes to 120 ahead (DogMgr.Seek2Camera), the room's front (z 0).
+            // Floors (a drag layer) as wide as PaintMgr's floor grid (29 x 32) and twice as deep as the room to its back
+            // wall (z -282, where the wall grid hangs), which House.InitPosi's roomScope reads; the upper floor 180 up, each
+            // floor's parts under its stairs part; the walls (a drag layer) keep taps from the yard behind; the door (its
+            // hinge) at the floor grid's door columns.
+            { "House/m_firstCamera", "0 60 100 / 30 180 0" },
+            { "House/m_secondCamera", "0 240 100 / 30 180 0" },
+            { "House/m_downStairs/m_firstFloor", "0 -0.5 -141 / - / 928 1 564 / Floor" },
+            { "House/m_upStairs/m_secondFloor", "0 179.5 -141 / - / 928 1 564 / Floor" },
+            { "House/m_downStairs/m_firstWall", "0 90 -282.5 / - / 928 180 1 / Block" },
+            { "House/m_upStairs/m_secondWall", "0 270 -282.5 / - / 928 180 1 / Block" },
+            { "House/m_downStairs/m_firstDoor", "112 0 -282" },
+            { "House/m_upStairs/m_secondDoor", "112 180 -282" },
+            // A gift's sign hangs on the door, before the wall.
+            { "House/m_firstDoorGift", "112 60 -270" }, { "House/m_secondDoorGift", "112 240 -270" },
+            // The yard: its fence grid (z -1500 to -1148) on the ground (yardScope; a frisbee lands at z -1110 to -1220);
+            // its camera where a called dog comes to the yard's front (z -1080); the garden in the grid's kept block, seen
+            // from above in plant mode (FarmManager.EnterPlantMode, House.ValidScopeX), its 12 cells in 3 rows of 4; the
+            // tree and the garden's way-in sign in view.
+            { "House/yardCam", "-60 41 -967 / 20 180 0" },
+            { "House/yard", "0 0 -1150" },
+            { "House/ground", "0 -0.5 -1300 / - / 1064 1 456 / Ground" },
+            { "House/yard/Tree/TreeFbx", "40 0 -100" },
+            { "House/yard/Tree/TreeFbx/tree", "0 20 0 / - / 40 40 40" },
+            { "House/yard/Garden", "-208 0 -126" },
+            { "House/yard/Garden/landCells0", "135 0 80" }, { "House/yard/Garden/landCells1", "45 0 80" },
+            { "House/yard/Garden/landCells2", "-45 0 80" }, { "House/yard/Garden/landCells3", "-135 0 80" },
+            { "House/yard/Garden/landCells4", "135 0 0" }, { "House/yard/Garden/landCells5", "45 0 0" },
+            { "House/yard/Garden/landCells6", "-45 0 0" }, { "House/yard/Garden/landCells7", "-135 0 0" },
+            { "House/yard/Garden/landCells8", "135 0 -80" }, { "House/yard/Garden/landCells9", "45 0 -80" },
+            { "House/yard/Garden/landCells10", "-45 0 -80" }, { "House/yard/Garden/landCells11", "-135 0 -80" },
+            { "House/yard/Garden/landCells*/earth", "- / - / 70 2 70" },
+            { "House/yard/Garden/landCells*/flower", "- / - / 60 40 60" },
+            { "House/yard/Garden/landCells*/think", "0 50 0" },
+            { "House/yard/Garden/enterFarm", "150 30 100" },
+            // The adopt screen: the start's camera looks at the breed on show (its dog at the origin, where the prefab puts
+            // it), the page arrows beside it, the neighbour (Adopt.deltaH 80 aside) out of sight.
+            { "Global/cam", "0 0 -45" },
+            { "Adopt/prev", "-30 0 0 / - / 8 8 1" },
+            { "Adopt/next", "30 0 0 / - / 8 8 1" },
+            { "Adopt/currHouse/ok", "0 -8 0 / - / 16 6 1" },
+            { "Adopt/currHouse/txtLY", "0 -8 0" },
+            // The dog (it faces +z): its body box round it all, the touch boxes of its parts.
+            { "characters/BorderCollie/BorderCollie1/BodyCube", "0 13 2 / - / 16 26 44 / Dog" },
+            { "characters/BorderCollie/BorderCollie1/rig/root/spine/chest/head/HeadCube", "0 22 16 / - / 10 10 10 / Dog" },
+            { "characters/BorderCollie/BorderCollie1/rig/root/spine/chest/head/FrisbeeCube", "0 18 22" },
+            { "characters/BorderCollie/BorderCollie1/rig/root/spine/chest/Lshought/Larm1/Larm2/Lhand1/LHandCube", "-4 2 14 / - / 4 4 4 / Dog" },
+            { "characters/BorderCollie/BorderCollie1/rig/root/spine/chest/Rshought/Rarm1/Rarm2/Rhand1/RHandCube", "4 2 14 / - / 4 4 4 / Dog" },
+            { "characters/BorderCollie/BorderCollie1/rig/root/spine/chest/Lshought/Larm1/Larm2/LLegCube", "-4 8 12 / - / 4 8 4 / Dog" },
+            { "characters/BorderCollie/BorderCollie1/rig/root/spine/chest/Rshought/Rarm1/Rarm2/RLegCube", "4 8 12 / - / 4 8 4 / Dog" },
+            { "characters/BorderCollie/BorderCollie1/rig/root/spine/FubuCube", "0 8 2 / - / 8 4 18 / Dog" },
+            { "characters/BorderCollie/BorderCollie1/rig/root/spine/AssCube", "0 14 -14 / - / 10 8 6 / Dog" },
+            { "characters/BorderCollie/BorderCollie1/rig/root/tail1/TailCube", "0 18 -20 / - / 3 3 8 / Dog" },
         };
 
-        // The layer a scene held a part on, by the project's layer names (what the code tells the parts by).
-        static readonly Dictionary<string, string> layers = new Dictionary<string, string>
-        {
-            { "Friend/currUnit/cells*/bg", "Item" }, { "Friend/m_blacklistUnit/cells*/bg", "Item" },
-            { "Park/unit/rooms*", "Item" }, { "Park/unit/bPlayer", "Item" }, { "Park/BoxDad/stdBox", "Item" }, { "Park/road", "Drag" }, { "Park/ground", "Drag" },
-        };
 
         // The seed shop's buttons, its type tab and its 20 goods cells (each with its sell button), as its prefab held them.
         static IEnumerable<string> NShopParts()
@@ -314,10 +378,8 @@ namespace Player
                     .Where(p => p.Key != null).ToArray();
             StandIn.places.Clear();
             foreach (KeyValuePair<string, string> place in places)
-                StandIn.places[place.Key] = place.Value.Split('/').Concat(new string[3]).Take(3).Select(Vector).ToArray();
-            StandIn.layers.Clear();
-            foreach (KeyValuePair<string, string> layer in layers)
-                StandIn.layers[layer.Key] = LayerMask.NameToLayer(layer.Value);
+                StandIn.places[place.Key] = place.Value.Split('/').Concat(new string[4]).Take(4)
+                    .Select((v, n) => n < 3 ? (object)Vector(v) : v == null || v.Trim() == "-" ? null : (object)LayerMask.NameToLayer(v.Trim())).ToArray();
         }
     }
 }

@@ -11,6 +11,7 @@ namespace UnityEngine
         internal bool activeFlag = true;
         internal bool inScene;      // false for prefabs (Resources, asset bundles): never updated or found
         internal bool sceneMade;    // made by the stand-in as a scene or prefab held it (see StandIn.IsSceneType)
+        internal bool held;         // a prefab's part named in the prefab table: holds the engine components it lists, no more
         internal bool keepOnLoad;   // DontDestroyOnLoad
         internal long order;        // when it joined StandIn.objects: their order there
         readonly Transform tr;
@@ -97,7 +98,7 @@ namespace UnityEngine
         {
             foreach (Component c in components)
                 if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            if (sceneMade && !destroyed && StandIn.IsSceneType(type))
+            if (sceneMade && !held && !destroyed && StandIn.IsSceneType(type))
             {
                 Type made = StandIn.ConcreteType(type);
                 if (made != null) return AddComponent(made);

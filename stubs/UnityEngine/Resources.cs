@@ -85,7 +85,7 @@ namespace UnityEngine
         static Object Make(string path, Type type)
         {
             if (StandIn.prefabs.TryGetValue(path, out var scripts) && (type == null || type == typeof(Object) || type == typeof(GameObject)))
-                return StandIn.Prefab(LastPart(path), scripts);
+                return StandIn.Prefab(path, scripts);
             Files().TryGetValue(path, out string file);
             bool text = file != null && IsText(file);
             if (type == null || type == typeof(Object))

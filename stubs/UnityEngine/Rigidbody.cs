@@ -1,5 +1,6 @@
 // Stand-in for Unity's Rigidbody: it keeps its velocity; AddForce changes it, and each fixed step moves and turns the
-// body by its velocities, with gravity and drag. Collisions are not simulated.
+// body by its velocities, with gravity and drag. Collisions are not simulated, but a falling body comes to rest on the
+// floor or ground below it (a collider on the layers named "Floor" and "Ground"), as on the scene's floors.
 namespace UnityEngine
 {
 	public sealed class Rigidbody : Component
@@ -27,6 +28,8 @@ namespace UnityEngine
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
 		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
 
+		static readonly int Surfaces = (1 << LayerMask.NameToLayer("Floor")) | (1 << LayerMask.NameToLayer("Ground"));
+
 		internal override void StandInFixedStep()
 		{
 			if (isKinematic) return;
@@ -35,7 +38,14 @@ namespace UnityEngine
 			if (useGravity) v += Physics.gravity * dt;
 			v *= Mathf.Clamp01(1f - drag * dt);
 			velocity = v;
+			Vector3 from = transform.position;
 			transform.position += v * dt;
+			RaycastHit hit;
+			if (v.y < 0f && Physics.Raycast(new Ray(from, Vector3.down), out hit, -v.y * dt, Surfaces))
+			{
+				transform.position = new Vector3(transform.position.x, hit.point.y, transform.position.z);
+				velocity = v = Vector3.zero;
+			}
 			Vector3 w = angularVelocity * Mathf.Clamp01(1f - angularDrag * dt);
 			angularVelocity = w;
 			float rate = w.magnitude;

@@ -25,10 +25,9 @@ namespace UnityEngine
         // Resources prefabs that held game scripts or parts: the Resources path -> the classes the prefab held, each on the
         // object at its path under the prefab's root (null: on the root).
         public static readonly Dictionary<string, KeyValuePair<Type, string>[]> prefabs = new Dictionary<string, KeyValuePair<Type, string>[]>();
-        // Where a scene held its parts: "Root/path" -> local position, rotation (Euler angles) and scale (null: as made).
-        public static readonly Dictionary<string, Vector3?[]> places = new Dictionary<string, Vector3?[]>();
-        // The layer a scene held a part on: "Root/path" -> layer (scene-made parts are on their owner's layer otherwise).
-        public static readonly Dictionary<string, int> layers = new Dictionary<string, int>();
+        // Where a scene held its parts: "Root/path" (or a Resources prefab's "prefab path/child/path") -> local position,
+        // rotation (Euler angles), scale (Vector3; null: as made) and layer (int; null: as made).
+        public static readonly Dictionary<string, object[]> places = new Dictionary<string, object[]>();
         // The scenes loaded since the last non-additive load, in order (the player shows them).
         public static readonly List<string> loadedScenes = new List<string>();
         // Every live object, for the player's view of the screen.
@@ -569,6 +568,7 @@ namespace UnityEngine
             var g = new GameObject(s.name, false) { tag = s.tag, layer = s.layer };
             g.activeFlag = s.activeFlag;
             g.sceneMade = s.sceneMade;
+            g.held = s.held;
             map[s] = g;
             map[src] = g.transform;
             g.transform.localPosition = src.localPosition;
@@ -729,7 +729,8 @@ namespace UnityEngine
                     string path = message[0].TrimEnd('!');
                     GameObject root = roots.Find(r => r.name == path.Split('/')[0]);
                     if (root == null) continue;
-                    List<Transform> targets = Parts(roots, path);
+                    int cut = path.IndexOf('/');
+                    List<Transform> targets = Parts(root.transform, cut < 0 ? "" : path.Substring(cut + 1));
                     foreach (GameObject g in targets.ConvertAll(x => x.gameObject))
                     {
                         if (off) { g.transform.parent = root.transform; g.SetActive(false); }
@@ -743,14 +744,11 @@ namespace UnityEngine
                 Link(made);
                 PlaceButtons(buttons, roots);
                 foreach (var place in places)
-                    foreach (Transform t in Parts(roots, place.Key))
-                    {
-                        if (place.Value[0] is Vector3 pos) t.localPosition = pos;
-                        if (place.Value[1] is Vector3 euler) t.localEulerAngles = euler;
-                        if (place.Value[2] is Vector3 scale) t.localScale = scale;
-                    }
-                foreach (var layer in layers)
-                    foreach (Transform t in Parts(roots, layer.Key)) t.go.layer = layer.Value;
+                {
+                    int cut = place.Key.IndexOf('/');
+                    GameObject root = roots.Find(r => r.name == (cut < 0 ? place.Key : place.Key.Substring(0, cut)));
+                    if (root != null) Place(root.transform, cut < 0 ? "" : place.Key.Substring(cut + 1), place.Value);
+                }
             }
             finally { suspendAwake--; }
             if (uiCamera != null) RefreshActive(uiCamera);
@@ -763,25 +761,6 @@ namespace UnityEngine
                     MethodInfo m = FindMethod(mb.GetType(), "OnLevelWasLoaded", true);
                     if (m != null && m.GetParameters().Length == 1) Invoke(mb, m, new object[] { index });
                 }
-        }
-
-        // The objects a path names under the scene's roots ("Root/a/b"; none if no root has that name): each part names a
-        // child (Part), "prefix*" every child whose name starts with prefix.
-        static List<Transform> Parts(List<GameObject> roots, string path)
-        {
-            string[] parts = path.Split('/');
-            GameObject root = roots.Find(r => r.name == parts[0]);
-            var targets = new List<Transform>();
-            if (root != null) targets.Add(root.transform);
-            for (int i = 1; i < parts.Length; i++)
-            {
-                var next = new List<Transform>();
-                foreach (Transform t0 in targets)
-                    if (!parts[i].EndsWith("*")) next.Add(Part(t0, parts[i]));
-                    else foreach (Transform child in t0) if (child.name.StartsWith(parts[i].TrimEnd('*'))) next.Add(child);
-                targets = next;
-            }
-            return targets;
         }
 
         // As a scene file would: each serialized, not hidden, still empty field of an engine or [StandInType] type gets
@@ -1032,18 +1011,54 @@ namespace UnityEngine
             return new GameObject(name, false) { sceneMade = true };
         }
 
-        // A prefab that holds game scripts or parts, as the prefab file held them (see prefabs).
-        internal static GameObject Prefab(string name, KeyValuePair<Type, string>[] scripts)
+        // A prefab that holds game scripts or parts, as the prefab file held them (see prefabs), its parts where it held
+        // them (places under its Resources path).
+        internal static GameObject Prefab(string path, KeyValuePair<Type, string>[] scripts)
         {
-            GameObject g = Prefab(name);
+            GameObject g = Prefab(path.Substring(path.LastIndexOf('/') + 1));
             var made = new List<Component>();
             foreach (var script in scripts)
             {
-                Component c = AddComponent(script.Value == null ? g : g.transform.Find(script.Value).go, script.Key, false);
+                Transform at = script.Value == null ? g.transform : g.transform.Find(script.Value);
+                // The parts on a named path (a model's bones and boxes) hold what the table lists, no made-up components.
+                for (Transform t = at; t != g.transform; t = t.parentTr) t.go.held = true;
+                Component c = AddComponent(at.go, script.Key, false);
                 if (c != null) { Fill(c, 0); made.Add(c); }
             }
             Link(made);
+            foreach (var place in places)
+                if (place.Key.StartsWith(path + "/")) Place(g.transform, place.Key.Substring(path.Length + 1), place.Value);
             return g;
+        }
+
+        // Sets where a part below 'root' (a path of children, "" for the root itself) was held: local position, Euler
+        // angles, scale and layer (null: as made).
+        static void Place(Transform root, string path, object[] place)
+        {
+            foreach (Transform t in Parts(root, path))
+            {
+                if (place[0] is Vector3 pos) t.localPosition = pos;
+                if (place[1] is Vector3 euler) t.localEulerAngles = euler;
+                if (place[2] is Vector3 scale) t.localScale = scale;
+                if (place[3] is int layer) t.gameObject.layer = layer;
+            }
+        }
+
+        // The parts at a path of child names below 'at' ("" for 'at' itself); "prefix*" stands for every child whose
+        // name starts with prefix.
+        static List<Transform> Parts(Transform at, string path)
+        {
+            var targets = new List<Transform> { at };
+            if (path.Length > 0)
+                foreach (string part in path.Split('/'))
+                {
+                    var next = new List<Transform>();
+                    foreach (Transform t in targets)
+                        if (!part.EndsWith("*")) next.Add(Part(t, part));
+                        else foreach (Transform child in t) if (child.name.StartsWith(part.TrimEnd('*'))) next.Add(child);
+                    targets = next;
+                }
+            return targets;
         }
 
         // ---------------------------------------------------------------- input feeding

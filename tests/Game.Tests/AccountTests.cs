@@ -29,11 +29,24 @@ public class AccountTests
         Run("type keyboard " + text);
     }
 
+    /// <summary>The options' logout, confirmed (once the windows over the house are closed).</summary>
+    static void LogOut()
+    {
+        GameFixture.ClearScreen();
+        if (BagUi.i.isAct)
+            Run("tap BagUi/picClose");
+        Run("tap optTt");
+        GameFixture.Until(() => Shows("m_btnLogoutText"), "the options");
+        Run("tap m_btnLogoutText");
+        GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the logout question");
+        Run("tap okTt");
+    }
+
     /// <summary>After a logout the game starts again at level 0: the licence alert, the answer behind it, the login screen.</summary>
     internal static void BackAtTheLoginScreen()
     {
         GameFixture.Until(() => Global.i != null && !Global.i.isEnterGame && Shows(LocalLang.NetConst.JUZI_TY), "the licence alert again");
-        GameObject.Find("Global").SendMessage("DoChkBusi", "1");
+        Run("message Global DoChkBusi 1");
         GameFixture.Until(() => LoginUi.i != null && LoginUi.i.step == LoginStep.Entry, "the login screen");
         Run("tap btnTopClose");
         Assert.False(Shows(LocalLang.NetConst.JUZI_TY));
@@ -72,11 +85,7 @@ public class AccountTests
     public void LogOutFromTheOptionsAndBackIn()
     {
         Global before = Global.i;
-        Run("tap optTt");
-        GameFixture.Until(() => Shows("m_btnLogoutText"), "the options");
-        Run("tap m_btnLogoutText");
-        GameFixture.Until(() => Shows("确定要注销当前账号吗"), "the logout question", 5);
-        Run("tap okTt");
+        LogOut();
         BackAtTheLoginScreen();
         Assert.True(before == null && Global.i != null);
         Assert.Equal(string.Empty, LoadMgr.i.uId);
@@ -90,7 +99,7 @@ public class AccountTests
     [Fact]
     public void TheLoginScreenRefusesBadInputAndAWrongPassword()
     {
-        Native.i.Logout(true);
+        LogOut();
         BackAtTheLoginScreen();
         Run("tap m_btnChooseText");
         Run("tap okTt");
@@ -113,7 +122,7 @@ public class AccountTests
     [Fact]
     public void RegisterAnAccountAdoptADogThenLogBackInAsAlice()
     {
-        Native.i.Logout(true);
+        LogOut();
         BackAtTheLoginScreen();
         Run("tap m_btnChooseText");
         Run("tap m_btnRegistText");
@@ -139,19 +148,20 @@ public class AccountTests
         Run("tap gainTt");
         GameFixture.Until(() => Adopt.i != null, "the adopt screen");
         Assert.Equal(carol.Id, DataFactory.MyUserId);
-        // She adopts the first dog and names it (d/1); its price is taken from her coins.
+        // She adopts the breed on show, a girl, and names it (d/1); its price is taken from her coins.
         int coins = DataFactory.MyUserData.gameMoney;
         GameFixture.Frames(200);
         Run("tap ok");
         GameFixture.Frames(30);
+        Run("tap girl");
         Run("tap #1");
         Run("type keyboard Rex");
         Run("tap buy");
         GameFixture.Until(() => carol.Dogs.Count == 1 && Global.i.isEnterGame, "her house", 60);
-        Assert.Equal("Rex", carol.Dogs.Single().Name);
+        Assert.True(carol.Dogs.Single() is { Name: "Rex", Sex: "2" });
         Assert.Equal(carol.Gm, DataFactory.MyUserData.gameMoney);
         Assert.True(DataFactory.MyUserData.gameMoney < coins);
-        Native.i.Logout(true);
+        LogOut();
         BackAtTheLoginScreen();
         LogInAsAlice();
     }

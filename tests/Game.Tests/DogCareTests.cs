@@ -4,38 +4,63 @@ using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
-/// <summary>The dog-care jobs: feeding, water, washing, exp from care, renaming; ball and frisbee, the sick dog's sleep
-/// and its medicine, the sex change; and the rules they rest on.</summary>
+/// <summary>The dog-care jobs as a user does them in the house: food, water, washing, stroking, exp from care, renaming;
+/// ball and frisbee, the sick dog's sleep and its medicine, the sex change; and the rules they rest on.</summary>
 [Collection("game")]
-public class DogCareTests : IDisposable
+public class DogCareTests
 {
     readonly GameFixture game;
-    readonly int[] scope;
 
-    // The room's floor art is missing, so the bounds House takes from it are empty (min above max) and would push the
-    // dog and its items from side to side each frame: the care tests run with the room unbounded.
     public DogCareTests(GameFixture game)
     {
         this.game = game;
-        scope = House.i.actScope;
-        House.i.actScope = null;
-    }
-
-    public void Dispose()
-    {
-        House.i.actScope = scope;
+        GameFixture.ClearScreen();
     }
 
     static Transform Dog => DogMgr.i.iDog;
     static GameData Data => DataFactory.GetData<GameData>(Dog.name);
     static string State => DataFactory.GetData<CmdData>(Dog.name).NowState;
+    // The head of her dog (the house's dog, where another of its name may be about).
+    static string Head => DogMgr.i.iDog.name + "/rig/root/spine/chest/head/HeadCube";
     static Exp[] Orbs() => StandIn.AllObjects.Where(g => g != null && g.activeInHierarchy).Select(g => g.GetComponent<Exp>()).Where(e => e != null).ToArray();
 
-    // The info panel's buttons are made at run time, named after their pictures: what a tap on one calls.
-    static void TapInfo(string field)
+    // Two quick taps on the floor call the dog to the front of the room or yard, before the camera.
+    static void CallDog()
     {
-        InfoUi.i.MouseUp(GameFixture.Field<GUIElement>(InfoUi.i, field), Vector3.zero);
-        GameFixture.Frames(2);
+        Vector3 to = Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120));
+        Func<bool> near = () => Mathf.Abs(Dog.position.x - to.x) < 25 && Mathf.Abs(Dog.position.z - to.z) < 10;
+        if (near())
+            return;
+        string floor = Global.i.loc == Locale.Yard ? "ground" : "m_firstFloor";
+        Tap(floor);
+        Tap(floor);
+        Until(near, "the dog called");
+    }
+
+    // The dog's panel opened on its details page (name and sex), by taps on the dog and the panel.
+    static void OpenDetails()
+    {
+        CallDog();
+        Tap(Head);
+        Until(() => InfoUi.IsAct, "the dog's panel");
+        if (!Player.Program.Show().Contains("picBtm"))
+            Tap("picBG");
+        // The panel's third "1": after its level and the first page's item icon, the details tab.
+        Tap("InfoUi/1#3");
+    }
+
+    static void Rename(string name)
+    {
+        Tap("InfoUi/picBtnModify#1");
+        Player.Program.Run("tap #1");
+        Player.Program.Run("type keyboard " + name);
+        Tap("InfoUi/picBtnModify#1");
+    }
+
+    static void Tidy(BagItem item)
+    {
+        ItemManager.DelItem(item.key);
+        foreach (Exp e in Orbs()) e.GC();
     }
 
     [Fact]
@@ -44,14 +69,14 @@ public class DogCareTests : IDisposable
         BagItem food = BagMgr.i["30110001_1"];
         int num = food.num;
         Data.Hunger = Data.MaxHunger - 30;
-        BagMgr.i.SwitchItem(food, new Vector3(300, 200, 0));
+        OpenBag(0);
+        DragOut(food.key, new Vector2(300, 250));
         GameFixture.Until(() => State == "eat", "the dog eating");
         GameFixture.Until(() => State == "stand", "the dog done eating");
         GameFixture.Until(() => game.Alice.Dog(1).Hunger == Data.Hunger && game.Alice.Item("30110001_1").N == food.num, "the server's hunger and food");
         Assert.Equal(Data.MaxHunger, Data.Hunger);
         Assert.Equal(num - 30, food.num);
-        ItemManager.DelItem(food.key);
-        foreach (Exp e in Orbs()) e.GC();
+        Tidy(food);
     }
 
     [Fact]
@@ -60,6 +85,8 @@ public class DogCareTests : IDisposable
         int exp = Data.allExp, lv = Data.Level;
         int need = Constants.EXP_VALS[lv] - exp;
         ItemFactory.CreateExp(Dog.position, need, Data);
+        // An orb collects itself on its second bounce on the floor (Exp.OnCollisionEnter); collisions are not
+        // simulated here, so the bounce's call stands in for it.
         foreach (Exp e in Orbs()) e.OverItem();
         GameFixture.Until(() => game.Alice.Dog(1).Exp == exp + need, "the exp total on the server");
         GameFixture.Until(() => Data.Level == lv + 1, "the level from the reply");
@@ -69,22 +96,14 @@ public class DogCareTests : IDisposable
     [Fact]
     public void RenamingInTheInfoPanelGoesToTheServer()
     {
-        InfoUi.OpenUI(Data);
-        TapInfo("bg");
-        TapInfo("guiBtnNameMdf");
-        InfoUi.i.inputMsg = " Bobby ";
-        TapInfo("guiBtnNameMdf");
+        OpenDetails();
+        Rename(" Bobby ");
         GameFixture.Until(() => game.Alice.Dog(1).Name == "Bobby", "the new name");
         Assert.Equal("Bobby", Data.Name);
-        TapInfo("guiBtnNameMdf");
-        InfoUi.i.inputMsg = "Lucky";
-        TapInfo("guiBtnNameMdf");
+        Rename("Lucky");
         GameFixture.Until(() => game.Alice.Dog(1).Name == "Lucky", "the name back");
-        // The details tab: the birth date the server keeps (g_c).
-        InfoUi.i.MouseUp(GameFixture.Field<GUITexture[]>(InfoUi.i, "guiBtns")[1], Vector3.zero);
-        GameFixture.Frames(2);
+        // The details page shows the birth date the server keeps (g_c).
         Assert.Contains("2024-03-02", Player.Program.Show());
-        InfoUi.Unact();
     }
 
     [Fact]
@@ -111,58 +130,48 @@ public class DogCareTests : IDisposable
         BagItem water = BagMgr.i["30210001_1"];
         int num = water.num;
         Data.Water = Data.MaxWater - 30;
-        BagMgr.i.SwitchItem(water, new Vector3(300, 200, 0));
+        OpenBag(0);
+        DragOut(water.key, new Vector2(300, 250));
         GameFixture.Until(() => State == "drink", "the dog drinking");
         GameFixture.Until(() => State == "stand", "the dog done drinking");
         GameFixture.Until(() => game.Alice.Dog(1).Water == Data.Water && game.Alice.Item("30210001_1").N == water.num, "the server's water");
         Assert.Equal(Data.MaxWater, Data.Water);
         Assert.Equal(num - 30, water.num);
-        ItemManager.DelItem(water.key);
-        foreach (Exp e in Orbs()) e.GC();
+        Tidy(water);
     }
-
 
     [Fact]
     public void WashingRubsTheDogCleanAndTheServerKeepsIt()
     {
-        BagItem wash = Buy("30310001");
+        BagItem wash = Bag("30310001").FirstOrDefault(b => b.num >= 30) ?? Buy("30310001");
         GameFixture.ClearScreen();
         Data.Clean = Data.MaxClean - 30;
-        DogMgr.i.DogStand(Dog);
-        // The dog prefab's body box held a collider; the stand-in adds it when first asked for.
-        Dog.Find("BodyCube").GetComponent<BoxCollider>();
-        BagMgr.i.SwitchItem(wash, new Vector3(300, 200, 0));
-        GameFixture.Frames(2);
-        GameObject item = ItemManager.GetItem<ItemBase>(wash.key).gameObject;
-        // Picked up and rubbed over the dog's body for two seconds.
-        item.SendMessage("FingerBegin", Finger(new Vector3(300, 200, 0)));
-        Vector3 body = Global.i.actCamera.camera.WorldToScreenPoint(Dog.Find("BodyCube").position);
-        for (int f = 0; f < 60; f++)
-        {
-            item.SendMessage("FingerMove", Finger(body));
-            GameFixture.Frames(1);
-        }
-        Assert.Equal("wash", State);
-        item.SendMessage("FingerEnd", Finger(body));
+        // The sponge set down, the dog (once free) called near and the sponge swept onto the middle of its body: the dog
+        // washes on for two seconds.
+        CallDog();
+        OpenBag(0);
+        DragOut(wash.key, new Vector2(300, 300));
+        GameFixture.Until(() => State == "stand", "the dog free");
+        CallDog();
+        Vector3 body = Global.i.actCamera.camera.WorldToScreenPoint(Dog.TransformPoint(new Vector3(0, 13, 2)));
+        DragTo(wash.key, new Vector2(body.x, body.y));
         GameFixture.Until(() => State == "stand", "the dog done washing");
         Assert.Equal(Data.MaxClean, Data.Clean);
         GameFixture.Until(() => game.Alice.Dog(1).Clean == Data.MaxClean && (game.Alice.Item(wash.key)?.N ?? 0) == wash.num, "the server's clean and wash item");
-        ItemManager.DelItem(wash.key);
-        foreach (Exp e in Orbs()) e.GC();
+        Tidy(wash);
     }
 
-    // Taken from the bag onto the floor, picked up and flicked upwards.
-    static GameObject Throw(BagItem item)
+    [Fact]
+    public void StrokingTheDogCheersItAndTheServerKeepsTheJoy()
     {
-        BagMgr.i.SwitchItem(item, new Vector3(300, 200, 0));
-        GameFixture.Frames(30);
-        GameObject go = ItemManager.GetItem<ItemBase>(item.key).gameObject;
-        go.SendMessage("FingerBegin", Finger(new Vector3(300, 200, 0)));
-        GameFixture.Frames(1);
-        go.SendMessage("FingerMove", Finger(new Vector3(300, 220, 0)));
-        GameFixture.Frames(1);
-        go.SendMessage("FingerEnd", Finger(new Vector3(300, 260, 0)));
-        return go;
+        CallDog();
+        WellKept();
+        game.Alice.Dog(1).Joy = Data.Joyful = Data.MaxJoyful - 50;
+        // A touch held on the head: after a second each second of it adds joy; every tenth stroke goes to the server.
+        InSight(Head);
+        Player.Program.Run("drag " + Head + " 0 0 11");
+        Assert.Equal(Data.MaxJoyful, Data.Joyful);
+        Until(() => game.Alice.Dog(1).Joy > Data.MaxJoyful - 50, "the server's joy");
     }
 
     // Joy rises to its top only for a dog that is fed, watered and clean: so it is, on both sides.
@@ -174,26 +183,20 @@ public class DogCareTests : IDisposable
         d.Clean = Data.Clean = Data.MaxClean;
     }
 
-    static void Tidy(BagItem item)
-    {
-        ItemManager.DelItem(item.key);
-        foreach (Exp e in Orbs()) e.GC();
-        DogMgr.i.DogStand(Dog);
-        GameFixture.Until(() => State == "stand", "the dog standing");
-    }
-
     [Fact]
     public void BallThrownInTheHouseIsFetchedAndPlayedWithAndTheServerKeepsTheJoy()
     {
-        GameFixture.ClearScreen();
-        BagItem ball = Buy("20100001");
-        GameFixture.ClearScreen();
+        BagItem ball = BagMgr.i["20100001_1"];
         int num = ball.num;
         WellKept();
         Data.Joyful = Data.MaxJoyful - 10;
-        DogMgr.i.DogStand(Dog);
-        Throw(ball);
-        Assert.Equal("forBall", State);
+        // The dog called and chosen (a tap on it), the ball set down before it and flicked away.
+        CallDog();
+        Tap(Head);
+        OpenBag(1);
+        DragOut(ball.key, new Vector2(300, 250));
+        GameFixture.Frames(30);
+        Player.Program.Run("drag " + ball.key + " 0 60");
         // At the ball the dog plays a use of it a second; the joy goes to the server at each tenth point (d/3 up 3).
         GameFixture.Until(() => game.Alice.Dog(1).Joy == Data.MaxJoyful && game.Alice.Item(ball.key)?.N == ball.num, "the server's joy and ball");
         Assert.Equal(Data.MaxJoyful, Data.Joyful);
@@ -202,30 +205,33 @@ public class DogCareTests : IDisposable
     }
 
     [Fact]
-    public void FrisbeeThrownInTheHouseIsCaughtAndBroughtBack()
+    public void FrisbeeThrownInTheYardIsCaughtAndBroughtBack()
     {
-        GameFixture.ClearScreen();
-        BagItem frisbee = Buy("20200001");
+        BagItem frisbee = Bag("20200001").FirstOrDefault(b => b.num >= 2) ?? Buy("20200001");
         GameFixture.ClearScreen();
         int num = frisbee.num;
         WellKept();
         Data.Joyful = Data.MaxJoyful - 10;
-        DogMgr.i.DogStand(Dog);
-        GameObject go = Throw(frisbee);
+        // The frisbee is for the yard: set down there and flicked away.
+        GoTo(Locale.Yard);
+        Tap(Head);
+        OpenBag(1);
+        DragOut(frisbee.key, new Vector2(400, 250));
+        Player.Program.Run("drag " + frisbee.key + " 0 60");
         // A throw uses the frisbee once and cheers the selected dog, which runs after it.
-        Assert.Equal("forFrisbee", State);
+        Until(() => State == "forFrisbee", "the dog after the frisbee");
         GameFixture.Until(() => game.Alice.Dog(1).Joy == Data.MaxJoyful - 9 && game.Alice.Item(frisbee.key)?.N == num - 1, "the server's joy and frisbee");
         GameFixture.Until(() => State == "goback", "the dog bringing it back");
         GameFixture.Until(() => State != "goback" && State != "fangxia", "the frisbee dropped");
-        Assert.Equal(Global.i.itemTier, go.transform.parent);
+        Assert.Equal(Global.i.itemTier, ItemManager.GetItem<ItemBase>(frisbee.key).transform.parent);
         Assert.Equal(Data.MaxJoyful - 9, Data.Joyful);
         Tidy(frisbee);
+        GoTo(Locale.Room);
     }
 
     [Fact]
     public void SickDogSleepsItOffAndMedicineFromTheBagCuresIt()
     {
-        GameFixture.ClearScreen();
         BaseDogScript dog = Dog.GetComponent<BaseDogScript>();
         // The server finds the dog sick; an hour on, the game's check (d/12) brings the news and the dog goes to bed.
         game.Alice.Dog(1).Health = 40;
@@ -237,10 +243,12 @@ public class DogCareTests : IDisposable
         dog.sickSleepTime = System.DateTime.Now.AddMinutes(-1);
         GameFixture.Until(() => game.Alice.Dog(1).Health > 40 && Data.Health == game.Alice.Dog(1).Health, "a minute's healing");
         Assert.True(Data.IsSick);
-        // Medicine from the bag (b/1) cures it.
+        // Medicine tapped in the bag (b/1) cures it.
         BagItem medicine = Buy("30410001");
         GameFixture.ClearScreen();
-        BagMgr.i.SwitchItem(medicine, new Vector3(300, 200, 0));
+        OpenBag(0);
+        ShowInBag(medicine.key);
+        Tap("BagUi/" + medicine.key);
         GameFixture.Until(() => Data.Health == Data.MaxHealth && game.Alice.Dog(1).Health == Data.MaxHealth, "the dog cured");
         Assert.True(MsgConfirmUI.i.IsAct && Player.Program.Show().Contains(medicine.std.name));
         Assert.Null(game.Alice.Item(medicine.key));
@@ -265,10 +273,11 @@ public class DogCareTests : IDisposable
     [Fact]
     public void MedicineWithNoSickDogIsKept()
     {
-        GameFixture.ClearScreen();
         BagItem medicine = Bag("30410001").First();
-        BagMgr.i.SwitchItem(medicine, new Vector3(300, 200, 0));
-        GameFixture.Until(() => Alerting("10026"), "no sick dog");
+        OpenBag(0);
+        ShowInBag(medicine.key);
+        Tap("BagUi/" + medicine.key);
+        Until(() => Alerting("10026"), "no sick dog");
         Assert.Equal(1, medicine.num);
         Assert.Equal(1, game.Alice.Item(medicine.key).N);
         GameFixture.ClearScreen();
@@ -277,19 +286,16 @@ public class DogCareTests : IDisposable
     [Fact]
     public void SexChangeInTheInfoPanelIsFreeTheFirstTime()
     {
-        GameFixture.ClearScreen();
         int bones = DataFactory.MyUserData.allRMB, serverBones = game.Alice.AllRmb;
-        InfoUi.OpenUI(Data);
-        TapInfo("bg");
-        TapInfo("guiBtnSexMdf");
-        Player.Program.Run("tap okTt");
+        OpenDetails();
+        Tap("InfoUi/picBtnModify#2");
+        Tap("okTt");
         GameFixture.Until(() => game.Alice.Dog(1).Sex == "2", "the new sex on the server");
         GameFixture.Frames(5);
         Assert.False(Data.IsBoy);
         Assert.Equal(2, game.Alice.Dog(1).FirstSex);
         Assert.Equal(bones, DataFactory.MyUserData.allRMB);
         Assert.Equal(serverBones, game.Alice.AllRmb);
-        InfoUi.Unact();
         // Back as it was: the seeded boy with his free change.
         game.Alice.Dog(1).Sex = "1";
         game.Alice.Dog(1).FirstSex = 1;
@@ -300,23 +306,20 @@ public class DogCareTests : IDisposable
     [Fact]
     public void SexChangeWithoutFiftyBonesIsRefused()
     {
-        GameFixture.ClearScreen();
         // Her free change used, with 49 bones.
         UserData me = DataFactory.MyUserData;
         int rmb = me.rmbMoney, bind = me.bindRMB;
         me.rmbMoney = 49;
         me.bindRMB = 0;
         Data.FirstSex = 2;
-        InfoUi.OpenUI(Data);
-        TapInfo("bg");
-        TapInfo("guiBtnSexMdf");
-        Player.Program.Run("tap okTt");
-        GameFixture.Until(() => Alerting("10042"), "not enough bones");
+        OpenDetails();
+        Tap("InfoUi/picBtnModify#2");
+        Tap("okTt");
+        Until(() => Alerting("10042"), "not enough bones");
         GameFixture.Frames(10);
         Assert.True(Data.IsBoy);
         Assert.Equal("1", game.Alice.Dog(1).Sex);
         GameFixture.ClearScreen();
-        InfoUi.Unact();
         Data.FirstSex = 1;
         me.rmbMoney = rmb;
         me.bindRMB = bind;

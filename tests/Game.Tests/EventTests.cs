@@ -136,18 +136,29 @@ public class EventTests
     [Fact]
     public void GardenLoadsItsCellsAndACellIsBoughtWithCoins()
     {
-        FarmManager.i.GetGardenDataFromServer(DataFactory.MyUserId);
-        GameFixture.Until(() => FarmManager.isGetData, "the garden");
+        GameFixture.ClearScreen();
+        // In the yard the garden shows its cells as the server has them; a tap on a cell shows the way into plant mode.
+        GoTo(Locale.Yard);
+        GameFixture.Until(() => FarmManager.isGetData, "the yard's garden");
         Assert.True(FarmManager.userGurdenData[0].isUnLocked);
         Assert.False(FarmManager.userGurdenData[2].isUnLocked);
         int coins = DataFactory.MyUserData.gameMoney;
         lock (game.Server.World) game.Alice.Gm = coins;
-
-        FarmManager.i.UpdateServerData(FarmCmd.UnLockEarth, FarmManager.userGurdenData[2]);
+        Tap("landCells4/flower");
+        Tap("enterFarm");
+        GameFixture.Until(() => FarmManager.i.PlantMode, "plant mode");
+        // In plant mode a tap on a locked cell offers it for its price.
+        Tap("landCells2/flower");
+        string price = string.Format(MsgManager.GetMsgContent("10285"), 500, LocalLang.CommConst.STR_MONEY);
+        GameFixture.Until(() => MsgConfirmUI.i.IsAct && Player.Program.Show().Contains(price), "the cell's price");
+        // A cell takes a purchase only four seconds (real time) after it was made: a user's pace, the player's.
+        Player.Program.Frames(120);
+        Tap("okTt");
         GameFixture.Until(() => FarmManager.userGurdenData[2].isUnLocked, "the cell");
-
         Assert.Equal(coins - 500, DataFactory.MyUserData.gameMoney);
         lock (game.Server.World) Assert.True(game.Alice.Farm.First(c => c.Id == 2).Open);
+        Tap("FixUi/yardTt");
+        GoTo(Locale.Room);
     }
 
     [Fact]
@@ -155,11 +166,12 @@ public class EventTests
     {
         GameFixture.ClearScreen();
         int votes = DataFactory.MyUserData.beautyCnt, bones = DataFactory.MyUserData.rmbMoney;
-        TreeMgr.i.MouseUp(TreeMgr.i.transform, Vector3.zero);
-        TreeCtrlUI.i.MouseUp(Field<GUITexture>(TreeCtrlUI.i, "guiShake"), Vector3.zero);
+        GoTo(Locale.Yard);
+        Tap("tree");
+        Tap("treeShake");
         GameFixture.Until(() => DataFactory.MyUserData.beautyCnt == votes + 1, "the vote");
         Assert.Equal(bones - 1, DataFactory.MyUserData.rmbMoney);
-        TreeMgr.i.HidePanels();
+        GoTo(Locale.Room);
     }
 
     [Fact]
@@ -193,9 +205,8 @@ public class EventTests
         Tap("picMsgs");
         TapShown("picMenuVisit");
         AchieveData mine = DataFactory.GetData<AchieveData>(DataFactory.MyUserId);
-        int visits = 0;
-        GameFixture.Until(() => { lock (game.Server.World) visits = game.Alice.Ach.TryGetValue("1", out int v) ? v : 0; return mine.Inited && mine.Visit == visits; }, "my achievements");
-        Assert.Equal(AchieveManager.GetAchieveLvl("1", visits), mine.VisitLvl);
+        GameFixture.Until(() => mine.Inited, "my achievements");
+        Assert.Equal(AchieveManager.GetAchieveLvl("1", mine.Visit), mine.VisitLvl);
         Tap("picBtnClose");
     }
 

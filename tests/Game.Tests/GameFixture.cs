@@ -26,7 +26,7 @@ public sealed class GameFixture : IDisposable
         // Before the message table is loaded the alert 10154 shows its built-in text.
         Until(() => Global.i != null && Player.Program.Show().Contains(LocalLang.NetConst.JUZI_TY), "the licence alert");
         LicenceAlert = Player.Program.Show();
-        GameObject.Find("Global").SendMessage("DoChkBusi", "1");
+        Player.Program.Run("message Global DoChkBusi 1");
         Until(() => House.i != null && Global.i.isEnterGame, "the house");
         Frames(30);
         ClearScreen();
@@ -70,6 +70,13 @@ public sealed class GameFixture : IDisposable
         // A way still being gone (the dark cover up) ends first.
         Until(() => !DarkUi.i.isAct, "the way's end");
         ClearScreen();
+        // The menu (and the bag with it) folded, as the house shows at its start.
+        Until(() => RMenuUi.i.isExt || RMenuUi.i.isFold, "the menu at rest");
+        if (RMenuUi.i.isExt)
+        {
+            Tap("boxC");
+            Until(() => RMenuUi.i.isFold, "the menu folded");
+        }
         // The top bar shows whose house it is (another's head on a visit).
         bool visiting = !Global.i.IsMyRoom || Showing("guiOHead");
         if (!visiting && Global.i.loc == Locale.Room)
@@ -135,6 +142,86 @@ public sealed class GameFixture : IDisposable
     {
         try { return Player.Program.Shown(Player.Program.Element(name)); }
         catch (Exception) { return false; }
+    }
+
+    /// <summary>A tap on a dog where it shows (another dog may stand before it).</summary>
+    internal static void TapDog(Transform dog) => Tap(DogPart(dog));
+
+    /// <summary>The path of the dog's touch box that shows nearest the camera: the camera's ray reaches it first, once one
+    /// is in sight.</summary>
+    internal static string DogPart(Transform dog)
+    {
+        string part = null;
+        Until(() =>
+        {
+            float near = float.MaxValue;
+            part = null;
+            foreach (Collider c in dog.GetComponentsInChildren<Collider>().Where(c => c.enabled))
+                if (Physics.Raycast(Global.i.actCamera.camera.ScreenPointToRay(Player.Program.ScreenPoint(c.gameObject)), out RaycastHit hit) && hit.transform == c.transform && hit.distance < near)
+                    (near, part) = (hit.distance, PathOf(c.transform, dog));
+            return part != null;
+        }, "a part of " + dog.name + " in sight");
+        return part;
+    }
+
+    /// <summary>Waits until nothing stands before the named object: the camera's ray to it reaches it first.</summary>
+    internal static void InSight(string name) => Until(() =>
+    {
+        GameObject g = Player.Program.Element(name);
+        return Physics.Raycast(Global.i.actCamera.camera.ScreenPointToRay(Player.Program.ScreenPoint(g)), out RaycastHit hit) && hit.transform.IsChildOf(g.transform);
+    }, name + " in sight");
+
+    static string PathOf(Transform t, Transform top) => t == top ? t.name : PathOf(t.parent, top) + "/" + t.name;
+
+    /// <summary>Opens the bag on a tab as a user does: the menu's box, then the tab's menu item.</summary>
+    internal static void OpenBag(int tab)
+    {
+        // Once the menu is at rest, open or folded.
+        Until(() => RMenuUi.i.isExt || RMenuUi.i.isFold, "the menu at rest");
+        if (!RMenuUi.i.isExt)
+            Tap("boxC");
+        Until(() => RMenuUi.i.isExt, "the menu open");
+        Tap("RMenuUi/" + tab);
+        Until(() => BagUi.i.isAct && BagUi.i.typeIdx == tab, "the bag's tab " + tab);
+    }
+
+    /// <summary>Between the room and the yard by the menu's yard button, once the door has swung shut.</summary>
+    internal static void GoTo(Locale loc)
+    {
+        Tap("yardTt");
+        Until(() => Global.i.loc == loc && !House.i.isCaming, loc == Locale.Yard ? "the yard" : "the room");
+    }
+
+    /// <summary>Scrolls the open bag (a drag on one of its items that shows) until the item shows in its second row.</summary>
+    internal static void ShowInBag(string key)
+    {
+        for (int k = 0; k < 10 && !(InBag(key) && Mathf.Abs(Player.Program.ScreenPoint(BagUi.i.transform.Find(key).gameObject).y - 278) < 60); k++)
+        {
+            float dy = Mathf.Clamp(278 - Player.Program.ScreenPoint(BagUi.i.transform.Find(key).gameObject).y, -170, 170);
+            Player.Program.Run(FormattableString.Invariant($"drag BagUi/{BagMgr.i.GetData(BagUi.i.typeIdx).First(b => InBag(b.key)).key} 0 {dy:0}"));
+            Until(() => !Field<bool>(BagUi.i, "isDrag"), "the bag's list at rest");
+        }
+    }
+
+    static bool InBag(string key)
+    {
+        Vector2 at = Player.Program.ScreenPoint(BagUi.i.transform.Find(key).gameObject);
+        GUIElement hit = Global.i.actGuiLayer.HitTest(at);
+        return at.y > 0 && at.y < Screen.height && hit != null && hit.name == key && hit.transform.parent == BagUi.i.transform;
+    }
+
+    /// <summary>Drags an item out of the open bag onto the scene, to a point of the screen.</summary>
+    internal static void DragOut(string key, Vector2 to)
+    {
+        ShowInBag(key);
+        DragTo("BagUi/" + key, to);
+    }
+
+    /// <summary>Drags a bag item (or an element) to a point of the screen, as a user does.</summary>
+    internal static void DragTo(string name, Vector2 to, float seconds = 0)
+    {
+        Vector2 d = to - Player.Program.ScreenPoint(Player.Program.Element(name));
+        Player.Program.Run(FormattableString.Invariant($"drag {name} {d.x:0} {d.y:0}") + (seconds > 0 ? FormattableString.Invariant($" {seconds}") : ""));
     }
 
     /// <summary>A user's tap on a picture, once nothing covers it any more.</summary>

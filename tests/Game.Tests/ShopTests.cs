@@ -25,9 +25,12 @@ public class ShopTests
     /// it lies below the frame), and taps an item on it.</summary>
     internal static void ShopItem(int type, int sub, string id)
     {
-        if (!RMenuUi.i.isAct)
+        // Once the menu is open and at rest.
+        GameFixture.Until(() => RMenuUi.i.isExt || RMenuUi.i.isFold, "the menu at rest");
+        if (!RMenuUi.i.isExt)
             Tap("boxC");
-        TapShown("shop");
+        GameFixture.Until(() => RMenuUi.i.isExt, "the menu open");
+        Tap("shop");
         GameFixture.Until(() => ShopUi.IsAct, "the shop");
         if (ShopUi.i.types[type].CompAct())
             Tap(ShopUi.i.types[type]);
@@ -67,10 +70,7 @@ public class ShopTests
     static void OpenBag(BagItem item)
     {
         GameFixture.ClearScreen();
-        if (!RMenuUi.i.isAct)
-            Tap("boxC");
-        TapShown("RMenuUi/" + item.typeIdx);
-        GameFixture.Until(() => BagUi.i.isAct && BagUi.i.typeIdx == item.typeIdx, "the bag");
+        GameFixture.OpenBag(item.typeIdx);
     }
 
     /// <summary>Sells an item from its bag page: the sale button shows the items' markers, a tap on its marker asks;
@@ -271,30 +271,16 @@ public class ShopTests
 
     void TakeChairBack() => PackUp(Chair);
 
-    /// <summary>Visits a player's house, does what is given there, and comes home.</summary>
-    static void Visit(string id, Action there)
-    {
-        Assert.True(ParkMgr.i.VisitUser(id));
-        GameFixture.Until(() => Global.i.loc == Locale.Room && DataFactory.VisitUserId == id && !Global.i.IsMyRoom && !DarkUi.i.isAct, id + "'s house");
-        GameFixture.Frames(30);
-        there();
-        House.optType = 2;
-        DogMgr.outOptType = 2;
-        House.i.Enter();
-        GameFixture.Until(() => Global.i.IsMyRoom && Global.i.loc == Locale.Room && string.IsNullOrEmpty(DataFactory.VisitUserId), "alice's house");
-        GameFixture.Frames(30);
-    }
-
     [Fact]
     public void TeaPartyStartsOnAPlacedChairAndAVisitAsksForTheParties()
     {
         // A visit again to a player whose house the game holds asks for his parties (st/4) and when he was last seen.
         lock (game.Server.World) game.Server.World.User("10002").LastLogin = DateTime.Now.AddHours(-3);
-        Visit("10002", () =>
-        {
-            SettleMgr.ReqSettleTime("10002");
-            GameFixture.Until(() => DataFactory.GetData<UserData>("10002").onlineDate == GameServer.Num.Date(game.Server.World.User("10002").LastLogin.Value), "st/4 answered");
-        });
+        SocialTests.VisitBob();
+        GameFixture.AtHome();
+        SocialTests.VisitBob();
+        GameFixture.Until(() => DataFactory.GetData<UserData>("10002").onlineDate == GameServer.Num.Date(game.Server.World.User("10002").LastLogin.Value), "st/4 answered");
+        GameFixture.AtHome();
 
         MoneyOpt spot = PlaceChair();
         GameServer.BagItem onServer = game.Alice.Item(Chair.sId, Chair.idx);

@@ -358,7 +358,7 @@ public class SocialTests
 
             // A tap on Coco opens the interaction menu; sniffing (inter/2) raises the relation to the level below the top.
             RelationLists(lucky, coco);
-            Tap(DogMgr.i.oDog.name);
+            TapDog(DogMgr.i.oDog);
             GameFixture.Until(() => Field<List<GUITexture>>(InterUI.i, "guiOpts")[0].CompAct(), "the interaction menu");
             Tap("inter_1");
             GameFixture.Until(() => inter.Val == 600, "inter/2 answered");
@@ -432,7 +432,7 @@ public class SocialTests
             {
                 inter.Val = val;
                 me.level = lvl;
-                Tap(DogMgr.i.oDog.name);
+                TapDog(DogMgr.i.oDog);
                 GameFixture.Until(() => InterUI.i != null, "the interaction menu");
                 return string.Join(",", Field<List<GUITexture>>(InterUI.i, "guiOpts").Where(g => g.CompAct()).Select(g => g.name.Substring(6)));
             }
