@@ -353,9 +353,8 @@ public class FamilyNewsTests
         try
         {
             // Her own board, the mailbox of her house in the park (type 4): free.
-            // (The park's houses are not yet placed in the park's scene, so its mailbox takes no tap: what the tap calls.)
             UnitRoom mine = Park.i.currUnit.rooms.Single(r => r.userId == "10001");
-            mine.MouseUp(mine.msgBox, Vector3.zero);
+            Tap(mine.name + "/msgBox");
             GameFixture.Until(() => GGUI.IsOpen && !NoticeUserMng.i.firstClickGGUI, "her notice board");
             int bones = me.allRMB;
             TapField(GGUI.i.inputMsg);
@@ -390,7 +389,7 @@ public class FamilyNewsTests
 
             // Bob's board (type 1, read only): notice/1 {u} answers his text.
             UnitRoom bobs = Park.i.currUnit.rooms.Single(r => r.userId == "10002");
-            bobs.MouseUp(bobs.msgBox, Vector3.zero);
+            Tap(bobs.name + "/msgBox");
             GameFixture.Until(() => GGUI.IsOpen && Field<GUIText>(GGUI.i, "guiTxtMsg").text == "Walks at noon", "bob's notice");
             Assert.False(Field<GUITexture>(GGUI.i, "guiBtnFB").gameObject.activeSelf);
             Tap("picBtnTopClose");
