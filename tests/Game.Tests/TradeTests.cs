@@ -314,7 +314,7 @@ public class TradeTests
             ud.level = 35; ud.gameMoney = 5000; ud.rmbMoney = 100;
             FamilyNewsTests.Found("Traders");
             ud.level = level; ud.gameMoney = gm; ud.rmbMoney = rmb;
-            FMainPageUI.i.SendMessage("ClickButtons", FMainPageUI.i.btn_close.gameObject);
+            Tap("FMainPageUI/btn_close");
             Tap("yardTt");
             GameFixture.Until(() => Park.i == null && Global.i.IsMyRoom && Global.i.loc == Locale.Room, "the house");
 
