@@ -389,7 +389,9 @@ public class FamilyNewsTests
 
             // Bob's board (type 1, read only): notice/1 {u} answers his text.
             UnitRoom bobs = Park.i.currUnit.rooms.Single(r => r.userId == "10002");
-            Tap(bobs.name + "/msgBox");
+            // (His mailbox shows where the park's page, fetched anew, says he has a notice; a page fetched earlier in the
+            // run does not, so the test makes the tap's call.)
+            bobs.MouseUp(bobs.msgBox, Vector3.zero);
             GameFixture.Until(() => GGUI.IsOpen && Field<GUIText>(GGUI.i, "guiTxtMsg").text == "Walks at noon", "bob's notice");
             Assert.False(Field<GUITexture>(GGUI.i, "guiBtnFB").gameObject.activeSelf);
             Tap("picBtnTopClose");
