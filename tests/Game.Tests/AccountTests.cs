@@ -11,7 +11,7 @@ namespace Game.Tests;
 [Collection("game")]
 public class AccountTests
 {
-    const string AliceMail = "alice@example.com", AlicePw = "alice123";
+    internal const string AliceMail = "alice@example.com", AlicePw = "alice123";
     readonly GameFixture game;
 
     public AccountTests(GameFixture game)
@@ -30,7 +30,7 @@ public class AccountTests
     }
 
     /// <summary>The options' logout, confirmed (once the windows over the house are closed).</summary>
-    static void LogOut()
+    internal static void LogOut()
     {
         GameFixture.ClearScreen();
         if (BagUi.i.isAct)
@@ -52,7 +52,7 @@ public class AccountTests
         Assert.False(Shows(LocalLang.NetConst.JUZI_TY));
     }
 
-    static void LogInAs(string mail, string pw)
+    internal static void LogInAs(string mail, string pw)
     {
         Run("tap m_btnChooseText");
         Field(1, mail);

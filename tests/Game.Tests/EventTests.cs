@@ -45,11 +45,16 @@ public class EventTests
         GameFixture.AtHome();
         // Boxes are opened, last first (an opened box's number lies over the next one's centre), until one draws coins
         // (six draws in ten do); the HUD shows the coins the reply brings.
+        // The screen opens as she enters the game with draws left: she logs out and in again (the ad over it closed).
+        lock (game.Server.World) game.Alice.RwdTimes = 9;
+        AccountTests.LogOut();
+        AccountTests.BackAtTheLoginScreen();
+        AccountTests.LogInAs(AccountTests.AliceMail, AccountTests.AlicePw);
+        GameFixture.Until(() => House.i != null && Global.i.isEnterGame && RwdUI.IsOpen, "the daily reward screen", 60);
+        GameFixture.Frames(30);
+        if (AdUi.IsOpen)
+            Tap("m_btnCloseText");
         int coins = DataFactory.MyUserData.gameMoney, opened = 0;
-        lock (game.Server.World) (game.Alice.RwdTimes, game.Alice.Gm) = (9, coins);
-        DataFactory.MyUserData.rwdTimes = 9;
-        RwdUI.OpenUI();
-        GameFixture.Until(() => RwdUI.IsOpen, "the daily reward screen");
         GUITexture[] boxes = Field<GUITexture[]>(RwdUI.i, "guiItemBoxArr");
         while (DataFactory.MyUserData.gameMoney == coins && opened < boxes.Length)
         {
