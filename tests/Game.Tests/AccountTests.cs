@@ -76,7 +76,7 @@ public class AccountTests
     /// <summary>Logs out and, on the login screen, in as another seeded player, to his house.</summary>
     internal static void SwitchTo(string mail, string pw, string id)
     {
-        Native.i.Logout(true);
+        LogOut();
         BackAtTheLoginScreen();
         LogInTo(mail, pw, id);
     }
