@@ -729,8 +729,7 @@ namespace UnityEngine
                     string path = message[0].TrimEnd('!');
                     GameObject root = roots.Find(r => r.name == path.Split('/')[0]);
                     if (root == null) continue;
-                    int cut = path.IndexOf('/');
-                    List<Transform> targets = Parts(root.transform, cut < 0 ? "" : path.Substring(cut + 1));
+                    List<Transform> targets = Parts(roots, path);
                     foreach (GameObject g in targets.ConvertAll(x => x.gameObject))
                     {
                         if (off) { g.transform.parent = root.transform; g.SetActive(false); }
@@ -744,11 +743,7 @@ namespace UnityEngine
                 Link(made);
                 PlaceButtons(buttons, roots);
                 foreach (var place in places)
-                {
-                    int cut = place.Key.IndexOf('/');
-                    GameObject root = roots.Find(r => r.name == (cut < 0 ? place.Key : place.Key.Substring(0, cut)));
-                    if (root != null) Place(root.transform, cut < 0 ? "" : place.Key.Substring(cut + 1), place.Value);
-                }
+                    Place(Parts(roots, place.Key), place.Value);
             }
             finally { suspendAwake--; }
             if (uiCamera != null) RefreshActive(uiCamera);
@@ -1027,21 +1022,28 @@ namespace UnityEngine
             }
             Link(made);
             foreach (var place in places)
-                if (place.Key.StartsWith(path + "/")) Place(g.transform, place.Key.Substring(path.Length + 1), place.Value);
+                if (place.Key.StartsWith(path + "/")) Place(Parts(g.transform, place.Key.Substring(path.Length + 1)), place.Value);
             return g;
         }
 
-        // Sets where a part below 'root' (a path of children, "" for the root itself) was held: local position, Euler
-        // angles, scale and layer (null: as made).
-        static void Place(Transform root, string path, object[] place)
+        // Sets where the parts were held: local position, Euler angles, scale and layer (null: as made).
+        static void Place(List<Transform> parts, object[] place)
         {
-            foreach (Transform t in Parts(root, path))
+            foreach (Transform t in parts)
             {
                 if (place[0] is Vector3 pos) t.localPosition = pos;
                 if (place[1] is Vector3 euler) t.localEulerAngles = euler;
                 if (place[2] is Vector3 scale) t.localScale = scale;
                 if (place[3] is int layer) t.gameObject.layer = layer;
             }
+        }
+
+        // The parts a path names under the scene's roots ("Root/a/b"; none if no root has that name).
+        static List<Transform> Parts(List<GameObject> roots, string path)
+        {
+            int cut = path.IndexOf('/');
+            GameObject root = roots.Find(r => r.name == (cut < 0 ? path : path.Substring(0, cut)));
+            return root == null ? new List<Transform>() : Parts(root.transform, cut < 0 ? "" : path.Substring(cut + 1));
         }
 
         // The parts at a path of child names below 'at' ("" for 'at' itself); "prefix*" stands for every child whose

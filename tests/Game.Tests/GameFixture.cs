@@ -32,13 +32,13 @@ public sealed class GameFixture : IDisposable
         ClearScreen();
     }
 
-    /// <summary>
-    /// Closes, as a user closes them, the windows that cover the house and would take a tap: the alerts (the licence
-    /// alert stays up behind the check), the daily reward the game opens on entering, a task's reward.
-    /// </summary>
     /// <summary>How many times the game's ad was up and closed (it shows as the game enters the house, once a day).</summary>
     public static int AdsClosed;
 
+    /// <summary>
+    /// Closes, as a user closes them, the windows that cover the house and would take a tap: the alerts (the licence
+    /// alert stays up behind the check), the ad and the daily reward the game opens on entering, a task's reward.
+    /// </summary>
     public static void ClearScreen()
     {
         // A closed window may let the next queued one show, so this goes on until a few frames pass with none.
@@ -157,7 +157,7 @@ public sealed class GameFixture : IDisposable
             float near = float.MaxValue;
             part = null;
             foreach (Collider c in dog.GetComponentsInChildren<Collider>().Where(c => c.enabled))
-                if (Physics.Raycast(Global.i.actCamera.camera.ScreenPointToRay(Player.Program.ScreenPoint(c.gameObject)), out RaycastHit hit) && hit.transform == c.transform && hit.distance < near)
+                if (FirstHit(c.gameObject, out RaycastHit hit) && hit.transform == c.transform && hit.distance < near)
                     (near, part) = (hit.distance, PathOf(c.transform, dog));
             return part != null;
         }, "a part of " + dog.name + " in sight");
@@ -168,8 +168,12 @@ public sealed class GameFixture : IDisposable
     internal static void InSight(string name) => Until(() =>
     {
         GameObject g = Player.Program.Element(name);
-        return Physics.Raycast(Global.i.actCamera.camera.ScreenPointToRay(Player.Program.ScreenPoint(g)), out RaycastHit hit) && hit.transform.IsChildOf(g.transform);
+        return FirstHit(g, out RaycastHit hit) && hit.transform.IsChildOf(g.transform);
     }, name + " in sight");
+
+    /// <summary>What the camera's ray through an object's point on the screen reaches first.</summary>
+    static bool FirstHit(GameObject g, out RaycastHit hit) =>
+        Physics.Raycast(Global.i.actCamera.camera.ScreenPointToRay(Player.Program.ScreenPoint(g)), out hit);
 
     static string PathOf(Transform t, Transform top) => t == top ? t.name : PathOf(t.parent, top) + "/" + t.name;
 
@@ -195,9 +199,10 @@ public sealed class GameFixture : IDisposable
     /// <summary>Scrolls the open bag (a drag on one of its items that shows) until the item shows in its second row.</summary>
     internal static void ShowInBag(string key)
     {
-        for (int k = 0; k < 10 && !(InBag(key) && Mathf.Abs(Player.Program.ScreenPoint(BagUi.i.transform.Find(key).gameObject).y - 278) < 60); k++)
+        float Below() => 278 - Player.Program.ScreenPoint(BagUi.i.transform.Find(key).gameObject).y;
+        for (int k = 0; k < 10 && !(InBag(key) && Mathf.Abs(Below()) < 60); k++)
         {
-            float dy = Mathf.Clamp(278 - Player.Program.ScreenPoint(BagUi.i.transform.Find(key).gameObject).y, -170, 170);
+            float dy = Mathf.Clamp(Below(), -170, 170);
             Player.Program.Run(FormattableString.Invariant($"drag BagUi/{BagMgr.i.GetData(BagUi.i.typeIdx).First(b => InBag(b.key)).key} 0 {dy:0}"));
             Until(() => !Field<bool>(BagUi.i, "isDrag"), "the bag's list at rest");
         }
