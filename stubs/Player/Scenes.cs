@@ -270,6 +270,8 @@ namespace Player
             { "House/m_upStairs/m_secondDoor", "112 180 -282" },
             // A gift's sign hangs on the door, before the wall.
             { "House/m_firstDoorGift", "112 60 -270" }, { "House/m_secondDoorGift", "112 240 -270" },
+            // The mailbox (House.msgBox, shown where a mailbox decoration is placed) hangs on the wall beside the door.
+            { "House/msgBox", "190 90 -281" },
             // The yard: its fence grid (z -1500 to -1148) on the ground (yardScope; a frisbee lands at z -1110 to -1220);
             // its camera where a called dog comes to the yard's front (z -1080); the garden in the grid's kept block, seen
             // from above in plant mode (FarmManager.EnterPlantMode, House.ValidScopeX), its 12 cells in 3 rows of 4; the

@@ -734,7 +734,7 @@ namespace UnityEngine
                     {
                         if (off) { g.transform.parent = root.transform; g.SetActive(false); }
                         // So is an NGUI screen held lower down (below a root that is not one).
-                        if (message.Length == 1 && placed.Exists(p => p.Value.StartsWith(path + "/") && p.Value.Contains("="))) g.layer = UILayer;
+                        if (message.Length == 1 && placed.Exists(p => p.Value.StartsWith(path + "/") && p.Value.Contains("=") && ScreenOf(placed, p.Value) == path)) g.layer = UILayer;
                         Component c = g.GetComponents(t).Length > 0 ? g.GetComponents(t)[0] : AddComponent(g, t, false);
                         if (c != null && message.Length > 1) { Button(c, message[1]); buttons.Add(g); }
                         else if (c != null) { Fill(c, 0); made.Add(c); }

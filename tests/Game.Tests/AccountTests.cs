@@ -148,9 +148,11 @@ public class AccountTests
         Run("tap gainTt");
         GameFixture.Until(() => Adopt.i != null, "the adopt screen");
         Assert.Equal(carol.Id, DataFactory.MyUserId);
-        // She adopts the breed on show, a girl, and names it (d/1); its price is taken from her coins.
-        int coins = DataFactory.MyUserData.gameMoney;
+        // She turns to the next breed, adopts it, a girl, and names it (d/1); its price is taken from her coins.
+        int coins = DataFactory.MyUserData.gameMoney, price = Constants.DOG_PRICES[1];
         GameFixture.Frames(200);
+        Run("tap next");
+        GameFixture.Frames(30);
         Run("tap ok");
         GameFixture.Frames(30);
         Run("tap girl");
@@ -158,9 +160,9 @@ public class AccountTests
         Run("type keyboard Rex");
         Run("tap buy");
         GameFixture.Until(() => carol.Dogs.Count == 1 && Global.i.isEnterGame, "her house", 60);
-        Assert.True(carol.Dogs.Single() is { Name: "Rex", Sex: "2" });
+        Assert.True(carol.Dogs.Single() is { Name: "Rex", Sex: "2", Type: 2 });
         Assert.Equal(carol.Gm, DataFactory.MyUserData.gameMoney);
-        Assert.True(DataFactory.MyUserData.gameMoney < coins);
+        Assert.Equal(coins - price, DataFactory.MyUserData.gameMoney);
         LogOut();
         BackAtTheLoginScreen();
         LogInAsAlice();

@@ -462,9 +462,9 @@ public class SocialTests
         }
     }
 
-    /// <summary>A house's mailbox shows only where a mailbox decoration is placed (PaintMgr.BldOther); the seeded
-    /// houses hold none, so its tap is made here.</summary>
-    static void OpenMailbox() => House.i.MouseUp(House.i.msgBox, Vector3.zero);
+    /// <summary>A tap on the house's mailbox: it shows where a mailbox decoration is placed, named by its kind
+    /// (PaintMgr.BldOther).</summary>
+    static void OpenMailbox() => Tap("House/" + Constants.MSGBOX);
 
     [Fact]
     public void MailLeftInBobsBoxAndBobsAnswerInAlicesBox()
