@@ -348,7 +348,6 @@ public class FamilyNewsTests
         GameFixture.ClearScreen();
         UserData me = DataFactory.MyUserData;
         GameServer.Player alice = game.Alice;
-        lock (game.Server.World) game.User("10002").Notice = "Walks at noon";
         ToPark();
         try
         {
@@ -389,9 +388,7 @@ public class FamilyNewsTests
 
             // Bob's board (type 1, read only): notice/1 {u} answers his text.
             UnitRoom bobs = Park.i.currUnit.rooms.Single(r => r.userId == "10002");
-            // (His mailbox shows where the park's page, fetched anew, says he has a notice; a page fetched earlier in the
-            // run does not, so the test makes the tap's call.)
-            bobs.MouseUp(bobs.msgBox, Vector3.zero);
+            Tap(bobs.name + "/msgBox");
             GameFixture.Until(() => GGUI.IsOpen && Field<GUIText>(GGUI.i, "guiTxtMsg").text == "Walks at noon", "bob's notice");
             Assert.False(Field<GUITexture>(GGUI.i, "guiBtnFB").gameObject.activeSelf);
             Tap("picBtnTopClose");
