@@ -713,7 +713,7 @@ namespace UnityEngine
                 foreach (Type t in scenes[index].Value)
                 {
                     // An NGUI screen (one whose parts the scene gave button messages) lies on the UI layer, seen by the UI camera.
-                    bool ui = placed.Exists(p => p.Value.StartsWith(t.Name + "/") && p.Value.Contains("=") && ScreenOf(placed, p.Value) == t.Name);
+                    bool ui = IsScreen(placed, t.Name);
                     var g = new GameObject(t.Name) { sceneMade = true, layer = ui ? UILayer : 0 };
                     roots.Add(g);
                     Component c = AddComponent(g, t, false);
@@ -734,7 +734,7 @@ namespace UnityEngine
                     {
                         if (off) { g.transform.parent = root.transform; g.SetActive(false); }
                         // So is an NGUI screen held lower down (below a root that is not one).
-                        if (message.Length == 1 && placed.Exists(p => p.Value.StartsWith(path + "/") && p.Value.Contains("=") && ScreenOf(placed, p.Value) == path)) g.layer = UILayer;
+                        if (message.Length == 1 && IsScreen(placed, path)) g.layer = UILayer;
                         Component c = g.GetComponents(t).Length > 0 ? g.GetComponents(t)[0] : AddComponent(g, t, false);
                         if (c != null && message.Length > 1) { Button(c, message[1]); buttons.Add(g); }
                         else if (c != null) { Fill(c, 0); made.Add(c); }
@@ -816,6 +816,12 @@ namespace UnityEngine
                     if (value != null) f.SetValue(c, value);
                 }
             }
+        }
+
+        // The part at that path is an NGUI screen: the screen of buttons the scene gave messages.
+        static bool IsScreen(List<KeyValuePair<Type, string>> placed, string path)
+        {
+            return placed.Exists(p => p.Value.StartsWith(path + "/") && p.Value.Contains("=") && ScreenOf(placed, p.Value) == path);
         }
 
         // The screen a button of the scene table belongs to: the path of the deepest script placed above it, else its root.

@@ -71,12 +71,7 @@ public sealed class GameFixture : IDisposable
         Until(() => !DarkUi.i.isAct, "the way's end");
         ClearScreen();
         // The menu (and the bag with it) folded, as the house shows at its start.
-        Until(() => RMenuUi.i.isExt || RMenuUi.i.isFold, "the menu at rest");
-        if (RMenuUi.i.isExt)
-        {
-            Tap("boxC");
-            Until(() => RMenuUi.i.isFold, "the menu folded");
-        }
+        Menu(false);
         // The top bar shows whose house it is (another's head on a visit).
         bool visiting = !Global.i.IsMyRoom || Showing("guiOHead");
         if (!visiting && Global.i.loc == Locale.Room)
@@ -177,14 +172,19 @@ public sealed class GameFixture : IDisposable
 
     static string PathOf(Transform t, Transform top) => t == top ? t.name : PathOf(t.parent, top) + "/" + t.name;
 
+    /// <summary>The menu brought to rest open or folded, by its box as a user does (once it is at rest either way).</summary>
+    internal static void Menu(bool open)
+    {
+        Until(() => RMenuUi.i.isExt || RMenuUi.i.isFold, "the menu at rest");
+        if (RMenuUi.i.isExt != open)
+            Tap("boxC");
+        Until(() => open ? RMenuUi.i.isExt : RMenuUi.i.isFold, open ? "the menu open" : "the menu folded");
+    }
+
     /// <summary>Opens the bag on a tab as a user does: the menu's box, then the tab's menu item.</summary>
     internal static void OpenBag(int tab)
     {
-        // Once the menu is at rest, open or folded.
-        Until(() => RMenuUi.i.isExt || RMenuUi.i.isFold, "the menu at rest");
-        if (!RMenuUi.i.isExt)
-            Tap("boxC");
-        Until(() => RMenuUi.i.isExt, "the menu open");
+        Menu(true);
         Tap("RMenuUi/" + tab);
         Until(() => BagUi.i.isAct && BagUi.i.typeIdx == tab, "the bag's tab " + tab);
     }

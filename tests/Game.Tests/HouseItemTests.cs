@@ -97,9 +97,7 @@ public class HouseItemTests : IDisposable
         string incense = Buy("20810002").key;
         Settle();
         // The menu folded (the bag opened it), so that it keeps no tap from the firework.
-        if (RMenuUi.i.isExt)
-            Tap("boxC");
-        Until(() => RMenuUi.i.isFold, "the menu folded");
+        Menu(false);
         InSight(fw.key);
         Tap(fw.key);
         Tap(fw.key);

@@ -25,11 +25,7 @@ public class ShopTests
     /// it lies below the frame), and taps an item on it.</summary>
     internal static void ShopItem(int type, int sub, string id)
     {
-        // Once the menu is open and at rest.
-        GameFixture.Until(() => RMenuUi.i.isExt || RMenuUi.i.isFold, "the menu at rest");
-        if (!RMenuUi.i.isExt)
-            Tap("boxC");
-        GameFixture.Until(() => RMenuUi.i.isExt, "the menu open");
+        GameFixture.Menu(true);
         Tap("shop");
         GameFixture.Until(() => ShopUi.IsAct, "the shop");
         if (ShopUi.i.types[type].CompAct())
