@@ -63,6 +63,37 @@ public class DogCareTests
         foreach (Exp e in Orbs()) e.GC();
     }
 
+    // The dog's next need tick is due: its sleep check runs in the next frame.
+    static void TickDue() => Ago<BaseDogScript>(DogMgr.i.GetDogScript(Dog.name), "lastUpdateTime", Constants.DOG_SUB_VAL_PER_MIN[Data.scaleLvl]);
+
+    [Fact]
+    public void AtNightTheSleepingDogKeepsThePlayerHomeAndByDayThePlayerGoesOut()
+    {
+        float start = Constants.sleepStartHour, end = Constants.sleepEndHour;
+        try
+        {
+            // Every hour a night hour: the dog, still up, lets the player out; back home it is asleep, and the park
+            // button keeps the player home.
+            (Constants.sleepStartHour, Constants.sleepEndHour) = (0, 24);
+            SocialTests.OpenPark(Locale.Park);
+            SocialTests.GoHome();
+            Until(() => State == "sleep", "the dog asleep");
+            Tap("parkTt");
+            Until(() => Player.Program.Show().Contains(Data.Name + "正在睡觉，不能出门"), "the sleep notice");
+            Frames(60);
+            Assert.True(Park.i == null && Global.i.IsMyRoom && Global.i.loc == Locale.Room);
+        }
+        finally
+        {
+            // Day again: the next tick wakes the dog.
+            (Constants.sleepStartHour, Constants.sleepEndHour) = (start, end);
+            TickDue();
+            Until(() => State != "sleep", "the dog awake");
+        }
+        SocialTests.OpenPark(Locale.Park);
+        SocialTests.GoHome();
+    }
+
     [Fact]
     public void FoodFromTheBagIsEatenAndTheServerKeepsTheHunger()
     {

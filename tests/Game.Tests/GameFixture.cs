@@ -18,6 +18,11 @@ public sealed class GameFixture : IDisposable
     public GameFixture()
     {
         StandIn.runFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+        // The dogs sleep at night and keep the player home: the run reads its clock in a zone where it is midday now,
+        // as a player abroad would (the night's own test sets the game's sleeping hours for itself).
+        int toNoon = 12 - DateTime.UtcNow.Hour;
+        Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (toNoon >= 0 ? "-" : "+") + Math.Abs(toNoon));
+        TimeZoneInfo.ClearCachedData();
         Server = GameServer.Server.Start(GameServer.Program.DefaultPort());
         Player.Scenes.Register();
         PlayerPrefs.SetString("id", "alice");
@@ -101,6 +106,10 @@ public sealed class GameFixture : IDisposable
     /// <summary>A field of a game object as the scene or the game set it (any access level).</summary>
     internal static T Field<T>(object o, string name) =>
         (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
+
+    /// <summary>A private time stamp of a game object, set back as if that time had passed.</summary>
+    internal static void Ago<T>(object o, string field, double minutes) =>
+        typeof(T).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(o, DateTime.Now.AddMinutes(-minutes));
 
     /// <summary>A finger on the scene, as FingerManager hands it to what the finger touched.</summary>
     internal static FingerTouch Finger(Vector3 screen)

@@ -26,10 +26,6 @@ public class HouseItemTests : IDisposable
     static UserData Me => DataFactory.MyUserData;
     static Transform Dog => DogMgr.i.iDog;
 
-    // A private time stamp of a game object, set back as if that time had passed.
-    static void Ago<T>(object o, string field, double minutes) =>
-        typeof(T).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(o, System.DateTime.Now.AddMinutes(-minutes));
-
     void Settle()
     {
         Frames(20);
