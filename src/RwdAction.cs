@@ -21,7 +21,6 @@ public class RwdAction : AbstractBaseAction {
 				var moneyTable = jo.GetRecd<Hashtable>("md");
 				DataFactory.MyUserData.rmbMoney = CommonUtils.ParseInt((string)moneyTable["rmb"]);
 				DataFactory.MyUserData.gameMoney = CommonUtils.ParseInt((string)moneyTable["gm"]);
-				UserUi.i.UpdateGameMoney(DataFactory.MyUserData);
 				break;
 			case 3:
 				DataFactory.MyUserData.exp = CommonUtils.ParseInt (jo.GetRecd<string>("exp"));

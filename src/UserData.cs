@@ -44,7 +44,20 @@ public class UserData : BaseData
     public int level;
     public int exp;
     public int mainDog;
-    public int power;
+    private int _power;
+    /// <summary>The logged-in user's power shows at once on the top bar.</summary>
+    public int power
+    {
+        get { return _power; }
+        set
+        {
+            _power = value;
+            if (ID == DataFactory.MyUserId && UserUi.i != null)
+            {
+                UserUi.i.FreshPowerLine();
+            }
+        }
+    }
     public int maxPower;
     /// <summary>Coins the dogs may still drop today.</summary>
     public int maxMoney;
@@ -73,9 +86,22 @@ public class UserData : BaseData
     public int butyNum;
     public CareType allowCare = CareType.None;
 
-    public int gameMoney;
-    public int rmbMoney;
-    public int bindRMB;
+    private int _gameMoney, _rmbMoney, _bindRMB;
+    public int gameMoney
+    {
+        get { return _gameMoney; }
+        set { _gameMoney = value; FreshMoney(); }
+    }
+    public int rmbMoney
+    {
+        get { return _rmbMoney; }
+        set { _rmbMoney = value; FreshMoney(); }
+    }
+    public int bindRMB
+    {
+        get { return _bindRMB; }
+        set { _bindRMB = value; FreshMoney(); }
+    }
 
     public int rwdTimes;
     public int loginDays;
@@ -171,7 +197,21 @@ public class UserData : BaseData
     public int m_nLeaf
     {
         get { return prop.m_nLeaf; }
-        set { prop.m_nLeaf = value; }
+        set { prop.m_nLeaf = value; FreshMoney(); }
+    }
+
+    /// <summary>The logged-in user's money shows at once on the top bar and, where it is open, in the shop.</summary>
+    private void FreshMoney()
+    {
+        if (ID != DataFactory.MyUserId)
+        {
+            return;
+        }
+        if (UserUi.i != null)
+        {
+            UserUi.i.UpdateGameMoney(this);
+        }
+        ShopUi.iUpdMoney();
     }
 
     public void SubColorLeaf(int val)

@@ -56,6 +56,10 @@ public class ShopTests
         Tap("buy");
         GameFixture.Until(() => GameFixture.Bag(id).Count == had + 1, "bought " + id);
         cost = coins - Me.gameMoney;
+        // The top bar and the shop's own label show the coins left at once.
+        string shown = Player.Program.Show();
+        Assert.Contains("txtMoney: " + Me.gameMoney + "\n", shown);
+        Assert.Contains("moneyTx: " + Me.gameMoney + "\n", shown);
         // The daily buy task's reward may come up over the shop.
         GameFixture.ClearScreen();
         CloseShop();
