@@ -17,8 +17,8 @@ public sealed class Cell
 public sealed partial class Player
 {
     public Dictionary<string, int> Ach = new Dictionary<string, int>();
-    /// <summary>Sign-in days, last sign-in, reward ids taken ("register", "recharge", "children"), candies, points.</summary>
-    public int RegDays, Candy, Points, ChildDays, ChildAdded, ChestsToday, BonesCharged;
+    /// <summary>Sign-in days, last sign-in, reward ids taken ("register", "recharge", "children"), candies (in all and today), points.</summary>
+    public int RegDays, Candy, CandyToday, Points, ChildDays, ChildAdded, ChestsToday, BonesCharged;
     public DateTime? RegAt, ChildAt;
     /// <summary>The care robot: until when it works, its energy, its automatic care.</summary>
     public DateTime? RobotUntil;
@@ -119,13 +119,15 @@ public static class Events
             return reply;
         });
 
-        // ach/1 {u}: u's achievement counters (1 visits made, 4 chests opened, others as the game stored them); ach/2 {t, v}.
+        // ach/1 {u}: u's achievement counters (1 visits made, 4 chests opened, 7 the coins held: "拥有金币" of
+        // xml/lang/achieve_prop, the total MoneyManager reports; others as the game stored them); ach/2 {t, v}.
         s.On("ach", "1", r =>
         {
             Player p = w.User(r.S("u")) ?? r.User;
             if (p == null) return Account.NoUser();
             J ad = new J();
             foreach (var kv in p.Ach) ad[kv.Key] = kv.Value;
+            ad["7"] = p.Gm;
             return new J { ["rm"] = "0", ["ad"] = ad };
         });
         s.On("ach", "2", r =>
@@ -176,11 +178,11 @@ public static class Events
         // candy found by a happy dog (at most 5 a day). b/9 shake the Christmas tree (a candy), b/10 harvest it (an item).
         var groups = new Dictionary<string, List<Dictionary<string, string>>>();
         foreach (var (g, items) in Tables.Rows(t.Folder, "children_activity.xml", "//group")) groups[g.GetValueOrDefault("id") ?? ""] = items;
-        int LeftToday(Player p) => p.DailyDone.GetValueOrDefault("candy") == Today() ? Math.Max(0, 5 - p.Ach.GetValueOrDefault("candy_today")) : 5;
+        int LeftToday(Player p) => p.DailyDone.GetValueOrDefault("candy") == Today() ? Math.Max(0, 5 - p.CandyToday) : 5;
         void AddCandy(Player p, int n)
         {
-            if (p.DailyDone.GetValueOrDefault("candy") != Today()) { p.DailyDone["candy"] = Today(); p.Ach["candy_today"] = 0; }
-            p.Ach["candy_today"] = p.Ach.GetValueOrDefault("candy_today") + n;
+            if (p.DailyDone.GetValueOrDefault("candy") != Today()) { p.DailyDone["candy"] = Today(); p.CandyToday = 0; }
+            p.CandyToday += n;
             p.Candy += n;
         }
         J ChildData(Player p)
@@ -348,14 +350,17 @@ public static class Events
             return new J { ["rm"] = "0", ["rmb"] = p.Rmb, ["win"] = win ? "1" : "0" };
         });
 
-        // chest/1 {u, i}: a house's chest, once a day each, five a day for the opener (rt 1 opened, rt 2 no more today).
+        // chest/1 {u, i}: a house's chest, once a day each, five a day for the opener, for use_power_chest power (rt 1
+        // too little, as ChestsAction reads it); one opened today or past the five is refused with no rt (the box goes).
+        int chestPower = Num.Int(t.Con("use_power_chest", "1"));
         s.On("chest", "1", r =>
         {
             Player p = r.User, owner = w.User(r.S("u"));
             if (p == null) return Account.NoUser();
-            if (owner == null || p.Taken.GetValueOrDefault("chest_" + owner.Id) == Today()) return new J { ["rm"] = "1", ["rt"] = "1" };
             if (p.DailyDone.GetValueOrDefault("chests") != Today()) { p.DailyDone["chests"] = Today(); p.ChestsToday = 0; }
-            if (p.ChestsToday >= 5) return new J { ["rm"] = "1", ["rt"] = "2" };
+            if (owner == null || p.Taken.GetValueOrDefault("chest_" + owner.Id) == Today() || p.ChestsToday >= 5) return J.Refuse();
+            if (w.GrowPower(p) < chestPower) return new J { ["rm"] = "1", ["rt"] = "1" };
+            p.Power -= chestPower;
             p.ChestsToday++;
             p.Taken["chest_" + owner.Id] = Today();
             p.Ach["4"] = p.Ach.GetValueOrDefault("4") + 1;

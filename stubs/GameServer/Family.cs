@@ -61,6 +61,12 @@ public static class Families
     public static void Register(Server s)
     {
         World w = s.World;
+        Tables t = w.Tables;
+        // The game's own names of the posts (FamilyPostMgr's defaults), for those the leader has not named.
+        string[] postKeys = { "FAMILY_POST_LEADER", "FAMILY_POST_FU_LEADER", "FAMILY_POST_1_MEM", "FAMILY_POST_2_MEM", "FAMILY_POST_3_MEM", "FAMILY_POST_O_MEM" };
+        List<Dictionary<string, string>> lang = Tables.Rows(t.Folder, "lang/cn.xml").ToList();
+        string[] postNames = postKeys.Select(k => lang.FirstOrDefault(a => a.GetValueOrDefault("id") == k)?.GetValueOrDefault("content") ?? "").ToArray();
+        string PostName(int post, string name) => name != "" ? name : postNames[post - 100];
         // The family the request names, with the asker's post in it (0 when he is not in it).
         (Family f, int post) Mine(Req r)
         {
@@ -82,7 +88,8 @@ public static class Families
             string name = Num.UnB64(r.S("name"));
             return new J { ["rm"] = "0", ["familyListData"] = w.Families.Where(f => f.Name.Contains(name, StringComparison.OrdinalIgnoreCase)).Select(f => Info(w, f)).ToList() };
         });
-        // familylist/2 {user_id, nick_name, name} create: a taken name is ret_type 2; one family a player.
+        // familylist/2 {user_id, nick_name, name} create: a taken name is ret_type 2; one family a player; 5000 coins and
+        // 100 bones taken (CreateFamilyUI's conditions).
         s.On("familylist", "2", r =>
         {
             Player p = r.User;
@@ -90,12 +97,15 @@ public static class Families
             string name = Num.UnB64(r.S("name")).Trim();
             if (name.Length == 0 || w.FamilyOf(p) != null) return Fail("1");
             if (w.Families.Any(f => f.Name == name)) return Fail("2");
+            if (p.Gm < 5000 || p.AllRmb < 100) return Fail("1");
+            p.Gm -= 5000;
+            p.SubRmb(100);
             foreach (Family x in w.Families) x.Posts.Remove(p.Id);
             Family fam = w.NewFamily();
             fam.Name = name;
             fam.LeaderId = p.Id;
             fam.Posts[p.Id] = 100;
-            return new J { ["rm"] = "0", ["familyListData"] = Info(w, fam) };
+            return new J { ["rm"] = "0", ["familyListData"] = Info(w, fam), ["md"] = w.Money(p) };
         });
         // familylist/3 {id} dismiss (leader).
         s.On("familylist", "3", r =>
@@ -247,7 +257,7 @@ public static class Families
         {
             var (f, _) = Mine(r);
             if (f == null) return Fail("1");
-            return new J { ["rm"] = "0", ["familyPostData"] = f.Rights.Select(kv => new J { ["post"] = kv.Key, ["post_name"] = Num.B64(kv.Value.name), ["post_limit"] = kv.Value.limit }).ToList() };
+            return new J { ["rm"] = "0", ["familyPostData"] = f.Rights.Select(kv => new J { ["post"] = kv.Key, ["post_name"] = Num.B64(PostName(kv.Key, kv.Value.name)), ["post_limit"] = kv.Value.limit }).ToList() };
         });
         s.On("familypost", "4", r =>
         {

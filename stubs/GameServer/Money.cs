@@ -37,22 +37,8 @@ public static class Money
         s.On("e", "2", exp);
         s.On("e", "3", exp);
 
-        // up/1: power grows one point each add_power_time minutes up to the maximum.
-        s.On("up", "1", r =>
-        {
-            Player p = r.User;
-            if (p == null) return Account.NoUser();
-            DateTime now = DateTime.Now;
-            int step = Math.Max(1, Num.Int(t.Con("add_power_time", "5")));
-            int pts = p.PowerAt == null ? 0 : (int)((now - p.PowerAt.Value).TotalMinutes / step);
-            if (p.PowerAt == null || p.Power >= p.MaxPower) p.PowerAt = now;
-            else if (pts > 0)
-            {
-                p.Power = Math.Min(p.MaxPower, p.Power + pts);
-                p.PowerAt = p.PowerAt.Value.AddMinutes(pts * step);
-            }
-            return new J { ["rm"] = "0", ["p"] = p.Power };
-        });
+        // up/1: the power as it grew (World.GrowPower).
+        s.On("up", "1", r => r.User == null ? Account.NoUser() : new J { ["rm"] = "0", ["p"] = w.GrowPower(r.User) });
         // up/3: the player rated the game (star 3); up/5: asked to rate (star 2).
         s.On("up", "3", r =>
         {

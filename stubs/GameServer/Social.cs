@@ -387,7 +387,7 @@ public static class Social
         });
 
         // em/1 {gt, tu}: tu's house mailbox (gt 1 the newest 10, 2 those after the newest the asker has, 3 older);
-        // em/2 {tu, em, st}: a mail into tu's box (at most 20 from one sender: rt 1), answers the mails after st.
+        // em/2 {tu, em, st}: a mail into tu's box (at most 20 from one sender: rt 1), answers it and the mails after st.
         s.On("em", "1", r =>
         {
             Player p = r.User, box = w.User(r.S("tu"));
@@ -405,9 +405,11 @@ public static class Social
             if (p == null) return Account.NoUser();
             if (box == null) return J.Refuse();
             if (box.Mails.Count(n => n.From == p.Id) >= 20) return new J { ["rm"] = "1", ["rt"] = "1", ["ac"] = box.Mails.Count };
-            box.Mails.Add(w.NewNote(box.Id, p.Id, box == p ? "" : "new", "10091", Num.UnB64(r.S("em"))));
-            DateTime st = DateParse(r.S("st"));
-            return new J { ["rm"] = "0", ["ed"] = box.Mails.Where(n => n.At >= st).OrderByDescending(n => n.Id).Select(n => MailData(w, n)).ToList(), ["ac"] = box.Mails.Count };
+            Note mail = w.NewNote(box.Id, p.Id, box == p ? "" : "new", "10091", Num.UnB64(r.S("em")));
+            box.Mails.Add(mail);
+            // st is the newest mail the game has, to the second (g_c): those of later seconds, and the one just sent.
+            DateTime st = DateParse(r.S("st")).AddSeconds(1);
+            return new J { ["rm"] = "0", ["ed"] = box.Mails.Where(n => n == mail || n.At >= st).OrderByDescending(n => n.Id).Select(n => MailData(w, n)).ToList(), ["ac"] = box.Mails.Count };
         });
         // em/3 {uuid} deletes one mail of my box; em/4 all of them.
         s.On("em", "3", r =>

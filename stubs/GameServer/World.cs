@@ -141,6 +141,7 @@ public sealed partial class World
             w.nextUser = Math.Max(w.nextUser, Num.Int(p.Id) + 1);
             foreach (Dog d in p.Dogs) w.nextDog = Math.Max(w.nextDog, d.Id + 1);
             if (p.MainDog == 0 && p.Dogs.Count > 0) p.MainDog = p.Dogs[0].Id;
+            p.PowerAt ??= DateTime.Now;
         }
         w.nextLot = w.Market.Select(l => l.Id + 1).Append(w.nextLot).Max();
         w.nextFamily = w.Families.Select(f => f.Id + 1).Append(w.nextFamily).Max();
@@ -153,7 +154,7 @@ public sealed partial class World
 
     public Player NewPlayer()
     {
-        Player p = new Player { Id = (nextUser++).ToString() };
+        Player p = new Player { Id = (nextUser++).ToString(), PowerAt = DateTime.Now };
         Players.Add(p);
         return p;
     }
@@ -176,6 +177,22 @@ public sealed partial class World
         owner.Dogs.Add(d);
         if (owner.MainDog == 0) owner.MainDog = d.Id;
         return d;
+    }
+
+    /// <summary>The power grown one point each add_power_time minutes since PowerAt (the seed's or the account's start, then
+    /// the last point grown), up to the maximum; a full power counts anew from now.</summary>
+    public int GrowPower(Player p)
+    {
+        DateTime now = DateTime.Now;
+        int step = Math.Max(1, Num.Int(Tables.Con("add_power_time", "5")));
+        int pts = p.PowerAt == null ? 0 : (int)((now - p.PowerAt.Value).TotalMinutes / step);
+        if (p.PowerAt == null || p.Power >= p.MaxPower) p.PowerAt = now;
+        else if (pts > 0)
+        {
+            p.Power = Math.Min(p.MaxPower, p.Power + pts);
+            p.PowerAt = p.PowerAt.Value.AddMinutes(pts * step);
+        }
+        return p.Power;
     }
 
     public string NewSession(Player p)
@@ -217,7 +234,7 @@ public sealed partial class World
     public J Upda(Player p) => new J
     {
         ["data_json"] = new J { ["last_market_add_time"] = p.LastMarketAdd ?? DateTime.MinValue }, ["p_n"] = p.Plate > 0 ? p.Plate : Players.IndexOf(p) + 1, ["lvl"] = Tables.Level(p.Exp), ["exp"] = p.Exp, ["md"] = p.MainDog, ["mp"] = p.MaxPower,
-        ["p"] = p.Power, ["mm"] = p.MaxMoney, ["star"] = p.Star, ["love"] = p.Love, ["vipv"] = p.VipVal, ["viptl"] = 0, ["vipte"] = "",
+        ["p"] = GrowPower(p), ["mm"] = p.MaxMoney, ["star"] = p.Star, ["love"] = p.Love, ["vipv"] = p.VipVal, ["viptl"] = 0, ["vipte"] = "",
         ["cl"] = p.Leaf, ["store_lvl"] = p.StoreLvl, ["family_id"] = FamilyOf(p)?.Id ?? 0, ["post"] = FamilyPost(p), ["ft"] = 0, ["beauty_cnt"] = p.BeautyCnt,
         ["hcm"] = p.RobotHours, ["cme"] = p.CareEnergy, ["mte"] = Rules.RobotEnergy, ["acdf"] = p.AutoCare, ["c_t"] = p.CareAllow,
         ["tr_ttl_ts"] = p.TreeWaterings, ["s_tr_t"] = p.ShakesToday, ["s_c_b_t"] = p.ShakesToday,

@@ -89,9 +89,14 @@ public class AccountTests
         BackAtTheLoginScreen();
         Assert.True(before == null && Global.i != null);
         Assert.Equal(string.Empty, LoadMgr.i.uId);
-        LogInAsAlice();
-        // The user data the login fetched (ud, read by UserDataAction) is the server's.
+        // Back an hour after her power was 70: it grew a point each add_power_time minutes.
         GameServer.Player alice = game.Server.World.User("10001");
+        int power = alice.Power;
+        lock (game.Server.World) (alice.Power, alice.PowerAt) = (70, System.DateTime.Now.AddHours(-1));
+        LogInAsAlice();
+        Assert.Equal(70 + 60 / Constants.ADD_POWER_TIME, DataFactory.MyUserData.power);
+        lock (game.Server.World) alice.Power = DataFactory.MyUserData.power = power;
+        // The user data the login fetched (ud, read by UserDataAction) is the server's.
         Assert.Equal(alice.Gm, DataFactory.MyUserData.gameMoney);
         Assert.True(alice.Bag.TrueForAll(b => BagMgr.i[b.Key] != null));
     }

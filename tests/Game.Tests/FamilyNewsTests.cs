@@ -119,6 +119,8 @@ public class FamilyNewsTests
         {
             Assert.Equal(100, f.Posts["10001"]);
             Assert.Equal("Pack", FamilyMgr.i.self_familyInfo.f_name);
+            // Founding took the 5000 coins and 100 bones the create page names.
+            Assert.Equal((0, 0), (game.Alice.Gm, game.Alice.AllRmb));
 
             // Dana (level 35, in no family) searches for it and applies; alice lets her in from the members screen.
             Assert.Equal("0", game.As("10003", "familylist", "12", "name", CommonUtils.Base64Encode("pac"))["rm"]);
@@ -197,8 +199,16 @@ public class FamilyNewsTests
             Answer("m_btn");
             Tap("t_JuanXianUI/btn_close");
 
-            // The declaration, from the management screen.
+            // The management screen's posts: familypost/1 names them as the game does.
             Tap("btn_mgr");
+            Tap("btn_promgr");
+            GameFixture.Until(() => FamilyPostMgr.i.isGetFromNet && FPostMgrUI.i != null && FPostMgrUI.i.isAct, "the posts");
+            GameFixture.Frames(2);
+            Assert.Equal(new[] { LocalLang.FAMILY_POST_LEADER, LocalLang.FAMILY_POST_FU_LEADER, LocalLang.FAMILY_POST_1_MEM, LocalLang.FAMILY_POST_2_MEM,
+                LocalLang.FAMILY_POST_3_MEM, LocalLang.FAMILY_POST_O_MEM }, FPostMgrUI.i.GetComponentsInChildren<FPLItemEvent>().Select(r => r.txt_name.text));
+            Tap("t_PostMgrUI/btn_close");
+
+            // The declaration, from the management screen.
             Tap("btn_xuanyan");
             Type("t_DelcareUI/yx_input", "We play fetch");
             Tap("t_DelcareUI/btn_ok");
@@ -239,8 +249,11 @@ public class FamilyNewsTests
     void InFamily(string name, Action<GameServer.Family> act)
     {
         UserData ud = DataFactory.MyUserData;
+        GameServer.Player alice = game.Alice;
         int level = ud.level, gm = ud.gameMoney, rmb = ud.rmbMoney;
+        var had = (alice.Gm, alice.Rmb, alice.BindRmb);
         ud.level = 35; ud.gameMoney = 5000; ud.rmbMoney = 100;
+        lock (game.Server.World) (alice.Gm, alice.Rmb, alice.BindRmb) = (5000, 100, 0);
         try
         {
             Found(name);
@@ -250,6 +263,7 @@ public class FamilyNewsTests
         finally
         {
             ud.level = level; ud.gameMoney = gm; ud.rmbMoney = rmb;
+            lock (game.Server.World) (alice.Gm, alice.Rmb, alice.BindRmb) = had;
             if (ud.family_id != 0 || Global.i.loc != Locale.Room)
                 Recover();
         }
@@ -477,6 +491,9 @@ public class FamilyNewsTests
             CenterAItem visits = Field<List<CenterAItem>>(CenterUI.i, "achieveList")[0];
             Assert.Same(CenterUI.i.bgCupSliver, visits.bgCup.texture);
             Assert.EndsWith("50/200", Field<GUIText>(visits, "txtProcess").text);
+            // The coins held (7): alice's coins, as the server has them.
+            CenterAItem coins = Field<List<CenterAItem>>(CenterUI.i, "achieveList")[6];
+            Assert.Contains(alice.Gm + "/", Field<GUIText>(coins, "txtProcess").text);
             Tap("menuClose");
             Tap("picUser");
         }

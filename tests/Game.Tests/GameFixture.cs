@@ -239,7 +239,7 @@ public sealed class GameFixture : IDisposable
     }
 
     /// <summary>The alert with the message of that id is up.</summary>
-    internal static bool Alerting(string msgId) => MsgConfirmUI.i.IsAct && Player.Program.Show().Contains(MsgManager.GetMsgContent(msgId));
+    internal static bool Alerting(string msgId, params string[] vals) => MsgConfirmUI.i.IsAct && Player.Program.Show().Contains(MsgManager.GetMsgContent(msgId, vals));
 
     /// <summary>A player as the server keeps him.</summary>
     public GameServer.Player User(string id) => Server.World.User(id);

@@ -196,6 +196,7 @@ public class SocialTests
     [Fact]
     public void ParkPageFillsNeighboursAndBobsChestOpens()
     {
+        int power = game.Alice.Power;
         OpenPark(Locale.Park);
         try
         {
@@ -207,16 +208,32 @@ public class SocialTests
             Assert.Equal("2", bobs.name);
 
             // The chest before his house: the dog walks there and opens it (chest/1), the result's ok.
-            int power = DataFactory.MyUserData.power;
+            power = DataFactory.MyUserData.power;
             Tap("chest_" + Bob);
             GameFixture.Until(() => !Park.i.isOpenBox && MsgConfirmUI.i.IsAct, "chest/1 answered and the box gone");
             Tap("okTt");
             Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), game.Alice.Taken["chest_" + Bob]);
             Assert.Equal(power - Constants.USE_POWER_CHEST, DataFactory.MyUserData.power);
             Assert.False(BoxDad.i.boxes.ContainsKey(bobs.name));
+
+            // Back in the park its page comes from the game's cache, box and all: opened today, it is taken away unasked.
+            GoHome();
+            OpenPark(Locale.Park);
+            Tap("chest_" + Bob);
+            GameFixture.Until(() => !Park.i.isOpenBox, "chest/1 refused");
+            Assert.False(MsgConfirmUI.i.IsAct);
+            Assert.Equal(power - Constants.USE_POWER_CHEST, DataFactory.MyUserData.power);
+
+            // With too little power (rt 1) the dog is too tired.
+            lock (game.Server.World) { power = game.Alice.Power; game.Alice.Power = 0; }
+            Tap("chest_10000");
+            GameFixture.Until(() => Alerting("10013", DataFactory.MyGameData.Name), "the power alert");
+            Tap("btnTopClose");
+            Assert.False(game.Alice.Taken.ContainsKey("chest_10000"));
         }
         finally
         {
+            lock (game.Server.World) game.Alice.Power = System.Math.Max(game.Alice.Power, power);
             GoHome();
         }
     }
@@ -475,15 +492,23 @@ public class SocialTests
             VisitBob();
             OpenMailbox();
             GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_EMAIL), "bob's mailbox");
-            Tap("picBtnEmail");
-            GameFixture.Until(() => GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_EMAIL, "the letter page");
-            Tap("#1");
-            Player.Program.Run("type keyboard Lucky says woof");
-            Tap("btnSend");
-            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the send question");
-            Tap("okTt");
-            GameFixture.Until(() => game.User(Bob).Mails.Any(n => n.From == "10001" && n.Text == "Lucky says woof"), "em/2 on the server");
-            Assert.False(GiftUI.IsOpen);
+            void Write(string text)
+            {
+                Tap("picBtnEmail");
+                GameFixture.Until(() => GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_EMAIL, "the letter page");
+                Tap("#1");
+                Player.Program.Run("type keyboard " + text);
+                Tap("btnSend");
+                GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the send question");
+                Tap("okTt");
+                GameFixture.Until(() => EmailMng.i.GetMsgList(Bob).All(m => !string.IsNullOrEmpty(m.uuid)), "em/2 answered");
+                Assert.False(GiftUI.IsOpen);
+            }
+            Write("Lucky says woof");
+            Assert.Contains(game.User(Bob).Mails, n => n.From == "10001" && n.Text == "Lucky says woof");
+            // A second letter: the answer brings it and none the box showed already.
+            Write("Lucky says woof again");
+            Assert.Equal(2, EmailMng.i.GetMsgList(Bob).Count(m => m.fromId == "10001"));
             Tap("picBtnClose");
 
             // Bob answers; back home, the house asks her box (em/1 gt 1): his letter lights the news button, and her
