@@ -90,9 +90,12 @@ public class ShopTests
         GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the sale question");
         Tap("okTt");
         Tap("BagUi/picClose");
-        GameFixture.Until(() => game.Alice.Item(item.sId, item.idx) == null, item.key + " sold");
+        GameFixture.Until(() => Mine.Item(item.sId, item.idx) == null, item.key + " sold");
         Settle();
     }
+
+    /// <summary>The player logged in, as the server keeps him.</summary>
+    GameServer.Player Mine => game.User(DataFactory.MyUserId);
 
     [Fact]
     public void BuyFromTheShopTakesCoinsAndPutsTheItemInTheBag()
@@ -109,7 +112,7 @@ public class ShopTests
     {
         GameFixture.Frames(20);
         GameFixture.ClearScreen();
-        GameFixture.Until(() => Me.gameMoney == game.Alice.Gm && Me.allRMB == game.Alice.AllRmb, "the money as the server has it");
+        GameFixture.Until(() => Me.gameMoney == Mine.Gm && Me.allRMB == Mine.AllRmb, "the money as the server has it");
     }
 
     [Fact]
@@ -203,7 +206,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void PlacedFurnitureIsSavedAndAnExpiredOneIsRenewedOrSold()
+    public void PlacedFurnitureIsSaved()
     {
         BagItem frame = BuyFrame();
         GameServer.BagItem onServer = game.Alice.Item(frame.sId, frame.idx);
@@ -212,22 +215,33 @@ public class ShopTests
         Assert.Equal(BagMgr.i.ConcatPaintPosi(frame, frame.ver), onServer.P);
         PackUp(frame);
         Assert.False(PaintMgr.i.HasTf(frame.key));
-
-        // A day passes for the frame's last day: expired, a tap offers renewal (80% of its price) or sale.
-        lock (game.Server.World) onServer.Et = DateTime.Now;
-        frame.day = 1;
-        BagMgr.i.ChgDay();
-        Assert.True(frame.isExpire);
-        int coins = Me.gameMoney;
-        OpenBag(frame);
-        Tap(frame.key);
-        GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the renewal question");
-        Tap("m_btnCancelText");
-        GameFixture.Until(() => !frame.isExpire, "the frame renewed");
-        Assert.Equal(coins - 80, Me.gameMoney);
-        Assert.True(onServer.Et > DateTime.Now.AddDays(29));
-        Tap("BagUi/picClose");
         SellFromBag(frame);
+    }
+
+    [Fact]
+    public void AnExpiredFrameIsRenewedThenSold()
+    {
+        // Dana's photo frame is past its end (the seed's): a tap offers renewal (80% of its price) or sale.
+        AccountTests.SwitchTo("dana@example.com", "dana123", "10003");
+        try
+        {
+            BagItem frame = BagMgr.i["40b10001_1"];
+            Assert.True(frame.isExpire);
+            int coins = Me.gameMoney;
+            OpenBag(frame);
+            Tap(frame.key);
+            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the renewal question");
+            Tap("m_btnCancelText");
+            GameFixture.Until(() => !frame.isExpire, "the frame renewed");
+            Assert.Equal(coins - 80, Me.gameMoney);
+            Assert.True(Mine.Item(frame.key).Et > DateTime.Now.AddDays(29));
+            Tap("BagUi/picClose");
+            SellFromBag(frame);
+        }
+        finally
+        {
+            AccountTests.SwitchTo("alice@example.com", "alice123", "10001");
+        }
     }
 
     [Fact]

@@ -114,10 +114,8 @@ public class SocialTests
     public void BlacklistedPlayerCannotBeVisitedUntilRemoved()
     {
         ClearScreen();
-        // Bob's visit (u/1) leaves her a visit message, which the poller brings: in her news, its row, the row's
-        // blacklist button and the question's ok (u/24) end the friendship both in the game and on the server.
-        Assert.Equal("0", game.As(Bob, "u", "1", "i", "10001", "vr", "1")["rm"]);
-        GameFixture.Until(() => MsgManager.Instance.GetMsgDataList("10001", 5).Any(m => m.fromId == Bob), "the poller's look at her messages", 60);
+        // Bob's visit in her news (the seed's): its row, the row's blacklist button and the question's ok (u/24) end
+        // the friendship both in the game and on the server.
         Tap("picMsgs");
         GameFixture.Until(() => NewsUI.IsOpen, "her news");
         if (!NewsUI.IsOpenType(NewsUI.SHOW_TYPE_VISIT))
@@ -243,9 +241,7 @@ public class SocialTests
     {
         GameServer.Player bob = game.User(Bob);
         int level = DataFactory.MyUserData.level, free = DataFactory.MyUserData.beautyCnt;
-        // Bob enters Coco (u/21, 20 bones: the seed gives him 8).
-        lock (game.Server.World) bob.Rmb += 20;
-        Assert.Equal("0", game.As(Bob, "u", "21", "di", (bob.MainDog > 0 ? bob.MainDog : bob.Dogs[0].Id).ToString())["rm"]);
+        // Bob's Coco is in the contest (the seed's entrant).
         OpenPark(Locale.Buty);
         try
         {
@@ -280,7 +276,6 @@ public class SocialTests
             DataFactory.MyUserData.level = level;
             DataFactory.MyUserData.beautyCnt = free;
             game.Alice.BeautyCnt = free;
-            bob.BtyNum = 0;
             bob.BtyTkt = 0;
             GoHome();
         }
@@ -365,13 +360,13 @@ public class SocialTests
         GameServer.Relation rel = null;
         try
         {
-            // On a visit RealVst asks inter/9 for the two houses' relations: the main dogs' pair, met often already.
+            // On a visit RealVst asks inter/9 for the two houses' relations: the main dogs' pair, a play short of the
+            // confession step (the seed's).
             VisitBob();
             GameData lucky = DataFactory.GetData<GameData>(DogMgr.mySltName), coco = DataFactory.OUserData.mainDogData;
             InterData inter = InterMng.Instance.GetInterData("10001", lucky.dogId, Bob, coco.dogId);
             GameFixture.Until(() => inter.dbData && InterUI.i != null, "inter/9 answered");
-            lock (game.Server.World)
-                (rel = game.Server.World.Rel("10001", lucky.dogId, Bob, coco.dogId, false)).Val = 580;
+            rel = game.Server.World.Rel("10001", lucky.dogId, Bob, coco.dogId, false);
 
             // A tap on Coco opens the interaction menu; sniffing (inter/2) raises the relation to the level below the top.
             RelationLists(lucky, coco);
@@ -418,7 +413,7 @@ public class SocialTests
             lock (game.Server.World)
             {
                 game.Server.World.Gifts.RemoveAll(g => g.From == "10001" && g.State == 10);
-                if (rel != null) { rel.Opt = "1"; rel.Val = 0; }
+                if (rel != null) { rel.Opt = "1"; rel.Val = 580; }
                 alice.Rmb = rmb;
                 alice.BindRmb = bind;
             }
