@@ -72,11 +72,12 @@ public class FamilyNewsTests
         Tap(button);
     }
 
-    /// <summary>Alice (raised by the caller to what founding asks: level 35, 5000 coins, 100 bones) founds a family from
-    /// the park menu's family button; the caller leaves it with Dismiss.</summary>
-    internal static void Found(string name)
+    /// <summary>Alice (raised by the caller to what founding asks: level 35, 5000 coins, 100 bones; given on the server the
+    /// coins and bones it takes) founds a family from the park menu's family button; the caller leaves it with Dismiss.</summary>
+    internal static void Found(GameFixture game, string name)
     {
         UserData ud = DataFactory.MyUserData;
+        lock (game.Server.World) { game.Alice.Gm += 5000; game.Alice.Rmb += 100; }
         FamilyList();
         Tap("t_create");
         Type("yx_inputName", name);
@@ -115,12 +116,13 @@ public class FamilyNewsTests
     [Fact]
     public void DanaJoinsTheFamilyAliceFounds()
     {
+        var had = (game.Alice.Gm, game.Alice.AllRmb);
         InFamily("Pack", f =>
         {
             Assert.Equal(100, f.Posts["10001"]);
             Assert.Equal("Pack", FamilyMgr.i.self_familyInfo.f_name);
             // Founding took the 5000 coins and 100 bones the create page names.
-            Assert.Equal((0, 0), (game.Alice.Gm, game.Alice.AllRmb));
+            Assert.Equal(had, (game.Alice.Gm, game.Alice.AllRmb));
 
             // Dana (level 35, in no family) searches for it and applies; alice lets her in from the members screen.
             Assert.Equal("0", game.As("10003", "familylist", "12", "name", CommonUtils.Base64Encode("pac"))["rm"]);
@@ -249,21 +251,17 @@ public class FamilyNewsTests
     void InFamily(string name, Action<GameServer.Family> act)
     {
         UserData ud = DataFactory.MyUserData;
-        GameServer.Player alice = game.Alice;
         int level = ud.level, gm = ud.gameMoney, rmb = ud.rmbMoney;
-        var had = (alice.Gm, alice.Rmb, alice.BindRmb);
         ud.level = 35; ud.gameMoney = 5000; ud.rmbMoney = 100;
-        lock (game.Server.World) (alice.Gm, alice.Rmb, alice.BindRmb) = (5000, 100, 0);
         try
         {
-            Found(name);
+            Found(game, name);
             act(game.Server.World.Families.Single(x => x.Name == name));
             Dismiss();
         }
         finally
         {
             ud.level = level; ud.gameMoney = gm; ud.rmbMoney = rmb;
-            lock (game.Server.World) (alice.Gm, alice.Rmb, alice.BindRmb) = had;
             if (ud.family_id != 0 || Global.i.loc != Locale.Room)
                 Recover();
         }

@@ -312,7 +312,7 @@ public class TradeTests
         {
             // Alice founds a family from the park's guild button (raised to what founding asks) and leads it.
             ud.level = 35; ud.gameMoney = 5000; ud.rmbMoney = 100;
-            FamilyNewsTests.Found("Traders");
+            FamilyNewsTests.Found(game, "Traders");
             ud.level = level; ud.gameMoney = gm; ud.rmbMoney = rmb;
             Tap("FMainPageUI/btn_close");
             Tap("yardTt");
