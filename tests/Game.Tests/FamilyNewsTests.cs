@@ -72,11 +72,12 @@ public class FamilyNewsTests
         Tap(button);
     }
 
-    /// <summary>Alice (raised by the caller to what founding asks: level 35, 5000 coins, 100 bones) founds a family from
-    /// the park menu's family button; the caller leaves it with Dismiss.</summary>
-    internal static void Found(string name)
+    /// <summary>Alice (raised by the caller to what founding asks: level 35, 5000 coins, 100 bones; given on the server the
+    /// coins and bones it takes) founds a family from the park menu's family button; the caller leaves it with Dismiss.</summary>
+    internal static void Found(GameFixture game, string name)
     {
         UserData ud = DataFactory.MyUserData;
+        lock (game.Server.World) { game.Alice.Gm += 5000; game.Alice.Rmb += 100; }
         FamilyList();
         Tap("t_create");
         Type("yx_inputName", name);
@@ -115,10 +116,13 @@ public class FamilyNewsTests
     [Fact]
     public void DanaJoinsTheFamilyAliceFounds()
     {
+        var had = (game.Alice.Gm, game.Alice.AllRmb);
         InFamily("Pack", f =>
         {
             Assert.Equal(100, f.Posts["10001"]);
             Assert.Equal("Pack", FamilyMgr.i.self_familyInfo.f_name);
+            // Founding took the 5000 coins and 100 bones the create page names.
+            Assert.Equal(had, (game.Alice.Gm, game.Alice.AllRmb));
 
             // Dana (level 35, in no family) searches for it and applies; alice lets her in from the members screen.
             Assert.Equal("0", game.As("10003", "familylist", "12", "name", CommonUtils.Base64Encode("pac"))["rm"]);
@@ -197,8 +201,16 @@ public class FamilyNewsTests
             Answer("m_btn");
             Tap("t_JuanXianUI/btn_close");
 
-            // The declaration, from the management screen.
+            // The management screen's posts: familypost/1 names them as the game does.
             Tap("btn_mgr");
+            Tap("btn_promgr");
+            GameFixture.Until(() => FamilyPostMgr.i.isGetFromNet && FPostMgrUI.i != null && FPostMgrUI.i.isAct, "the posts");
+            GameFixture.Frames(2);
+            Assert.Equal(new[] { LocalLang.FAMILY_POST_LEADER, LocalLang.FAMILY_POST_FU_LEADER, LocalLang.FAMILY_POST_1_MEM, LocalLang.FAMILY_POST_2_MEM,
+                LocalLang.FAMILY_POST_3_MEM, LocalLang.FAMILY_POST_O_MEM }, FPostMgrUI.i.GetComponentsInChildren<FPLItemEvent>().Select(r => r.txt_name.text));
+            Tap("t_PostMgrUI/btn_close");
+
+            // The declaration, from the management screen.
             Tap("btn_xuanyan");
             Type("t_DelcareUI/yx_input", "We play fetch");
             Tap("t_DelcareUI/btn_ok");
@@ -243,7 +255,7 @@ public class FamilyNewsTests
         ud.level = 35; ud.gameMoney = 5000; ud.rmbMoney = 100;
         try
         {
-            Found(name);
+            Found(game, name);
             act(game.Server.World.Families.Single(x => x.Name == name));
             Dismiss();
         }
@@ -477,6 +489,9 @@ public class FamilyNewsTests
             CenterAItem visits = Field<List<CenterAItem>>(CenterUI.i, "achieveList")[0];
             Assert.Same(CenterUI.i.bgCupSliver, visits.bgCup.texture);
             Assert.EndsWith("50/200", Field<GUIText>(visits, "txtProcess").text);
+            // The coins held (7): alice's coins, as the server has them.
+            CenterAItem coins = Field<List<CenterAItem>>(CenterUI.i, "achieveList")[6];
+            Assert.Contains(alice.Gm + "/", Field<GUIText>(coins, "txtProcess").text);
             Tap("menuClose");
             Tap("picUser");
         }

@@ -114,10 +114,8 @@ public class SocialTests
     public void BlacklistedPlayerCannotBeVisitedUntilRemoved()
     {
         ClearScreen();
-        // Bob's visit (u/1) leaves her a visit message, which the poller brings: in her news, its row, the row's
-        // blacklist button and the question's ok (u/24) end the friendship both in the game and on the server.
-        Assert.Equal("0", game.As(Bob, "u", "1", "i", "10001", "vr", "1")["rm"]);
-        GameFixture.Until(() => MsgManager.Instance.GetMsgDataList("10001", 5).Any(m => m.fromId == Bob), "the poller's look at her messages", 60);
+        // Bob's visit in her news (the seed's): its row, the row's blacklist button and the question's ok (u/24) end
+        // the friendship both in the game and on the server.
         Tap("picMsgs");
         GameFixture.Until(() => NewsUI.IsOpen, "her news");
         if (!NewsUI.IsOpenType(NewsUI.SHOW_TYPE_VISIT))
@@ -196,6 +194,7 @@ public class SocialTests
     [Fact]
     public void ParkPageFillsNeighboursAndBobsChestOpens()
     {
+        int power = game.Alice.Power;
         OpenPark(Locale.Park);
         try
         {
@@ -207,16 +206,32 @@ public class SocialTests
             Assert.Equal("2", bobs.name);
 
             // The chest before his house: the dog walks there and opens it (chest/1), the result's ok.
-            int power = DataFactory.MyUserData.power;
+            power = DataFactory.MyUserData.power;
             Tap("chest_" + Bob);
             GameFixture.Until(() => !Park.i.isOpenBox && MsgConfirmUI.i.IsAct, "chest/1 answered and the box gone");
             Tap("okTt");
             Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), game.Alice.Taken["chest_" + Bob]);
             Assert.Equal(power - Constants.USE_POWER_CHEST, DataFactory.MyUserData.power);
             Assert.False(BoxDad.i.boxes.ContainsKey(bobs.name));
+
+            // Back in the park its page comes from the game's cache, box and all: opened today, it is taken away unasked.
+            GoHome();
+            OpenPark(Locale.Park);
+            Tap("chest_" + Bob);
+            GameFixture.Until(() => !Park.i.isOpenBox, "chest/1 refused");
+            Assert.False(MsgConfirmUI.i.IsAct);
+            Assert.Equal(power - Constants.USE_POWER_CHEST, DataFactory.MyUserData.power);
+
+            // With too little power (rt 1) the dog is too tired.
+            lock (game.Server.World) { power = game.Alice.Power; game.Alice.Power = 0; }
+            Tap("chest_10000");
+            GameFixture.Until(() => Alerting("10013", DataFactory.MyGameData.Name), "the power alert");
+            Tap("btnTopClose");
+            Assert.False(game.Alice.Taken.ContainsKey("chest_10000"));
         }
         finally
         {
+            lock (game.Server.World) game.Alice.Power = System.Math.Max(game.Alice.Power, power);
             GoHome();
         }
     }
@@ -226,9 +241,7 @@ public class SocialTests
     {
         GameServer.Player bob = game.User(Bob);
         int level = DataFactory.MyUserData.level, free = DataFactory.MyUserData.beautyCnt;
-        // Bob enters Coco (u/21, 20 bones: the seed gives him 8).
-        lock (game.Server.World) bob.Rmb += 20;
-        Assert.Equal("0", game.As(Bob, "u", "21", "di", (bob.MainDog > 0 ? bob.MainDog : bob.Dogs[0].Id).ToString())["rm"]);
+        // Bob's Coco is in the contest (the seed's entrant).
         OpenPark(Locale.Buty);
         try
         {
@@ -263,7 +276,6 @@ public class SocialTests
             DataFactory.MyUserData.level = level;
             DataFactory.MyUserData.beautyCnt = free;
             game.Alice.BeautyCnt = free;
-            bob.BtyNum = 0;
             bob.BtyTkt = 0;
             GoHome();
         }
@@ -348,13 +360,13 @@ public class SocialTests
         GameServer.Relation rel = null;
         try
         {
-            // On a visit RealVst asks inter/9 for the two houses' relations: the main dogs' pair, met often already.
+            // On a visit RealVst asks inter/9 for the two houses' relations: the main dogs' pair, a play short of the
+            // confession step (the seed's).
             VisitBob();
             GameData lucky = DataFactory.GetData<GameData>(DogMgr.mySltName), coco = DataFactory.OUserData.mainDogData;
             InterData inter = InterMng.Instance.GetInterData("10001", lucky.dogId, Bob, coco.dogId);
             GameFixture.Until(() => inter.dbData && InterUI.i != null, "inter/9 answered");
-            lock (game.Server.World)
-                (rel = game.Server.World.Rel("10001", lucky.dogId, Bob, coco.dogId, false)).Val = 580;
+            rel = game.Server.World.Rel("10001", lucky.dogId, Bob, coco.dogId, false);
 
             // A tap on Coco opens the interaction menu; sniffing (inter/2) raises the relation to the level below the top.
             RelationLists(lucky, coco);
@@ -401,7 +413,7 @@ public class SocialTests
             lock (game.Server.World)
             {
                 game.Server.World.Gifts.RemoveAll(g => g.From == "10001" && g.State == 10);
-                if (rel != null) { rel.Opt = "1"; rel.Val = 0; }
+                if (rel != null) { rel.Opt = "1"; rel.Val = 580; }
                 alice.Rmb = rmb;
                 alice.BindRmb = bind;
             }
@@ -475,15 +487,23 @@ public class SocialTests
             VisitBob();
             OpenMailbox();
             GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_EMAIL), "bob's mailbox");
-            Tap("picBtnEmail");
-            GameFixture.Until(() => GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_EMAIL, "the letter page");
-            Tap("#1");
-            Player.Program.Run("type keyboard Lucky says woof");
-            Tap("btnSend");
-            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the send question");
-            Tap("okTt");
-            GameFixture.Until(() => game.User(Bob).Mails.Any(n => n.From == "10001" && n.Text == "Lucky says woof"), "em/2 on the server");
-            Assert.False(GiftUI.IsOpen);
+            void Write(string text)
+            {
+                Tap("picBtnEmail");
+                GameFixture.Until(() => GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_EMAIL, "the letter page");
+                Tap("#1");
+                Player.Program.Run("type keyboard " + text);
+                Tap("btnSend");
+                GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the send question");
+                Tap("okTt");
+                GameFixture.Until(() => EmailMng.i.GetMsgList(Bob).All(m => !string.IsNullOrEmpty(m.uuid)), "em/2 answered");
+                Assert.False(GiftUI.IsOpen);
+            }
+            Write("Lucky says woof");
+            Assert.Contains(game.User(Bob).Mails, n => n.From == "10001" && n.Text == "Lucky says woof");
+            // A second letter: the answer brings it and none the box showed already.
+            Write("Lucky says woof again");
+            Assert.Equal(2, EmailMng.i.GetMsgList(Bob).Count(m => m.fromId == "10001"));
             Tap("picBtnClose");
 
             // Bob answers; back home, the house asks her box (em/1 gt 1): his letter lights the news button, and her
