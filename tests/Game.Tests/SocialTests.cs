@@ -282,7 +282,7 @@ public class SocialTests
     }
 
     [Fact]
-    public void GiftSentToBobReachesHisListAndBobsGiftLandsInAlicesBag()
+    public void GiftSentToBobReachesHisListAndBobsGiftIsTakenAndThanked()
     {
         UserData me = DataFactory.MyUserData;
         int coins = me.gameMoney;
@@ -313,11 +313,9 @@ public class SocialTests
             GoHome();
         }
 
-        // Bob sends a balloon back. Coming home makes the room's first look at her gifts (g/1 gt 1); the poller's look
-        // of the minute (gt 2) brings bob's, and the messenger waits at the door: a tap on it lets the messenger in.
-        GameFixture.Until(() => GiftManager.i.msgEnd && !House.i.isCaming, "her gifts looked up");
+        // The seed's balloon from bob: coming home makes the room's first look at her gifts (g/1 gt 1), and the messenger
+        // waits at the door: a tap on it lets the messenger in.
         int had = GameFixture.Bag("20410001").Count;
-        Assert.Equal("0", game.As(Bob, "g", "2", "u", "10001", "i", "20410001", "sm", CommonUtils.Base64Encode("Thanks!"))["rm"]);
         GameFixture.Until(() => House.i.doorGiftAct, "the gift at the door", 60);
         Tap(House.i.doorGift.name);
         GameFixture.Until(() => DogMgr.i.oDog != null, "the messenger dog");
@@ -326,15 +324,19 @@ public class SocialTests
         GiftManager.i.ReceiveGift();
         GameFixture.Until(() => GameFixture.Bag("20410001").Count == had + 1, "g/3 answered");
         Assert.True(GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_REC_UI);
-        Assert.Equal("Thanks!", Field<GUIText>(GiftUI.i, "txtMsg").text);
-        Tap(Field<GUITexture>(GiftUI.i, "guiBtnRecClose"));
+        Assert.Equal("For Lucky", Field<GUIText>(GiftUI.i, "txtMsg").text);
+        // Its thanks button, the thanks page's send and the question's ok (g/4): bob reads alice's thanks in his news.
+        Tap("btnThks");
+        Tap("m_btnThksSendText");
+        GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the thanks question");
+        Tap("okTt");
+        GameFixture.Until(() => { lock (game.Server.World) return game.User(Bob).News.Any(n => n.From == "10001" && n.MsgId == "10104"); }, "bob's news of the thanks");
         Assert.False(GiftUI.IsOpen);
         lock (game.Server.World)
         {
             Assert.Contains(game.Alice.Bag, b => b.I == "20410001");
-            // The coins both paid go back.
+            // The coins alice paid go back.
             game.Alice.Gm += 100;
-            game.User(Bob).Gm += 100;
         }
         me.gameMoney += 100;
         // Two seconds after the messenger came in, the door shuts behind it (GiftManager.CloseDoor).
