@@ -1,6 +1,6 @@
 // Stands in for the game server's gifts and courtship "g" (GiftAction, GiftManager, GiftUI; prices of xml/gift),
 // the dogs' relations "inter" (InterAction, InterMng: relation records u, di, tu, tdi, v, o, bb, rate, xc, im) and
-// breeding "baby" plus d/17 (BabyAction, BabyUI, DogAction). Gift states: 1 new, 2 taken, 3 thanked, 5 refused,
+// breeding "baby" plus d/17, a dog given away by its code (BabyAction, BabyUI, InfoUi, DogAction). Gift states: 1 new, 2 taken, 3 thanked, 5 refused,
 // 6 courtship taken, 7 courtship accepted (to the sender), 8 courtship refused (to the sender), 10 confession,
 // 11 proposal.
 namespace GameServer;
@@ -22,7 +22,7 @@ public sealed class Relation
 
 public sealed class Baby
 {
-    public string Uuid = Guid.NewGuid().ToString("N"), U = "", Tu = "", Code = "", Name = "";
+    public string Uuid = Guid.NewGuid().ToString("N"), U = "", Tu = "", Name = "";
     public int Di, Tdi, Type, State = 1;
     public string Sex = "1";
     public DateTime At = DateTime.Now;
@@ -60,7 +60,7 @@ public sealed partial class World
 
     public J BabyData(Baby b) => new J
     {
-        ["uuid"] = b.Uuid, ["u"] = b.U, ["di"] = b.Di, ["tu"] = b.Tu, ["tdi"] = b.Tdi, ["dt"] = b.Type, ["ds"] = b.Sex, ["rela"] = "1", ["dc"] = b.Code,
+        ["uuid"] = b.Uuid, ["u"] = b.U, ["di"] = b.Di, ["tu"] = b.Tu, ["tdi"] = b.Tdi, ["dt"] = b.Type, ["ds"] = b.Sex, ["rela"] = "1",
         ["s"] = b.State, ["mn"] = Num.B64(b.Name), ["hx"] = 0,
     };
 }
@@ -216,7 +216,6 @@ public static class Gifts
             bool aMother = a.Sex == "2";
             Baby baby = new Baby { U = aMother ? p.Id : r.S("tu"), Di = aMother ? a.Id : b2.Id, Tu = aMother ? r.S("tu") : p.Id, Tdi = aMother ? b2.Id : a.Id,
                 Type = Random.Shared.Next(2) == 0 ? a.Type : b2.Type, Sex = Random.Shared.Next(2) == 0 ? "1" : "2", Name = (aMother ? a : b2).Name };
-            baby.Code = Random.Shared.Next(100000, 999999).ToString();
             w.Babies.Add(baby);
             rel.Baby++;
             return new J { ["rm"] = "0", ["bb"] = rel.Baby };
@@ -234,22 +233,38 @@ public static class Gifts
             return new J { ["rm"] = "0", ["rate"] = rel.Rate, ["rmb"] = p.Rmb };
         });
 
-        // d/17 {di}: the code another player adopts this dog's baby with.
+        // d/17 {di}: one of the player's dogs, not his first (InfoUi's 10135), given away: the code another player adopts it by.
         s.On("d", "17", r =>
         {
-            Baby b = w.Babies.FirstOrDefault(x => x.State == 1 && (x.Di == r.I("di") || x.Tdi == r.I("di")) && (x.U == r.User?.Id || x.Tu == r.User?.Id));
-            return b == null ? J.Refuse() : new J { ["rm"] = "0", ["sc"] = Num.B64(b.Code) };
+            Player p = r.User;
+            Dog d = p?.Dog(r.I("di"));
+            if (d == null || d == p.Dogs[0]) return J.Refuse();
+            d.Code ??= Random.Shared.Next(100000, 999999).ToString();
+            return new J { ["rm"] = "0", ["sc"] = Num.B64(d.Code) };
         });
-        // baby/3 {dc}: the baby behind a code, and its mother's owner; baby/4 {uuid}: adopt it (a new dog).
+        // baby/3 {dc}: the dog given away by that code, and its owner (the page names the dog in "mn"); baby/4 {uuid}: adopt
+        // a litter's puppy (a new dog) or, by its code, the given dog (it leaves its owner).
+        Player Giver(string code) => w.Players.FirstOrDefault(o => code != null && o.Dogs.Any(d => d.Code == code));
         s.On("baby", "3", r =>
         {
-            Baby b = w.Babies.FirstOrDefault(x => x.State == 1 && x.Code == r.S("dc"));
-            return b == null || w.User(b.U) is not Player u ? J.Refuse() : new J { ["rm"] = "0", ["d"] = w.UserBase(u), ["bbd"] = w.BabyData(b) };
+            if (Giver(r.S("dc")) is not Player o) return J.Refuse();
+            Dog d = o.Dogs.First(x => x.Code == r.S("dc"));
+            return new J { ["rm"] = "0", ["d"] = w.UserBase(o), ["bbd"] = new J { ["uuid"] = d.Code, ["u"] = o.Id, ["di"] = d.Id, ["tu"] = "", ["tdi"] = 0,
+                ["dt"] = d.Type, ["ds"] = d.Sex, ["rela"] = "1", ["dc"] = d.Code, ["s"] = 1, ["mn"] = Num.B64(d.Name), ["hx"] = 0 } };
         });
         s.On("baby", "4", r =>
         {
             Player p = r.User;
             if (p == null) return Account.NoUser();
+            if (Giver(r.S("uuid")) is Player o && o != p)
+            {
+                Dog given = o.Dogs.First(x => x.Code == r.S("uuid"));
+                o.Dogs.Remove(given);
+                if (o.MainDog == given.Id) o.MainDog = o.Dogs[0].Id;
+                given.Code = null;
+                p.Dogs.Add(given);
+                return new J { ["rm"] = "0", ["dd"] = w.DogData(p, given) };
+            }
             Baby b = w.Babies.FirstOrDefault(x => x.State == 1 && x.Uuid == r.S("uuid"));
             if (b == null) return J.Refuse();
             b.State = 2;

@@ -12,6 +12,8 @@ public sealed class Dog
 {
     public int Id, Type = 1, Exp, Hunger, Water, Clean, Joy, Health, Store = 1, FirstSex = 1;
     public string Name = "", Sex = "1", Skin = "";
+    /// <summary>The code it is given away by (d/17), until another player adopts it.</summary>
+    public string Code;
     public DateTime Updated = DateTime.Now, Born = DateTime.Now;
     public DateTime? SickSleep;
     /// <summary>The keys ("user_dog") of its parents, for a puppy adopted from a litter.</summary>

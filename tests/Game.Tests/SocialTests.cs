@@ -547,52 +547,52 @@ public class SocialTests
     }
 
     [Fact]
-    public void PuppyOfLuckyAndCocoIsFoundByItsCodeAndAdopted()
+    public void DogGivenAwayByDanaIsAdoptedByItsCode()
     {
-        ClearScreen();
-        GameData lucky = DataFactory.MyGameData;
-        GameServer.World w = game.Server.World;
-        GameServer.Relation rel;
-        int dogs = game.Alice.Dogs.Count;
-        lock (w)
-        {
-            // Lucky and Coco are a couple; bob asks for a puppy (inter/103) and Coco has one.
-            rel = w.Rel("10001", lucky.dogId, Bob, game.User(Bob).MainDog);
-            rel.Opt = "7";
-            rel.Rate = 100;
-        }
+        GameServer.Player dana = game.User("10003");
+        GameServer.Dog pepper = dana.Dogs[1];
+        AccountTests.SwitchTo("dana@example.com", "dana123", "10003");
         try
         {
-            Assert.Equal("0", game.As(Bob, "inter", "103", "tu", "10001", "di", rel.Tdi.ToString(), "tdi", rel.Di.ToString())["rm"]);
-            string code;
-            lock (w) code = w.Babies.Single(b => b.Tdi == lucky.dogId).Code;
+            ClearScreen();
+            // A tap on Pepper opens its panel; its give-away button, the question's ok: the page shows the code (d/17).
+            Tap("HeadCube#2");
+            GameFixture.Until(() => InfoUi.IsAct && Player.Program.Show().Contains("txtName: Pepper"), "Pepper's panel");
+            Tap("picSendDog");
+            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the give-away question");
+            Tap("okTt");
+            GameFixture.Until(() => BabyUI.IsOpen && System.Text.RegularExpressions.Regex.IsMatch(Field<GUIText>(BabyUI.i, "txtDes").text, " [0-9]+$"), "the code");
+            string code = Field<GUIText>(BabyUI.i, "txtDes").text.Split(' ')[^1];
+            Tap("babyClose");
 
-            // UserUi's "get a dog" button: the code typed, ok (baby/3) finds the puppy, ok again adopts it (baby/4).
+            // Alice: UserUi's "get a dog" button, the code typed, ok (baby/3) names Pepper, ok again adopts it (baby/4).
+            AccountTests.SwitchTo("alice@example.com", "alice123", "10001");
+            ClearScreen();
             Tap("picGetBaby");
             GameFixture.Until(() => BabyUI.IsOpen, "the adoption page");
             Tap("#1");
             Player.Program.Run("type keyboard " + code);
             Tap("babyOk");
             GameFixture.Until(() => BabyUI.IsOpen && Field<int>(BabyUI.i, "type") == BabyUI.TYPE_7_FOUND, "baby/3 answered");
-            Assert.EndsWith("Coco", Field<GUIText>(BabyUI.i, "txtDes").text);
+            Assert.EndsWith("Pepper", Field<GUIText>(BabyUI.i, "txtDes").text);
             Tap("babyOk");
             GameFixture.Until(() => MsgConfirmUI.i.IsAct, "baby/4 answered");
-            Assert.False(BabyUI.IsOpen);
-            lock (w)
-                Assert.Equal(dogs + 1, game.Alice.Dogs.Count);
+            lock (game.Server.World)
+                Assert.True(game.Alice.Dogs.Contains(pepper) && !dana.Dogs.Contains(pepper));
             Tap("btnTopClose");
         }
         finally
         {
-            lock (w)
+            lock (game.Server.World)
             {
-                game.Alice.Dogs.RemoveRange(dogs, game.Alice.Dogs.Count - dogs);
-                w.Babies.RemoveAll(b => b.Tdi == lucky.dogId);
-                rel.Opt = "1";
-                rel.Rate = 30;
-                rel.Baby = rel.Xc = 0;
+                game.Alice.Dogs.Remove(pepper);
+                if (!dana.Dogs.Contains(pepper))
+                    dana.Dogs.Add(pepper);
+                pepper.Code = null;
             }
             BabyUI.Unact();
+            if (DataFactory.MyUserId != "10001")
+                AccountTests.SwitchTo("alice@example.com", "alice123", "10001");
         }
     }
 }
