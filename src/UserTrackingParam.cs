@@ -2,5 +2,5 @@
 /// Player actions that are tracked and that tasks count (the task table's tar_type).
 /// </summary>
 public enum UserTrackingParam {
-	eADD_FRIENED = 10
+	eADD_FRIENED = TaskManager.TARGET_TYPE_ADD_FRD
 }

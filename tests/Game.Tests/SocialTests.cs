@@ -92,12 +92,17 @@ public class SocialTests
             Assert.Null(Cell(Bob));
             Assert.DoesNotContain("10001", game.User(Bob).Friends);
 
-            // His house's panel offers befriending (u/5).
+            // His house's panel offers befriending (u/5), which no task of the day counts as a purchase.
+            lock (game.Server.World) game.Alice.DailyDone.Remove("90003");
+            TaskManager.SendTaskGetMsg();
+            GameFixture.Until(() => TaskManager.IsCurrentTask("90003"), "the daily buy task");
             TapHouse("2");
             Tap("NbInfo/beFrd");
             GameFixture.Until(() => ParkMgr.i.GetFrdByYxId(Bob) != null, "u/5 answered");
             Assert.Contains(Bob, game.Alice.Friends);
             Assert.NotNull(Cell(Bob));
+            GameFixture.Frames(30);
+            Assert.True(TaskManager.IsCurrentTask("90003"));
 
             // u/16: the poller's online check marks a friend seen in the last minutes.
             game.User(Bob).LastLogin = System.DateTime.Now;
