@@ -183,7 +183,8 @@ namespace Player
         };
 
         // Serialized fields ("Class.field") the scene left empty, set by the script at run time (those the script builds
-        // itself, e.g. with Tool.BldGuiTt, were empty too).
+        // itself, e.g. with Tool.BldGuiTt, were empty too); "Root/path/Class.field": only on the parts under that path (the
+        // members screen's other rows held no post).
         static readonly string[] emptyFields = { "UnitRoom.bDog", "Friend.nbUnit", "Balloon.parent",
             "DarkUi.dark", "DarkUi.wait", "NewDarkUI.dark", "NewDarkUI.wait", "FixUi.guiMenuPark", "BaseDogScript.guiBaby",
             "ConfirmUi.disLine", "ConfirmUi.iconBg", "ConfirmUi.priceBg", "ParkUi.findBg", "ParkUi.findExt", "ParkUi.findFold",
@@ -191,7 +192,8 @@ namespace Player
             "LoginUi.fb", "LoginUi.gBg", "LoginUi.gain", "LoginUi.girl", "LoginUi.goOn", "LoginUi.huawei", "LoginUi.idBg",
             "LoginUi.jy", "LoginUi.lBg", "LoginUi.lTipBg", "LoginUi.minu", "LoginUi.nickBg", "LoginUi.nickRtn", "LoginUi.ok",
             "LoginUi.oppo", "LoginUi.pwBg", "LoginUi.qihoo", "LoginUi.rBg", "LoginUi.rTipBg", "LoginUi.reg", "LoginUi.regRtn",
-            "LoginUi.rr", "LoginUi.xRtn" };
+            "LoginUi.rr", "LoginUi.xRtn",
+            "FamilyUI/t_MembermgrUI/t_otheritems/FMItemEvent.txt_zhiwei" };
 
         // Array items that were another field's part in the scene: "Class.fieldN" -> that field (the menu's fifth item
         // is its cart); or the name the scene gave the item (the tea party's rows, named by their index after a '_').

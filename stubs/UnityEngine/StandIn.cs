@@ -767,7 +767,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in k.GetFields(All))
                 {
-                    if (!Serialized(f) || emptyFields.Contains(k.Name + "." + f.Name)) continue;
+                    if (!Serialized(f) || emptyFields.Contains(k.Name + "." + f.Name) || emptyFields.Contains(PathOf(c.transform.parentTr) + "/" + k.Name + "." + f.Name)) continue;
                     Type ft = f.FieldType;
                     // A scene's array of parts (arraySizes) replaces the array the field was initialised with, as Unity's serializer does.
                     if (f.GetValue(c) != null && !(ft.IsArray && PartLength(c.GetType(), f.Name) > 0)) continue;
@@ -931,8 +931,11 @@ namespace UnityEngine
         // gives for that script's field ("Class.field"), else ten.
         public static readonly Dictionary<string, int> arraySizes = new Dictionary<string, int>();
 
-        // Serialized fields ("Class.field") that the scene left empty: the script sets them at run time.
+        // Serialized fields ("Class.field") that the scene left empty: the script sets them at run time; "Root/path/Class.field":
+        // only on the scripts of the parts under that path.
         public static readonly HashSet<string> emptyFields = new HashSet<string>();
+
+        static string PathOf(Transform t) => t == null ? "" : t.parentTr == null ? t.go.name : PathOf(t.parentTr) + "/" + t.go.name;
 
         static int ArtLength(Type script, string field)
         {

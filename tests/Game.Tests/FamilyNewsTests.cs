@@ -120,12 +120,15 @@ public class FamilyNewsTests
             Assert.Equal(100, f.Posts["10001"]);
             Assert.Equal("Pack", FamilyMgr.i.self_familyInfo.f_name);
 
-            // Dana (level 35, in no family) searches for it and applies; alice lets her in from the members screen.
+            // Dana (level 35, in no family) searches for it and applies, and so does Doudou; each shows in a row of the
+            // applications; alice lets dana in from the members screen (the family is dismissed with doudou's left).
             Assert.Equal("0", game.As("10003", "familylist", "12", "name", CommonUtils.Base64Encode("pac"))["rm"]);
             Assert.Equal("0", game.As("10003", "familypeople", "2", "id", f.Id.ToString())["rm"]);
+            Assert.Equal("0", game.As("10000", "familypeople", "2", "id", f.Id.ToString())["rm"]);
             Tap("btn_member");
             Tap("btn_applyTab");
-            GameFixture.Until(() => FamilyMembersMgr.i.applyingSize == 1, "dana's application");
+            GameFixture.Until(() => FamilyMembersMgr.i.applyingSize == 2, "the applications");
+            Assert.Equal("Doudou", FMembermgrUI.i.t_otheritems.Find("row1").GetComponent<FMItemEvent>().txt_name.text);
             Tap("t_otheritems/row0");
             Tap("btn_green");
             GameFixture.Until(() => f.Posts["10003"] == 105, "dana in the family");
