@@ -203,7 +203,8 @@ public class ItemBase : BaseBehaviour
     }
 
     /// <summary>
-    /// Moves the item under a screen point, at the depth it has from the camera.
+    /// Moves the item under a screen point, at the depth it has from the camera; where that lies below the floor (low on
+    /// the screen, as the menu's pack clip is), onto the floor under the point, so that it stays under the finger.
     /// </summary>
     public void FollowFinger(Vector3 screenPos)
     {
@@ -214,7 +215,13 @@ public class ItemBase : BaseBehaviour
         {
             depth = near + 80f;
         }
-        transform.position = cam.camera.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, depth));
+        Vector3 pos = cam.camera.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, depth));
+        float floorY = House.i == null ? pos.y : House.i.GetDogYPos();
+        if (pos.y < floorY)
+        {
+            pos = Vector3.Lerp(cam.position, pos, (cam.position.y - floorY) / (cam.position.y - pos.y));
+        }
+        transform.position = pos;
     }
 
     public virtual void OnCollisionEnter(Collision collision)

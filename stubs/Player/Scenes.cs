@@ -216,7 +216,7 @@ namespace Player
         {
             new[] { "other/find_coin", "MoneyOpt" },
             new[] { "other/NumberGO", "NumberGO" },
-            new[] { "ItemRes/toy/20410000", "Balloon" },
+            new[] { "ItemRes/toy/20410000", "Balloon", "BoxCollider" },
             new[] { "ItemRes/firework/FireWorkMgr", "FireWorkMgr" },
             new[] { "characters/BorderCollie/BorderCollie1", "BoxCollider@BodyCube", "BoxCollider@rig/root/spine/chest/head/HeadCube",
                 "BoxCollider@rig/root/spine/chest/Lshought/Larm1/Larm2/Lhand1/LHandCube", "BoxCollider@rig/root/spine/chest/Rshought/Rarm1/Rarm2/Rhand1/RHandCube",

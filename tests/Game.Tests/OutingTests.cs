@@ -79,9 +79,11 @@ public class OutingTests
         float y = balloon.transform.position.y;
         Frames(60);
         Assert.True(balloon.transform.position.y > y, "risen");
-        // Packed in the player's own room (dragged onto the menu's pack clip, which the room's camera reaches only
-        // from above its floor: the pack is made here): it leaves the house and b/3 takes its place back.
-        Assert.True(balloon.RecoverItem(null));
+        // Packed in the player's own room: a touch where it shows, dragged onto the folded menu's pack clip, it leaves the
+        // house and b/3 takes its place back.
+        Menu(false);
+        StandIn.Drag(Player.Program.ScreenPoint(balloon.gameObject), Player.Program.ScreenPoint(Field<GUITexture>(RMenuUi.i, "boxCCC").gameObject));
+        Frames(8);
         Until(() => { lock (game.Server.World) return onServer.P == ""; }, "b/3 packing it");
         Assert.False(item.isInScene);
         lock (game.Server.World) game.Alice.Bag.Remove(onServer);
