@@ -167,7 +167,9 @@ public class DogCareTests
         CallDog();
         WellKept();
         game.Alice.Dog(1).Joy = Data.Joyful = Data.MaxJoyful - 50;
-        // A touch held on the head: after a second each second of it adds joy; every tenth stroke goes to the server.
+        // A touch held on the head (the dog's panel, which an earlier tap on it opened, hidden by itself): after a second
+        // each second of it adds joy; every tenth stroke goes to the server.
+        Until(() => !InfoUi.IsAct, "the dog's panel hidden");
         InSight(Head);
         Player.Program.Run("drag " + Head + " 0 0 11");
         Assert.Equal(Data.MaxJoyful, Data.Joyful);
@@ -190,12 +192,14 @@ public class DogCareTests
         int num = ball.num;
         WellKept();
         Data.Joyful = Data.MaxJoyful - 10;
-        // The dog called and chosen (a tap on it), the ball set down before it and flicked away.
+        // The dog called and chosen (a tap on it: it shakes its head), the ball set down before it and flicked away before
+        // the dog is at it (a touch there would meet its paw too).
         CallDog();
         Tap(Head);
+        GameFixture.Until(() => State == "stand", "the dog standing");
         OpenBag(1);
         DragOut(ball.key, new Vector2(300, 250));
-        GameFixture.Frames(30);
+        GameFixture.Frames(5);
         Player.Program.Run("drag " + ball.key + " 0 60");
         // At the ball the dog plays a use of it a second; the joy goes to the server at each tenth point (d/3 up 3).
         GameFixture.Until(() => game.Alice.Dog(1).Joy == Data.MaxJoyful && game.Alice.Item(ball.key)?.N == ball.num, "the server's joy and ball");
