@@ -167,10 +167,10 @@ public class DogCareTests
         CallDog();
         WellKept();
         game.Alice.Dog(1).Joy = Data.Joyful = Data.MaxJoyful - 50;
-        // A touch held on the head (the dog's panel, which an earlier tap on it opened, hidden by itself): after a second
-        // each second of it adds joy; every tenth stroke goes to the server.
-        Until(() => !InfoUi.IsAct, "the dog's panel hidden");
+        // A touch held on the head, once nothing on the screen covers it (the dog's panel, which an earlier tap on it
+        // opened, hides by itself): after a second each second of it adds joy; every tenth stroke goes to the server.
         InSight(Head);
+        Until(() => Global.i.actGuiLayer.HitTest(Player.Program.ScreenPoint(Player.Program.Element(Head))) == null, "nothing before the head");
         Player.Program.Run("drag " + Head + " 0 0 11");
         Assert.Equal(Data.MaxJoyful, Data.Joyful);
         Until(() => game.Alice.Dog(1).Joy > Data.MaxJoyful - 50, "the server's joy");
