@@ -41,6 +41,8 @@ public class DogCareTests
     static void OpenDetails()
     {
         CallDog();
+        // A panel an earlier tap opened hides by itself first.
+        Until(() => !InfoUi.IsAct, "the dog's panel hidden");
         Tap(Head);
         Until(() => InfoUi.IsAct, "the dog's panel");
         if (!Player.Program.Show().Contains("picBtm"))
