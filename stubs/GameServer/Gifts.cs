@@ -244,21 +244,22 @@ public static class Gifts
         });
         // baby/3 {dc}: the dog given away by that code, and its owner (the page names the dog in "mn"); baby/4 {uuid}: adopt
         // a litter's puppy (a new dog) or, by its code, the given dog (it leaves its owner).
-        Player Giver(string code) => w.Players.FirstOrDefault(o => code != null && o.Dogs.Any(d => d.Code == code));
+        (Player owner, Dog dog) Given(string code) =>
+            w.Players.SelectMany(o => o.Dogs.Select(d => (o, d))).FirstOrDefault(x => code != null && x.d.Code == code);
         s.On("baby", "3", r =>
         {
-            if (Giver(r.S("dc")) is not Player o) return J.Refuse();
-            Dog d = o.Dogs.First(x => x.Code == r.S("dc"));
-            return new J { ["rm"] = "0", ["d"] = w.UserBase(o), ["bbd"] = new J { ["uuid"] = d.Code, ["u"] = o.Id, ["di"] = d.Id, ["tu"] = "", ["tdi"] = 0,
-                ["dt"] = d.Type, ["ds"] = d.Sex, ["rela"] = "1", ["dc"] = d.Code, ["s"] = 1, ["mn"] = Num.B64(d.Name), ["hx"] = 0 } };
+            var (o, d) = Given(r.S("dc"));
+            if (o == null) return J.Refuse();
+            return new J { ["rm"] = "0", ["d"] = w.UserBase(o),
+                ["bbd"] = w.BabyData(new Baby { Uuid = d.Code, U = o.Id, Di = d.Id, Type = d.Type, Sex = d.Sex, Name = d.Name }) };
         });
         s.On("baby", "4", r =>
         {
             Player p = r.User;
             if (p == null) return Account.NoUser();
-            if (Giver(r.S("uuid")) is Player o && o != p)
+            var (o, given) = Given(r.S("uuid"));
+            if (o != null && o != p)
             {
-                Dog given = o.Dogs.First(x => x.Code == r.S("uuid"));
                 o.Dogs.Remove(given);
                 if (o.MainDog == given.Id) o.MainDog = o.Dogs[0].Id;
                 given.Code = null;

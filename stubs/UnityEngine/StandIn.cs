@@ -763,11 +763,12 @@ namespace UnityEngine
         // other empty serialized fields get what Unity's serializer gives (an empty string, array or list, a new object).
         static void Fill(Component c, int depth)
         {
+            string under = PathOf(c.transform.parentTr) + "/";
             for (Type k = c.GetType(); k != null && k != typeof(MonoBehaviour) && k != typeof(Component); k = k.BaseType)
             {
                 foreach (FieldInfo f in k.GetFields(All))
                 {
-                    if (!Serialized(f) || emptyFields.Contains(k.Name + "." + f.Name) || emptyFields.Contains(PathOf(c.transform.parentTr) + "/" + k.Name + "." + f.Name)) continue;
+                    if (!Serialized(f) || emptyFields.Contains(k.Name + "." + f.Name) || emptyFields.Contains(under + k.Name + "." + f.Name)) continue;
                     Type ft = f.FieldType;
                     // A scene's array of parts (arraySizes) replaces the array the field was initialised with, as Unity's serializer does.
                     if (f.GetValue(c) != null && !(ft.IsArray && PartLength(c.GetType(), f.Name) > 0)) continue;

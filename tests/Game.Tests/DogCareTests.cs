@@ -65,9 +65,6 @@ public class DogCareTests
         foreach (Exp e in Orbs()) e.GC();
     }
 
-    // The dog's next need tick is due: its sleep check runs in the next frame.
-    static void TickDue() => Ago<BaseDogScript>(DogMgr.i.GetDogScript(Dog.name), "lastUpdateTime", Constants.DOG_SUB_VAL_PER_MIN[Data.scaleLvl]);
-
     [Fact]
     public void AtNightTheSleepingDogKeepsThePlayerHomeAndByDayThePlayerGoesOut()
     {

@@ -111,6 +111,10 @@ public sealed class GameFixture : IDisposable
     internal static void Ago<T>(object o, string field, double minutes) =>
         typeof(T).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(o, DateTime.Now.AddMinutes(-minutes));
 
+    /// <summary>The house dog's next need tick is due: its need and sleep checks run in its next frame.</summary>
+    internal static void TickDue() =>
+        Ago<BaseDogScript>(DogMgr.i.GetDogScript(DogMgr.i.iDog.name), "lastUpdateTime", Constants.DOG_SUB_VAL_PER_MIN[DataFactory.GetData<GameData>(DogMgr.i.iDog.name).scaleLvl]);
+
     /// <summary>A finger on the scene, as FingerManager hands it to what the finger touched.</summary>
     internal static FingerTouch Finger(Vector3 screen)
     {

@@ -42,7 +42,7 @@ public class HouseItemTests : IDisposable
         // A day since the last dropping and a need tick due: the dog's next check makes one.
         BaseDogScript dog = DogMgr.i.GetDogScript(Dog.name);
         Ago<BaseDogScript>(dog, "preShitDateTime", 24 * 60);
-        Ago<BaseDogScript>(dog, "lastUpdateTime", Constants.DOG_SUB_VAL_PER_MIN[DataFactory.GetData<GameData>(Dog.name).scaleLvl]);
+        TickDue();
         typeof(BaseDogScript).GetField("preLs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dog, -100f);
         Until(() => game.Alice.Poops.Count == had + 1, "the dropping on the server");
         Until(() => StandIn.AllObjects.Any(g => g != null && g.activeInHierarchy && g.GetComponent<Shit>() != null), "the dropping in the yard");
