@@ -24,6 +24,7 @@ public class CmdBehavBase
     private string preBehav;
     private bool moving;
     private bool hasTarget;
+    private bool giftTurned;
 
     public CmdBehavBase(string dogName, string cmdName)
     {
@@ -82,6 +83,7 @@ public class CmdBehavBase
         preBehav = null;
         moving = false;
         hasTarget = false;
+        giftTurned = false;
     }
 
     public void PreStart()
@@ -151,6 +153,10 @@ public class CmdBehavBase
                 bds.HideZZZ();
                 bds.ShowSleepBar(false);
                 break;
+            case "gift_run":
+                // The messenger's run cut off before its end: the gift it carries goes.
+                GiftManager.i.ReceiveGiftInterrupt();
+                break;
         }
     }
 
@@ -159,8 +165,16 @@ public class CmdBehavBase
         TargetTf = null;
     }
 
+    /// <summary>
+    /// The messenger's run ends by handing its gift over, which sends the messenger away: it goes on to no other command.
+    /// </summary>
     public bool EndCondition()
     {
+        if (Name == "gift_run")
+        {
+            GiftManager.i.ReceiveGift();
+            return false;
+        }
         return true;
     }
 
@@ -333,6 +347,14 @@ public class CmdBehavBase
                     hasTarget = true;
                 }
                 WalkTo(bds, TargetPos);
+                break;
+            case "gift_run":
+                // The gift is in the messenger's mouth once the run has started: it is turned for the run.
+                if (!giftTurned)
+                {
+                    giftTurned = true;
+                    GiftManager.i.GiftRun();
+                }
                 break;
         }
         return ret;

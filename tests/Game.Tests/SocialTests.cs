@@ -324,9 +324,7 @@ public class SocialTests
         GameFixture.Until(() => House.i.doorGiftAct, "the gift at the door", 60);
         Tap(House.i.doorGift.name);
         GameFixture.Until(() => DogMgr.i.oDog != null, "the messenger dog");
-        // The messenger's arrival hands the gift over (nothing in the game's code ends its run: the call is made here):
-        // the receive page opens and g/3 takes the balloon.
-        GiftManager.i.ReceiveGift();
+        // The messenger's run ends by handing the gift over: the receive page opens and g/3 takes the balloon.
         GameFixture.Until(() => GameFixture.Bag("20410001").Count == had + 1, "g/3 answered");
         Assert.True(GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_REC_UI);
         Assert.Equal("For Lucky", Field<GUIText>(GiftUI.i, "txtMsg").text);
