@@ -319,12 +319,10 @@ public class SocialTests
         }
 
         // The seed's balloon from bob: coming home makes the room's first look at her gifts (g/1 gt 1), and the messenger
-        // waits at the door: a tap on it lets the messenger in.
+        // waits at the door: a tap on it lets the messenger in; its run ends by handing the gift over: the receive page
+        // opens and g/3 takes the balloon.
         int had = GameFixture.Bag("20410001").Count;
-        GameFixture.Until(() => House.i.doorGiftAct, "the gift at the door", 60);
-        Tap(House.i.doorGift.name);
-        GameFixture.Until(() => DogMgr.i.oDog != null, "the messenger dog");
-        // The messenger's run ends by handing the gift over: the receive page opens and g/3 takes the balloon.
+        LetTheMessengerIn();
         GameFixture.Until(() => GameFixture.Bag("20410001").Count == had + 1, "g/3 answered");
         Assert.True(GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_REC_UI);
         Assert.Equal("For Lucky", Field<GUIText>(GiftUI.i, "txtMsg").text);
@@ -344,6 +342,24 @@ public class SocialTests
         me.gameMoney += 100;
         // Two seconds after the messenger came in, the door shuts behind it (GiftManager.CloseDoor).
         GameFixture.Until(() => House.i.door.CompEY() < 1 && !House.i.isCaming, "the door shut");
+    }
+
+    /// <summary>The messenger waiting at the door with the next gift (the room's look at the gifts, g/1, comes as the room
+    /// is entered) is let in by a tap on the door's sign: it runs in with the gift.</summary>
+    static void LetTheMessengerIn()
+    {
+        GameFixture.Until(() => House.i.doorGiftAct, "the gift at the door", 60);
+        Tap(House.i.doorGift.name);
+        GameFixture.Until(() => DogMgr.i.oDog != null, "the messenger dog");
+    }
+
+    /// <summary>After a login the messenger waits at the door once the room is entered again: the yard and back.</summary>
+    static void LetTheMessengerInAfterTheLogin()
+    {
+        ClearScreen();
+        GoTo(Locale.Yard);
+        GoTo(Locale.Room);
+        LetTheMessengerIn();
     }
 
     /// <summary>The relation list ("rela") that the game reads from a dog's data on a tap on another's dog; the
@@ -412,12 +428,37 @@ public class SocialTests
             var bobs = (List<GameServer.J>)game.As(Bob, "g", "1", "u", Bob, "gt", "1")["gd"];
             Assert.Contains(bobs, g => (string)g["fu"] == "10001" && g["s"].ToString() == "10" && (string)g["i"] == "50300001");
             Tap("btnFinishClose");
+            Tap("picBtnClose");
+            me.level = level;
+
+            // Bob logs in: Lucky, the messenger, brings the letter; at its run's end the receive page opens with the
+            // confession and g/3 takes it, on which the server steps the relation on (in love) and answers alice (state 7).
+            AccountTests.SwitchTo("bob@example.com", "bob123", Bob);
+            LetTheMessengerInAfterTheLogin();
+            GameFixture.Until(() => GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_REC_UI && Showing("m_btnAcceptText"), "the confession handed over");
+            GameFixture.Until(() => { lock (game.Server.World) return rel.Opt == "4"; }, "g/3 answered");
+            lock (game.Server.World)
+                Assert.Contains(game.Server.World.Gifts, g => g.To == "10001" && g.From == Bob && g.State == 7);
+            // His accept and the question's ok (g/6): the page goes and his side of the relation reads the new step.
+            Tap("m_btnAcceptText");
+            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the accept question");
+            Tap("okTt");
+            GameFixture.Until(() => !GiftUI.IsOpen && InterMng.Instance.GetInterData(Bob, game.User(Bob).MainDog, "10001", alice.MainDog).opt == "4", "g/6 answered");
+
+            // Alice logs in again: Coco brings bob's answer; at its run's end the answer's page opens and g/8 reads it.
+            AccountTests.SwitchTo("alice@example.com", "alice123", "10001");
+            LetTheMessengerInAfterTheLogin();
+            GameFixture.Until(() => GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_3_RESPONSE, "the answer handed over");
+            GameFixture.Until(() => { lock (game.Server.World) return !game.Server.World.Gifts.Any(g => g.To == "10001" && g.State == 7); }, "g/8 answered");
+            Tap("m_btnThksCloseText");
+            Assert.False(GiftUI.IsOpen);
         }
         finally
         {
             lock (game.Server.World)
             {
-                game.Server.World.Gifts.RemoveAll(g => g.From == "10001" && g.State == 10);
+                game.Server.World.Gifts.RemoveAll(g => g.From == "10001" && g.State == 10 || g.From == "10001" && g.To == Bob && g.State == 6
+                    || g.To == "10001" && g.From == Bob && g.State == 7);
                 if (rel != null) { rel.Opt = "1"; rel.Val = 580; }
                 alice.Rmb = rmb;
                 alice.BindRmb = bind;
@@ -426,6 +467,8 @@ public class SocialTests
             me.level = level;
             GiftUI.Unact();
             NewsUI.Unact();
+            if (DataFactory.MyUserId != "10001")
+                AccountTests.SwitchTo("alice@example.com", "alice123", "10001");
         }
     }
 
