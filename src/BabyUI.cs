@@ -2,9 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// Breeding and puppy dialog. OpenUI(type, args...) picks the page:
-/// 4 breeding asked (args: the couple's InterData or none), waiting for "inter" 104;
-/// 5 a puppy was born (BabyData): adopt "baby" 4 {uuid};
-/// 6 the couple's data (BabyData): try "inter" 103, raise the rate "inter" 106 {tu,di,tdi};
+/// 4 breeding (args: the couple's InterData): try "inter" 103, raise the rate "inter" 106 {tu,di,tdi}; with no couple
+///   (a birth at home) it waits for the puppies of "inter" 104;
+/// 5 a puppy born and not yet adopted (BabyData), at the login: adopt "baby" 4 {uuid};
+/// 6 a puppy just born (BabyData), the answer of "inter" 104: adopt "baby" 4 {uuid};
 /// 7 a puppy found by code (BabyData): adopt "baby" 4 {uuid};
 /// 9 send a dog (GameData): its code from "d" 17 {di};
 /// 11 too many dogs: send the selected one back "baby" 7 {di};
@@ -73,7 +74,7 @@ public class BabyUI : BaseUI
 
 	public static void FreshRate(int rate)
 	{
-		if (_i == null || _i.type != TYPE_6_BABY_DATA) return;
+		if (_i == null || _i.type != TYPE_4_REQ) return;
 		_i.txtRate.text = LocalLang.BabyConst.TXT_RATE + rate + "%";
 	}
 
@@ -92,6 +93,9 @@ public class BabyUI : BaseUI
 			if (!value) {
 				Native.i.UnactKb();
 				RemoveData(BABY_UI);
+				// The alerts held while the login's puppy page was up (Global.DailyShow) show now, as after the day's reward.
+				MsgManager.Instance.alertFlag = true;
+				MsgManager.AlertMsgData();
 			}
 		}
 	}
@@ -116,7 +120,8 @@ public class BabyUI : BaseUI
 		txtOk = GameUtils.GetGUITextOrgMat(transform, "txtBabyOk", TextAnchor.MiddleCenter, 370, 215, LocalLang.UITxtConst.BTNOK);
 		txtRate = GameUtils.GetGUITextOrgMat(transform, "txtBabyRate", TextAnchor.MiddleCenter, 590, 215);
 		codeRect = Tool.PxRect(330, 270, 300, 48);
-		Tool.DepthComp(2500f, guiBg, guiClose, guiOk, guiRate, txtTitle, txtDes, txtOk, txtRate);
+		// Above the screens it opens from (the news at 11000, the gift pages at 15000), below the alerts (29000).
+		Tool.DepthComp(16000f, guiBg, guiClose, guiOk, guiRate, txtTitle, txtDes, txtOk, txtRate);
 		object[] vals = BaseUI.pVals.ContainsKey(BABY_UI) ? BaseUI.pVals[BABY_UI] : null;
 		Show(vals);
 	}
@@ -145,18 +150,19 @@ public class BabyUI : BaseUI
 		switch (type) {
 			case TYPE_4_REQ:
 				txtTitle.text = LocalLang.BabyConst.REQ_TITLE;
-				des = LocalLang.BabyConst.REQ_DES;
-				Tool.ActComp(false, guiOk, txtOk);
-				break;
-			case TYPE_5_HAVE_BABY:
-			case TYPE_7_FOUND:
-				des = LocalLang.BabyConst.BABY_DES + " " + baby.matherName;
-				break;
-			case TYPE_6_BABY_DATA:
-				inter = CoupleData(baby);
+				if (inter == null) {
+					des = LocalLang.BabyConst.REQ_DES;
+					Tool.ActComp(false, guiOk, txtOk);
+					break;
+				}
 				des = LocalLang.BabyConst.XXOO_DES;
 				txtRate.text = LocalLang.BabyConst.TXT_RATE + inter.rate + "%";
 				Tool.ActComp(true, guiRate, txtRate);
+				break;
+			case TYPE_5_HAVE_BABY:
+			case TYPE_6_BABY_DATA:
+			case TYPE_7_FOUND:
+				des = LocalLang.BabyConst.BABY_DES + " " + baby.matherName;
 				break;
 			case TYPE_9_SEND:
 				des = LocalLang.BabyConst.SEND_DES + " " + dog.sendCode;
@@ -180,15 +186,6 @@ public class BabyUI : BaseUI
 				break;
 		}
 		txtDes.text = des;
-	}
-
-	/// <summary> The relation of the puppy's parents, seen from the player's dog. </summary>
-	private InterData CoupleData(BabyData data)
-	{
-		if (data.userId == DataFactory.MyUserId) {
-			return InterMng.Instance.GetInterData(data.userId, data.dogId, data.tUserId, data.tDogId);
-		}
-		return InterMng.Instance.GetInterData(data.tUserId, data.tDogId, data.userId, data.dogId);
 	}
 
 	public override void MouseDown(GUIElement guiE, Vector3 posi)
@@ -218,13 +215,14 @@ public class BabyUI : BaseUI
 	private void Ok()
 	{
 		switch (type) {
+			case TYPE_4_REQ:
+				InterMng.Instance.SendMsg("103", "tu", inter.targetUserId, "di", inter.dogId, "tdi", inter.tDogId);
+				break;
 			case TYPE_5_HAVE_BABY:
+			case TYPE_6_BABY_DATA:
 			case TYPE_7_FOUND:
 				GameUtils.SendMsg("baby", "4", "uuid", baby.uuid);
 				IsAct = false;
-				break;
-			case TYPE_6_BABY_DATA:
-				InterMng.Instance.SendMsg("103", "tu", inter.targetUserId, "di", inter.dogId, "tdi", inter.tDogId);
 				break;
 			case TYPE_11_SYS_BK:
 				GameUtils.SendMsg("baby", "7", "di", DataFactory.GetData<GameData>(DogMgr.mySltName).dogId);

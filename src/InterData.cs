@@ -22,7 +22,7 @@ public class InterData
 	public string tUserName;
 	public string tDogName;
 	public int tLvl;
-	/// <summary> The player's dog is a boy. </summary>
+	/// <summary> The other dog is a boy: the player's dog is the one that carries their puppies (InterAction's 103). </summary>
 	public bool IsBoy;
 	public bool SameSex;
 

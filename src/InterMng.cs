@@ -188,7 +188,7 @@ public class InterMng
 		GameData my = DataFactory.GetData<GameData>(data.userKey);
 		GameData tar = DataFactory.GetData<GameData>(data.tUserKey);
 		UserData tUser = DataFactory.GetData<UserData>(data.targetUserId);
-		data.IsBoy = my.IsBoy;
+		data.IsBoy = tar.IsBoy;
 		data.SameSex = my.IsBoy == tar.IsBoy;
 		data.tDogName = tar.Name;
 		data.tUserName = tUser.NickName;
@@ -227,8 +227,8 @@ public class InterMng
 			if (ht.ContainsKey("tn")) data.tUserName = CommonUtils.Base64Decode(CommonUtils.GetVal<string>(ht, "tn"));
 			if (ht.ContainsKey("tdn")) data.tDogName = CommonUtils.Base64Decode(CommonUtils.GetVal<string>(ht, "tdn"));
 			if (ht.ContainsKey("tl")) data.tLvl = CommonUtils.GetVal<int>(ht, "tl");
-			if (ht.ContainsKey("s")) data.IsBoy = CommonUtils.GetVal<string>(ht, "s") == "1";
-			if (ht.ContainsKey("ts")) data.SameSex = data.IsBoy == (CommonUtils.GetVal<string>(ht, "ts") == "1");
+			if (ht.ContainsKey("ts")) data.IsBoy = CommonUtils.GetVal<string>(ht, "ts") == "1";
+			if (ht.ContainsKey("s")) data.SameSex = data.IsBoy == (CommonUtils.GetVal<string>(ht, "s") == "1");
 		}
 	}
 

@@ -7,7 +7,7 @@ using UnityEngine;
 /// raises by steps.
 /// </summary>
 public class LoadUi : MouseUi {
-    /// <summary> Screens opened on a loaded record: BabyData is BabyUI's page for a puppy's parents. </summary>
+    /// <summary> Screens opened on a loaded record: BabyData is BabyUI's page for a puppy just born. </summary>
     public enum LoadUiType { BabyData = BabyUI.TYPE_6_BABY_DATA }
     const string DFT_NUM = "0%";
     public static LoadUi i;

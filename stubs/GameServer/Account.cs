@@ -98,7 +98,7 @@ public static class Account
             money["mv"] = 0;
             return new J
             {
-                ["rm"] = "0", ["d"] = w.UserBase(p), ["upda"] = w.Upda(p), ["bbd"] = new List<J>(), ["dcd"] = new List<J>(),
+                ["rm"] = "0", ["d"] = w.UserBase(p), ["upda"] = w.Upda(p), ["bbd"] = w.Babies.Where(b => b.U == p.Id && b.State == 1 && b.Born).Select(w.BabyData).ToList(), ["dcd"] = new List<J>(),
                 ["dd"] = dogs, ["md"] = money, ["lt"] = now, ["bd"] = w.BagData(p), ["td"] = Progress.TaskData(w, p),
             };
         });

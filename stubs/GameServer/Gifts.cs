@@ -20,12 +20,17 @@ public sealed class Relation
     public string Opt = "1";
 }
 
+/// <summary>A puppy of U's dog Di (its mother, named Name) and Tu's dog Tdi, conceived At and born 4320 minutes on;
+/// State 1 until adopted (2). Shown once inter/104 has shown it: its mother no longer waits at the birth.</summary>
 public sealed class Baby
 {
     public string Uuid = Guid.NewGuid().ToString("N"), U = "", Tu = "", Name = "";
     public int Di, Tdi, Type, State = 1;
     public string Sex = "1";
     public DateTime At = DateTime.Now;
+    public bool Shown;
+
+    public bool Born => DateTime.Now >= At.AddMinutes(World.CARRY_MINUTES);
 }
 
 public sealed partial class World
@@ -33,6 +38,8 @@ public sealed partial class World
     public List<Gift> Gifts = new List<Gift>();
     public List<Relation> Relations = new List<Relation>();
     public List<Baby> Babies = new List<Baby>();
+    /// <summary>How long a mother carries (BaseDogScript counts babyTime down from 4320 minutes).</summary>
+    public const int CARRY_MINUTES = 4320;
 
     public Relation Rel(string u, int di, string tu, int tdi, bool make = true)
     {
@@ -217,11 +224,17 @@ public static class Gifts
             Baby baby = new Baby { U = aMother ? p.Id : r.S("tu"), Di = aMother ? a.Id : b2.Id, Tu = aMother ? r.S("tu") : p.Id, Tdi = aMother ? b2.Id : a.Id,
                 Type = Random.Shared.Next(2) == 0 ? a.Type : b2.Type, Sex = Random.Shared.Next(2) == 0 ? "1" : "2", Name = (aMother ? a : b2).Name };
             w.Babies.Add(baby);
-            rel.Baby++;
+            // The couple's breeding state (IBaby) goes back to "not yet": nothing is asked while the mother carries.
+            rel.Baby = 1;
             return new J { ["rm"] = "0", ["bb"] = rel.Baby };
         });
-        // inter/104 {di[, tu, tdi]}: the babies of that dog.
-        s.On("inter", "104", r => new J { ["rm"] = "0", ["bbd"] = w.Babies.Where(b => b.State == 1 && (b.Di == r.I("di") || b.Tdi == r.I("di"))).Select(w.BabyData).ToList() });
+        // inter/104 {di[, tu, tdi]}: the born puppies of that dog not yet adopted; shown, their mother no longer waits.
+        s.On("inter", "104", r =>
+        {
+            List<Baby> born = w.Babies.Where(b => b.State == 1 && b.Born && (b.Di == r.I("di") || b.Tdi == r.I("di"))).ToList();
+            born.ForEach(b => b.Shown = true);
+            return new J { ["rm"] = "0", ["bbd"] = born.Select(w.BabyData).ToList() };
+        });
         // inter/106 {tu, di, tdi}: one bone raises the breeding rate by 10 (to 100).
         s.On("inter", "106", r =>
         {

@@ -264,11 +264,11 @@ public sealed partial class World
         return k.Length == 2 && int.TryParse(k[1], out int di) ? User(k[0])?.Dog(di) : null;
     }
 
-    /// <summary>Minutes until the puppy a mother carries (a baby not yet adopted) is born, 0 once it is; 4321 with none.</summary>
+    /// <summary>Minutes until the puppy a mother carries (a baby not yet shown) is born, 0 once it is; 4321 with none.</summary>
     int BabyTime(Dog d)
     {
-        Baby b = Babies.FirstOrDefault(x => x.State == 1 && x.Di == d.Id);
-        return b == null ? 4321 : Math.Max(0, 4320 - (int)(DateTime.Now - b.At).TotalMinutes);
+        Baby b = Babies.FirstOrDefault(x => x.State == 1 && !x.Shown && x.Di == d.Id);
+        return b == null ? CARRY_MINUTES + 1 : Math.Max(0, CARRY_MINUTES - (int)(DateTime.Now - b.At).TotalMinutes);
     }
 
     public J ItemData(BagItem b)

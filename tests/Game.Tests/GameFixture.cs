@@ -42,14 +42,15 @@ public sealed class GameFixture : IDisposable
 
     /// <summary>
     /// Closes, as a user closes them, the windows that cover the house and would take a tap: the alerts (the licence
-    /// alert stays up behind the check), the ad and the daily reward the game opens on entering, a task's reward.
+    /// alert stays up behind the check), the ad, the daily reward and a litter's puppy the game opens on entering, a
+    /// task's reward.
     /// </summary>
     public static void ClearScreen()
     {
         // A closed window may let the next queued one show, so this goes on until a few frames pass with none.
         for (int quiet = 0; quiet < 10; )
         {
-            bool open = MsgConfirmUI.i.IsAct || RwdUI.IsOpen || AdUi.IsOpen || TaskRewardButton() != null;
+            bool open = MsgConfirmUI.i.IsAct || RwdUI.IsOpen || AdUi.IsOpen || BabyUI.IsOpen || TaskRewardButton() != null;
             if (MsgConfirmUI.i.IsAct)
                 Player.Program.Run("tap btnTopClose");
             if (AdUi.IsOpen)
@@ -59,6 +60,8 @@ public sealed class GameFixture : IDisposable
             }
             if (RwdUI.IsOpen)
                 Player.Program.Run("tap RwdUI/picClose");
+            if (BabyUI.IsOpen)
+                Player.Program.Run("tap babyClose");
             if (TaskRewardButton() != null)
                 Player.Program.Run("tap TaskComUI/" + TaskRewardButton());
             // A request still on its way may bring a window (a task's reward after a purchase): quiet is a while.

@@ -6,7 +6,7 @@ using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
-/// <summary>Friends, visits, the park and its chests, the beauty contest (jobs 28-31).</summary>
+/// <summary>Friends, visits, the park and its chests, the beauty contest, gifts, courtship, breeding and mail (jobs 28-35).</summary>
 [Collection("game")]
 public class SocialTests
 {
@@ -589,6 +589,110 @@ public class SocialTests
             GiftUI.Unact();
             NewsUI.Unact();
             GoHome();
+        }
+    }
+
+    [Fact]
+    public void BreedingTheCoupleGivesAPuppyAdoptedAtItsBirth()
+    {
+        GameServer.Player dana = game.User("10003");
+        GameServer.Relation couple = game.Server.World.Rel("10003", 5, "10000", 3, false);
+        int bones = dana.Rmb;
+        AccountTests.SwitchTo("dana@example.com", "dana123", "10003");
+        try
+        {
+            ClearScreen();
+            // The relations' news: the row of Mocha and doudou's Wangcai, a couple; its detail button asks to breed
+            // (10121), whose ok opens the couple's breeding page at its rate.
+            Tap("picGiftSend");
+            GameFixture.Until(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_INTER) && NewsUI.i.itemList.Any(n => n.fromUserId == "10000"), "her relations");
+            Tap(NewsUI.i.itemList.First(n => n.fromUserId == "10000").headTt);
+            Tap("txtBtnDetail");
+            GameFixture.Until(() => MsgConfirmUI.i.IsAct, "the question to breed");
+            Tap("okTt");
+            GameFixture.Until(() => BabyUI.IsOpen && Field<int>(BabyUI.i, "type") == BabyUI.TYPE_4_REQ
+                && Field<GUIText>(BabyUI.i, "txtRate").text == LocalLang.BabyConst.TXT_RATE + "90%", "the breeding page");
+            // Its rate button raises the rate by ten for a bone (inter/106); its ok breeds (inter/103): at 100% Mocha carries.
+            Tap("babyRate");
+            GameFixture.Until(() => Field<GUIText>(BabyUI.i, "txtRate").text == LocalLang.BabyConst.TXT_RATE + "100%", "inter/106 answered");
+            Assert.Equal(bones - 1, dana.Rmb);
+            Tap("babyOk");
+            GameFixture.Until(() => Alerting("10127", "Mocha"), "Mocha carrying");
+            Tap("btnTopClose");
+            Tap("picBtnClose");
+            GameData mocha = DataFactory.GetMyGameData(5);
+            Assert.Equal(4320, mocha.babyTime);
+
+            // Three days on (the server's conception and the dog's last count set back), the puppy is born: the birth button
+            // over Mocha and its question's ok; the breeding page waits for inter/104, which shows the puppy; ok adopts it.
+            GameServer.Baby puppy;
+            lock (game.Server.World)
+            {
+                puppy = game.Server.World.Babies.Single(b => b.Di == 5 && b.State == 1);
+                puppy.At = puppy.At.AddMinutes(-GameServer.World.CARRY_MINUTES);
+            }
+            Ago<BaseDogScript>(DogMgr.i.GetDogScript(mocha.key), "preChkBaby", 4320);
+            GameFixture.Until(() => Showing("r_b_born"), "the birth button");
+            Tap("r_b_born");
+            GameFixture.Until(() => Alerting("10128"), "the birth's question");
+            Tap("okTt");
+            GameFixture.Until(() => BabyUI.IsOpen && Field<int>(BabyUI.i, "type") == BabyUI.TYPE_6_BABY_DATA, "inter/104 answered");
+            Assert.EndsWith("Mocha", Field<GUIText>(BabyUI.i, "txtDes").text);
+            Tap("babyOk");
+            GameFixture.Until(() => Alerting("10137"), "baby/4 answered");
+            lock (game.Server.World)
+            {
+                Assert.Equal(2, puppy.State);
+                Assert.Equal(new[] { "10003_5", "10000_3" }, dana.Dogs.Last().Parents);
+            }
+            Tap("btnTopClose");
+        }
+        finally
+        {
+            lock (game.Server.World)
+            {
+                game.Server.World.Babies.RemoveAll(b => b.Di == 5);
+                dana.Dogs.RemoveAll(d => d.Parents.Contains("10003_5"));
+                (couple.Baby, couple.Rate, couple.Xc) = (4, 90, 0);
+                dana.Rmb = bones;
+            }
+            BabyUI.Unact();
+            NewsUI.Unact();
+            AccountTests.SwitchTo("alice@example.com", "alice123", "10001");
+        }
+    }
+
+    [Fact]
+    public void TheLittersPuppyShowsAtBobsLoginAndIsAdopted()
+    {
+        GameServer.Player bob = game.User(Bob);
+        GameServer.Baby puppy = game.Server.World.Babies.Single(b => b.U == Bob);
+        AccountTests.SwitchTo("bob@example.com", "bob123", Bob);
+        try
+        {
+            // His user data lists Coco's puppy, born and not adopted: its page opens as he enters, under the ad the game
+            // opens then (closed first); ok adopts it (baby/4).
+            GameFixture.Until(() => BabyUI.IsOpen && Field<int>(BabyUI.i, "type") == BabyUI.TYPE_5_HAVE_BABY && AdUi.IsOpen, "the puppy's page and the ad");
+            Tap("m_btnCloseText");
+            Assert.EndsWith("Coco", Field<GUIText>(BabyUI.i, "txtDes").text);
+            Tap("babyOk");
+            GameFixture.Until(() => Alerting("10137"), "baby/4 answered");
+            lock (game.Server.World)
+            {
+                Assert.Equal(2, puppy.State);
+                Assert.Equal(new[] { "10002_2", "10000_3" }, bob.Dogs.Last().Parents);
+            }
+            Tap("btnTopClose");
+        }
+        finally
+        {
+            lock (game.Server.World)
+            {
+                puppy.State = 1;
+                bob.Dogs.RemoveAll(d => d.Parents.Contains("10002_2"));
+            }
+            BabyUI.Unact();
+            AccountTests.SwitchTo("alice@example.com", "alice123", "10001");
         }
     }
 
