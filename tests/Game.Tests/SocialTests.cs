@@ -592,6 +592,20 @@ public class SocialTests
         }
     }
 
+    /// <summary>The puppy's page names its mother; its ok adopts it (baby/4): the owner has a new dog of the two parents.</summary>
+    void Adopt(GameServer.Baby puppy, GameServer.Player owner, string mother, params string[] parents)
+    {
+        Assert.EndsWith(mother, Field<GUIText>(BabyUI.i, "txtDes").text);
+        Tap("babyOk");
+        GameFixture.Until(() => Alerting("10137"), "baby/4 answered");
+        lock (game.Server.World)
+        {
+            Assert.Equal(2, puppy.State);
+            Assert.Equal(parents, owner.Dogs.Last().Parents);
+        }
+        Tap("btnTopClose");
+    }
+
     [Fact]
     public void BreedingTheCoupleGivesAPuppyAdoptedAtItsBirth()
     {
@@ -637,15 +651,7 @@ public class SocialTests
             GameFixture.Until(() => Alerting("10128"), "the birth's question");
             Tap("okTt");
             GameFixture.Until(() => BabyUI.IsOpen && Field<int>(BabyUI.i, "type") == BabyUI.TYPE_6_BABY_DATA, "inter/104 answered");
-            Assert.EndsWith("Mocha", Field<GUIText>(BabyUI.i, "txtDes").text);
-            Tap("babyOk");
-            GameFixture.Until(() => Alerting("10137"), "baby/4 answered");
-            lock (game.Server.World)
-            {
-                Assert.Equal(2, puppy.State);
-                Assert.Equal(new[] { "10003_5", "10000_3" }, dana.Dogs.Last().Parents);
-            }
-            Tap("btnTopClose");
+            Adopt(puppy, dana, "Mocha", "10003_5", "10000_3");
         }
         finally
         {
@@ -674,15 +680,7 @@ public class SocialTests
             // opens then (closed first); ok adopts it (baby/4).
             GameFixture.Until(() => BabyUI.IsOpen && Field<int>(BabyUI.i, "type") == BabyUI.TYPE_5_HAVE_BABY && AdUi.IsOpen, "the puppy's page and the ad");
             Tap("m_btnCloseText");
-            Assert.EndsWith("Coco", Field<GUIText>(BabyUI.i, "txtDes").text);
-            Tap("babyOk");
-            GameFixture.Until(() => Alerting("10137"), "baby/4 answered");
-            lock (game.Server.World)
-            {
-                Assert.Equal(2, puppy.State);
-                Assert.Equal(new[] { "10002_2", "10000_3" }, bob.Dogs.Last().Parents);
-            }
-            Tap("btnTopClose");
+            Adopt(puppy, bob, "Coco", "10002_2", "10000_3");
         }
         finally
         {
