@@ -194,7 +194,16 @@ public class DogCareTests
     [Fact]
     public void StrokingTheDogCheersItAndTheServerKeepsTheJoy()
     {
+        // The dog's due need tick run first: one that came due in the hold would wait for its end (a stroked dog is busy) and
+        // take a point of joy before the count.
+        BaseDogScript dog = DogMgr.i.GetDogScript(Dog.name);
+        System.DateTime due = System.DateTime.Now;
+        TickDue();
+        Until(() => (System.DateTime)typeof(BaseDogScript).GetField("lastUpdateTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .GetValue(dog) >= due, "the dog's need tick");
+        // The dog called and standing: not in its sick bed or being dressed, where a held touch strokes nothing.
         CallDog();
+        Until(() => State == "stand", "the dog standing");
         WellKept();
         game.Alice.Dog(1).Joy = Data.Joyful = Data.MaxJoyful - 50;
         // A touch held on the head, once nothing on the screen covers it (the dog's panel, which an earlier tap on it
