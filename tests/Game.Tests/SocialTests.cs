@@ -573,10 +573,8 @@ public class SocialTests
             GameFixture.Until(() => { lock (game.Server.World) return !game.Alice.Mails.Any(n => n.From == Bob); }, "em/3 on the server");
             // Read now: the house's next look at the box (on coming in) finds nothing unread, so the light stays off.
             Tap("picBtnClose");
-            Tap("yardTt");
-            GameFixture.Until(() => Global.i.loc == Locale.Yard, "the yard");
-            Tap("yardTt");
-            GameFixture.Until(() => Global.i.loc == Locale.Room, "her room");
+            GoTo(Locale.Yard);
+            GoTo(Locale.Room);
             GameFixture.Until(() => !Field<bool>(EmailMng.i, "hasNewEmail"), "em/1 answered again");
         }
         finally
@@ -645,7 +643,7 @@ public class SocialTests
                 puppy = game.Server.World.Babies.Single(b => b.Di == 5 && b.State == 1);
                 puppy.At = puppy.At.AddMinutes(-GameServer.World.CARRY_MINUTES);
             }
-            Ago<BaseDogScript>(DogMgr.i.GetDogScript(mocha.key), "preChkBaby", 4320);
+            Ago<BaseDogScript>(DogMgr.i.GetDogScript(mocha.key), "preChkBaby", GameServer.World.CARRY_MINUTES);
             GameFixture.Until(() => Showing("r_b_born"), "the birth button");
             Tap("r_b_born");
             GameFixture.Until(() => Alerting("10128"), "the birth's question");
