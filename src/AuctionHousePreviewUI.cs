@@ -376,7 +376,7 @@ public class AuctionHousePreviewUI : MonoBehaviour
             if (table != null)
             {
                 AuctionHouseItemData data = AuctionHouseMgr.Parse(table);
-                m_data.Copy(data);
+                if (m_data != null) m_data.Copy(data);
                 AuctionHouseScene.i.FreshItem(data);
             }
         }
