@@ -72,6 +72,10 @@ public class AuctionHouseShowInfo : MonoBehaviour
 
         // A late reply for a slot no longer shown is ignored, so a slow download never overwrites
         // the newer owner's avatar.
+        if (data == null)
+        {
+            return;
+        }
         if (userId != data.strOwnerUserId)
         {
             Debug.LogError("[AuctionHouseShowInfo.GetImgBack] Callback texture回来的不是当前的 userId: " + userId + ", data.strOwnerUserId:" + data.strOwnerUserId);
