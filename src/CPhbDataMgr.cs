@@ -101,8 +101,15 @@ public class CPhbDataMgr : AbstractBaseAction
 
     private void SetBeautyData(BeautyPHBItem item)
     {
-        // Dictionary.Add throws if the same user ID arrives twice, such as when page 0 is fetched
-        // again without clearing the stored data.
+        // A user ID that arrives again, such as a contestant who moved across a page boundary
+        // between two page requests, replaces the stored entry in both the dictionary and the list.
+        BeautyPHBItem old;
+        if (m_pDicData.TryGetValue(item.m_strUserID, out old))
+        {
+            m_pDicData[item.m_strUserID] = item;
+            m_pListData[m_pListData.IndexOf(old)] = item;
+            return;
+        }
         m_pDicData.Add(item.m_strUserID, item);
         m_pListData.Add(item);
     }
@@ -118,8 +125,7 @@ public class CPhbDataMgr : AbstractBaseAction
     public void OpenBeautyPHBUI()
     {
         // While a request is flagged the screen opens on cached data without sending again;
-        // m_bRequested is never cleared in this class, so after the first request this branch is
-        // not entered again.
+        // m_bRequested is cleared when the beauty board reply arrives.
         if (!m_bRequested)          //不是在请求数据，可以重新请求
         {
             //是否在过期时间外
@@ -202,6 +208,7 @@ public class CPhbDataMgr : AbstractBaseAction
     private void DoRecvBeautyPHBData(JSONObject jo)
     {
         Debug.Log("reveive beauty phb data");
+        m_bRequested = false;
         string rp = jo.GetSend<string>("p");                //请求页码
         int phbType = CommonUtils.ParseInt(rp);
         ArrayList hlstphb = jo.GetRecd<ArrayList>("dphb");           //取出phb排行榜
@@ -267,6 +274,7 @@ public class CPhbDataMgr : AbstractBaseAction
         // board type comes from the sent "cmd" as nCmd.
         int nType = CommonUtils.ParseInt(rp);
         int nCmd = CommonUtils.ParseInt(cmd);
+        reqDataArr[nCmd] = false;
 
         ArrayList hlstphb = jo.GetRecd<ArrayList>("dphb");           //取出phb排行榜
         Hashtable recv = null;
