@@ -118,6 +118,9 @@ public class CPhbUI : BaseUI
 	public static void Open(int nType, int nPage, params object[] param)
 	{
 		Debug.Log("open enter");
+		// Start builds the screen for one kind of list only, so a screen left from the other kind
+		// is closed and loaded anew.
+		if (i != null && m_nCurType != curTypePHB) Close();
 		m_nCurType = curTypePHB;
         if (i == null)
         {
@@ -147,6 +150,7 @@ public class CPhbUI : BaseUI
 	/// </summary>
 	public static void OpenBeautyPHB(int nPage, params object[] param)
 	{
+		if (i != null && m_nCurType != curTypeBTY) Close();
 		m_nCurType = curTypeBTY;
 		if(i == null)
 		{

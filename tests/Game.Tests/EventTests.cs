@@ -111,8 +111,27 @@ public class EventTests
         }
         // The family tab lists the families: the seeded one, with its head.
         Assert.Equal(("Pawprints", "Bob"), (CPhbDataMgr.i[4][0].fname, CPhbDataMgr.i[4][0].userNickname));
+        // Bob's row on the popularity tab (the top row lies under the list's head), its visit: his house (the charts
+        // hidden, not closed).
+        Tap("ImgtbRenqi");
+        GameFixture.Until(() => CPhbUI.nCurDataType == 2, "the popularity ranking");
+        Tap(CPhbUI.i.itemList.First(r => r.fromUserId == "10002").bgTexture);
+        TapShown("dragParent/m_btnVisitText");
+        GameFixture.Until(() => !Global.i.IsMyRoom && DataFactory.VisitUserId == "10002" && Global.i.loc == Locale.Room && !DarkUi.i.isAct, "bob's house");
+        // From there the park's beauty contest and its board: its title and its rows, bob's Coco the seeded contestant.
+        TapShown("parkTt");
+        GameFixture.Until(() => Global.i.loc == Locale.Park && !DarkUi.i.isAct, "the park");
+        if (!Showing("butyTt"))
+            TapShown("picMenuParkOpen");
+        TapShown("butyTt");
+        GameFixture.Until(() => Global.i.loc == Locale.Buty && !DarkUi.i.isAct, "the beauty contest");
+        TapShown("picCharts");
+        GameFixture.Until(() => CPhbUI.IsOpen && Player.Program.Show().Contains(LocalLang.BeautyPHBConst.TITLE)
+            && CPhbUI.i.m_pitemList.Any(r => r.fromUserId == "10002" && r.msgNameText.text == "Bob"), "the contest's board");
         Tap("ImgbtnCloseNormal");
         GameFixture.Until(() => !CPhbUI.IsOpen, "the ranking closed");
+        TapShown("parkTt");
+        GameFixture.Until(() => Global.i.loc == Locale.Park && !DarkUi.i.isAct, "the park");
         Home();
     }
 
