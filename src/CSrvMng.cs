@@ -175,6 +175,7 @@ public class CSrvMng
 						Hashtable tpdata = CacheMng.i.GetVal<Hashtable> ("td", "t_p_i");
 						if (tpdata == null) {
 							tpdata = new Hashtable ();
+							tpdata [id] = gridState;
 						} else {
 							if (tpdata.ContainsKey (id)) {
 								ArrayList tempPriceId = tpdata [id] as ArrayList;
