@@ -203,10 +203,10 @@ public class ChildrenActivityMgr
             ChildrenActivityUI.i.ShowRegisterEnd();
             return;
         }
-        // Day index of the next check-in, counted from registerStartTime. Mathf.CeilToInt rounds a
-        // partial day up, and the +1 makes it 1-based. Example: 2.3 days after the start gives
-        // ceil(2.3)+1 = 4.
-        int next_register_days = Mathf.CeilToInt((float)(BaseData.nowServerDateTime - registerStartTime).TotalDays) + 1;
+        // Day index of the next check-in, counted from registerStartTime. Mathf.FloorToInt drops a
+        // partial day, and the +1 makes it 1-based. Example: 2.3 days after the start gives
+        // floor(2.3)+1 = 3.
+        int next_register_days = Mathf.FloorToInt((float)(BaseData.nowServerDateTime - registerStartTime).TotalDays) + 1;
         bool isGetedToday = false;
         // The flag is set only when the server date (year, then month, then day) is later than the
         // last check-in date. Time of day is ignored, so two check-ins on one date leave it false.
