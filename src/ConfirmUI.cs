@@ -258,8 +258,10 @@ public class ConfirmUi : MouseUi {
     public override void MouseUp(GUIElement guiE, Vector3 posi) {
         if (guiE == close || guiE == m_btnCloseText) {
             close.texture = closeTt;
+            CancelFunction cc = CcFunc;
+            object ccP = ccParam;
             isAct = false;
-            if (CcFunc != null) CcFunc(ccParam);
+            if (cc != null) cc(ccP);
         }
         else if (guiE == buy || guiE == m_btnBuyText) {
             switch (type) {
