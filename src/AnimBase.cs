@@ -31,7 +31,7 @@ public class AnimBase
 				}
 				else
 				{
-					data.Speed = float.Parse(speed);
+					data.Speed = float.Parse(speed, System.Globalization.CultureInfo.InvariantCulture);
 				}
 				animBaseDict[data.Name] = data;
 			}

@@ -783,7 +783,7 @@ public class Constants {
                         break;
 
                     case "renew_per":
-                        renewPer = float.Parse(val);
+                        renewPer = float.Parse(val, System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     
                     case "sale_game_price":
@@ -811,11 +811,11 @@ public class Constants {
                         break;
                         
                     case "notice_scale_font_22":
-                        noticeScaleF22 = float.Parse(val);
+                        noticeScaleF22 = float.Parse(val, System.Globalization.CultureInfo.InvariantCulture);
                         break;
                         
                     case "notice_scale_font_16":
-                        noticeScaleF16 = float.Parse(val);
+                        noticeScaleF16 = float.Parse(val, System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     
                     case "login_id_pw_max_len":

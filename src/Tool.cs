@@ -1804,15 +1804,15 @@ public static class Tool {
                         t2 = Int32.Parse(str);
                     }
                     else if (t is float) {
-                        t2 = Single.Parse(str);
+                        t2 = Single.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (t is bool) {
                         // Only "1" is true; "true" and every other value are false.
                         t2 = str == "1";
                     }
                     else if (t is DateTime) {
-                        // Int32.Parse, Single.Parse and DateTime.Parse use the current culture, so
-                        // decimal separators and date formats depend on the device locale.
+                        // Int32.Parse and DateTime.Parse use the current culture, so date formats
+                        // depend on the device locale.
                         t2 = DateTime.Parse(str);
                     }
                 }

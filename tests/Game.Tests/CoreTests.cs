@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -130,11 +131,25 @@ public class CoreTests
     }
 
     // Issue 10: the packaged tables, parsed by the game's own parsers at the start (PostParseXml) and again here
-    // (PreParseXml), hold what the jobs use.
+    // (PreParseXml, and the anim table), hold what the jobs use; their decimals read the same where a comma is the
+    // decimal point.
     [Fact]
     public void TablesHoldWhatTheJobsUse()
     {
-        LoadMgr.i.PreParseXml();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+            LoadMgr.i.PreParseXml();
+            AnimBase.xml = Store.i.GetRes<string>("xml/anim_base");
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal((0.8f, 1.1f, 0.8f), (Constants.renewPer, Constants.noticeScaleF22, Constants.noticeScaleF16));
+        Assert.Equal(1.5f, Constants.DOG_SUB_VAL_PER_MIN[3]);
+        Assert.Equal(0.6f, AnimBase.GetAnimBaseData("sad_walk").Speed);
         Assert.False(string.IsNullOrEmpty(LocalLang.UITxtConst.BTNMUSIC));
         Assert.StartsWith("http://127.0.0.1:", UrlMgr.server);
         Assert.NotNull(ResInfoMgr.i.GetPic("Scene/UiRes/Opt/faq"));
