@@ -223,5 +223,6 @@ public class DarkUi : MonoBehaviour {
         isWait = true;
         cntVal = 3;
         dark.texture = darkTt;
+        Tool.ActComp(true, wait);
     }
 }
