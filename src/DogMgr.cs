@@ -1023,7 +1023,11 @@ public class DogMgr
         }
         // A lick needs 60 seconds since the last attempt and a 50% roll. A failed roll also
         // restarts the 60-second wait.
-        if (Time.time - lickTime < 60f || CommonUtils.GetRandomInt(1000) < 500)
+        if (Time.time - lickTime < 60f)
+        {
+            return false;
+        }
+        if (CommonUtils.GetRandomInt(1000) < 500)
         {
             lickTime = Time.time;
             return false;
