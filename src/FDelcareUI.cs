@@ -89,6 +89,9 @@ public class FDelcareUI : MonoBehaviour
 	{
 		state = false;
 		txt_btn.text = LocalLang.PUBLISH;
+		// What was typed before, for the other type or left unpublished, is cleared; the input
+		// shows the wrapped saved text only when there is some.
+		yx_input.text = string.Empty;
 		if(type == 0)
 		{
 			txt_title.text = LocalLang.FAMILY_DECLARATION;
@@ -100,8 +103,6 @@ public class FDelcareUI : MonoBehaviour
 			{
 				txt_content.text = Tool.BreakLine(FamilyMgr.i.self_familyInfo.f_declare,LINENUM);
 				
-				// The input is seeded with the wrapped text only when saved text exists. When it
-				// is empty, the input keeps whatever it held before.
 				yx_input.mDefaultText = string.Empty;
 				yx_input.labelText = txt_content.text;
 			}

@@ -222,6 +222,14 @@ public class FamilyNewsTests
             Answer("m_btn");
             Tap("t_DelcareUI/btn_close");
 
+            // The bulletin, in the same panel, published with nothing typed: it stays empty.
+            Tap("btn_gonggao");
+            Tap("t_DelcareUI/btn_ok");
+            Answer("m_btn");
+            Assert.Equal("", f.Bulletin);
+            Assert.Equal("", FamilyMgr.i.self_familyInfo.f_bulletin);
+            Tap("t_DelcareUI/btn_close");
+
             // Handing over to someone outside the family is refused.
             Tap("btn_zhuanrang");
             Type("t_AssignUI/yx_input", "10002");
