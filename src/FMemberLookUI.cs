@@ -68,6 +68,7 @@ public class FMemberLookUI : MonoBehaviour {
 	public void FreshUI()
 	{
 		currentPage = 1;
+		selected = null;
 		int _mod = FamilyMembersMgr.i.officialSize%OnePageSize;
 		// Ceiling division: 13 officials gives 13%6=1, so 13/6+1 = 3 pages; 12 gives 2.
 		pageSize = (_mod == 0)? FamilyMembersMgr.i.officialSize/OnePageSize : FamilyMembersMgr.i.officialSize/OnePageSize + 1;
