@@ -74,6 +74,7 @@ public class FPLItemEvent : MonoBehaviour
 			else
 			{
 				FamilyPostMgr.i.postAuthoryDic[data.postId].postName = yx_input.text;
+				txt_name.text = yx_input.text;
 			}
 		}
 		
