@@ -158,7 +158,7 @@ public class FStorageItemEvent : MonoBehaviour
                 if (DataFactory.MyUserData.OnlyOneFloor)
                 {
                     StorageMgr.i.fDogListDic[1].Add(data);
-                    StorageMgr.i.storageDic[data.store].Add(data);
+                    StorageMgr.i.storageDic[200].Add(data);
                     //一层都没有开放
                     TipDlg.i.AlertMsg(LocalLang.CommConst.STR_PROMPT, LocalLang.FLOOR_1_FULL, LocalLang.OK);
                     return;
