@@ -147,9 +147,10 @@ public class FamilyListAction : AbstractBaseAction {
 				}
 				break;
 			case "10":
-				// The store capacity under key 200 is not recomputed here, so it keeps the old
-				// storage level until the guild data reloads.
+				// The store capacity under key 200 is recomputed from the new storage level.
 				FamilyMgr.i.self_familyInfo.f_storage_lv++;
+				StorageMgr.i.storageMaxDogs[200] = 
+                    StorageMgr.i.fStorageMaxDogs[FamilyMgr.i.self_familyInfo.f_storage_lv];
 				System.Collections.Hashtable hashtable10 = json.GetRecd<System.Collections.Hashtable>("familyListData");
 				int money10 = CommonUtils.GetVal<int>(hashtable10, "money");
 				FamilyMgr.i.self_familyInfo.f_money = money10;
