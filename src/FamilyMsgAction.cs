@@ -28,9 +28,8 @@ public class FamilyMsgAction : AbstractBaseAction {
 						FMainPageMgr.i.gmtCreateDic[type] = info.time;
 					}
 				}
-				// Checks the total cached count rather than this page's size, so the list ends
-				// only while fewer than 20 are cached in all.
-				if (FMainPageMgr.i.dataDic[type].Count < 20){
+				// Checks this page's size, so the list ends when a page brings fewer than 20.
+				if (list.Count < 20){
 					FMainPageMgr.i.endDic[type] = true;
 				}
 				if (FMainPageUI.i.isAct && type == FMainPageMgr.i.type){
