@@ -60,12 +60,12 @@ public class FingerManager : MonoBehaviour
         {
             Touch touch = Input.touches[i];
 
-            // Any touch over an NGUI element stops processing of this touch and of every later
-            // touch in this frame.
+            // Any touch over an NGUI element is skipped; later touches in this frame are still
+            // processed.
             if(UICamera.Raycast(touch.position, ref hit))
             {
                 Debug.Log("OnClick NGUI Element");
-                return;
+                continue;
             }
 
             if (touch.phase == TouchPhase.Began)
