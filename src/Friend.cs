@@ -172,6 +172,8 @@ public class Friend : MouseGo {
 				NGUITools.SetActive(currUnit.gameObject, true);
 				NGUITools.SetActive(m_blacklistUnit.gameObject, false);
 				nbUnit = Tool.Inst(currUnit);
+				Tool.CompLocalX(nbUnit, unitH);
+				nbUnit.UpdType(NbType.None);
 				m_textVisit.text = LocalLang.UITxtConst.BTNVISIT;
 				iUpdFrd();
 				break;
@@ -181,6 +183,8 @@ public class Friend : MouseGo {
 				NGUITools.SetActive(currUnit.gameObject, false);
 				NGUITools.SetActive(m_blacklistUnit.gameObject, true);
 				nbUnit = Tool.Inst(m_blacklistUnit);
+				Tool.CompLocalX(nbUnit, unitH);
+				nbUnit.UpdType(NbType.None);
 				m_textVisit.text = LocalLang.UITxtConst.BTNDELETE;
 				UpdateBlackList();
 				break;
@@ -617,11 +621,11 @@ public class Friend : MouseGo {
 					break;
 			}
 		}
-		else if(tf == m_friendBtn || tf == m_friendBtnTxt)
+		else if(tf == m_friendBtn || tf == m_friendBtnTxt.transform)
 		{
 			SetShowType(FRIEND_LIST);
 		}
-		else if(tf == m_blacklistBtn || tf == m_blacklistBtnTxt)
+		else if(tf == m_blacklistBtn || tf == m_blacklistBtnTxt.transform)
 		{
 			SetShowType(BLACK_LIST);
 		}
@@ -678,6 +682,7 @@ public class Friend : MouseGo {
 				// The neighbour now covers more than half the view, so it becomes the current unit
 				// and the old one goes on the Next side.
 				if (dx < halfH) {
+					frds = nbUnit;
 					SwapUnit(NbType.Next);
 					continue;
 				}
@@ -690,6 +695,7 @@ public class Friend : MouseGo {
 					nbUnit.UpdCell(frds.maxIdx + 1);
 				}
 				if (dx > -halfH) {
+					frds = nbUnit;
 					SwapUnit(NbType.Prev);
 					continue;
 				}
