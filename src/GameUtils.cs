@@ -808,7 +808,7 @@ public class GameUtils
             if (Native.i.myPlat == MyPlat.WEB_QQ)
             {
                 DownLoadData data = new DownLoadData();
-                data.param = param;
+                data.param = new object[] {imgData, Callback, param};
                 data.imgData = imgData;
                 HTTPBase.DownloadFileThread(imgData.HeadUrl, string.Empty, DownCallBack, data);
             }
