@@ -246,7 +246,9 @@ public class HeadImgManager {
 
                 // Queued before loading so LoadHeadImgEnd can apply the texture to every requester
                 // of this type.
-                paramArr[from].Add(param);
+                if (data.HeadTt == null) {
+                    paramArr[from].Add(param);
+                }
                 
                 break;
             default:
