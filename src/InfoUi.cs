@@ -709,16 +709,13 @@ public class InfoUi : BaseUI
 	}
 	
 	public void UpdBar(int idx, float per){
-		// Bar values are recorded only while the props page is the current tab; on other tabs
-		// changes are dropped and caught up on the next UpdateBar.
-		if(nowType != 0){
-			return;
-		}
+		// Bar values are always recorded; they are drawn only while the props page is the
+		// current tab, and other tabs pick them up when the props page is shown.
 		if(barPers[idx] == per){
 			return;
 		}
 		barPers[idx] = per;
-		if(isExt)
+		if(isExt && nowType == TYPE_PROP)
 			ActBar();
 	}
 	
