@@ -89,7 +89,7 @@ public class InterAction : AbstractBaseAction
                         DataFactory.GetData<UserData>(baby.tUserId).GetGameData(baby.tDogId).babyTime = 4321;
                         if (!Global.i.IsMyRoom)
                         {
-                            DataFactory.GetData<UserData>(baby.tUserId).GetGameData(baby.tDogId).babyTime = 4321;
+                            DataFactory.GetData<UserData>(baby.userId).GetGameData(baby.dogId).babyTime = 4321;
                         }
                     }
                 }
