@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 using System;
+using System.Globalization;
 /// <summary>
 /// Holds every item read from coreXml, keyed by item id. desXml only rewrites name and description
 /// of items already held, so it has to arrive after coreXml.
@@ -215,10 +216,10 @@ public class ItemMgr
 		switch(args.Length)
 		{
 		case 5:
-			item.iconScale *= float.Parse(args[4]);
+			item.iconScale *= float.Parse(args[4], CultureInfo.InvariantCulture);
 			goto case 4;
 		case 4:
-			item.fbxScale *= float.Parse(args[3]);
+			item.fbxScale *= float.Parse(args[3], CultureInfo.InvariantCulture);
 			goto case 3;
 		case 3:
 			item.pngId = args[2];
