@@ -800,13 +800,9 @@ public struct LocalLang {
 			return LangMgr.GetMsgContent("STORAGE_USE_LV");
 		}
 	}
-	/// <summary>
-	/// This property reads the key "STORAGE_USE_LV", the same key STORAGE_USE_LV uses, so both
-	/// properties return identical text.
-	/// </summary>
 	public static string STORAGE_REACH_MAX{
 		get{
-			return LangMgr.GetMsgContent("STORAGE_USE_LV");
+			return LangMgr.GetMsgContent("STORAGE_REACH_MAX");
 		}
 	}
 	public static string ADOPTION_REACH_MAX{
