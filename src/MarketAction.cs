@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Handles marketplace replies; the command sent ("cmd") picks the handler, and the reply is
-/// dropped when the market screen is closed.
+/// Handles marketplace replies; the command sent ("cmd") picks the handler, and replies other than
+/// buys and withdrawals are dropped when the market screen is closed.
 /// </summary>
 public class MarketAction:AbstractBaseAction{
 	public MarketAction ()
@@ -33,9 +33,9 @@ public class MarketAction:AbstractBaseAction{
         Debug.Log("发送数据: " + json.SendDataJosn);
         Debug.Log("收到数据: " + json.RecdDataJosn);
 
-        // Every handler below touches market UI state, so nothing is applied while MarketUI is
-        // closed, including buys and withdrawals already done on the server.
-        if (MarketUI.i == null) { 
+        // Handlers touch market UI state, so nothing is applied while MarketUI is closed, except
+        // buys and withdrawals already done on the server.
+        if (MarketUI.i == null && type != "2" && type != "4") { 
             Debug.Log("MarketUI场景还没打开/已关闭");
             return;
         }
@@ -61,6 +61,11 @@ public class MarketAction:AbstractBaseAction{
             case "7":
                 this.ParseContinueAdd(json);
                 break;
+        }
+        // Lists touched by a reply applied after the screen closed are dropped, so the next
+        // opening asks the server again.
+        if (MarketUI.i == null) {
+            MarketMgr.GC();
         }
     }
 
@@ -385,6 +390,9 @@ public class MarketAction:AbstractBaseAction{
 
     private static IEnumerator FreshCurrPage(int type) {
         yield return new WaitForSeconds(0.5f);//与ui动画效果相匹配
+        if (MarketUI.i == null) {
+            yield break;
+        }
         MarketMgr.i.FreshCurrPage(type);
     }
 

@@ -78,10 +78,19 @@ public class TradeTests
         GameFixture.Until(() => MarketDetailUI.i != null && MarketDetailUI.i.gameObject.activeSelf, "the lot's detail");
         Tap("MarketDetailUI/m_btnClose");
         Tap("m_btnBuy");
-        Dialog();
+
+        // She closes the market before the buy's reply comes (the server answers once its lock is let go): the item
+        // still reaches her bag, and the market opened again shows the lots on sale.
+        lock (W)
+        {
+            Dialog();
+            Tap("MarketUI/m_btnClose");
+            GameFixture.Until(() => MarketUI.i == null, "the market closed");
+        }
         GameFixture.Until(() => GameFixture.Bag("30310001").Count > had, "the bought item in alice's bag");
         Assert.Equal(aliceGm - 50, Gm);
         Assert.Equal(bobGm + 50, Bob.Gm);
+        OpenMarket(1);
 
         // Alice lists it again for 50 coins from the listing screen; bob buys it back.
         BagItem bought = GameFixture.Bag("30310001").Last();
