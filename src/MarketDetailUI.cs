@@ -28,6 +28,9 @@ public class MarketDetailUI : MonoBehaviour
 
 	private int m_nRotState = 0;
 
+	// Registration key of the item model currently shown.
+	private string m_strItemKey;
+
 	public string commit;
 
 	#region 单体
@@ -290,6 +293,7 @@ public class MarketDetailUI : MonoBehaviour
 		m_bagItem.Log();
 
 		m_tfItem = GameUtils.AddDetailItemToScene(bagItem, m_tf3dTier, Constants.LAYER_DOG);
+		m_strItemKey = bagItem.key;
 	}
 
 	private void GenPaint(BagItem bagItem)
@@ -301,6 +305,7 @@ public class MarketDetailUI : MonoBehaviour
 		m_bagItem.Log();
 		
 		m_tfItem = PaintMgr.i.BldDetailItem(bagItem, m_tf3dTier, Constants.LAYER_DOG);
+		m_strItemKey = bagItem.key;
 	}
 	
 	#region interface
@@ -380,7 +385,7 @@ public class MarketDetailUI : MonoBehaviour
 		{
 			// Items are registered by bag key, dogs by transform name; each removal must use the
 			// matching key.
-			ItemManager.RemoveItem(m_bagItem.key);
+			ItemManager.RemoveItem(m_strItemKey);
 			GameObject.Destroy(m_tfItem.gameObject);
 		}
 		// The data is cleared even when no model exists, so Show after this needs the statics set
