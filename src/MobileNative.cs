@@ -148,7 +148,7 @@ public class MobileNative {
 	}
 	
 	public void GetFreeBone(object param) {
-		MsgConfirmUI.i.Alert(false, InviteOK, null, "10164");
+		MsgConfirmUI.i.Alert(false, InviteOK, param, null, null, "10164");
 	}
 
 	void InviteOK(object param) {
