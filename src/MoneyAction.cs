@@ -50,8 +50,8 @@ public class MoneyAction : AbstractBaseAction
             }
             ParkMgr.i.UpdIVipLv();
             ShopUi.iUpdVipLv();
-			// The key is checked on the reply but read from "upda".
-			if (json.RecdHasKey ("mp")) {
+			// The key is checked and read on "upda".
+			if (updaTt != null && updaTt.ContainsKey ("mp")) {
                 DataFactory.MyUserData.maxPower = CommonUtils.GetVal<int>(updaTt, "mp");
 			}
 		}
