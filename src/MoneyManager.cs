@@ -252,6 +252,7 @@ public class MoneyManager
             else
             {
                 jo = GameUtils.GetJSONObject("c", "2", "v", collectMoney, "n", "user");
+                HTTPBase.PostDataThread(UrlMgr.server, jo, null);
                 jo = GameUtils.GetJSONObject("c", "2", "v", collectDogMoney, "n", "dog");
             }
             HTTPBase.PostDataThread(UrlMgr.server, jo, null);
