@@ -324,7 +324,7 @@ public class NShopUI : MonoBehaviour
         int shopInitMaxNum = 19;
         int pageMaxNum = 18;
         // 总页数
-		int pageNum = listMaxNum <= ITEM_NUM ? 1 : (listMaxNum - shopInitMaxNum) / pageMaxNum + 2;
+		int pageNum = listMaxNum <= ITEM_NUM ? 1 : (listMaxNum - shopInitMaxNum - 2) / pageMaxNum + 2;
 
         switch ( type )
         {
@@ -465,7 +465,7 @@ public class NShopUI : MonoBehaviour
         int bagInitMaxNum = 19;
         int pageMaxNum = 18;
         // 总页数
-		int pageNum = listMaxNum <= ITEM_NUM ? 1 : (listMaxNum - bagInitMaxNum) / pageMaxNum + 2;
+		int pageNum = listMaxNum <= ITEM_NUM ? 1 : (listMaxNum - bagInitMaxNum - 2) / pageMaxNum + 2;
 
         switch (type)
         {
