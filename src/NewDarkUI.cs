@@ -216,5 +216,6 @@ public class NewDarkUI : MonoBehaviour {
 		isWait = true;
 		cntVal = 3; // 대기가 필요한 경우는 대기 기준으로 진행.
 		dark.texture = darkTt;
+		Tool.ActComp( true, wait );
 	}
 }
