@@ -145,7 +145,10 @@ public class NewsItem
 		string userid = data.param as string;
 		ImgData imgData = HeadImgManager.GetImgData(userid);
 		imgData.HeadTt = data.www.texture;
-		this.headTt.texture = imgData.HeadTt;
+		if (userid == this.fromUserId)
+		{
+			this.headTt.texture = imgData.HeadTt;
+		}
 	}
 
 	/// <summary>
