@@ -267,10 +267,12 @@ public class NoticeUi : MouseUi {
 
 	private void ForeverPosi( int len ){
 		float midHeight = midScaleV * len;
-		// Example: 2 lines give midHeight 56, so posiY = -320 - 28 - 50 = -398, just below the
-		// bottom edge.
-		float posiY = -320f -  midHeight/2 - topV ;
+		// Example: 2 lines give midHeight 56, so posiY = -320 + 28 + 32 = -260, the open position
+		// above the bottom edge.
+		float posiY = -320f +  midHeight/2 + btmV ;
 		NGUITools.NGuiEV( trans_panel, posiY );
+
+		maxH = topV + midHeight + btmV;
 
 		InitPosition( midHeight );
 
