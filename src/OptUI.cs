@@ -182,10 +182,10 @@ public class OptUI : BaseUI{
 		Tool.GuiEHV(btnClose,xCtr+picBgInfo.h-picCloseInfo.h-6,uY+picBgTopInfo.v-picCloseInfo.v+6);
 
 		// Only elements that were actually built are passed in, because the 91 and OPPO layouts
-		// have no About or FAQ.
+		// have no About.
 		if(SwithPlat.Is91Plat() || SwithPlat.IsOPPO())
 		{
-			Tool.DepthComp(9000,bgTop,bg,bgBtm,btnMusic,m_btnMusucText,btnEffect,m_btnSoundText,btnLogout,m_btnLogoutText,guiPlatCenter,btnClose);
+			Tool.DepthComp(9000,bgTop,bg,bgBtm,btnMusic,m_btnMusucText,btnEffect,m_btnSoundText,btnLogout,m_btnLogoutText,btnFaq,m_btnFaqText,guiPlatCenter,btnClose);
 		}else
 		{
 			//设置深度
