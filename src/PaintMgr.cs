@@ -951,10 +951,12 @@ public class PaintMgr {
             {
                 PaintUi.Unact();
             }
+            Transform prevTf = tarTf;
+            BagItem prevItem = tarItem;
             Transform tf = GetTf(item.key);
             SetTar(tf, item);
             DelTar();
-            SetTar(null, null);
+            if (item == prevItem) SetTar(null, null); else SetTar(prevTf, prevItem);
         }
         else if (HasOData(item.sub, item.m_nFloor)) {
             DelOData(item.sub, item.m_nFloor);
