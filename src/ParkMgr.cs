@@ -887,6 +887,7 @@ public class ParkMgr : AbstractBaseAction {
                 // The age is measured in minutes, while InitNb compares against the same constant
                 // in Time.time seconds.
                 if (DateTime.Now.Subtract(dt).TotalMinutes < Constants.nbUpdTime) {
+                    jo.Add("nt", type);
                     DoNb(jo);
                     return;
                 }
@@ -908,6 +909,7 @@ public class ParkMgr : AbstractBaseAction {
             if (jo != null && jo.SendHasKey("g_m")) {
                 DateTime dt = jo.GetSend<DateTime>("g_m");
                 if (DateTime.Now.Subtract(dt).TotalMinutes < Constants.pyUpdTime) {
+                    jo.Add("nt", type);
                     DoPy(jo);
                     return;
                 }
