@@ -216,6 +216,10 @@ public class ParkUnit : MonoBehaviour
             }           
             r.name = Constants.ZERO_STR;
             Tool.ActComp(false,r.msgBox);
+            r.renderer.material.mainTexture = roomDftTt;
+            winBs[i].renderer.material.mainTexture = Global.i.isDay ? winDftTt : winDftTtN;
+            Tool.ActComp(false,winTs[i]);
+            nums[i].text = string.Empty;
         }       
 
         DressLamp();
