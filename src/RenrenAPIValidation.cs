@@ -20,9 +20,9 @@ public class RenrenAPIValidation
 	public string GetAccessToken(){
 		string accessToken = string.Empty;
 		try{
-            if(!validationDict.ContainsKey("accessToken"))
+            if(!validationDict.ContainsKey(ACCESS_TOKEN))
                 { return accessToken;}
-			accessToken = validationDict["accessToken"];
+			accessToken = validationDict[ACCESS_TOKEN];
 		}catch{
 			accessToken = string.Empty;
 		}
