@@ -61,7 +61,7 @@ public class ResourceData
                 key = "battle/Particle/" + id;
                 break;
             case ResourceType.level://boss场景
-                key = "level/";
+                key = "level/" + id;
                 break;
             default:
                 return type.ToString() + "/" + id;
