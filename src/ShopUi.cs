@@ -1045,7 +1045,7 @@ public class ShopUi : MouseUi {
             Tool.GuiEDeltaH(currGuiVIPArr[i], itemX);
         }
 
-        bool isPrev = Tool.CompX(currBg1) < itemUiH;
+        bool isPrev = Tool.CompX(currBg1) > itemUiH;
         LayoutNb(isPrev ? NbType.Prev : NbType.Next);
         // isSwap is set by a released drag or a button press. The page only changes once the
         // neighbour page crosses the same threshold MouseUp used.
