@@ -575,7 +575,7 @@ public class SportOutUi : MouseUi
         {
             // Checks run in order: balance, minimum wager, chosen racer, full roster; the first
             // failure shows a notice and stops the start.
-            if (cost > DataFactory.MyUserData.gameMoney)
+            if (cost > (isBetCoin ? DataFactory.MyUserData.gameMoney : DataFactory.MyUserData.rmbMoney))
             {
                 GameUtils.AlertMoney();
                 return;

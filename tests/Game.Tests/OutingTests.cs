@@ -62,6 +62,41 @@ public class OutingTests
     }
 
     [Fact]
+    public void BoneWagerAboveTheBonesIsRefused()
+    {
+        SocialTests.OpenPark(Locale.Park);
+        int coins = Me.gameMoney, bones = Me.rmbMoney;
+        try
+        {
+            // The park menu's sport button, as in the match.
+            SocialTests.ParkMenu("picSport");
+            Until(() => Sport.i != null && Global.i.loc == Locale.Sport && SportOutUi.i.isExt, "the sport menu");
+
+            // A bet in bones: the hundreds' spinner raises the wager above her bones (though not her coins), a card is picked.
+            Tap("betTt");
+            Assert.Equal(SportMode.Bet, Sport.i.mode);
+            Tap("betBoneOnTt");
+            Assert.False(SportOutUi.i.isBetCoin);
+            Tap(SportOutUi.i.betUps[2]);
+            Assert.InRange(SportOutUi.i.cost, bones + 1, coins);
+            Tap(SportOutUi.i.cards[0]);
+            Assert.NotEqual(string.Empty, SportOutUi.i.slct.name);
+
+            // Go: the money alert instead of the start question, and no race.
+            Tap("goOffTt");
+            Until(() => MsgConfirmUI.i.IsAct, "an alert");
+            Assert.True(Alerting("10011"), "the money alert");
+            Assert.False(Sport.iIsRun);
+            Tap("btnTopClose");
+        }
+        finally
+        {
+            SocialTests.GoHome();
+        }
+        Assert.Equal((coins, bones), (Me.gameMoney, Me.rmbMoney));
+    }
+
+    [Fact]
     public void BalloonPlacedRisesAndIsPackedAgain()
     {
         ClearScreen();
