@@ -194,6 +194,11 @@ public class StorageUI : MonoBehaviour
 
             //等级限额
             int ca3 = StorageMgr.i.storageDic[1].Count + StorageMgr.i.storageDic[2].Count + DataFactory.MyUserData.careDogDict.Count - DataFactory.MyUserData.liveDogCnt;
+            if (ca1 > 0 || ca2 > 0 || ca3 > 0)
+            {
+                TipDlg.i.AlertMsg(LocalLang.CommConst.STR_PROMPT, LocalLang.CARRY_OVERFLOW, LocalLang.OK);
+                return;
+            }
             // Saving happens only after the player confirms; cancel leaves the edits in place.
             TipDlg.i.AlertMsg(LocalLang.CommConst.STR_PROMPT, LocalLang.STORAGE_CLICK_OK, LocalLang.OK, LocalLang.UITxtConst.BTNCANCEL, SetStorageCallBack);
         }
