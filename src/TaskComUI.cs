@@ -938,6 +938,8 @@ public class TaskComUI : BaseUI
 				// button for "10017". It publishes the guide_end feed.
 				IPlatform.IPlat.PublishFeed("guide_end",new string[]{DataFactory.MyUserData.NickName});
 				
+				IsAct = false;
+				
 				ExecuteFunc();
 				
 				levelUp = false;
