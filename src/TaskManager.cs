@@ -977,11 +977,11 @@ public class TaskManager
             }
             updateFlg = true;
 
-            TaskInitEnd();
-
             // Special-task requests that arrive before this point are queued in specialList and
             // replayed by TaskInitEnd.
             received = true;
+
+            TaskInitEnd();
             return true;
         }
         catch (Exception ex)
