@@ -187,6 +187,8 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		// The confirm layout shows OK and Cancel and hides the single button. The one-button
 		// overload does the opposite.
 		NGUITools.SetActive(m_btn.gameObject, false);
+		NGUITools.SetActive(m_okBtn, true);
+		NGUITools.SetActive(m_cancalBtn, true);
 		
 		return;
 	}
@@ -213,6 +215,7 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		NGUITools.SetActive(gameObject, true);
 		NGUITools.SetActive(m_okBtn, false);
 		NGUITools.SetActive(m_cancalBtn, false);
+		NGUITools.SetActive(m_btn.gameObject, true);
 		
 		return;
 	}
@@ -261,6 +264,7 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		NGUITools.SetActive(gameObject, true);
 		NGUITools.SetActive(m_okBtn, false);
 		NGUITools.SetActive(m_cancalBtn, false);
+		NGUITools.SetActive(m_btn.gameObject, true);
 		
 		return;
 	}
