@@ -1398,7 +1398,7 @@ public static class Tool {
         if (tx == null) {
             return null;
         }
-        var txs = tx.Split('\n');
+        var txs = tx.Split(new string[] { "\\n" }, StringSplitOptions.None);
         StringBuilder re = new StringBuilder();
         for (int i = 0; i < txs.Length; i++) {
             re.Append(txs[i]);
