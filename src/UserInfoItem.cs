@@ -64,7 +64,7 @@ public class UserInfoItem
             Tool.ActComp(visible, m_textRealName, m_textBrithday, m_textConstellation, m_textAddress, m_textPlate);
             Tool.ActComp(visible, bgHead, picHead, bgPlate, bgLvl, bgSex);
             Tool.ActComp(visible, txtNickName, txtLvl, txtExp, txtMoney, txtSign, txtRealName, txtBirthDay, txtConstellation, txtAddress, txtPlate, guiFamily, txtFamily);
-            Tool.ActComp(false, btnModify, m_btnChangeText, btnComplete, m_btnCompleteText, btnHead, m_btnHeadChgText, bgViewBk, bgView, guiBoy, guiGirl, guiNickName);
+            Tool.ActComp(false, btnModify, m_btnChangeText, btnComplete, m_btnCompleteText, btnHead, m_btnHeadChgText, bgViewBk, bgView, guiBoy, guiGirl, guiNickName, guiTxtName, guiTxtBirthday, guiTxtCon, guiTxtAddress);
             // The VIP badge follows whichever user is on show: mine in my room, the visited user's
             // otherwise. It only appears when the panel is visible and the VIP level is above 0.
             if (Global.i.IsMyRoom)
@@ -181,7 +181,7 @@ public class UserInfoItem
 
     public string makeallinfo()
     {
-        return tmpNickName + tmpTxtAddress + m_textConstellation + txtRealName + txtSign;
+        return tmpNickName + tmpTxtAddress + tmpTxtConstellation + tmpTxtRealName + tmpTxtSign;
     }
 
     public void CommitInfo()
