@@ -54,15 +54,15 @@ public class TipDlg : UnityEngine.MonoBehaviour
 	private void  InitFont()
 	{
 		 m_title.font = Global.i.btnFont;
-		( m_title.renderer  as UnityEngine.Renderer).material = Global.i.btnMat;
+		m_title.renderer.material = Global.i.btnMat;
 		m_content.font = Global.i.nFont;
-		( m_content.renderer  as UnityEngine.Renderer).material = Global.i.nFontMat;
+		m_content.renderer.material = Global.i.nFontMat;
 		m_txtBtn.font = Global.i.btnFont;
-		( m_txtBtn.renderer  as UnityEngine.Renderer).material = Global.i.btnMat;
+		m_txtBtn.renderer.material = Global.i.btnMat;
 		m_txtCancelBtn.font = Global.i.btnFont;
-		( m_txtCancelBtn.renderer  as UnityEngine.Renderer).material = Global.i.btnMat;
+		m_txtCancelBtn.renderer.material = Global.i.btnMat;
 		m_txtOKBtn.font = Global.i.btnFont;
-		( m_txtOKBtn.renderer  as UnityEngine.Renderer).material = Global.i.btnMat;
+		m_txtOKBtn.renderer.material = Global.i.btnMat;
 		
 		return;
 	}
@@ -71,16 +71,16 @@ public class TipDlg : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.Debug.Log("[TipDlg.AlertMsg]");
 		 var prop = new MsgProp();
-		( prop as MsgProp).type = type;
-		( prop as MsgProp).isId = false;
-		( prop as MsgProp).Title = title;
-		( prop as MsgProp).Content = content;
-		( prop as MsgProp).okCall = okCall;
-		( prop as MsgProp).cancelCall = cancelCall;
-		( prop as MsgProp).okParam = okParam;
-		( prop as MsgProp).cancelParam = cancelParam;
-		( prop as MsgProp).strOK = strOK;
-		( prop as MsgProp).strCancel = strCancel;
+		prop.type = type;
+		prop.isId = false;
+		prop.Title = title;
+		prop.Content = content;
+		prop.okCall = okCall;
+		prop.cancelCall = cancelCall;
+		prop.okParam = okParam;
+		prop.cancelParam = cancelParam;
+		prop.strOK = strOK;
+		prop.strCancel = strCancel;
 		msgList.Add(prop);
 		ShowUI();
 		
@@ -98,16 +98,16 @@ public class TipDlg : UnityEngine.MonoBehaviour
 			return;
 		}
 		 var prop = new MsgProp();
-		( prop as MsgProp).type = type;
-		( prop as MsgProp).Id = msgId;
-		( prop as MsgProp).type = type;
-		( prop as MsgProp).Title = ( getProp as MsgProp).Title;
-		( prop as MsgProp).Content = ( getProp as MsgProp).Content;
-		( prop as MsgProp).okCall = okCall;
-		( prop as MsgProp).cancelCall = cancelCall;
-		( prop as MsgProp).param = param;
-		( prop as MsgProp).okParam = okParam;
-		( prop as MsgProp).cancelParam = cancelParam;
+		prop.type = type;
+		prop.Id = msgId;
+		prop.type = type;
+		prop.Title = getProp.Title;
+		prop.Content = getProp.Content;
+		prop.okCall = okCall;
+		prop.cancelCall = cancelCall;
+		prop.param = param;
+		prop.okParam = okParam;
+		prop.cancelParam = cancelParam;
 		msgList.Add(prop);
 		ShowUI();
 		
@@ -139,16 +139,16 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		nowProp = tmp ;;
 		string title;
 		string content;
-		title = ( tmp as MsgProp).Title;
-		content = ( tmp as MsgProp).GetFormatContent();
+		title = tmp.Title;
+		content = tmp.GetFormatContent();
 		// Any type other than TYPE_ALERT or TYPE_CONFIRM is dequeued but never shown, so it is
 		// silently dropped.
-		switch(( tmp as MsgProp).type){
+		switch(tmp.type){
 		case TYPE_ALERT:
-			Alert_Msg(title, content, ( tmp as MsgProp).strOK);
+			Alert_Msg(title, content, tmp.strOK);
 			break;
 		case TYPE_CONFIRM:
-			Alert_Msg(title, content, ( tmp as MsgProp).strOK, ( tmp as MsgProp).strCancel);
+			Alert_Msg(title, content, tmp.strOK, tmp.strCancel);
 			break;
 		}
 		
@@ -255,7 +255,7 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		 var change = m_center.transform.localScale;
 		// The height is clamped so the panel plus its top and bottom sprites fit within a 640-high
 		// screen (with 50 units of slack). Long text is cut off rather than overflowing.
-		change.y = UnityEngine.Mathf.Clamp((float)60 * getLines.Length, (float)getLines.Length, (float)640 - m_btmSprite.transform.localScale.y - m_topSprite.transform.localScale.y + 50);
+		change.y = UnityEngine.Mathf.Clamp((float)60 * getLines.Length, getLines.Length, 640 - m_btmSprite.transform.localScale.y - m_topSprite.transform.localScale.y + 50);
 		m_center.transform.localScale = change;
 		m_center.transform.localPosition = UnityEngine.Vector3.zero;
 		m_content.transform.localPosition = UnityEngine.Vector3.zero;
