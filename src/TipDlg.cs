@@ -134,21 +134,20 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		}
 		 // The queue is first-in, first-out. The entry is removed before display, so a later
 		 // ShowUI moves on to the next message.
-		 var tmp = msgList[0];
+		 nowProp = msgList[0];
 		msgList.RemoveAt(0);
-		nowProp = tmp ;;
 		string title;
 		string content;
-		title = tmp.Title;
-		content = tmp.GetFormatContent();
+		title = nowProp.Title;
+		content = nowProp.GetFormatContent();
 		// Any type other than TYPE_ALERT or TYPE_CONFIRM is dequeued but never shown, so it is
 		// silently dropped.
-		switch(tmp.type){
+		switch(nowProp.type){
 		case TYPE_ALERT:
-			Alert_Msg(title, content, tmp.strOK);
+			Alert_Msg(title, content, nowProp.strOK);
 			break;
 		case TYPE_CONFIRM:
-			Alert_Msg(title, content, tmp.strOK, tmp.strCancel);
+			Alert_Msg(title, content, nowProp.strOK, nowProp.strCancel);
 			break;
 		}
 		
