@@ -106,32 +106,32 @@ public class AdUi : BaseUI
 	public void  Start()
 	{
 		 var bgBtmPath = "Scene/UiRes/Ad/bg_bottom" ;
-		bgBtmInfo = ResInfoMgr.i.GetPic( bgBtmPath as string);
+		bgBtmInfo = ResInfoMgr.i.GetPic(bgBtmPath);
 		 var bgTopPath = "Scene/UiRes/Ad/bg_top" ;
-		bgTopInfo = ResInfoMgr.i.GetPic( bgTopPath as string);
+		bgTopInfo = ResInfoMgr.i.GetPic(bgTopPath);
 		 var btnClosePath = "Lang/Close" ;
-		btnCloseInfo = ResInfoMgr.i.GetPic( btnClosePath as string);
+		btnCloseInfo = ResInfoMgr.i.GetPic(btnClosePath);
 		 var btnClosePath2 = "Scene/ShopRes/Shop/Close" ;
-		btnCloseInfo2 = ResInfoMgr.i.GetPic( btnClosePath2 as string);
+		btnCloseInfo2 = ResInfoMgr.i.GetPic(btnClosePath2);
 		initX = 200;
 		Tool.InitGuiTt(bgBtm, initX, 0, bgBtmPath);
-		Tool.InitGuiTt(bgMid2, initX, ( bgBtmInfo as ResInfo).v - 3, "Scene/UiRes/Ad/bg_mid");
-		Tool.InitGuiTt(bgTopTask, initX, 640 - ( bgTopInfo as ResInfo).v, bgTopPath);
+		Tool.InitGuiTt(bgMid2, initX, bgBtmInfo.v - 3, "Scene/UiRes/Ad/bg_mid");
+		Tool.InitGuiTt(bgTopTask, initX, 640 - bgTopInfo.v, bgTopPath);
 		// The middle strip fills the space between the top and bottom pieces on a 640-high screen.
 		// The 6 extra units cover the 3-unit overlap at each seam.
-		Tool.GuiTtV(bgMid2, 640 - ( bgTopInfo as ResInfo).v - ( bgBtmInfo as ResInfo).v + 6);
+		Tool.GuiTtV(bgMid2, 640 - bgTopInfo.v - bgBtmInfo.v + 6);
 		Tool.InitGuiTt(ad, initX + 25, 150, "Scene/UiRes/Ad/ad");
-		Tool.InitGuiTt(box, initX + 205 - 10, ( btnCloseInfo as ResInfo).v / 2 + 50 + 45, "Scene/UiRes/Ad/box");
-		Tool.InitGuiTt(mark, initX + 205 - 10, ( btnCloseInfo as ResInfo).v / 2 + 50 + 45, "Scene/UiRes/Ad/mark");
-		remindText = GameUtils.GetGUITextBtnMat(transform, "remindText", UnityEngine.TextAnchor.MiddleLeft, initX + 205 + 50, 50 + ( btnCloseInfo as ResInfo).v / 2 + 50 + 18, LocalLang.UITxtConst.REMINDME);
+		Tool.InitGuiTt(box, initX + 205 - 10, btnCloseInfo.v / 2 + 50 + 45, "Scene/UiRes/Ad/box");
+		Tool.InitGuiTt(mark, initX + 205 - 10, btnCloseInfo.v / 2 + 50 + 45, "Scene/UiRes/Ad/mark");
+		remindText = GameUtils.GetGUITextBtnMat(transform, "remindText", UnityEngine.TextAnchor.MiddleLeft, initX + 205 + 50, 50 + btnCloseInfo.v / 2 + 50 + 18, LocalLang.UITxtConst.REMINDME);
 		 var btnCloseDis = 130;
 		Tool.InitGuiTt(btnClose, initX + 205 + btnCloseDis, 50, btnClosePath);
 		// The URL button reuses the close-button texture and sits mirrored btnCloseDis to the left
 		// of the centre, with Close the same distance to the right.
 		Tool.InitGuiTt(btnURL, initX + 205 - btnCloseDis, 50, btnClosePath);
-		m_btnCloseText = GameUtils.GetGUITextBtnMat(transform, "m_btnCloseText", UnityEngine.TextAnchor.MiddleCenter, initX + 205 + btnCloseDis + ( btnCloseInfo as ResInfo).h / 2, 50 + ( btnCloseInfo as ResInfo).v / 2, LocalLang.UITxtConst.BTNCLOSE);
+		m_btnCloseText = GameUtils.GetGUITextBtnMat(transform, "m_btnCloseText", UnityEngine.TextAnchor.MiddleCenter, initX + 205 + btnCloseDis + btnCloseInfo.h / 2, 50 + btnCloseInfo.v / 2, LocalLang.UITxtConst.BTNCLOSE);
 		m_btnCloseText.alignment = UnityEngine.TextAlignment.Center;
-		m_btnURLText = GameUtils.GetGUITextBtnMat(transform, "m_btnURLText", UnityEngine.TextAnchor.MiddleCenter, initX + 205 - btnCloseDis + ( btnCloseInfo as ResInfo).h / 2, 50 + ( btnCloseInfo as ResInfo).v / 2, LocalLang.UITxtConst.BTNDOWNGAME);
+		m_btnURLText = GameUtils.GetGUITextBtnMat(transform, "m_btnURLText", UnityEngine.TextAnchor.MiddleCenter, initX + 205 - btnCloseDis + btnCloseInfo.h / 2, 50 + btnCloseInfo.v / 2, LocalLang.UITxtConst.BTNDOWNGAME);
 		m_btnURLText.alignment = UnityEngine.TextAlignment.Center;
 		Tool.DepthComp((float)25000, ad, bgMid2);
 		Tool.DepthComp((float)25100, bgBtm, bgTopTask, btnClose, m_btnCloseText, btnURL, m_btnURLText, box, mark, remindText);
@@ -258,6 +258,6 @@ public class AdUi : BaseUI
 	public static bool  noRemindToday()
 	{
 		// The date uses a yyyy-MM-dd string, so suppression ends at local midnight.
-		return getTadayDateTime() == Tool.GetStrPrefs("adNoRemindData") as string;
+		return getTadayDateTime() == Tool.GetStrPrefs("adNoRemindData");
 	}
 }
