@@ -154,7 +154,7 @@ public class LoadMgr {
         ResourceDic.Clear();
         // On a download error, the copy of root kept in Store is used, so the flow goes on
         // offline.
-        string xml = string.IsNullOrEmpty(res.error) ? res.text : (string)Store.i.GetRes<string>("xml/root");
+        string xml = string.IsNullOrEmpty(res.error) ? res.text : Store.i.GetRes<string>("xml/root");
         XmlNodeList list = XMLFactory.ParseXML(xml);
         foreach (XmlElement ele in list) {
             ParseEle(ele, string.Empty);
@@ -171,7 +171,7 @@ public class LoadMgr {
 
     void ParseResCfg(string text)
     {
-        string xml = !CommonUtils.IsEmpty(text) ? text : (string)Store.i.GetRes<string>("xml/resCfg");
+        string xml = !CommonUtils.IsEmpty(text) ? text : Store.i.GetRes<string>("xml/resCfg");
         XmlNodeList list = XMLFactory.ParseXML(xml);
         foreach (XmlElement ele in list) {
             ParseResCfgEle(ele, string.Empty);
@@ -501,42 +501,42 @@ public class LoadMgr {
     public void PreParseXml() {
         // Reads the packaged copies before any download so that early screens already have text
         // and constants.
-        LangMgr.xml = (string)Store.i.GetRes<string>(LANG_GN_XML);
-        Constants.lConsXml = (string)Store.i.GetRes<string>(L_CONS_XML);
-        Constants.xml = (string)Store.i.GetRes<string>(CONS_XML);
-        ResInfoMgr.i.xml = (string)Store.i.GetRes<string>(RES_INFO);
+        LangMgr.xml = Store.i.GetRes<string>(LANG_GN_XML);
+        Constants.lConsXml = Store.i.GetRes<string>(L_CONS_XML);
+        Constants.xml = Store.i.GetRes<string>(CONS_XML);
+        ResInfoMgr.i.xml = Store.i.GetRes<string>(RES_INFO);
     }
 
     void PostParseXml() {
         // Replaces the early copies only when a newer one was actually downloaded.
         if (isUpdUrlXml) {
-            Constants.lConsXml = (string)Store.i.GetRes<string>(L_CONS_XML);
+            Constants.lConsXml = Store.i.GetRes<string>(L_CONS_XML);
         }
         if (isUpdConsXml) {
-            Constants.xml = (string)Store.i.GetRes<string>(CONS_XML);
+            Constants.xml = Store.i.GetRes<string>(CONS_XML);
         }
         if (isUpdResInfo) {
-            ResInfoMgr.i.xml = (string)Store.i.GetRes<string>(RES_INFO);
+            ResInfoMgr.i.xml = Store.i.GetRes<string>(RES_INFO);
         }
-        ItemMgr.i.coreXml = (string)Store.i.GetRes<string>("xml/item");
-        ItemMgr.i.desXml = (string)Store.i.GetRes<string>("xml/lang/item_des");
-        Constants.adoptXml = (string)Store.i.GetRes<string>("xml/lang/adopt");
-        SettleMgr.xml = (string)Store.i.GetRes<string>("xml/lang/settle_prototype");
-        MsgManager.xml = (string)Store.i.GetRes<string>("xml/lang/msg_prop");
-        TaskManager.xml = (string)Store.i.GetRes<string>("xml/lang/task");
-        AchieveManager.xml = (string)Store.i.GetRes<string>("xml/lang/achieve_prop");
-        IPlatform.xml = (string)Store.i.GetRes<string>("xml/lang/feed");
-        ShopMgr.i.xml = (string)Store.i.GetRes<string>("xml/shop");
-        CmdBase.xml = (string)Store.i.GetRes<string>("xml/dog_base");
-        BehavBase.xml = (string)Store.i.GetRes<string>("xml/behav_base");
-        AnimBase.xml = (string)Store.i.GetRes<string>("xml/anim_base");
-        SportMgr.i.xml = (string)Store.i.GetRes<string>("xml/sport");
-        GiftManager.i.xml = (string)Store.i.GetRes<string>("xml/gift");
-        InterMng.xml = (string)Store.i.GetRes<string>("xml/inter");
-        RwdMng.xml = (string)Store.i.GetRes<string>("xml/rwd");
-        ActivityMgr.xml = (string)Store.i.GetRes<string>("xml/lang/activity");
-        ChildrenActivityMgr.xml = (string)Store.i.GetRes<string>("xml/children_activity");
-        NActivityMgr.xml = (string)Store.i.GetRes<string>("xml/lottery");
+        ItemMgr.i.coreXml = Store.i.GetRes<string>("xml/item");
+        ItemMgr.i.desXml = Store.i.GetRes<string>("xml/lang/item_des");
+        Constants.adoptXml = Store.i.GetRes<string>("xml/lang/adopt");
+        SettleMgr.xml = Store.i.GetRes<string>("xml/lang/settle_prototype");
+        MsgManager.xml = Store.i.GetRes<string>("xml/lang/msg_prop");
+        TaskManager.xml = Store.i.GetRes<string>("xml/lang/task");
+        AchieveManager.xml = Store.i.GetRes<string>("xml/lang/achieve_prop");
+        IPlatform.xml = Store.i.GetRes<string>("xml/lang/feed");
+        ShopMgr.i.xml = Store.i.GetRes<string>("xml/shop");
+        CmdBase.xml = Store.i.GetRes<string>("xml/dog_base");
+        BehavBase.xml = Store.i.GetRes<string>("xml/behav_base");
+        AnimBase.xml = Store.i.GetRes<string>("xml/anim_base");
+        SportMgr.i.xml = Store.i.GetRes<string>("xml/sport");
+        GiftManager.i.xml = Store.i.GetRes<string>("xml/gift");
+        InterMng.xml = Store.i.GetRes<string>("xml/inter");
+        RwdMng.xml = Store.i.GetRes<string>("xml/rwd");
+        ActivityMgr.xml = Store.i.GetRes<string>("xml/lang/activity");
+        ChildrenActivityMgr.xml = Store.i.GetRes<string>("xml/children_activity");
+        NActivityMgr.xml = Store.i.GetRes<string>("xml/lottery");
         Constants.PostParseXml();
 
         // Parsed sources are freed from Store after they are handed out; the lottery and activity
