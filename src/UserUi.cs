@@ -385,9 +385,9 @@ public class UserUi : MouseUi
 		string picPowerTipName = "Scene/UiRes/User/gift_give_icon";
 		
 		//默认定位为自己的id
-		user = Tool.BldGuiTt((Texture)picUser, 10f, 640f - userInfo.v - 8, this, picUserName);
-		userExt = Tool.BldGuiTt((Texture)picUserExt, 70f, 640f - userExtInfo.v - 8f, this, picUserExtName);
-		bar = Tool.BldGuiTt((Texture)picBar, 102f, 554f, this, picBarName);
+		user = Tool.BldGuiTt(picUser, 10f, 640f - userInfo.v - 8, this, picUserName);
+		userExt = Tool.BldGuiTt(picUserExt, 70f, 640f - userExtInfo.v - 8f, this, picUserExtName);
+		bar = Tool.BldGuiTt(picBar, 102f, 554f, this, picBarName);
 		userName = FontTool.GetGUITextCC(this, 178f, 611f, DataFactory.MyUserData.NickName);
 		userName.name = "userName";
 		txtMoney = FontTool.GetGUITextCC(this, 65f, 547, DataFactory.MyUserData.sGameMoney);
@@ -395,11 +395,11 @@ public class UserUi : MouseUi
 		txtLvl = FontTool.GetGUITextCC(this, 176f, 582);
 		txtLvl.name = "txtLvl";
 
-		guiMsgs = Tool.BldGuiTt((Texture)picMsgs, this, picBtnFeedsName);
-		guiCamera = Tool.BldGuiTt((Texture)picCamera, this, picBtnFeedsName);
-		guiBinding = Tool.BldGuiTt((Texture)picBinding, this, "Scene/UiRes/User/binding");
-		guiBtyVote = Tool.BldGuiTt((Texture)picMsgs, this, picBtnFeedsName);
-		btnFeeds2 = Tool.BldGuiTt((Texture)feedTt2, this, picBtnFeeds2Name);
+		guiMsgs = Tool.BldGuiTt(picMsgs, this, picBtnFeedsName);
+		guiCamera = Tool.BldGuiTt(picCamera, this, picBtnFeedsName);
+		guiBinding = Tool.BldGuiTt(picBinding, this, "Scene/UiRes/User/binding");
+		guiBtyVote = Tool.BldGuiTt(picMsgs, this, picBtnFeedsName);
+		btnFeeds2 = Tool.BldGuiTt(feedTt2, this, picBtnFeeds2Name);
 		Tool.GuiEV( guiMsgs, 640 - btnFeedsInfo.v - 8 );
 		Tool.GuiEV( guiCamera, 640 - 2 * (btnFeedsInfo.v + 8) );
 		Tool.GuiEV( guiBinding, 640 - 2 * (btnFeedsInfo.v + 8) );
@@ -416,8 +416,8 @@ public class UserUi : MouseUi
 		msgr.tipTxt = LocalLang.TipsConst.TIP_BINDING;
 		Tool.ActComp( false, btnFeeds2 );
 
-		btnGift = Tool.BldGuiTt((Texture)picGiftSend, 270f + btnFeedsInfo.h + 4, 640 - btnFeedsInfo.v - 8f, this, picPowerTipName);
-		guiBtnInter = Tool.BldGuiTt((Texture)picGiftSend, 270f + btnFeedsInfo.h + 4, 640 - btnFeedsInfo.v - 8f, this, picPowerTipName);
+		btnGift = Tool.BldGuiTt(picGiftSend, 270f + btnFeedsInfo.h + 4, 640 - btnFeedsInfo.v - 8f, this, picPowerTipName);
+		guiBtnInter = Tool.BldGuiTt(picGiftSend, 270f + btnFeedsInfo.h + 4, 640 - btnFeedsInfo.v - 8f, this, picPowerTipName);
 		guiBtnInter.texture = picInter;
 		msgr = btnGift.gameObject.AddComponent<MsgRecvr>();
 		msgr.tipDir = Dir.D;
@@ -428,37 +428,37 @@ public class UserUi : MouseUi
 
 		float ofx = 50;
 		float ofy = 0;
-		bgPower = Tool.BldGuiTt((Texture)picPowerBg, 357f + ofx, 563f + ofy, this, picPowerName);
-		bgPowerLine = Tool.BldGuiTt((Texture)picPowerLine, 404.9f + ofx, 600.9f + ofy, this, "Scene/UiRes/User/power_line");
+		bgPower = Tool.BldGuiTt(picPowerBg, 357f + ofx, 563f + ofy, this, picPowerName);
+		bgPowerLine = Tool.BldGuiTt(picPowerLine, 404.9f + ofx, 600.9f + ofy, this, "Scene/UiRes/User/power_line");
 		powerLineWidth = bgPowerLine.pixelInset.width;
 		txtPower = FontTool.GetGUITextCC(this, 441f + ofx, 640f - powerInfo.v + 2f + ofy );
 		txtPower.name = "txtPower";
 		
 		string picBabyName = "Scene/UiRes/User/broadcast";
 		ResInfo giveInfo = ResInfoMgr.i.GetPic( picBabyName );
-		userHead = Tool.BldGuiTt( (Texture)ResRef.i.girlIcon, 4 + userInfo.v * 0.15f , 629.7f - (userInfo.v * 0.8f), this, "Scene/ParkRes/NbInfo/Textures/npc_photo_b");
+		userHead = Tool.BldGuiTt( ResRef.i.girlIcon, 4 + userInfo.v * 0.15f , 629.7f - (userInfo.v * 0.8f), this, "Scene/ParkRes/NbInfo/Textures/npc_photo_b");
 		// The head is shrunk to 68% by 78% of the avatar frame so it sits inside it.
 		Tool.GuiTtPxHV( userHead, user.pixelInset.width * 0.68f, user.pixelInset.height * 0.78f);
 		userHead.name = "userHead";
-		guiGetBaby = Tool.BldGuiTt((Texture)picGetBaby, 500f + ofx, 563f + ofy, this, picBabyName);
+		guiGetBaby = Tool.BldGuiTt(picGetBaby, 500f + ofx, 563f + ofy, this, picBabyName);
 		msgr = guiGetBaby.gameObject.AddComponent<MsgRecvr>();
 		msgr.tipDir = Dir.D;
 		msgr.tipTxt = LocalLang.TipsConst.TIPS_GET_DOG;
-		guiRobot = Tool.BldGuiTt((Texture)picRobot[picRobotIdx], 740f, 563f + ofy, this, picBabyName);
-		m_btnCareMach = Tool.BldGuiTt((Texture)picCareMach, 684f, 563f + ofy, this, picBabyName);
+		guiRobot = Tool.BldGuiTt(picRobot[picRobotIdx], 740f, 563f + ofy, this, picBabyName);
+		m_btnCareMach = Tool.BldGuiTt(picCareMach, 684f, 563f + ofy, this, picBabyName);
 		msgr = m_btnCareMach.gameObject.AddComponent<MsgRecvr>();
 		msgr.tipDir = Dir.D;
 		msgr.tipTxt = LocalLang.TipsConst.TIPS_CARE_MACHIN;
-		guiExpRate = Tool.BldGuiTt((Texture)picExpRate, 800f, 563f + ofy, this, picBabyName);
-		guiStorage = Tool.BldGuiTt((Texture)picStorageLight, 620, 563, this, picBabyName);
+		guiExpRate = Tool.BldGuiTt(picExpRate, 800f, 563f + ofy, this, picBabyName);
+		guiStorage = Tool.BldGuiTt(picStorageLight, 620, 563, this, picBabyName);
 		msgr = guiStorage.gameObject.AddComponent<MsgRecvr>();
 		msgr.tipDir = Dir.D;
 		msgr.tipTxt = LocalLang.FixUi.tip_storage;
-		guiMarket = Tool.BldGuiTt((Texture)picMarket, 880, 510, this, picBabyName);
+		guiMarket = Tool.BldGuiTt(picMarket, 880, 510, this, picBabyName);
 		msgr = guiMarket.gameObject.AddComponent<MsgRecvr>();
 		msgr.tipDir = Dir.L;
 		msgr.tipTxt = LocalLang.FixUi.tip_market;
-		m_btnActivity = Tool.BldGuiTt((Texture)picActivity, 880, 440, this, picBabyName);
+		m_btnActivity = Tool.BldGuiTt(picActivity, 880, 440, this, picBabyName);
 		msgr = m_btnActivity.gameObject.AddComponent<MsgRecvr>();
 		msgr.tipDir = Dir.L;
 		msgr.tipTxt = LocalLang.ACTIVITY.TIPS_ACTIVITY;
@@ -482,10 +482,10 @@ public class UserUi : MouseUi
 		userHeadBg.name = "userHeadBg";
 		userHeadBg.texture = DarkUi.i.whiteTt;
 
-		guiTicketBar = Tool.BldGuiTt((Texture)picTicketBar, 357f + ofx, 563f + ofy, this, "Scene/UiRes/User/voting0");
+		guiTicketBar = Tool.BldGuiTt(picTicketBar, 357f + ofx, 563f + ofy, this, "Scene/UiRes/User/voting0");
 		txtTicket = GameUtils.GetGUIText(transform, "txtTicket", CustomColor.COLOR_WHITE, TextAnchor.MiddleCenter, 438f + ofx, 588f + ofy);
-		guiBeautyAdd = Tool.BldGuiTt((Texture)picBeautyAdd, 960f - giveInfo.h, 640f - giveInfo.v, this, picBabyName);
-		guiBeautyDetail = Tool.BldGuiTt((Texture)picBeautyDetail, 960f - giveInfo.h, 640f - giveInfo.v * 2, this, picBabyName);
+		guiBeautyAdd = Tool.BldGuiTt(picBeautyAdd, 960f - giveInfo.h, 640f - giveInfo.v, this, picBabyName);
+		guiBeautyDetail = Tool.BldGuiTt(picBeautyDetail, 960f - giveInfo.h, 640f - giveInfo.v * 2, this, picBabyName);
 		msgr = guiBeautyAdd.gameObject.AddComponent<MsgRecvr>();
 		msgr.tipDir = Dir.L;
 		msgr.tipTxt = LocalLang.TipsConst.TIPS_BUTY_ADD;
@@ -534,8 +534,8 @@ public class UserUi : MouseUi
 		bgMoneyInfo = ResInfoMgr.i.GetPic( picBgMoneyName );
 		
 		//默认定位为自己的id
-		guiOBK = Tool.BldGuiTt((Texture)bgOBK, 10f, 640f - bgOBKInfo.v-8, this, picBgOBKName);
-		guiMoney = Tool.BldGuiTt((Texture)bgMoney, 120f, 640f - bgOBKInfo.v +7 - bgMoneyInfo.v, this, picBgMoneyName);
+		guiOBK = Tool.BldGuiTt(bgOBK, 10f, 640f - bgOBKInfo.v-8, this, picBgOBKName);
+		guiMoney = Tool.BldGuiTt(bgMoney, 120f, 640f - bgOBKInfo.v +7 - bgMoneyInfo.v, this, picBgMoneyName);
 		
 		guiOHead = Tool.BldGuiTt( 22, 640 - bgOBKInfo.v + 15, 66f, 66f, this);
 		guiOHead.name = "guiOHead";
@@ -564,7 +564,7 @@ public class UserUi : MouseUi
 		}
 		// A levelExp of 0 gives an infinite or NaN ratio; infinity is clamped to 1 by the setter,
 		// but NaN is not.
-		expPer = (float)userData.exp/(float)userData.levelExp;
+		expPer = (float)userData.exp/userData.levelExp;
 		UpdateTxtLvl( userData );
 	}
 	
@@ -946,7 +946,7 @@ public class UserUi : MouseUi
 			return;
 		
 		PowerGUI powerGui = new PowerGUI();
-		powerGui.guiPowerBg = Tool.BldGuiTt((Texture)picPowerSub, 405f, 640f - powerInfo.v - 8f, this, "Scene/UiRes/User/sub_power");
+		powerGui.guiPowerBg = Tool.BldGuiTt(picPowerSub, 405f, 640f - powerInfo.v - 8f, this, "Scene/UiRes/User/sub_power");
 		// The texture path is built from the number itself, so a texture must exist for every
 		// power value passed in.
 		powerGui.guiPowerNum = Tool.BldGuiTt( Store.i.GetRes<Texture>("other/fbx/Textures/" + power), 460f, 640f - powerInfo.v + 10f, this, "Resources/other/fbx/Textures/0");
