@@ -140,7 +140,7 @@ public class GameUtils
         GameObject childGameObject = null;
         if (child != null)
         {
-            childGameObject = child.gameObject as GameObject;
+            childGameObject = child.gameObject;
         }
         return childGameObject;
     }

@@ -100,7 +100,7 @@ public class MoneyManager
     private MoneyOpt GetItemBase()
     {
         MoneyOpt moneyOpt = null;
-        moneyOpt = Store.i.GetGo("other/find_coin").GetComponent<MoneyOpt>() as MoneyOpt;
+        moneyOpt = Store.i.GetGo("other/find_coin").GetComponent<MoneyOpt>();
         return moneyOpt;
     }
 

@@ -48,8 +48,8 @@ public class NActivity : MonoBehaviour
     {
         NActivityMgr.i.InitActivity();
         UpdateMoney();
-        (m_btn_start.GetComponent<BoxCollider>() as Collider).enabled = true;
-        (m_btn_coin.GetComponent<BoxCollider>() as Collider).enabled = true;
+        m_btn_start.GetComponent<BoxCollider>().enabled = true;
+        m_btn_coin.GetComponent<BoxCollider>().enabled = true;
     }
 
     /// <summary>
@@ -192,7 +192,7 @@ public class NActivity : MonoBehaviour
     private void DoRealStart(object param)
     {
         RoundCursor(0f);
-        (m_btn_start.GetComponent<BoxCollider>() as Collider).enabled = false;
+        m_btn_start.GetComponent<BoxCollider>().enabled = false;
         if (DataFactory.MyUserData.bindRMB >= 60)
         {
             DataFactory.MyUserData.bindRMB -= 60;
@@ -252,7 +252,7 @@ public class NActivity : MonoBehaviour
     /// </summary>
     private void DoRotEnd()
     {
-        (m_btn_start.GetComponent<BoxCollider>() as Collider).enabled = true;
+        m_btn_start.GetComponent<BoxCollider>().enabled = true;
         StdItem t_item = ItemMgr.i[NActivityMgr.i.GetFinalItemId()];
         if (t_item != null)
         {

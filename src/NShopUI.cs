@@ -378,7 +378,7 @@ public class NShopUI : MonoBehaviour
             {
                 if (isFirstPage)
                 {
-                    goods.InitUI(mList[index] as BaseItem, 1);
+                    goods.InitUI(mList[index], 1);
 					goods.ShowBtnBack(backing);
                     curPageSize += 1;
                     index++;
@@ -398,7 +398,7 @@ public class NShopUI : MonoBehaviour
 					{
 						NGUITools.SetActive(t_goodsLVParent.GetChild(i).gameObject, false);
 					} else {
-                        goods.InitUI(mList[index] as BaseItem, 1);
+                        goods.InitUI(mList[index], 1);
 						goods.ShowBtnBack(backing);
                         curPageSize += 1;
                         index++;
@@ -415,7 +415,7 @@ public class NShopUI : MonoBehaviour
                 {
 					if (index < listMaxNum)
 					{
-                        goods.InitUI(mList[index] as BaseItem, 1);
+                        goods.InitUI(mList[index], 1);
 						goods.ShowBtnBack(backing);
                         curPageSize += 1;
                         index++;
@@ -425,7 +425,7 @@ public class NShopUI : MonoBehaviour
                 }
                 else
                 {
-                    goods.InitUI(mList[index] as BaseItem, 1);
+                    goods.InitUI(mList[index], 1);
 					goods.ShowBtnBack(backing);
                     curPageSize += 1;
                     index++;
@@ -513,7 +513,7 @@ public class NShopUI : MonoBehaviour
             {
                 if (isFirstPage)
                 {
-                    goods.InitUI(mList[index] as BaseItem, 1);
+                    goods.InitUI(mList[index], 1);
 					goods.ShowBtnBack(backing);
                     curPageSize += 1;
                     index++;
@@ -531,7 +531,7 @@ public class NShopUI : MonoBehaviour
 					{
 						NGUITools.SetActive(t_goodsLVParent.GetChild(i).gameObject, false);
 					} else {
-                        goods.InitUI(mList[index] as BaseItem, 1);
+                        goods.InitUI(mList[index], 1);
 						goods.ShowBtnBack(backing);
                         curPageSize += 1;
                         index++;
@@ -548,7 +548,7 @@ public class NShopUI : MonoBehaviour
                 {
 					if (index < listMaxNum)
 					{
-                        goods.InitUI(mList[index] as BaseItem, 1);
+                        goods.InitUI(mList[index], 1);
 						goods.ShowBtnBack(backing);
                         curPageSize += 1;
                         index++;
@@ -558,7 +558,7 @@ public class NShopUI : MonoBehaviour
                 }
                 else
                 {
-                    goods.InitUI(mList[index] as BaseItem, 1);
+                    goods.InitUI(mList[index], 1);
 					goods.ShowBtnBack(backing);
                     curPageSize += 1;
                     index++;
