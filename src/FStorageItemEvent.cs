@@ -67,7 +67,7 @@ public class FStorageItemEvent : MonoBehaviour
 
         // Float division, so partial progress isn't truncated. For example, 30 out of 120 exp
         // gives 0.25.
-        lvProgress.sliderValue = (float)data.DogExp / (float)data.MaxExp;
+        lvProgress.sliderValue = (float)data.DogExp / data.MaxExp;
 
         dogPhoto.material.mainTexture = ResRef.i.dogPics(data.type);
         #endregion

@@ -293,7 +293,7 @@ public class GameData : BaseData
         }
         if (InfoUi.IsAct && InfoUi.i.NowGameKey == key)
         {
-            InfoUi.i.expPer = (float)DogExp / (float)MaxExp;
+            InfoUi.i.expPer = (float)DogExp / MaxExp;
         }
     }
 
@@ -356,7 +356,7 @@ public class GameData : BaseData
 
             if (InfoUi.i != null && InfoUi.IsAct && InfoUi.i.NowGameKey == key)
             {
-                InfoUi.i.UpdBar(0, (float)hunger / (float)MaxHunger);
+                InfoUi.i.UpdBar(0, (float)hunger / MaxHunger);
             }
 
             // Lowering hunger can lower the joy ceiling, so joy is re-clamped after every change.
@@ -397,7 +397,7 @@ public class GameData : BaseData
 
             if (InfoUi.i != null && InfoUi.IsAct && InfoUi.i.NowGameKey == key)
             {
-                InfoUi.i.UpdBar(1, (float)water / (float)MaxWater);
+                InfoUi.i.UpdBar(1, (float)water / MaxWater);
             }
             ChkJoyFul(1);
         }
@@ -428,7 +428,7 @@ public class GameData : BaseData
 
             if (InfoUi.i != null && InfoUi.IsAct && InfoUi.i.NowGameKey == key)
             {
-                InfoUi.i.UpdBar(2, (float)clean / (float)MaxClean);
+                InfoUi.i.UpdBar(2, (float)clean / MaxClean);
             }
             ChkJoyFul(2);
         }
