@@ -237,7 +237,7 @@ public class BabyUI : BaseUI
 				GameUtils.SendMsg("u", "21", "di", DataFactory.GetData<GameData>(DogMgr.mySltName).dogId);
 				break;
 			case TYPE_14_NO_DOG:
-				DogCardData card = (DogCardData)DataFactory.MyUserData.cardList[0];
+				DogCardData card = DataFactory.MyUserData.cardList[0];
 				GameUtils.SendMsg("baby", "1", "i", card.itemId);
 				IsAct = false;
 				break;

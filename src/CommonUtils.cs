@@ -87,7 +87,7 @@ public class CommonUtils
             if (t == typeof(Hashtable) || t == typeof(ArrayList))
             {
                 JSONObject jo = JSONObject.Parse(str);
-                object data = jo == null ? null : (t == typeof(Hashtable) ? (object)jo.RecdData : jo.RecdList);
+                object data = jo == null ? null : (t == typeof(Hashtable) ? jo.RecdData : jo.RecdList);
                 return data == null ? default(T) : (T)data;
             }
             if (t == typeof(DateTime))

@@ -144,7 +144,7 @@ public class FMainPageUI : MonoBehaviour {
 			}
 		}
 		StorageMgr.i.Init();
-		OpenSub(t_StorageUI, FStorageUI.i == null ? null : (System.Action)FStorageUI.OpenUI);
+		OpenSub(t_StorageUI, FStorageUI.i == null ? null : FStorageUI.OpenUI);
 	}
 
 	/// <summary>Opens a family screen: through its object the first time, its OpenUI later.</summary>
@@ -160,20 +160,20 @@ public class FMainPageUI : MonoBehaviour {
 	void ClickButtons(GameObject obj){
 		Transform tempObj = obj.transform;
 		if(tempObj == btn_juanxian){
-			OpenSub(t_JuanXianUI, FJuanXianUI.i == null ? null : (System.Action)FJuanXianUI.OpenUI);
+			OpenSub(t_JuanXianUI, FJuanXianUI.i == null ? null : FJuanXianUI.OpenUI);
 		}else if(tempObj == btn_look){
 			if(FamilyMembersMgr.i.currentListDic[105].Count == 0){
 				GameUtils.SendMsg("familypeople", "4", new object[] { "id", DataFactory.MyUserData.family_id });
 			}
-			OpenSub(t_MemberLookUI, FMemberLookUI.i == null ? null : (System.Action)FMemberLookUI.OpenUI);
+			OpenSub(t_MemberLookUI, FMemberLookUI.i == null ? null : FMemberLookUI.OpenUI);
 		}else if(tempObj == btn_member){
-			OpenSub(t_MembermgrUI, FMembermgrUI.i == null ? null : (System.Action)FMembermgrUI.OpenUI);
+			OpenSub(t_MembermgrUI, FMembermgrUI.i == null ? null : FMembermgrUI.OpenUI);
 		}else if(tempObj == btn_device){
-			OpenSub(t_DeviceMgrUI, FDeviceMgrUI.i == null ? null : (System.Action)FDeviceMgrUI.OpenUI);
+			OpenSub(t_DeviceMgrUI, FDeviceMgrUI.i == null ? null : FDeviceMgrUI.OpenUI);
 		}else if(tempObj == btn_storage){
 			GameUtils.SendMsg("d", "20", new object[] { "store", 200, "client_flag", "200" });
 		}else if(tempObj == btn_mgr){
-			OpenSub(t_FamilyMgrUI, FamilyMgrUI.i == null ? null : (System.Action)FamilyMgrUI.OpenUI);
+			OpenSub(t_FamilyMgrUI, FamilyMgrUI.i == null ? null : FamilyMgrUI.OpenUI);
 		}else if(tempObj == btn_close){
 			FamilyUI.i.GC();
 		}else if(tempObj == btn_send){
