@@ -1149,9 +1149,9 @@ public class BagMgr : AbstractBaseAction {
 			int val = item.std.addVal;
 			// Without "upda", power refills to max when addVal is 0. Otherwise addVal is added and
 			// capped: 40 + 30 with a max of 60 gives 60.
-			power = (int)DataFactory.MyUserData.maxPower;
+			power = DataFactory.MyUserData.maxPower;
 			if(val != 0) {
-				power = (int) DataFactory.MyUserData.power + val;
+				power = DataFactory.MyUserData.power + val;
 				if(power > DataFactory.MyUserData.maxPower) power = DataFactory.MyUserData.maxPower;
 			}
 		}

@@ -1129,7 +1129,7 @@ public class CPhbUI : BaseUI
 	                // page 2.
 	                if (newMsgList.Count % 10 == 0)
 	                {
-						int nCnt = (int)newMsgList.Count / 10;
+						int nCnt = newMsgList.Count / 10;
 	                    CPhbDataMgr.i.ReqPhbData(CPhbUI.nCurDataType, nCnt.ToString());
 	                }
 				}
@@ -1138,7 +1138,7 @@ public class CPhbUI : BaseUI
 					Tool.ActComp(false, clickTexture);
 					if (m_pnewMsgList.Count % 10 == 0)
 					{
-						int nCnt = (int)m_pnewMsgList.Count / 10;
+						int nCnt = m_pnewMsgList.Count / 10;
 						CPhbDataMgr.i.RequestBeautyPHBData(nCnt.ToString());
 					}
 				}

@@ -436,7 +436,7 @@ public class CenterUI : BaseUI
 		}
 		else
 		{
-			infoItem.picHead.texture = (Texture2D)HeadImgManager.MyImgData.HeadTt;
+			infoItem.picHead.texture = HeadImgManager.MyImgData.HeadTt;
 		}
 
         infoItem.btnHead = Tool.BldGuiTt(btnHead, 145, DEFAULT_SCREEN_HEIGHT - picTopLInfo.v - bgHeadInfo.v + 30, infoParent, "Lang/head_pic_frame_choose");

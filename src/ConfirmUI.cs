@@ -487,8 +487,8 @@ public class ConfirmUi : MouseUi {
             if (SwithPlat.isIPhone || SwithPlat.isOSX) {
                 temp -= 100;
             }
-            Tool.GuiEV(m_btnBoyText, temp + 16 + (int)boyTt.height / 2);
-            Tool.GuiEV(m_btnGirlText, temp + 16 + (int)girlTt.height / 2);
+            Tool.GuiEV(m_btnBoyText, temp + 16 + boyTt.height / 2);
+            Tool.GuiEV(m_btnGirlText, temp + 16 + girlTt.height / 2);
             Tool.GuiEV(yes, posiV + 34);
             posiV += bgAdoptV;
             Tool.GuiEV(nick, posiV - 30);

@@ -43,7 +43,7 @@ public class ExpAction : AbstractBaseAction
         else
         {
             // 狗狗增加经验
-            GameData gameData = (GameData)DataFactory.MyUserData.GetGameData(dogId);
+            GameData gameData = DataFactory.MyUserData.GetGameData(dogId);
             // The level-up runs before the new exp is stored, so it sees the dog's state from
             // before the update.
             if (level != gameData.Level) {
@@ -66,7 +66,7 @@ public class ExpAction : AbstractBaseAction
         if (BehavBase.lvlBehavDict.ContainsKey(level))
         {
             // 当前等级存在缓存中
-            BehavBaseData behavBaseData = (BehavBaseData)BehavBase.lvlBehavDict[level];
+            BehavBaseData behavBaseData = BehavBase.lvlBehavDict[level];
             if (!CommonUtils.IsEmpty(behavBaseData.PNow))
             {
                 // 前台行为字符串配置不为空,播放动画

@@ -173,7 +173,7 @@ public class Frisbee : ItemPack
 
 		// CatmullRom is called with 6, which sets how finely the spline is subdivided between
 		// control points.
-		return PostProcessSplines.CatmullRom(result, (int)(6));
+		return PostProcessSplines.CatmullRom(result, 6);
 	}
 
 	public Vector3 GetNextPos()

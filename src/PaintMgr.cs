@@ -719,7 +719,7 @@ public class PaintMgr {
             case Constants.FENCE:
                 float dx = yEdgeH - tarItem.h * yDelta - tarItem.std.h * yHalfD;
                 float dz = yEdgeV + tarItem.v * yDelta;
-                pos = new Vector3(dx, (float)tarItem.m_posY, dz);
+                pos = new Vector3(dx, tarItem.m_posY, dz);
                 tarTf.position = pos;
                 break;
         }

@@ -54,7 +54,7 @@ public class Poller
 			return;
 		}
 		
-		if(((TimeSpan)(DateTime.Now - prevMinTime)).TotalSeconds < 60)
+		if((DateTime.Now - prevMinTime).TotalSeconds < 60)
 			return;
 		prevMinTime = DateTime.Now;
 		
@@ -80,7 +80,7 @@ public class Poller
 		msgJson.JustAdd("msg_s", true);
 		// Sent every minute. "lft" becomes 1 only when 5 minutes have passed since it was last 1,
 		// and that resets the 5-minute window.
-		if(((TimeSpan)(DateTime.Now - preOnline5)).TotalMinutes < 5)
+		if((DateTime.Now - preOnline5).TotalMinutes < 5)
 		{
 			msgJson.Add("lft", 0);
 		}
@@ -98,7 +98,7 @@ public class Poller
 
 	void GetMsgPer10Min()
 	{
-		if(((TimeSpan)(DateTime.Now - preOnline10)).TotalMinutes < 10)
+		if((DateTime.Now - preOnline10).TotalMinutes < 10)
 			return;
 		
 		

@@ -93,10 +93,10 @@ public static class Tool {
     /// PerScreen
     /// </summary>
     public static float PerScrnH(float h) {
-        return h / (float)Screen.width;
+        return h / Screen.width;
     }
     public static float PerScrnV(float v) {
-        return v / (float)Screen.height;
+        return v / Screen.height;
     }
     /// <summary>
     /// Converts from the 960 by 640 design resolution to the 0 to 1 viewport fraction used by
@@ -1191,7 +1191,7 @@ public static class Tool {
         }
     }
     public static bool IsAsc(char asc) {
-        int v = (int)asc;
+        int v = asc;
         return ASC_MIN <= v && v <= ASC_MAX;
     }
 
@@ -1219,11 +1219,11 @@ public static class Tool {
         }
     }
     public static bool IsNum(char num) {
-        int v = (int)num;
+        int v = num;
         return NUM_MIN <= v && v <= NUM_MAX;
     }
     public static bool IsLetter(char letter) {
-        int v = (int)letter;
+        int v = letter;
         return (CHAR_A_L <= v && v <= CHAR_Z_L) || (CHAR_A_U <= v && v <= CHAR_Z_U);
     }
 
