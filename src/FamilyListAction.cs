@@ -113,7 +113,7 @@ public class FamilyListAction : AbstractBaseAction {
 				break;
 			
             case "8":
-				System.Collections.Hashtable hashtable8 =(System.Collections.Hashtable) json.GetRecd<System.Collections.Hashtable>("familyListData");
+				System.Collections.Hashtable hashtable8 = json.GetRecd<System.Collections.Hashtable>("familyListData");
 				int money8 = CommonUtils.GetVal<int>(hashtable8, "money");
 				int famsub = json.GetSend<int>("money");
 				
