@@ -338,7 +338,7 @@ namespace Player
             if (s == null || s.Trim() == "-")
                 return null;
             float[] v = s.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
-            return v.Length == 3 ? new Vector3(v[0], v[1], v[2]) : (Vector3?)null;
+            return v.Length == 3 ? new Vector3(v[0], v[1], v[2]) : null;
         }
 
         /// <summary>Fills the engine's scene and prefab tables; a class the build does not hold is left out.</summary>
@@ -383,7 +383,7 @@ namespace Player
             StandIn.places.Clear();
             foreach (KeyValuePair<string, string> place in places)
                 StandIn.places[place.Key] = place.Value.Split('/').Concat(new string[4]).Take(4)
-                    .Select((v, n) => n < 3 ? (object)Vector(v) : v == null || v.Trim() == "-" ? null : (object)LayerMask.NameToLayer(v.Trim())).ToArray();
+                    .Select((v, n) => n < 3 ? (object)Vector(v) : v == null || v.Trim() == "-" ? null : LayerMask.NameToLayer(v.Trim())).ToArray();
         }
     }
 }
