@@ -178,7 +178,7 @@ public class BagMgr : AbstractBaseAction {
 				break;
 			case 3:
 				// Items with this sub count as in the scene without parsing a position.
-				if(item.sub == 1325400064){
+				if(item.sub == Const.type.AD_FARM){
 					item.isInScene = true;
 					Debug.Log("######################");
 				}else{
@@ -300,7 +300,7 @@ public class BagMgr : AbstractBaseAction {
 		if(item.typeIdx == 6) {
 			itemList.Add(item);
 		} else {
-			if(item.sub == 1325400064){
+			if(item.sub == Const.type.AD_FARM){
 				itemsss[0][4][item.key] = item;
 				_itemsss[0][4].Add(item);
 			}else{
@@ -331,7 +331,7 @@ public class BagMgr : AbstractBaseAction {
 	/// Must pick the same bucket as SetIData, or the item stays listed after removal.
 	/// </summary>
 	private void DelData(BagItem item) {
-		if(item.sub == 1325400064){
+		if(item.sub == Const.type.AD_FARM){
 			itemsss[0][4].Remove(item.key);
 			_itemsss[0][4].Remove(item);
 		}else{
@@ -710,7 +710,7 @@ public class BagMgr : AbstractBaseAction {
 		//摆放
 		case BagItemTypeIdx.PAINT:
 			// This sub only records the choice; doDeleteSeed removes it later.
-			if(item.sub == 1325400064){
+			if(item.sub == Const.type.AD_FARM){
 				Debug.Log (",,,,,,,,,,,,,,,,,,,,,,,");
 				_prevChooseSeed = item;
 				_hasChoosed = true;
@@ -788,7 +788,7 @@ public class BagMgr : AbstractBaseAction {
 	
 	public void AddItem(BagItem item) {
 		// These two subs get no bag UI entry but are still stored.
-		if(item.sub != 1346371584 && item.sub != 1325400064) {
+		if(item.sub != 1346371584 && item.sub != Const.type.AD_FARM) {
 			List<GUIElement> items = BagUi.i.AddItem(item, item.typeIdx, this[item.typeIdx].Count);
 			if(!BagUi.i.IsTypeAct(item.typeIdx)) {
 				Tool.ActComp(false, items);

@@ -583,7 +583,7 @@ public class BagUi : MouseUi
 		);
 		// Seed items in plant mode skip the notice and the ban record entirely, so nothing is
 		// added to isRoomBans or isYardBans for this element on this press.
-		bool isPlantMode = data.sub == 1325400064 && FarmManager.i.PlantMode;
+		bool isPlantMode = data.sub == Const.type.AD_FARM && FarmManager.i.PlantMode;
 		if (isPlantMode) {
 			return;
 		}
@@ -824,7 +824,7 @@ public class BagUi : MouseUi
 	public void AddItemHl(BagItem data)
 	{
 		int type = data.typeIdx;
-		if (data.sub == 1325400064) {
+		if (data.sub == Const.type.AD_FARM) {
 			type = BagUi.SEED;
 		}
 		GUITexture itemBg = itemBgsss[0][type][data.key];
@@ -847,7 +847,7 @@ public class BagUi : MouseUi
 	public void DelItemHl(BagItem data)
 	{
 		int type = data.typeIdx;
-		if (data.sub == 1325400064) {
+		if (data.sub == Const.type.AD_FARM) {
 			type = BagUi.SEED;
 		}
 		Dictionary<string, GUITexture> hLights = hLightsss[0][type];
@@ -870,7 +870,7 @@ public class BagUi : MouseUi
 	private void UpdItemNum(BagItem data)
 	{
 		int type = data.typeIdx;
-		if (data.sub == 1325400064) {
+		if (data.sub == Const.type.AD_FARM) {
 			type = BagUi.SEED;
 		}
 		Dictionary<string, GUIText> numTxs = numTxsss[0][type];
@@ -883,7 +883,7 @@ public class BagUi : MouseUi
 	private void UpdItemBar(BagItem data)
 	{
 		int type = data.typeIdx;
-		if (data.sub == 1325400064) {
+		if (data.sub == Const.type.AD_FARM) {
 			type = BagUi.SEED;
 		}
 		Dictionary<string, GUITexture> numBars = numBarsss[0][type];
@@ -925,7 +925,7 @@ public class BagUi : MouseUi
 	private void _DelItem(BagItem data)
 	{
 		int type = data.typeIdx;
-		if (data.sub == 1325400064) {
+		if (data.sub == Const.type.AD_FARM) {
 			type = BagUi.SEED;
 		}
 		Dictionary<string, GUITexture> items = itemsss[0][type];
@@ -1016,7 +1016,7 @@ public class BagUi : MouseUi
 		for (int idx=0; idx<datas.Count; idx++) {
 			BagItem data = datas[idx];
 			refreshType = data.typeIdx;
-			if (data.sub == 1325400064) {
+			if (data.sub == Const.type.AD_FARM) {
 				refreshType = BagUi.SEED;
 			}
 			//curType bg layout
