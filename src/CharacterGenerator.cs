@@ -73,7 +73,7 @@ public class CharacterGenerator {
 
 					// This is the same mask and value as the eyeball case in GetSkinPart. Eyeball
 					// meshes get eyeMat, and every other shown skin part gets skinMat.
-					int type = CommonUtils.ParseInt16(ppp)&2146435072;
+					int type = Global.ItemId2Sub(CommonUtils.ParseInt16(ppp));
 					if( type == 286261248 ) go.renderer.material = skin.eyeMat;
 					else go.renderer.material = skin.skinMat;
 					go.SetActive( true );
@@ -210,19 +210,15 @@ public class CharacterGenerator {
 		// Empty array, never null, so callers always have something to iterate.
 		string[] hide_part = new string[0];
 
-		// 1879048192 is 0x70000000 and 268435456 is 0x10000000, so only ids whose bits 28 to 30
-		// read 001 get past this test. An id of 0, or any other prefix, returns the empty array.
-		// Bit 31 is not part of the mask.
-		int t = (itemId & 1879048192);
-		if( t != 268435456 )
+		// Only dress-type ids get past this test. An id of 0, or any other type, returns the empty array.
+		int t = Global.ItemId2Type(itemId);
+		if( t != Const.type.ITEM_DRESS )
 		{
 			return hide_part;
 		}
 
-		// Worked example: 0x11300000 (288358400) masked with 0x7FF00000 (2146435072) keeps its
-		// value, so it takes the body-skin branch. 0x11100000 (286261248) takes the eyeball branch
-		// instead.
-		switch( itemId & 2146435072 )
+		// 0x11300000 (288358400) takes the body-skin branch and 0x11100000 (286261248) the eyeball branch.
+		switch( Global.ItemId2Sub(itemId) )
 		{
 		// The eyeball part hides nothing, so applying it never strips the dress.
 		case 286261248:
@@ -881,13 +877,13 @@ public class CharacterGenerator {
 		string[] skin_parts = new string[0];
 
 		// Same prefix test as GetSkinHidenPart.
-		int t = (itemId & 1879048192);
-		if( t != 268435456 )
+		int t = Global.ItemId2Type(itemId);
+		if( t != Const.type.ITEM_DRESS )
 		{
 			return skin_parts;
 		}
 
-		switch( itemId & 2146435072 )
+		switch( Global.ItemId2Sub(itemId) )
 		{
 		// ResetSkinTextuers gives these eyeMat through the same 286261248 test.
 		case 286261248:
@@ -1026,15 +1022,15 @@ public class CharacterGenerator {
 		string[] mesh_part = new string[0];
 
 		// Same prefix test as the skin lookups.
-		int t = (itemId & 1879048192);
-		if( t != 268435456 )
+		int t = Global.ItemId2Type(itemId);
+		if( t != Const.type.ITEM_DRESS )
 		{
 			return mesh_part;
 		}
 
 		// Worked example: 0x10B01000 passes the prefix test, masks to 0x10B00000 (279969792) here
 		// and to 0x1000 (1<<12) below, which gives dress/nantoufa01.
-		switch( itemId & 2146435072 )
+		switch( Global.ItemId2Sub(itemId) )
 		{
 		case 273678336:
 			switch( itemId & 65280 )
@@ -1882,13 +1878,13 @@ public class CharacterGenerator {
 		string[] hide_part = new string[0];
 
 		// Same prefix test as GetItemPart, so an id rejected there is rejected here too.
-		int t = (itemId & 1879048192);
-		if( t != 268435456 )
+		int t = Global.ItemId2Type(itemId);
+		if( t != Const.type.ITEM_DRESS )
 		{
 			return hide_part;
 		}
 
-		switch( itemId & 2146435072 )
+		switch( Global.ItemId2Sub(itemId) )
 		{
 			case 273678336:
 			switch( itemId & 65280 )

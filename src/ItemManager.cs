@@ -234,7 +234,7 @@ public class ItemManager
     /// </summary>
     private static ItemBase AddScript(GameObject go, int nId)
     {
-        switch (nId & 0x7FF00000)
+        switch (Global.ItemId2Sub(nId))
         {
             case 0x20100000:
                 return go.AddComponent<Ball>();
