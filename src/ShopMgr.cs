@@ -242,9 +242,9 @@ public class ShopMgr : AbstractBaseAction {
             item.subIdx = Global.ItemSub2Idx(0x40200000);
         }
         else if (item.sub == 0x60200000) {
-            // Only ids whose upper bits match move to the 0x60100000 tab. Other 0x60200000 items
+            // Only the QQ bones move to the 0x60100000 tab. Other 0x60200000 items
             // keep whatever subIdx they already had before the shift.
-            if ((item.nId & 0x7FFF0000) == 0x62090000) {
+            if (Global.BoneId2Plat(item.nId) == Plat.WEB_QQ) {
                 item.subIdx = Global.ItemSub2Idx(0x60100000);
             }
         }

@@ -972,7 +972,7 @@ public class ShopUi : MouseUi {
             if (Native.i.myPlat == MyPlat.WEB_QQ)
             {
                 int plat = Global.BoneId2Plat(data.nId);
-                if (plat == 1644756992)
+                if (plat == Plat.WEB_QQ)
                 {
                     priceBg.texture = qqTt;
                 }
