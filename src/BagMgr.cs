@@ -1064,7 +1064,7 @@ public class BagMgr : AbstractBaseAction {
 		case 543162368:
 			DoUseChest(jo, false);
 			break;
-		case 1612709888:
+		case StdItem.TOOL:
 			DoUseCard(jo);
 				break;
 		case 547356672:

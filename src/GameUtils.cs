@@ -600,7 +600,7 @@ public class GameUtils
             case 545259520://众狗之灵（限时抽奖券） 移除背包，使用无任何功能。
                 MsgConfirmUI.i.Alert("10292", null);
                 break;
-            case 1612709888://使用领养证，好友卡
+            case StdItem.TOOL://使用领养证，好友卡
                 CheckUseCondition(item);
                 break;
             case 547356672://礼包
