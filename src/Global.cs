@@ -185,8 +185,8 @@ public class Global : MonoBehaviour
             scrnRatio = ScrnRatio.H3V2;
         }
         fixDTime = Time.fixedDeltaTime;
-        // Converts the fixed step into 100-nanosecond ticks. For example, 0.02 s gives 200000.
-        fixTick = (int)(10000000.0f * fixDTime);
+        // The fixed step in DateTime ticks. For example, 0.02 s gives 200000.
+        fixTick = (int)(Cons.secTick * fixDTime);
         mouseUis = new KvList<GUIElement, MouseUi>();
         mouseGos = new KvList<Transform, MouseGo>();
 
