@@ -133,8 +133,8 @@ public class AdUi : BaseUI
 		m_btnCloseText.alignment = UnityEngine.TextAlignment.Center;
 		m_btnURLText = GameUtils.GetGUITextBtnMat(transform, "m_btnURLText", UnityEngine.TextAnchor.MiddleCenter, initX + 205 - btnCloseDis + btnCloseInfo.h / 2, 50 + btnCloseInfo.v / 2, LocalLang.UITxtConst.BTNDOWNGAME);
 		m_btnURLText.alignment = UnityEngine.TextAlignment.Center;
-		Tool.DepthComp((float)25000, ad, bgMid2);
-		Tool.DepthComp((float)25100, bgBtm, bgTopTask, btnClose, m_btnCloseText, btnURL, m_btnURLText, box, mark, remindText);
+		Tool.DepthComp(Cons.adDepth, ad, bgMid2);
+		Tool.DepthComp(Cons.adDepth + 100, bgBtm, bgTopTask, btnClose, m_btnCloseText, btnURL, m_btnURLText, box, mark, remindText);
 		// The banner stays hidden until the ad image has downloaded.
 		IsAct = false;
 		SetPhoto();

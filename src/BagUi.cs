@@ -345,7 +345,7 @@ public class BagUi : MouseUi
 		close.gameObject.AddComponent<MsgRecvr>();
 		
 		//dep
-		Tool.DepthComp(13000, bgM, bgTs, txtBgTtls, bgB, flagL, flagR, sale, next, close, closeOn);
+		Tool.DepthComp(Cons.bagDepth, bgM, bgTs, txtBgTtls, bgB, flagL, flagR, sale, next, close, closeOn);
 		
 		//d for comps of one item
 		itemBgD = Tool.CompDepth(bgM) + 0.01F;
@@ -625,7 +625,7 @@ public class BagUi : MouseUi
 		case PAINT:
 			Debug.Log("///////////////////.......");
 			dragItem = Tool.Inst(guiE as GUITexture, Global.i.tempTier);
-			Tool.DepthComp(17000f, dragItem);
+			Tool.DepthComp(Cons.dragDepth, dragItem);
 			break;
 		default:
 			return;

@@ -952,7 +952,7 @@ public class CPhbUI : BaseUI
 
 		if(m_nCurType == curTypePHB)
 		{
-			Tool.DepthComp(10500, GuibgMid, GuiTextbgMid1, GuiTextbgMid2);
+			Tool.DepthComp(Cons.phbDepth, GuibgMid, GuiTextbgMid1, GuiTextbgMid2);
 	        Tool.DepthComp(10700,
 				GuibgTop, GuibgMidUp, GuibgBtm, GuibgMidDown,
 	                GuitbBtnNormalArr, GuitbBtnSelectArr, GuitbBtnIconArr, 
@@ -962,7 +962,7 @@ public class CPhbUI : BaseUI
 		}
 		else if(m_nCurType == curTypeBTY)
 		{
-			Tool.DepthComp(10500, GuibgMid, GuiTextbgMid1, GuiTextbgMid2);
+			Tool.DepthComp(Cons.phbDepth, GuibgMid, GuiTextbgMid1, GuiTextbgMid2);
 	        Tool.DepthComp(10700,
 				GuibgTop, GuibgMidUp, GuibgBtm, GuibgMidDown,
 					ListHeadText1, m_pGUIMyPHB, ListHeadText2, ListHeadText3, ListHeadText4,

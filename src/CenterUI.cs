@@ -390,8 +390,8 @@ public class CenterUI : BaseUI
 		
 		// The frame is drawn at depth 23000. The masks, decorations and menu buttons use 23300, so
 		// they stay in front of it.
-		Tool.DepthComp(23000, guiMidH, guiMidVBtm, guiMidVTop, guiTopL, guiTop, guiTopR, guiBtmL, guiBtm, guiBtmR);
-		Tool.DepthComp(23300, guiMaskTop, guiMaskBtm, guiWenH, guiWenV, guiBooks, btnMenuInfo, btnMenuAchieve, btnClose);
+		Tool.DepthComp(Cons.centerDepth, guiMidH, guiMidVBtm, guiMidVTop, guiTopL, guiTop, guiTopR, guiBtmL, guiBtm, guiBtmR);
+		Tool.DepthComp(Cons.centerDepth + 300, guiMaskTop, guiMaskBtm, guiWenH, guiWenV, guiBooks, btnMenuInfo, btnMenuAchieve, btnClose);
 	}
 	
 	private void InitInfoGui()

@@ -173,7 +173,7 @@ public class ConfirmUi : MouseUi {
         Tool.GuiEH(tip, 480);
         Tool.GuiEH(nick, 480);
 
-        Tool.DepthComp(21000f,
+        Tool.DepthComp(Cons.confirmDepth,
                        bgT, title, priceBg, priceNum, priceOffNum, disLine, bgAdopt,
                        boy, m_btnBoyText, girl, m_btnGirlText, yes, nick,
                        bgM, iconBg, icon, detail, bgTip, tip, bgB, close, m_btnCloseText, buy, m_btnBuyText, pay, m_btnPayText);

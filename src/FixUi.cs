@@ -244,7 +244,7 @@ public class FixUi : MouseUi {
 		// Starts depth assignment at 8000 for every HUD element so the HUD draws above other GUI
 		// elements. Any new control created in Start must be added to this list, or it keeps its
 		// default depth.
-		Tool.DepthComp(8000, roomYard, park, guiBgLove, guiIconLove, txtLove, guiStar, guiCharts, guiLottery, butyRank, buty, opt, prev, next, guiStairs, guiGuild
+		Tool.DepthComp(Cons.fixDepth, roomYard, park, guiBgLove, guiIconLove, txtLove, guiStar, guiCharts, guiLottery, butyRank, buty, opt, prev, next, guiStairs, guiGuild
 			, guiMenuPark, guiCity, guiSport
 			, guiActBg, guiAct1, guiAct2, guiAct3, guiAct4, guiAct5, guiAct6, guiExitFarm);
 

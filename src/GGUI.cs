@@ -238,7 +238,7 @@ public class GGUI : BaseUI
 		Tool.GuiEHV(guiTxtName, this.initX	+ 40, initY + midHeight / 2 - 15);
 		
 		// All parts share depth 16000 so the dialog draws as one layer above other GUI.
-		Tool.DepthComp(16000, guiMid, guiTitle, m_TitleSay, guiBtm, guiTxtMsg, guiTxtName, guiBtnCityFB, m_BtnAllCityNotice, guiBtnClear, m_BtnClearText, guiBtnFB, m_BtnFBText, guiBtnTopClose);
+		Tool.DepthComp(Cons.ggDepth, guiMid, guiTitle, m_TitleSay, guiBtm, guiTxtMsg, guiTxtName, guiBtnCityFB, m_BtnAllCityNotice, guiBtnClear, m_BtnClearText, guiBtnFB, m_BtnFBText, guiBtnTopClose);
 
 		IsAct												= true;
 		// The rectangle for the native text field sits over the middle panel, 40 px in from each

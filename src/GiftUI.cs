@@ -534,7 +534,7 @@ public class GiftUI : BaseUI
 
         // The panel is drawn at depth 15000 and the background at 12000. The dark overlay is set
         // to 14999 on the receive and thanks pages, so it dims everything except the panel.
-        Tool.DepthComp(15000, new GUIElement[]{
+        Tool.DepthComp(Cons.giftDepth, new GUIElement[]{
             guiBgTop,
             guiBgMid,
             guiBgBtm,
@@ -572,7 +572,7 @@ public class GiftUI : BaseUI
             guiBtnThksTopClose,
             guiBtnVisit, m_btnVisitText });
 
-        Tool.DepthComp(12000, new GUIElement[]{
+        Tool.DepthComp(Cons.giftBgDepth, new GUIElement[]{
             guiBgGround1, 
             guiBgGround2, 
             guiBgGround3, 

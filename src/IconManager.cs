@@ -265,7 +265,7 @@ public class TaskIcon : IconData
     public override void InitPos(float posX, float posY) {
         base.InitPos(posX - 6, posY);
         // The image gets depth 7010 against the icon's 7000, so it is drawn over the icon.
-        Tool.DepthComp(7000, Icon);
+        Tool.DepthComp(Cons.lIconDepth, Icon);
         if (Img != null) {
             Tool.GuiEHV(Img, posX + 66, posY + 6);
             Tool.GuiTtPxHV(Img, imgH * 0.5f, imgV * 0.5f);

@@ -275,7 +275,7 @@ public class InfoUi : BaseUI
 		
 		// Bar backgrounds are given lower depth than the coloured bars and icons so the fills draw
 		// over them; the header widgets sit above the whole expanded area.
-		Tool.DepthComp(2000, guiMid, guiBtm, guiBarBgs, lowBars, midBars, fullBars, guiProps);
+		Tool.DepthComp(Cons.infoDepth, guiMid, guiBtm, guiBarBgs, lowBars, midBars, fullBars, guiProps);
 		Tool.DepthComp(2050, guiBtns, bg, exp, dogHead, bgSex, dogHeadFront, txtName, bgMind
 		               , bgFlagYoung, guiSendDog, guiCareDog, txtLevel);
 		

@@ -72,7 +72,7 @@ public class LoadUi : MouseUi {
         guiKRAll = Tool.BldGuiTt(picKRAll, 832, 512, this);
 
         UpdRBar();
-        Tool.DepthComp(26000f, bg, mBarBg, rBarBg, lBar, mBar, rBar, num, guiKRAll);
+        Tool.DepthComp(Cons.loadDepth, bg, mBarBg, rBarBg, lBar, mBar, rBar, num, guiKRAll);
 		
         Tool.ActComp(SwithPlat.IsKR() && LocalLang.myLang == MyLang.KR, guiKRAll);
 

@@ -226,7 +226,7 @@ public class LoginUi : MouseUi {
 
 		// The order of this list sets the draw order starting from 27000. Keep each button's text
 		// after its button so the label draws on top.
-		Tool.DepthComp(27000f, lBg, entry, m_btnEntryText, choose, m_btnChooseText, idBg, m_UserText, pwBg, m_pwdText, id, reg, m_btnRegistText, ok, m_btnOKText, 
+		Tool.DepthComp(Cons.loginDepth, lBg, entry, m_btnEntryText, choose, m_btnChooseText, idBg, m_UserText, pwBg, m_pwdText, id, reg, m_btnRegistText, ok, m_btnOKText, 
 		rr,jy,oppo,fb,qihoo,minu,huawei, end, m_btnEndText, nickRtn, m_btnNickRtnText, lTipBg, lTip, rBg, m_pwd1Text, m_rePwdText,
 		pw1, hint, goOn, m_btnGoonText, regRtn, m_btnRegRtnText, rTipBg, rTip, nickBg, m_nickText, boy, girl, gBg, m_RegSecText, m_getBonusText,
 			m_doorIDText, num, reward, gain, m_btnReturnText, xRtn);

@@ -212,7 +212,7 @@ public class MsgConfirmUI : BaseUI {
             this,btnTopClosePath);
 
         // All panel parts share depth 29000 so they draw together above the dark overlay.
-        Tool.DepthComp(29000, this.bgMid, this.bgBtm, this.bgTop, this.btnCancel, this.m_btnCancelText, this.btnOK,this.m_btnOKText, this.txtMsg, this.txtTitle, 
+        Tool.DepthComp(Cons.msgDepth, this.bgMid, this.bgBtm, this.bgTop, this.btnCancel, this.m_btnCancelText, this.btnOK,this.m_btnOKText, this.txtMsg, this.txtTitle, 
             this.guiBtnTopClose);
         // Remembers the unscaled middle height, which Posi uses as the base for stretching.
         this.midV = this.bgMid.pixelInset.height;

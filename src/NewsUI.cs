@@ -529,7 +529,7 @@ public class NewsUI : BaseUI
 			txtBtnCity = GameUtils.GetGUITextBtnMatMidCenter (transform, "txtBtnGGArr", Cons.hGameH + 10, 58 + picBtnEmailInfo.v / 2, TXT_BTN_GG_ARR [0]);
 		}
 
-		Tool.DepthComp (11000, bgMid2, bgMid, bgMid3);
+		Tool.DepthComp (Cons.newsUIDepth, bgMid2, bgMid, bgMid3);
 		Tool.DepthComp (11100, bgTop, bgBtm, up, upAll, down, downAll, logLight, guiMenuBgArr, guiMenuBgDownArr, guiMenuArr, btnClose
 			, guiInterTitle, guiEmailTitle, txtTtl, guiBtnCity, guiBtnEmail, guiBtnClear, txtBtnEmail, txtBtnClear
 			, guiMenuSysBG, guiMenuCityBG, guiMenuFrdBG, guiMenuLoveBG

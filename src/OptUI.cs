@@ -185,11 +185,11 @@ public class OptUI : BaseUI{
 		// have no About.
 		if(SwithPlat.Is91Plat() || SwithPlat.IsOPPO())
 		{
-			Tool.DepthComp(9000,bgTop,bg,bgBtm,btnMusic,m_btnMusucText,btnEffect,m_btnSoundText,btnLogout,m_btnLogoutText,btnFaq,m_btnFaqText,guiPlatCenter,btnClose);
+			Tool.DepthComp(Cons.optDepth,bgTop,bg,bgBtm,btnMusic,m_btnMusucText,btnEffect,m_btnSoundText,btnLogout,m_btnLogoutText,btnFaq,m_btnFaqText,guiPlatCenter,btnClose);
 		}else
 		{
 			//设置深度
-			Tool.DepthComp(9000,bgTop,bg,bgBtm,btnMusic,m_btnMusucText,btnEffect,m_btnSoundText,btnLogout,m_btnLogoutText,btnAbout,
+			Tool.DepthComp(Cons.optDepth,bgTop,bg,bgBtm,btnMusic,m_btnMusucText,btnEffect,m_btnSoundText,btnLogout,m_btnLogoutText,btnAbout,
 				m_btnAboutText,btnFaq,m_btnFaqText,btnClose);
 		}
 

@@ -102,7 +102,7 @@ public class ParkUi : MouseUi
         MsgRecvr msgRecvr = findExt.gameObject.AddComponent<MsgRecvr>();
         msgRecvr.tipDir = Dir.R;
         msgRecvr.tipTxt = LocalLang.FixUi.tip_find;
-        Tool.DepthComp(3000f,findExt,rdm,findBg,findOk,findFold,findTx);
+        Tool.DepthComp(Cons.parkDepth,findExt,rdm,findBg,findOk,findFold,findTx);
         
         // Elements are built at their closed positions and hidden, so the panel starts folded
         // without any slide.

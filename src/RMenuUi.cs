@@ -143,7 +143,7 @@ public class RMenuUi : MouseUi {
         maxV += 123;
         //排序
         Tool.ActComp(false, boxCOn, boxOT, boxOTOn, shine, menuBg, menus, menuOns, boxOB, boxOBOn, star, boxCC, boxCCC, dustCC, dustCCC);
-        Tool.DepthComp(10000, boxBg, boxC, boxCOn, boxOT, boxOTOn, shine, menuBg, menus, menuOns, boxOB, boxOBOn, star, boxCC, boxCCC, dustCC, dustCCC);
+        Tool.DepthComp(Cons.rMenuDepth, boxBg, boxC, boxCOn, boxOT, boxOTOn, shine, menuBg, menus, menuOns, boxOB, boxOBOn, star, boxCC, boxCCC, dustCC, dustCCC);
         Checker.i.UiOk();
     }
 

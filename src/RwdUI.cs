@@ -223,7 +223,7 @@ public class RwdUI : BaseUI
             clickArr[i] = false;
         }
 
-        Tool.DepthComp(24000, guiMid, guiTop, guiBtm, guiMidBtm, guiMidTop, m_titleText, guiDayLine, guiDayBgArr, guiDayNumArr, guiTxtDayDes, guiItemBgArr, guiItemArr, guiItemBoxArr, guiItemNumArr, guiTxtMsg, guiClose);
+        Tool.DepthComp(Cons.rwdDepth, guiMid, guiTop, guiBtm, guiMidBtm, guiMidTop, m_titleText, guiDayLine, guiDayBgArr, guiDayNumArr, guiTxtDayDes, guiItemBgArr, guiItemArr, guiItemBoxArr, guiItemNumArr, guiTxtMsg, guiClose);
         IsAct = true;
     }
 

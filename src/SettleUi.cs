@@ -237,7 +237,7 @@ public class SettleUi : BaseUI {
 		Tool.GuiEHV(txtDes, initX + bgTopInfo.h / 2, 490);
 		txtDes.text = Tool.BreakLine(LocalLang.CommConst.STR_SETTLE_DES, 40);
 
-		Tool.DepthComp(18000f, bgMid, bgItem, bgBtm, bgTop, btnClose, m_btnClose, txtTitle, txtDes);
+		Tool.DepthComp(Cons.settleDepth, bgMid, bgItem, bgBtm, bgTop, btnClose, m_btnClose, txtTitle, txtDes);
 
 		// Y of the first row: the top edge of the middle panel minus one row height. Row i sits i
 		// row heights lower.

@@ -563,7 +563,7 @@ public class ShopUi : MouseUi {
         UpdMoney();
         UpdVipLv();
         UpdHead(HeadImgManager.MyImgData.HeadTt);
-        Tool.DepthComp(19000f,
+        Tool.DepthComp(Cons.shopDepth,
                        bgM, currBgs, currItems, currPriceBgs, currPriceNums, currLockBgs, currGuiVIPArr, nbBgs, nbItems, nbPriceBgs, nbPriceNums, nbLockBgs, guiVIPArr, itemOn, bgR, bgL,
                        feedSubs, feedSubOns, playSubs, playSubOns, dressSubs, dressSubOns, paintSubs, paintSubOns,
                        houseSubs, houseSubOns, yardSubs, yardSubOns, boneSubs, boneSubOns,

@@ -394,7 +394,7 @@ public class SportOutUi : MouseUi
         txtBet = GameUtils.GetGUITextBtnMatMidCenter(transform, "txtBet", 600 + temp, 752 + temp2, LocalLang.UITxtConst.BTNDUZHU);
         txtTtl = GameUtils.GetGUITextOrgMat(transform, "txtTtl", TextAnchor.MiddleLeft, 210, 610, LocalLang.UITxtConst.SAIPAODUZHU);
 
-        Tool.DepthComp(4000.0f, mask, bgs, pract, match, bet, txtPract, txtMatch, txtBet, title, txtTtl, mLv,
+        Tool.DepthComp(Cons.sportODepth, mask, bgs, pract, match, bet, txtPract, txtMatch, txtBet, title, txtTtl, mLv,
             cardBgs, sexs, uPics, dPics, cards, lvs, uNicks, dNicks, ok, slct, money, moneyTx, betBone, betCoin,
             betMmBg, betMax, betMin, betBgs, betMids, betNums, betUps, betDowns, go, rtn, gain, cup, rank, coin, exp,
             gainTx, reward, coinTx, expTx);

@@ -332,7 +332,7 @@ public class TaskComUI : BaseUI
 
         // All pop-up parts share depth 22000. Reward icons and lines created in APos use 22010 so
         // they draw above the background.
-        Tool.DepthComp(22000, 
+        Tool.DepthComp(Cons.taskDepth, 
             bgWMid, bgWBtm, bgWTop,
             bgABtm, bgAMid, bgATop, 
 			 guiWelcomeTitle, guiAwardTitle,

@@ -494,7 +494,7 @@ public class UserUi : MouseUi
 		msgr.tipTxt = LocalLang.TipsConst.TIPS_BUTY_RULE;
 		// Every own-panel element shares depth 1000; the visited-user panel in InitOtherGUI uses
 		// 1020 to stay distinct.
-		Tool.DepthComp( 1000, userExt, bar, userHeadBg, userHead, user, btnGift, guiStorage, guiMarket, m_btnActivity, m_btnCareMach, guiBtyVote, guiMsgs, bgPower, bgPowerLine, guiPowerTip, guiTxtPowerTip, userName, txtMoney, txtLvl, btnFeeds2, guiGetBaby, guiRobot, guiExpRate, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, guiCamera, guiBinding );
+		Tool.DepthComp( Cons.userDepth, userExt, bar, userHeadBg, userHead, user, btnGift, guiStorage, guiMarket, m_btnActivity, m_btnCareMach, guiBtyVote, guiMsgs, bgPower, bgPowerLine, guiPowerTip, guiTxtPowerTip, userName, txtMoney, txtLvl, btnFeeds2, guiGetBaby, guiRobot, guiExpRate, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, guiCamera, guiBinding );
 		if(SwithPlat.ISFaceBook())
 			Tool.ActComp( false, guiBinding );
 		// InitOtherGUI must run before the first UpdateData, which writes to the visited-user
