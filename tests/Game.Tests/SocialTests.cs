@@ -633,7 +633,7 @@ public class SocialTests
             Tap("btnTopClose");
             Tap("picBtnClose");
             GameData mocha = DataFactory.GetMyGameData(5);
-            Assert.Equal(4320, mocha.babyTime);
+            Assert.Equal(GameServer.World.CARRY_MINUTES, mocha.babyTime);
 
             // Three days on (the server's conception and the dog's last count set back), the puppy is born: the birth button
             // over Mocha and its question's ok; the breeding page waits for inter/104, which shows the puppy; ok adopts it.
