@@ -1533,7 +1533,7 @@ public class ParkMgr : AbstractBaseAction {
             else {
                 num_nbs[u.nNum] = me;
                 num_nbs[me.nNum] = u;
-                me.Parse(u);
+                me.SwapNum(u);
                 u.state = UserState.Close;
             }
             // plate keeps the room number, which InitNb turns back into a 0-based room.

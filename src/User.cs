@@ -148,11 +148,7 @@ public class User : System.IComparable<User>
         }
     }
 
-    /// <summary>
-    /// Despite the name this parses nothing: it swaps sNum and nNum between this user and u,
-    /// leaving every other field untouched.
-    /// </summary>
-    public void Parse(User u)
+    public void SwapNum(User u)
     {
         string s = sNum;
         int i = nNum;
