@@ -71,12 +71,11 @@ public static class Tool {
     /// 除后的取值（如果不整除取整数后还要+1）
     /// </summary>
     public static int DivNum(int dividend, int divisor) {
-        // The name remainder actually holds the quotient.
-        var remainder = dividend / divisor;
+        var quotient = dividend / divisor;
         // This is ceiling division for positive numbers: 10/3 gives 4 and 9/3 gives 3. With a
         // negative dividend the remainder is never positive, so the result is the truncated
         // quotient. A divisor of 0 throws.
-        return dividend % divisor > 0 ? remainder + 1 : remainder;
+        return dividend % divisor > 0 ? quotient + 1 : quotient;
     }
 
     /// <summary>
