@@ -289,28 +289,28 @@ public class SportOutUi : MouseUi
         for (int i = 0; i < uCnt; i++)
         {
             float x = cardX + i * cardD;
-            GUITexture gue1 = Tool.BldGuiTt(x + 14.0f, cardY + 32.0f, 152.0f, 247.0f, this);
-            GUITexture gue2 = Tool.BldGuiTt(ResRef.i.boySex, x + 83.0f, cardY + 236.0f, this);
-            GUITexture gue3 = Tool.BldGuiTt(x + 18.0f, cardY + 212.0f, 60.0f, 60.0f, this);
-            GUITexture gue4 = Tool.BldGuiTt(ResRef.i.dogPics(0), x + 24.0f, cardY + 42.0f, this);
-            GUITexture gue5 = Tool.BldGuiTt(x, cardY, this, Constants.LAYER_ITEM, "Scene/SportRes/Ui/Card");
-            GUIText gue6 = FontTool.GetGUITextCC(this, x + 140.0f, cardY + 221.0f, Constants.LAYER_ITEM);
-            GUIText gue7 = FontTool.GetGUITextCC(this, x + 90.0f, cardY + 183.0f, Constants.LAYER_ITEM);
-            GUIText gue8 = FontTool.GetGUITextCC(this, x + 90.0f, cardY + 28.0f, Constants.LAYER_ITEM);
+            GUITexture cardBg = Tool.BldGuiTt(x + 14.0f, cardY + 32.0f, 152.0f, 247.0f, this);
+            GUITexture sex = Tool.BldGuiTt(ResRef.i.boySex, x + 83.0f, cardY + 236.0f, this);
+            GUITexture uPic = Tool.BldGuiTt(x + 18.0f, cardY + 212.0f, 60.0f, 60.0f, this);
+            GUITexture dPic = Tool.BldGuiTt(ResRef.i.dogPics(0), x + 24.0f, cardY + 42.0f, this);
+            GUITexture card = Tool.BldGuiTt(x, cardY, this, Constants.LAYER_ITEM, "Scene/SportRes/Ui/Card");
+            GUIText lv = FontTool.GetGUITextCC(this, x + 140.0f, cardY + 221.0f, Constants.LAYER_ITEM);
+            GUIText uNick = FontTool.GetGUITextCC(this, x + 90.0f, cardY + 183.0f, Constants.LAYER_ITEM);
+            GUIText dNick = FontTool.GetGUITextCC(this, x + 90.0f, cardY + 28.0f, Constants.LAYER_ITEM);
             // Card, level and nick elements carry the slot index as their name; the LAYER_ITEM
             // branches in MouseDown/MouseUp parse it back with int.Parse.
-            gue5.name = i.ToString();
-            gue6.name = gue5.name;
-            gue7.name = gue5.name;
-            gue8.name = gue5.name;
-            cardBgs[i] = gue1;
-            sexs[i] = gue2;
-            uPics[i] = gue3;
-            dPics[i] = gue4;
-            cards[i] = gue5;
-            lvs[i] = gue6;
-            uNicks[i] = gue7;
-            dNicks[i] = gue8;
+            card.name = i.ToString();
+            lv.name = card.name;
+            uNick.name = card.name;
+            dNick.name = card.name;
+            cardBgs[i] = cardBg;
+            sexs[i] = sex;
+            uPics[i] = uPic;
+            dPics[i] = dPic;
+            cards[i] = card;
+            lvs[i] = lv;
+            uNicks[i] = uNick;
+            dNicks[i] = dNick;
         }
 
         betCnt = 4;
@@ -950,36 +950,36 @@ public class SportOutUi : MouseUi
     {
         string st = "[SportOutUi.SetCard] idx: {0}, id: {1}";
         Debug.Log(string.Format(st, idx, u.sId));
-        GUITexture gue1 = cardBgs[idx];
-        GUITexture gue2 = sexs[idx];
-        GUITexture gue3 = uPics[idx];
-        GUITexture gue4 = dPics[idx];
-        GUITexture gue5 = cards[idx];
-        GUIText gue6 = lvs[idx];
-        GUIText gue7 = uNicks[idx];
-        GUIText gue8 = dNicks[idx];
+        GUITexture cardBg = cardBgs[idx];
+        GUITexture sex = sexs[idx];
+        GUITexture uPic = uPics[idx];
+        GUITexture dPic = dPics[idx];
+        GUITexture card = cards[idx];
+        GUIText lv = lvs[idx];
+        GUIText uNick = uNicks[idx];
+        GUIText dNick = dNicks[idx];
 
-        Tool.ActComp(true, gue6, gue7, gue8);
+        Tool.ActComp(true, lv, uNick, dNick);
         if (u.uIsBoy)
         {
-            gue2.texture = ResRef.i.boySex;
-            gue3.texture = ResRef.i.boyIcon;
+            sex.texture = ResRef.i.boySex;
+            uPic.texture = ResRef.i.boyIcon;
         }
         else
         {
-            gue2.texture = ResRef.i.girlSex;
-            gue3.texture = ResRef.i.girlIcon;
+            sex.texture = ResRef.i.girlSex;
+            uPic.texture = ResRef.i.girlIcon;
         }
         if (u.nId == Constants.NPC_NID)
         {
-            gue3.texture = ResRef.i.npcIcon;
+            uPic.texture = ResRef.i.npcIcon;
         }
-        gue1.texture = u == me ? cardBgTt : xCardBgTt;
-        gue4.texture = ResRef.i.dogPics(u.dType);
-        gue5.texture = cardTt;
-        gue6.text = u.lv.ToString();
-        gue7.text = u.uNick;
-        gue8.text = u.dNick;
+        cardBg.texture = u == me ? cardBgTt : xCardBgTt;
+        dPic.texture = ResRef.i.dogPics(u.dType);
+        card.texture = cardTt;
+        lv.text = u.lv.ToString();
+        uNick.text = u.uNick;
+        dNick.text = u.dNick;
         // The start button enables only once all uCnt slots are filled; in betting ChkBet also
         // needs a wager and a pick.
         if (IsEnough())
@@ -997,8 +997,8 @@ public class SportOutUi : MouseUi
         }
         // The icon is tagged with the user's sId so a late image callback for a different user,
         // after the slot was refilled, is ignored in GetImgBack.
-        gue3.name = u.sId;
-        GameUtils.GetImg(u.sId, GetImgBack, gue3);
+        uPic.name = u.sId;
+        GameUtils.GetImg(u.sId, GetImgBack, uPic);
     }
 
     private void GetImgBack(string id, Texture tt, object param)
