@@ -308,53 +308,53 @@ public class CenterUI : BaseUI
 
     public void InitMainUI()
     {
-		string p = "Scene/UiRes/Center/um_bg2_01";
-		string p2 = "Scene/UiRes/Center/um_bg2_03";
-		string p3 = "Scene/UiRes/Center/um_bg2_04";
-		picTopLInfo = ResInfoMgr.i.GetPic(p);
-		picTopInfo = ResInfoMgr.i.GetPic(p2);
-		picTopRInfo = ResInfoMgr.i.GetPic(p3);
+		string topLPath = "Scene/UiRes/Center/um_bg2_01";
+		string topPath = "Scene/UiRes/Center/um_bg2_03";
+		string topRPath = "Scene/UiRes/Center/um_bg2_04";
+		picTopLInfo = ResInfoMgr.i.GetPic(topLPath);
+		picTopInfo = ResInfoMgr.i.GetPic(topPath);
+		picTopRInfo = ResInfoMgr.i.GetPic(topRPath);
 
-		string p4 = "Scene/UiRes/Center/um_bg_01";
-		string p5 = "Scene/UiRes/Center/um_bg_03";
-		string p6 = "Scene/UiRes/Center/um_bg_04";
-		picBtmLInfo = ResInfoMgr.i.GetPic(p4);
-		picBtmInfo = ResInfoMgr.i.GetPic(p5);
-		picBtmRInfo = ResInfoMgr.i.GetPic(p6);
+		string btmLPath = "Scene/UiRes/Center/um_bg_01";
+		string btmPath = "Scene/UiRes/Center/um_bg_03";
+		string btmRPath = "Scene/UiRes/Center/um_bg_04";
+		picBtmLInfo = ResInfoMgr.i.GetPic(btmLPath);
+		picBtmInfo = ResInfoMgr.i.GetPic(btmPath);
+		picBtmRInfo = ResInfoMgr.i.GetPic(btmRPath);
 
-		string p7 = "Scene/UiRes/Center/um_bg_002";
-		string p8 = "Scene/UiRes/Center/um_bg2_02";
-        string p9 = @"Scene/UiRes/Center/um_bg_02";
-		picMidVTopInfo = ResInfoMgr.i.GetPic(p8);
+		string midHPath = "Scene/UiRes/Center/um_bg_002";
+		string midVTopPath = "Scene/UiRes/Center/um_bg2_02";
+        string midVBtmPath = @"Scene/UiRes/Center/um_bg_02";
+		picMidVTopInfo = ResInfoMgr.i.GetPic(midVTopPath);
 		
-		string p10 = "Scene/UiRes/Center/wen_h";
-		picWenHInfo = ResInfoMgr.i.GetPic(p10);
-		string p11 = "Scene/UiRes/Center/wen_v";
-		picWenVInfo = ResInfoMgr.i.GetPic(p11);
+		string wenHPath = "Scene/UiRes/Center/wen_h";
+		picWenHInfo = ResInfoMgr.i.GetPic(wenHPath);
+		string wenVPath = "Scene/UiRes/Center/wen_v";
+		picWenVInfo = ResInfoMgr.i.GetPic(wenVPath);
 		
-		string p12 = "Scene/UiRes/Center/um_award_bg1";
-		picMaskTopInfo = ResInfoMgr.i.GetPic(p12);
-		string p13 = "Scene/UiRes/Center/um_award_bg2";
+		string maskTopPath = "Scene/UiRes/Center/um_award_bg1";
+		picMaskTopInfo = ResInfoMgr.i.GetPic(maskTopPath);
+		string maskBtmPath = "Scene/UiRes/Center/um_award_bg2";
 		
-		string p14 = "Scene/UiRes/Center/u_m_b1";
-		menuInfoInfo = ResInfoMgr.i.GetPic(p14);
-		string p15 = "Scene/UiRes/Center/u_m_b2";
-		menuAchieveInfo = ResInfoMgr.i.GetPic(p15);
+		string menuInfoPath = "Scene/UiRes/Center/u_m_b1";
+		menuInfoInfo = ResInfoMgr.i.GetPic(menuInfoPath);
+		string menuAchievePath = "Scene/UiRes/Center/u_m_b2";
+		menuAchieveInfo = ResInfoMgr.i.GetPic(menuAchievePath);
 		
 		// Frame pieces are anchored to the screen corners using their resource sizes. For example,
 		// the top edge is placed just left of the top-right corner.
-		guiTopL = Tool.BldGuiTt(picTopL, 0, DEFAULT_SCREEN_HEIGHT - picTopRInfo.v, this, p);
-		guiTop = Tool.BldGuiTt(picTop, DEFAULT_SCREEN_WIDTH - picTopRInfo.h - picTopInfo.h , DEFAULT_SCREEN_HEIGHT - picTopInfo.v, this, p2);
-		guiTopR = Tool.BldGuiTt(picTopR, DEFAULT_SCREEN_WIDTH - picTopRInfo.h, DEFAULT_SCREEN_HEIGHT - picTopRInfo.v, this, p3);
-		guiBtmL = Tool.BldGuiTt(picBtmL, 0, 0, this, p4);
-		guiBtm = Tool.BldGuiTt(picBtm, DEFAULT_SCREEN_WIDTH - picBtmRInfo.h - picBtmInfo.h, 0, this, p5);
-		guiBtmR = Tool.BldGuiTt(picBtmR, DEFAULT_SCREEN_WIDTH - picBtmRInfo.h, 0, this, p6);
-		guiMidH = Tool.BldGuiTt(picMidH, 0, picBtmInfo.v, this, p7);
+		guiTopL = Tool.BldGuiTt(picTopL, 0, DEFAULT_SCREEN_HEIGHT - picTopRInfo.v, this, topLPath);
+		guiTop = Tool.BldGuiTt(picTop, DEFAULT_SCREEN_WIDTH - picTopRInfo.h - picTopInfo.h , DEFAULT_SCREEN_HEIGHT - picTopInfo.v, this, topPath);
+		guiTopR = Tool.BldGuiTt(picTopR, DEFAULT_SCREEN_WIDTH - picTopRInfo.h, DEFAULT_SCREEN_HEIGHT - picTopRInfo.v, this, topRPath);
+		guiBtmL = Tool.BldGuiTt(picBtmL, 0, 0, this, btmLPath);
+		guiBtm = Tool.BldGuiTt(picBtm, DEFAULT_SCREEN_WIDTH - picBtmRInfo.h - picBtmInfo.h, 0, this, btmPath);
+		guiBtmR = Tool.BldGuiTt(picBtmR, DEFAULT_SCREEN_WIDTH - picBtmRInfo.h, 0, this, btmRPath);
+		guiMidH = Tool.BldGuiTt(picMidH, 0, picBtmInfo.v, this, midHPath);
 		// The extra 10 units overlap the middle strip into the top and bottom strips.
 		Tool.GuiTtV(guiMidH, DEFAULT_SCREEN_HEIGHT - picBtmInfo.v - picTopInfo.v + 10f);
-		guiMidVTop = Tool.BldGuiTt(picMidVTop, picBtmInfo.h, DEFAULT_SCREEN_HEIGHT - picMidVTopInfo.v, this, p8);
+		guiMidVTop = Tool.BldGuiTt(picMidVTop, picBtmInfo.h, DEFAULT_SCREEN_HEIGHT - picMidVTopInfo.v, this, midVTopPath);
 		Tool.GuiTtH(guiMidVTop, DEFAULT_SCREEN_WIDTH - picBtmLInfo.h - picBtmRInfo.h - picBtmInfo.h);
-		guiMidVBtm = Tool.BldGuiTt(picMidVBtm, picBtmInfo.h, 0, this, p9);
+		guiMidVBtm = Tool.BldGuiTt(picMidVBtm, picBtmInfo.h, 0, this, midVBtmPath);
 		Tool.GuiTtH(guiMidVBtm, DEFAULT_SCREEN_WIDTH - picBtmLInfo.h - picBtmRInfo.h - picBtmInfo.h);
 		
 		guiBooks = new GUITexture[4];
@@ -369,22 +369,22 @@ public class CenterUI : BaseUI
 		{
 			// Sixteen pieces in eight columns: i/2 picks the column and i%2 picks the bottom (0)
 			// or top (1) row. For example, i = 3 is column 1 in the top row.
-			guiWenH[i] = Tool.BldGuiTt(picWenH, picBtmLInfo.h + (picWenHInfo.h + 20f) * (i/2), -7f + (DEFAULT_SCREEN_HEIGHT + 13f - picWenHInfo.v) * (i%2), this, p10);
+			guiWenH[i] = Tool.BldGuiTt(picWenH, picBtmLInfo.h + (picWenHInfo.h + 20f) * (i/2), -7f + (DEFAULT_SCREEN_HEIGHT + 13f - picWenHInfo.v) * (i%2), this, wenHPath);
 		}
 		
 		guiWenV = new GUITexture[6];
 		for(int i=0; i<guiWenV.Length; i++)
 		{
-			guiWenV[i] = Tool.BldGuiTt(picWenV, DEFAULT_SCREEN_WIDTH - 100f - picWenVInfo.h, picBtmInfo.v + (picWenVInfo.v + 20f) * i, this, p11);
+			guiWenV[i] = Tool.BldGuiTt(picWenV, DEFAULT_SCREEN_WIDTH - 100f - picWenVInfo.h, picBtmInfo.v + (picWenVInfo.v + 20f) * i, this, wenVPath);
 		}
 		
 		btnClose = Tool.BldGuiTt(menuClose, 896, 576, this, "Scene/ShopRes/Shop/Close");
         btnClose.gameObject.AddComponent<MsgRecvr>();
-		btnMenuInfo = Tool.BldGuiTt(menuInfo, DEFAULT_SCREEN_WIDTH - menuInfoInfo.h - 33f, DEFAULT_SCREEN_HEIGHT - picTopRInfo.v - menuInfoInfo.v - 20, this, p14);
-		btnMenuAchieve = Tool.BldGuiTt(menuAchieve, DEFAULT_SCREEN_WIDTH - menuInfoInfo.h - 33f, DEFAULT_SCREEN_HEIGHT - picTopRInfo.v - menuInfoInfo.v - menuAchieveInfo.v - 20, this, p15);
+		btnMenuInfo = Tool.BldGuiTt(menuInfo, DEFAULT_SCREEN_WIDTH - menuInfoInfo.h - 33f, DEFAULT_SCREEN_HEIGHT - picTopRInfo.v - menuInfoInfo.v - 20, this, menuInfoPath);
+		btnMenuAchieve = Tool.BldGuiTt(menuAchieve, DEFAULT_SCREEN_WIDTH - menuInfoInfo.h - 33f, DEFAULT_SCREEN_HEIGHT - picTopRInfo.v - menuInfoInfo.v - menuAchieveInfo.v - 20, this, menuAchievePath);
 		
-		guiMaskTop = Tool.BldGuiTt(picMaskTop, picTopLInfo.h, DEFAULT_SCREEN_HEIGHT - picMaskTopInfo.v, this, p12);
-		guiMaskBtm = Tool.BldGuiTt(picMaskBtm, picBtmLInfo.h, 0, this, p13);
+		guiMaskTop = Tool.BldGuiTt(picMaskTop, picTopLInfo.h, DEFAULT_SCREEN_HEIGHT - picMaskTopInfo.v, this, maskTopPath);
+		guiMaskBtm = Tool.BldGuiTt(picMaskBtm, picBtmLInfo.h, 0, this, maskBtmPath);
 		Tool.GuiTtH(guiMaskTop, DEFAULT_SCREEN_WIDTH - picBtmLInfo.h - picBtmRInfo.h - picBtmInfo.h);
 		Tool.GuiTtH(guiMaskBtm, DEFAULT_SCREEN_WIDTH - picBtmLInfo.h - picBtmRInfo.h - picBtmInfo.h);
 		
@@ -396,24 +396,24 @@ public class CenterUI : BaseUI
 	
 	private void InitInfoGui()
 	{
-        string p5 = "Scene/UiRes/Center/info/photo-frame";
-        bgViewBkInfo = ResInfoMgr.i.GetPic(p5);
-        string p14 = "Scene/UiRes/Center/info/u_m_info02";
-        bgInfo2Info = ResInfoMgr.i.GetPic(p14);
-        string p15 = "Scene/UiRes/Center/info/head_pic_frame";
-        bgHeadInfo = ResInfoMgr.i.GetPic(p15);
-        string p16 = "Scene/UiRes/Center/info/u_m_info03";
-        bgLvlInfo = ResInfoMgr.i.GetPic(p16);
-        string p17 = "Scene/ParkRes/NbInfo/Textures/npc_photo_b";
-        picHeadInfo = ResInfoMgr.i.GetPic(p17);
+        string bgViewBkPath = "Scene/UiRes/Center/info/photo-frame";
+        bgViewBkInfo = ResInfoMgr.i.GetPic(bgViewBkPath);
+        string bgInfo2Path = "Scene/UiRes/Center/info/u_m_info02";
+        bgInfo2Info = ResInfoMgr.i.GetPic(bgInfo2Path);
+        string bgHeadPath = "Scene/UiRes/Center/info/head_pic_frame";
+        bgHeadInfo = ResInfoMgr.i.GetPic(bgHeadPath);
+        string bgLvlPath = "Scene/UiRes/Center/info/u_m_info03";
+        bgLvlInfo = ResInfoMgr.i.GetPic(bgLvlPath);
+        string picHeadPath = "Scene/ParkRes/NbInfo/Textures/npc_photo_b";
+        picHeadInfo = ResInfoMgr.i.GetPic(picHeadPath);
 
 		ResInfo btnInfo = ResInfoMgr.i.GetPic("Lang/b_change");
         infoItem = new UserInfoItem();
-        infoItem.bgViewBk = Tool.BldGuiTt(bgViewBk, (DEFAULT_SCREEN_WIDTH - bgViewBkInfo.h) / 2f, (DEFAULT_SCREEN_HEIGHT - bgViewBkInfo.v) / 2f, infoParent, p5);
-        infoItem.bgHead = Tool.BldGuiTt(bgHeadPic, 140, DEFAULT_SCREEN_HEIGHT - picTopLInfo.v - bgHeadInfo.v + 30, infoParent, p15);
+        infoItem.bgViewBk = Tool.BldGuiTt(bgViewBk, (DEFAULT_SCREEN_WIDTH - bgViewBkInfo.h) / 2f, (DEFAULT_SCREEN_HEIGHT - bgViewBkInfo.v) / 2f, infoParent, bgViewBkPath);
+        infoItem.bgHead = Tool.BldGuiTt(bgHeadPic, 140, DEFAULT_SCREEN_HEIGHT - picTopLInfo.v - bgHeadInfo.v + 30, infoParent, bgHeadPath);
         // Starts with the girl icon. The code below switches to the boy icon, the NPC icon or the
         // downloaded head picture.
-        infoItem.picHead = Tool.BldGuiTt(ResRef.i.girlIcon, 140 + bgHeadInfo.h * 0.1f, DEFAULT_SCREEN_HEIGHT - picTopLInfo.v - bgHeadInfo.v + 39 + bgHeadInfo.v * 0.1f, infoParent, p17);
+        infoItem.picHead = Tool.BldGuiTt(ResRef.i.girlIcon, 140 + bgHeadInfo.h * 0.1f, DEFAULT_SCREEN_HEIGHT - picTopLInfo.v - bgHeadInfo.v + 39 + bgHeadInfo.v * 0.1f, infoParent, picHeadPath);
         // The head picture is scaled to 76% of the frame inset's xMax and yMax.
         Tool.GuiTtPxHV(infoItem.picHead, infoItem.bgHead.pixelInset.xMax*0.76f, infoItem.bgHead.pixelInset.yMax*0.76f);
         infoItem.bgSex = Tool.BldGuiTt(ResRef.i.girlSex, 245f, DEFAULT_SCREEN_HEIGHT - picTopLInfo.v - bgHeadInfo.v - 50, infoParent, "Scene/ParkRes/Friend/Textures/sex_b");
@@ -442,7 +442,7 @@ public class CenterUI : BaseUI
         infoItem.btnHead = Tool.BldGuiTt(btnHead, 145, DEFAULT_SCREEN_HEIGHT - picTopLInfo.v - bgHeadInfo.v + 30, infoParent, "Lang/head_pic_frame_choose");
         // The large photo view starts with the same texture as the small head picture.
         infoItem.bgView = Tool.BldGuiTt(infoItem.picHead.texture, 240, 160, infoParent);
-		infoItem.bgLvl = Tool.BldGuiTt(bgLvl, 125, DEFAULT_SCREEN_HEIGHT - picTopLInfo.v - bgHeadInfo.v - bgLvlInfo.v - 20, infoParent, p16);
+		infoItem.bgLvl = Tool.BldGuiTt(bgLvl, 125, DEFAULT_SCREEN_HEIGHT - picTopLInfo.v - bgHeadInfo.v - bgLvlInfo.v - 20, infoParent, bgLvlPath);
 		infoItem.bgPlate = Tool.BldGuiTt(bgPlate, 250, 60, infoParent, "Scene/UiRes/Center/info/u_m_key_number");
         infoItem.btnComplete = Tool.BldGuiTt(btnComplete, 560, 50, infoParent, "Lang/b_finish");
         infoItem.btnModify = Tool.BldGuiTt(btnModify, 560, 50, infoParent, "Lang/b_change");
@@ -451,8 +451,7 @@ public class CenterUI : BaseUI
         infoItem.m_btnChangeText = GameUtils.GetGUITextBtnMat(infoParent, "m_btnChangeText", TextAnchor.MiddleCenter, 560 + btnInfo.h / 2, 50 + btnInfo.v / 2, LocalLang.UITxtConst.BTNCHANGE);
         infoItem.m_btnAddFriendText = GameUtils.GetGUITextBtnMat(infoParent, "m_btnAddFriendText", TextAnchor.MiddleCenter, 580 + btnInfo.h / 2, 50 + btnInfo.v / 2, LocalLang.UITxtConst.BTNHAOYOU);
         infoItem.m_btnHeadChgText = GameUtils.GetGUITextOrgMat(infoParent, "m_btnHeadChgText", TextAnchor.MiddleCenter, 145 + btnHead.width / 2, DEFAULT_SCREEN_HEIGHT - picTopLInfo.v - bgHeadInfo.v + 30 + btnHead.height/2, LocalLang.UITxtConst.BTNCHANGE);
-		string p18 = "Lang/add_b";
-        infoItem.guiBtnAddFriend = Tool.BldGuiTt(picBtnAddFriend, 580, 60, infoParent, p18);
+        infoItem.guiBtnAddFriend = Tool.BldGuiTt(picBtnAddFriend, 580, 60, infoParent, "Lang/add_b");
         infoItem.guiLblPlate = Tool.BldGuiTt(picLblPlate, infoParent, "Lang/u_m_key");
         infoItem.guiNickName = Tool.BldGuiTt(picTxtName, infoParent, "Scene/UiRes/Center/info/name_frame");
         infoItem.guiTxtSign = Tool.BldGuiTt(picTxtSign, infoParent, "Scene/UiRes/Center/info/chat_frame");
