@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests;
 
 /// <summary>
-/// The request core, the platform layer and the packaged tables (issues 4, 5, 10), and the jobs settings, ads,
+/// The request core, the platform layer and the packaged tables, and settings, ads,
 /// sharing, background sync.
 /// </summary>
 [Collection("game")]
@@ -43,7 +43,7 @@ public class CoreTests
             Player.Program.Run("tap btnTopClose");
     }
 
-    // Issue 4: the reply's rm picks the action's branch; 99 is dropped before any action.
+    // The reply's rm picks the action's branch; 99 is dropped before any action.
     [Fact]
     public void ReplyCodeChoosesSuccessFailOrDrop()
     {
@@ -65,7 +65,7 @@ public class CoreTests
         }
     }
 
-    // Issue 4: the local files are DES text that reads back into the same tables.
+    // The local files are DES text that reads back into the same tables.
     [Fact]
     public void DesFilesReadBack()
     {
@@ -87,7 +87,7 @@ public class CoreTests
         CacheMng.i.DelVal("core_test");
     }
 
-    // Issue 19: a dog's exp, kept under its id's text (GameData.allExp), and its needs, kept whole under its int id
+    // A dog's exp, kept under its id's text (GameData.allExp), and its needs, kept whole under its int id
     // (the dog's update, UserDataAction), are one entry of the cache: its upload names the dog once.
     [Fact]
     public void CacheKeepsADogUnderOneKey()
@@ -105,7 +105,7 @@ public class CoreTests
             return sr.ReadToEnd();
     }
 
-    // Issue 5: on the editor the game is its own default platform.
+    // On the editor the game is its own default platform.
     [Fact]
     public void EditorPlatformAnswers()
     {
@@ -119,7 +119,7 @@ public class CoreTests
         Assert.IsType<DftWebPlat>(IPlatform.IPlat);
     }
 
-    // Issue 5: the licence check asked again refuses again; the game alerts and the player stays as they were.
+    // The licence check asked again refuses again; the game alerts and the player stays as they were.
     [Fact]
     public void SecondLicenceRefusalAlertsAgain()
     {
@@ -130,8 +130,8 @@ public class CoreTests
         Assert.True(House.i != null && Global.i.isEnterGame);
     }
 
-    // Issue 10: the packaged tables, parsed by the game's own parsers at the start (PostParseXml) and again here
-    // (PreParseXml, and the anim table), hold what the jobs use; their decimals read the same where a comma is the
+    // The packaged tables, parsed by the game's own parsers at the start (PostParseXml) and again here
+    // (PreParseXml, and the anim table), hold what the game uses; their decimals read the same where a comma is the
     // decimal point.
     [Fact]
     public void TablesHoldWhatTheJobsUse()
@@ -163,7 +163,7 @@ public class CoreTests
         Assert.NotNull(ShopMgr.i["30110001"]);
     }
 
-    // Job 55: music and effects switches are kept in PlayerPrefs.
+    // Music and effects switches are kept in PlayerPrefs.
     [Fact]
     public void SettingsKeepMusicAndEffects()
     {
@@ -183,7 +183,7 @@ public class CoreTests
         Player.Program.Run("tap OptUI/picClose");
     }
 
-    // Job 56: the handshake offers the game's own ad; the banner shows once its picture is in.
+    // The handshake offers the game's own ad; the banner shows once its picture is in.
     [Fact]
     public void AdShownAsTheHandshakeSays()
     {
@@ -193,7 +193,7 @@ public class CoreTests
         Assert.Null(AdUi.i);
     }
 
-    // Job 57: with no social site, feeds go nowhere; the camera button's shot shared on Weibo asks for an account it
+    // With no social site, feeds go nowhere; the camera button's shot shared on Weibo asks for an account it
     // cannot sign in.
     [Fact]
     public void SharingWithoutASiteSendsNothing()
@@ -217,7 +217,7 @@ public class CoreTests
         Assert.False(ScreenShot.InScreenShot());
     }
 
-    // Job 59: the minute poll sees a new day; the offline cache goes up and is cleared; a kept receipt is resent
+    // The minute poll sees a new day; the offline cache goes up and is cleared; a kept receipt is resent
     // and, refused, dropped from its DES file.
     [Fact]
     public void BackgroundSync()

@@ -5,8 +5,8 @@ using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
-/// <summary>The family jobs (24-27): found, join, manage, storage and shop values, the family page's chat; the news jobs
-/// (36-39): news, notice boards, world messages, the profile; and the rules of issue 9 they rest on.</summary>
+/// <summary>The family jobs: found, join, manage, storage and shop values, the family page's chat; the news jobs:
+/// news, notice boards, world messages, the profile; and the rules they rest on.</summary>
 [Collection("game")]
 public class FamilyNewsTests
 {
@@ -477,7 +477,7 @@ public class FamilyNewsTests
         }
     }
 
-    // Issue 9: an achievement's level follows its value, as the profile's achievement tab shows it.
+    // An achievement's level follows its value, as the profile's achievement tab shows it.
     [Fact]
     public void AchievementLevelFollowsItsValue()
     {
@@ -515,7 +515,7 @@ public class FamilyNewsTests
         }
     }
 
-    // Issue 9: the daily reward's other boxes show rewards drawn by RwdMng's rates (xml/rwd: 40, 20, 10, 20, 10).
+    // The daily reward's other boxes show rewards drawn by RwdMng's rates (xml/rwd: 40, 20, 10, 20, 10).
     [Fact]
     public void RewardDrawFollowsTheRates()
     {
@@ -525,7 +525,7 @@ public class FamilyNewsTests
             Assert.InRange(drawn[id] / 200.0, RwdMng.GetData(id).rate - 2, RwdMng.GetData(id).rate + 2);
     }
 
-    // Issue 9: a coin spot collects only a finished party: early taps show the time (or the server's "not yet");
+    // A coin spot collects only a finished party: early taps show the time (or the server's "not yet");
     // a finished one drops its coins and frees the spot; left longer than its timeout in the own room it goes cold.
     [Fact]
     public void TeaPartyCoinsCollectOnlyWhenTheTimeIsOver()

@@ -4,7 +4,7 @@ using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
-/// <summary>The sport outing and the balloon (jobs 53, 58); nothing in the game starts the mini-games or the swing.</summary>
+/// <summary>The sport outing and the balloon; nothing in the game starts the mini-games or the swing.</summary>
 [Collection("game")]
 public class OutingTests
 {

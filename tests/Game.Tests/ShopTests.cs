@@ -301,7 +301,7 @@ public class ShopTests
         try
         {
             Assert.Equal((int)MoneyOpt.MoneyType.NONE, spot.NowType);
-            // The party topics: nothing in the game opens them yet (jobs.md 18, the chair's handler is missing), so
+            // The party topics: nothing in the game opens them yet (the chair's handler is missing), so
             // the test asks what a tap on the chair would; the first topic (tea, 20 coins, 30 minutes) is tapped.
             SettleUi.OpenUI(BaseUI.SETTLE_UI, Chair);
             GameFixture.Until(() => SettleUi.i != null && SettleUi.i.IsAct, "the party topics");

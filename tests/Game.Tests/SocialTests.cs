@@ -6,7 +6,7 @@ using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
-/// <summary>Friends, visits, the park and its chests, the beauty contest, gifts, courtship, breeding and mail (jobs 28-35).</summary>
+/// <summary>Friends, visits, the park and its chests, the beauty contest, gifts, courtship, breeding and mail.</summary>
 [Collection("game")]
 public class SocialTests
 {
@@ -472,7 +472,7 @@ public class SocialTests
         }
     }
 
-    /// <summary>Issue 7: the relation's level (Constants.INTERACTIVE_VAL_ARR) and the player's level decide which of
+    /// <summary>The relation's level (Constants.INTERACTIVE_VAL_ARR) and the player's level decide which of
     /// xml/inter's interactions the menu on another's dog offers, and which courtship step the relation stands at.</summary>
     [Fact]
     public void RelationAndPlayerLevelsDecideTheInteractionsAndTheCourtshipStep()

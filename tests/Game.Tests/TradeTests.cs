@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests;
 
-/// <summary>Trading: the market (job 20), the auction house (21), the auction street and stores (22), auction mail (23),
+/// <summary>Trading: the market, the auction house, the auction street and stores, auction mail,
 /// each reached and worked by a user's taps.</summary>
 [Collection("game")]
 public class TradeTests
@@ -146,7 +146,7 @@ public class TradeTests
     }
 
     /// <summary>The auction street, loaded as the auction house's way out loads it (its entry from the park is not in
-    /// the sources, issue 17); its first plate's panel shows the seeded store.</summary>
+    /// the sources); its first plate's panel shows the seeded store.</summary>
     static void Street()
     {
         AuctionStreetScene.LoadStreet(Locale.AuctionStreet);
