@@ -4,7 +4,7 @@ using Xunit;
 namespace Game.Tests;
 
 /// <summary>
-/// The account jobs as a user does them in the player: log out from the options, the login screen (its refusals and
+/// The account actions as a user does them in the player: log out from the options, the login screen (its refusals and
 /// a wrong password) and registering an account. Each test ends with alice back in her house, logged in through the
 /// login screen.
 /// </summary>

@@ -4,7 +4,7 @@ using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
-/// <summary>The dog-care jobs as a user does them in the house: food, water, washing, stroking, exp from care, renaming;
+/// <summary>The dog-care actions as a user does them in the house: food, water, washing, stroking, exp from care, renaming;
 /// ball and frisbee, the sick dog's sleep and its medicine, the sex change; and the rules they rest on.</summary>
 [Collection("game")]
 public class DogCareTests

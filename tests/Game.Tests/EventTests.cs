@@ -4,7 +4,7 @@ using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
-/// <summary>Progress and event jobs: tasks, daily reward, rankings, lottery, garden, tree.</summary>
+/// <summary>Progress and event features: tasks, daily reward, rankings, lottery, garden, tree.</summary>
 [Collection("game")]
 public class EventTests
 {

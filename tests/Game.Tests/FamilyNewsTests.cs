@@ -5,7 +5,7 @@ using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
-/// <summary>The family jobs: found, join, manage, storage and shop values, the family page's chat; the news jobs:
+/// <summary>The family features: found, join, manage, storage and shop values, the family page's chat; the news features:
 /// news, notice boards, world messages, the profile; and the rules they rest on.</summary>
 [Collection("game")]
 public class FamilyNewsTests

@@ -4,7 +4,7 @@ using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
-/// <summary>The house's item jobs: poop and its cleaning, the power refresh, fireworks, the chest. (The rating star shows on
+/// <summary>The house's item features: poop and its cleaning, the power refresh, fireworks, the chest. (The rating star shows on
 /// phones only, so no user reaches it here.)</summary>
 [Collection("game")]
 public class HouseItemTests : IDisposable
@@ -89,7 +89,7 @@ public class HouseItemTests : IDisposable
         Tap("okTt");
         Until(() => ShopUi.IsAct && GameObject.Find("20810002") != null, "the shop page with the incense");
         Tap("close");
-        // The incense bought (the shop's own job), a double tap lights the firework.
+        // The incense bought (the shop's own feature), a double tap lights the firework.
         string incense = Buy("20810002").key;
         Settle();
         // The menu folded (the bag opened it), so that it keeps no tap from the firework.

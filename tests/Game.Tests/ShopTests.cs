@@ -5,7 +5,7 @@ using static Game.Tests.GameFixture;
 
 namespace Game.Tests;
 
-/// <summary>The shop, bag, house and storage jobs: buying, recharge, free bones, placing and selling, paint, tea party, dog storage.</summary>
+/// <summary>The shop, bag, house and storage features: buying, recharge, free bones, placing and selling, paint, tea party, dog storage.</summary>
 [Collection("game")]
 public class ShopTests
 {
