@@ -162,11 +162,11 @@ public class FixUi : MouseUi {
 		guiMenuPark = Tool.BldGuiTt(picMenuParkOpen, 960 - iconInfo.h, 640 - iconInfo.h - 5, this, "Scene/UiRes/Fix/backyard");
 
 		guiCity = Tool.BldGuiTt(picCity, 960 - iconInfo.h, 640 - iconInfo.v + iYT, this, "Scene/UiRes/Fix/backyard");//修改位置
-        MsgRecvr cityMsg = guiCity.gameObject.transform.gameObject.AddComponent<MsgRecvr>();//新闻消息图标
+        MsgRecvr cityMsg = guiCity.gameObject.AddComponent<MsgRecvr>();//新闻消息图标
         cityMsg.tipDir = Dir.L;
         cityMsg.tipTxt = LocalLang.TipsConst.TIPS_CITY_MSG;
         guiSport = Tool.BldGuiTt(picSport, 960 - iconInfo.h, 640 - iconInfo.v * 2 - 5 + iYT, this, "Scene/UiRes/Fix/backyard");//修改位置
-        MsgRecvr sportMsg = guiSport.gameObject.transform.gameObject.AddComponent<MsgRecvr>();//补运动提示
+        MsgRecvr sportMsg = guiSport.gameObject.AddComponent<MsgRecvr>();//补运动提示
         sportMsg.tipDir = Dir.L;
         sportMsg.tipTxt = LocalLang.TipsConst.TIPS_SPORT_MSG;
 
