@@ -100,7 +100,6 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		 var prop = new MsgProp();
 		prop.type = type;
 		prop.Id = msgId;
-		prop.type = type;
 		prop.Title = getProp.Title;
 		prop.Content = getProp.Content;
 		prop.okCall = okCall;

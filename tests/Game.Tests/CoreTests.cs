@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests;
 
 /// <summary>
-/// The request core, the platform layer and the packaged tables, and settings, ads,
+/// The request core, the platform layer and the packaged tables; settings, ads,
 /// sharing, background sync.
 /// </summary>
 [Collection("game")]
