@@ -17,6 +17,13 @@ public class OutingTests
 
     static UserData Me => DataFactory.MyUserData;
 
+    /// <summary>The park menu's sport button: the sport scene opens on its menu.</summary>
+    static void OpenSportMenu()
+    {
+        SocialTests.ParkMenu("picSport");
+        Until(() => Sport.i != null && Global.i.loc == Locale.Sport && SportOutUi.i.isExt, "the sport menu");
+    }
+
     [Fact]
     public void SportMatchRunsAndItsRewardReachesTheServer()
     {
@@ -24,9 +31,7 @@ public class OutingTests
         int power = Me.power, exp = Me.allExp;
         try
         {
-            // The park menu's sport button: the sport scene opens on its menu.
-            SocialTests.ParkMenu("picSport");
-            Until(() => Sport.i != null && Global.i.loc == Locale.Sport && SportOutUi.i.isExt, "the sport menu");
+            OpenSportMenu();
 
             // A match: the free cards take park neighbours and the park's NPCs (xml/sport: 3 power, 100 coins, 50 exp).
             Tap("matchTt");
@@ -68,9 +73,7 @@ public class OutingTests
         int coins = Me.gameMoney, bones = Me.rmbMoney;
         try
         {
-            // The park menu's sport button, as in the match.
-            SocialTests.ParkMenu("picSport");
-            Until(() => Sport.i != null && Global.i.loc == Locale.Sport && SportOutUi.i.isExt, "the sport menu");
+            OpenSportMenu();
 
             // A bet in bones: the hundreds' spinner raises the wager above her bones (though not her coins), a card is picked.
             Tap("betTt");
