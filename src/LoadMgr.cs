@@ -435,6 +435,10 @@ public class LoadMgr {
             string url = string.Format("{0}{1}.{2}", info.path, info.name, info.type);
             GameUtils.GetWWW(new ImgData { HeadUrl = url, ImgVer = info.ver, callback = LoadEach }, null, info);
         }
+        // The resCfg entries that ParseResCfgEle queued are saved too; each closes its count.
+        foreach (ResourceData rs in nowLoadDatas) {
+            GameUtils.GetWWW(new ImgData { HeadUrl = rs.URL, ImgVer = rs.version, callback = delegate(DownLoadData data) { TryEndLoad(); } }, null, rs);
+        }
         // The list is only used once; later use would throw.
         nowLoadInfos = null;
     }
