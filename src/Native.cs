@@ -258,11 +258,11 @@ public class Native {
 		if(json.RecdHasKey("act_spring_view")){
 			BaseData.actSpringView = json.GetRecd<int>("act_spring_view");
 		}
-		if(json.RecdHasKey("act_start_time")){
-			BaseData.actSpringStartTime = json.GetRecd<string>("act_start_time");
+		if(json.RecdHasKey("act_spring_start_time")){
+			BaseData.actSpringStartTime = json.GetRecd<string>("act_spring_start_time");
 		}
-		if(json.RecdHasKey("act_end_time")){
-			BaseData.actSpringEndTime = json.GetRecd<string>("act_end_time");
+		if(json.RecdHasKey("act_spring_end_time")){
+			BaseData.actSpringEndTime = json.GetRecd<string>("act_spring_end_time");
 		}
 		if(json.RecdHasKey("show_world_msg")){
 			BaseData.showWorldMsg = json.GetRecd<int>("show_world_msg") == 1 ? true : false ;

@@ -22,7 +22,8 @@ public static class Account
             ["cookie"] = "sid=" + (r.Sid != null && w.Sessions.ContainsKey(r.Sid) ? r.Sid : w.NewSession(null)),
             ["use_cookie"] = "0", ["amozon_pay"] = "0", ["ignore_online"] = "0", ["cdn_server_url"] = Uri.EscapeDataString(s.BaseUrl),
             ["act_key"] = "", ["now_server_time"] = DateTime.Now, ["cur_root_ver"] = s.InnerVersion, ["weather"] = 0,
-            ["act_view"] = 0, ["act_spring_view"] = 0, ["act_start_time"] = w.Rules.ActStart, ["act_end_time"] = w.Rules.ActEnd, ["show_world_msg"] = 1,
+            ["act_view"] = 0, ["act_spring_view"] = 0, ["act_start_time"] = w.Rules.ActStart, ["act_end_time"] = w.Rules.ActEnd,
+            ["act_spring_start_time"] = w.Rules.SpringStart, ["act_spring_end_time"] = w.Rules.SpringEnd, ["show_world_msg"] = 1,
             ["sale_start_time"] = PastStart, ["sale_end_time"] = PastEnd, ["isalert"] = w.Rules.AdImg == null ? "1" : "0",
             ["img_url"] = Uri.EscapeDataString(w.Rules.AdImg ?? ""), ["dapp"] = Num.B64(w.Rules.AdLink ?? ""), ["img_v"] = w.Rules.AdVer, ["ad_plat"] = 0,
         });

@@ -100,6 +100,8 @@ public sealed class Rules
     public int AdVer = 1;
     /// <summary>The window of the activities (the handshake's act_start_time, act_end_time).</summary>
     public DateTime ActStart, ActEnd;
+    /// <summary>The window of the spring event (the handshake's act_spring_start_time, act_spring_end_time).</summary>
+    public DateTime SpringStart, SpringEnd;
     /// <summary>The energy a care robot holds.</summary>
     public int RobotEnergy = 1000;
 }

@@ -202,7 +202,21 @@ public class EventTests
     public void SigningInCountsADayAndItsTierRewardGoesToTheBag()
     {
         lock (game.Server.World) { game.Alice.RegDays = 0; game.Alice.RegAt = null; game.Alice.Taken.Remove("register"); }
-        // The activity button shows while the activity window of the handshake lasts.
+        // The activity button shows while the spring event's window of the handshake lasts: once it has passed (the
+        // activities' own window still open), the next login hides the button.
+        GameServer.Rules rules = game.Server.World.Rules;
+        (DateTime start, DateTime end) = (rules.SpringStart, rules.SpringEnd);
+        lock (game.Server.World) (rules.SpringStart, rules.SpringEnd) = (start.AddDays(-60), start.AddDays(-30));
+        try
+        {
+            AccountTests.SwitchTo(AccountTests.AliceMail, AccountTests.AlicePw, "10001");
+            Assert.False(Showing("picActivity"));
+        }
+        finally
+        {
+            lock (game.Server.World) (rules.SpringStart, rules.SpringEnd) = (start, end);
+        }
+        AccountTests.SwitchTo(AccountTests.AliceMail, AccountTests.AlicePw, "10001");
         GameFixture.AtHome();
         TapShown("picActivity");
         GameFixture.Until(() => ActivityUI.i != null && ActivityUI.i.lbl_btn_register.text == LocalLang.ACTIVITY.BTN_REGISTER, "the sign-in tab");
