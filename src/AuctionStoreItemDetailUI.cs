@@ -96,7 +96,9 @@ public class AuctionStoreItemDetailUI : MonoBehaviour
             return;
         }
 
-        AuctionStreetLogic.CreateStore(input_Name.text, FamilyMgr.i.self_familyInfo.f_id, input_Des.text, m_stdData.nId, CommonUtils.ParseInt(strValue), CreateAuctionCallBack);
+        // The reply keeps the template it was sent for; a cancel meanwhile clears m_stdData.
+        AuctionStoreStd std = m_stdData;
+        AuctionStreetLogic.CreateStore(input_Name.text, FamilyMgr.i.self_familyInfo.f_id, input_Des.text, m_stdData.nId, CommonUtils.ParseInt(strValue), delegate(object param) { CreateAuctionCallBack(param, std); });
     }
 
     void ResetUI()
@@ -106,7 +108,7 @@ public class AuctionStoreItemDetailUI : MonoBehaviour
         input_Des.text = string.Empty;
     }
 
-    private void CreateAuctionCallBack(object param)
+    private void CreateAuctionCallBack(object param, AuctionStoreStd std)
     {
         if (null == param)
         {
@@ -115,11 +117,11 @@ public class AuctionStoreItemDetailUI : MonoBehaviour
 
         JSONObject data = param as JSONObject;
         string rm = data.GetRecd<string>("rm");
-        // Only "0" counts as success; the rate money is then taken from the local family balance
-        // and the form closes, which clears m_stdData.
+        // Only "0" counts as success; the template's rate money is then taken from the local family
+        // balance and the form closes.
         if (rm == "0")
         {
-            FamilyMgr.i.self_familyInfo.f_money -= m_stdData.nRateMoney;
+            FamilyMgr.i.self_familyInfo.f_money -= std.nRateMoney;
             TipDlg.i.AlertMsg(LocalLang.CommConst.STR_PROMPT, LocalLang.CREATE_SUCCESS, LocalLang.OK);
             OnClickCancelBtn();
         }

@@ -335,8 +335,16 @@ public class TradeTests
             Type("m_storeDetailUI/input_Name", "Bone Shop");
             Type("m_storeDetailUI/input_Des", "Fresh bones");
             Type("m_storeDetailUI/input_RateMoney", "5");
-            Tap("btnBuy");
-            GameFixture.Until(() => AuctionStreetMgr.i.m_myAuctionDataLt.Count == 1 && !form.gameObject.activeSelf, "alice's family store");
+            // She cancels the form before the reply comes (held back by the server's lock): the store still opens
+            // and its success shows.
+            lock (W)
+            {
+                Tap("btnBuy");
+                Tap("m_storeDetailUI/btnCancel");
+                Assert.False(form.gameObject.activeSelf);
+            }
+            GameFixture.Until(() => AuctionStreetMgr.i.m_myAuctionDataLt.Count == 1 && TipDlg.i.isAct, "alice's family store");
+            Assert.Equal(LocalLang.CREATE_SUCCESS, GameFixture.Field<TextMesh>(TipDlg.i, "m_content").text);
             GameServer.AuctionStore store = W.AuctionStores.Single(s => s.FamilyId == ud.family_id);
             Assert.Equal(("Bone Shop", "Fresh bones", 5), (store.Name, store.Declare, store.RateMoney));
             Dialog("m_btn");
