@@ -153,8 +153,7 @@ public class FStorageItemEvent : MonoBehaviour
 
             if (StorageMgr.i.storageDic[1].Count >= DataFactory.MyUserData.liveDogCnt || StorageMgr.i.storageDic[1].Count >= StorageMgr.i.storageMaxDogs[1])
             {
-                // Only the one-floor case is refused. In every other case the pet goes to store 1
-                // whether or not it is full.
+                // With store 1 full, a one-floor house refuses the pet; otherwise it goes to store 2.
                 if (DataFactory.MyUserData.OnlyOneFloor)
                 {
                     StorageMgr.i.fDogListDic[1].Add(data);
@@ -163,8 +162,8 @@ public class FStorageItemEvent : MonoBehaviour
                     TipDlg.i.AlertMsg(LocalLang.CommConst.STR_PROMPT, LocalLang.FLOOR_1_FULL, LocalLang.OK);
                     return;
                 }
-                data.store = 1;
-                data.tmpStore = 1; 
+                data.store = 2;
+                data.tmpStore = 2; 
             }
             else
             {
