@@ -285,9 +285,9 @@ public class TipDlg : UnityEngine.MonoBehaviour
 		// The dialog is hidden before the callback runs so that ShowUI inside the callback, or the
 		// one after it, can show the next message.
 		NGUITools.SetActive(gameObject, false);
-		// With no callback set, this returns before ShowUI, so remaining queued messages wait
-		// until another call shows the UI.
+		// With no callback set, the next queued message is shown at once.
 		if(nowProp == null || nowProp.okCall == null){
+			ShowUI();
 			return;
 		}
 		nowProp.okCall( nowProp.okParam);
@@ -300,6 +300,7 @@ public class TipDlg : UnityEngine.MonoBehaviour
 	{
 		NGUITools.SetActive(gameObject, false);
 		if(nowProp == null || nowProp.cancelCall == null){
+			ShowUI();
 			return;
 		}
 		nowProp.cancelCall( nowProp.cancelParam);
