@@ -548,7 +548,6 @@ public class MsgConfirmUI : BaseUI {
             this.Next();
         } else if (guiE == this.guiBtnTopClose) {
             this.guiBtnTopClose.texture = this.btnTopClose;
-            this.IsAct = false;
             if (this.nowMsgData != null) {
                 if (this.nowMsgData.closeFunc != null) {
                     this.nowMsgData.closeFunc(this.nowMsgData.closeParam);
@@ -556,6 +555,7 @@ public class MsgConfirmUI : BaseUI {
                     this.nowMsgData.CancelFunc(this.nowMsgData.cancelParam);
                 }
             }
+            this.IsAct = false;
             this.RemoveEvent();
             this.Next();
         }
