@@ -3053,6 +3053,11 @@ public class BaseDogScript : BaseBehaviour
         {
             return true;
         }
+        // A dog without a relation list shares no entry.
+        if (src.relation == null || dest.relation == null)
+        {
+            return false;
+        }
 
         string[] tmp1 = src.relation.Split(new char[] { ',' });
         string[] tmp2 = dest.relation.Split(new char[] { ',' });
