@@ -83,8 +83,8 @@ public class FPLItemEvent : MonoBehaviour
 		{
 			NGUITools.SetActive(yx_input.gameObject, true);
 			txt_ok.text = LocalLang.OK;
-			// While a name is being edited, the permission checkboxes are covered, so permissions
-			// for another rank cannot change mid-rename.
+			// While the rank is being modified, the cover over the permission checkboxes is lifted,
+			// so its permissions change only then; confirming puts the cover back.
 			FPostMgrUI.i.FreshRightClick(false);
 		}
 		else
