@@ -302,6 +302,47 @@ public class FamilyNewsTests
     }
 
     [Fact]
+    public void FamilyStorageGivesPetsBackToTheSecondFloorOnceTheFirstIsFull()
+    {
+        List<GameServer.Dog> kept = new List<GameServer.Dog>();
+        try
+        {
+            InFamily("Shelter", f =>
+            {
+                // The family storage holds one pet more than the first floor of her two-floor house still takes.
+                lock (game.Server.World)
+                {
+                    int room = Math.Min(DataFactory.MyUserData.liveDogCnt, Constants.MAX_FIRST_FLOOR_DOG_CNT) - game.Alice.Dogs.Count(d => d.Store == 1);
+                    for (int n = 0; n <= room; n++)
+                    {
+                        kept.Add(game.Server.World.NewDog(game.Alice, 1, "Pup" + n, "1"));
+                        kept[n].Store = 200;
+                    }
+                }
+                Tap("btn_storage");
+                GameFixture.Until(() => FStorageUI.i != null && FStorageUI.i.isAct, "the family storage");
+                // She takes each one out and saves: the first floor fills, the last one goes to the second floor.
+                foreach (GameServer.Dog d in kept)
+                {
+                    Tap("t_leftListView/prefab(Clone)");
+                    Tap("t_leftListView/prefab(Clone)/inOrOut");
+                }
+                Tap("t_StorageUI/btn_ok");
+                Answer("m_okBtn");
+                GameFixture.Until(() => kept.TrueForAll(d => d.Store != 200) && FMainPageUI.i.isAct, "the storage saved");
+                lock (game.Server.World)
+                    Assert.Equal(new[] { 1, 2 }, kept.Select(d => d.Store).Distinct().Order().ToArray());
+                Assert.Single(kept, d => d.Store == 2);
+            });
+        }
+        finally
+        {
+            lock (game.Server.World) game.Alice.Dogs.RemoveAll(kept.Contains);
+            AccountTests.SwitchTo(AccountTests.AliceMail, AccountTests.AlicePw, "10001");
+        }
+    }
+
+    [Fact]
     public void MembersTalkOnTheFamilyPage()
     {
         InFamily("Barkers", f =>
