@@ -331,8 +331,7 @@ public class FamilyNewsTests
                 Answer("m_okBtn");
                 GameFixture.Until(() => kept.TrueForAll(d => d.Store != 200) && FMainPageUI.i.isAct, "the storage saved");
                 lock (game.Server.World)
-                    Assert.Equal(new[] { 1, 2 }, kept.Select(d => d.Store).Distinct().Order().ToArray());
-                Assert.Single(kept, d => d.Store == 2);
+                    Assert.Equal(Enumerable.Repeat(1, kept.Count - 1).Append(2), kept.Select(d => d.Store).Order());
             });
         }
         finally
